@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class exampleScrollView : MonoBehaviour {
+	public GameObject[] tiers;
+	public ScrollView mScroll;
+    bool started;
+
+	public virtual IEnumerator Start() {
+		if(started) yield break;
+	    while(!mScroll.isInitalized) yield return null;
+
+        mScroll.updateDelegate = new System.Action(this.mUpdateScroll);
+		mScroll.removeAllChilds();
+		int index = 0;
+		GameObject[] tmCache = tiers;
+		int tmCacheLength = tmCache.Length;
+		
+		for (; index < tmCacheLength; index++)
+		{
+			mScroll.addChild(tmCache[index]);
+		}
+		started = true;
+		yield break;
+	}
+	
+	public virtual void OnEnable() {
+        StartCoroutine(Start());
+    }
+	
+	public virtual void mUpdateScroll() {
+        mScroll.updateIsReady = true;
+    }
+	
+	public virtual void Main() {}
+}

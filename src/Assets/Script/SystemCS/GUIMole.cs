@@ -1,0 +1,253 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class GUIMole : MonoBehaviour
+{
+	private moleManager mSceneManager;
+
+	public GameObject rewardScreen;
+
+	public GameObject GUI_inGame;
+
+	protected GameProgress gProgress;
+
+	public GenericButton pauseButton;
+
+	public GameObject GUI_pauseMenu;
+
+	public GenericButton resumePauseButton;
+
+	public GenericButton homePauseButton;
+
+	public GenericButton resartPauseButton;
+
+	public GenericButton continueRewardButton;
+
+	public GenericButton homeButton;
+
+	private TransNegro mTrans;
+
+	public TextMesh stars_count_Text;
+
+	public TextMesh total_num_Text;
+
+	public Animator level_X_parent;
+
+	public Animator Total_num_Text_Parent;
+
+	public Transform level_X_numText;
+
+	public Transform level_X_Text;
+
+	public TextMesh easy_text;
+
+	private AudioSource sound_building_done;
+
+	private AudioSource sound_ui_point_count;
+
+	private AudioSource sound_ui_score_highlight;
+
+	public virtual void Start()
+	{
+		Time.timeScale = 1f;
+		sound_building_done = (AudioSource)GameObject.Find("00Music2D/building_done").GetComponent(typeof(AudioSource));
+		sound_ui_point_count = (AudioSource)GameObject.Find("00Music2D/ui_point_count").GetComponent(typeof(AudioSource));
+		sound_ui_score_highlight = (AudioSource)GameObject.Find("00Music2D/ui_score_highlight").GetComponent(typeof(AudioSource));
+		mTrans = (TransNegro)GameObject.FindGameObjectWithTag("transNegro").GetComponent(typeof(TransNegro));
+		mSceneManager = (moleManager)GameObject.FindGameObjectWithTag("SM").GetComponent(typeof(moleManager));
+		Update();
+		gProgress = GameGlobal.GetInstance().gameProgress;
+		pauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(pauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(pauseButton_click));
+		resumePauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(resumePauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(resumePauseButton_click));
+		resartPauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(resartPauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(resartPauseButton_click));
+		homePauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(homePauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(homePauseButton_click));
+		continueRewardButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(continueRewardButton.clickDelegate, (Delegate)new GenericButtonEventHandler(continueRewardButton_click));
+		homeButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(homeButton.clickDelegate, (Delegate)new GenericButtonEventHandler(homeButton_click));
+		gProgress.accumulatedMiniGame = -1;
+	}
+
+	public virtual void disableDelegates()
+	{
+		pauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(pauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(pauseButton_click));
+		resumePauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(resumePauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(resumePauseButton_click));
+		resartPauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(resartPauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(resartPauseButton_click));
+		homePauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(homePauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(homePauseButton_click));
+		continueRewardButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(continueRewardButton.clickDelegate, (Delegate)new GenericButtonEventHandler(continueRewardButton_click));
+		homeButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(homeButton.clickDelegate, (Delegate)new GenericButtonEventHandler(homeButton_click));
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void finishStage()
+	{
+		gProgress.currentPopUpLevel = 3;
+		rewardScreen.active = true;
+		GUI_inGame.active = false;
+		StartCoroutine(updateRewardScore());
+		sound_building_done.Play();
+	}
+
+	public virtual void homeButton_click()
+	{
+		disableDelegates();
+		gProgress.currentPopUpLevel = 0;
+		StartCoroutine(homeScene());
+	}
+
+	public virtual void homePauseButton_click()
+	{
+		disableDelegates();
+		homeButton_click();
+	}
+
+	public virtual void pauseButton_click()
+	{
+		gProgress.currentPopUpLevel = 2;
+		Time.timeScale = 0.0001f;
+		GUI_pauseMenu.active = true;
+	}
+
+	public virtual void resumePauseButton_click()
+	{
+		gProgress.currentPopUpLevel = 0;
+		Time.timeScale = 1f;
+		GUI_pauseMenu.active = false;
+	}
+
+	public virtual void resartPauseButton_click()
+	{
+		disableDelegates();
+		gProgress.currentPopUpLevel = 0;
+		StartCoroutine(resetScene());
+	}
+
+	public virtual void continueRewardButton_click()
+	{
+		StartCoroutine(_continueRewardButton_click());
+	}
+
+	public virtual IEnumerator _continueRewardButton_click()
+	{
+		bool a = true;
+		if (gProgress.accumulatedMiniGame != -1)
+		{
+			disableDelegates();
+			if (gProgress.miniGameFromMainGUI == a)
+			{
+				resartPauseButton_click();
+			}
+			else
+			{
+				StartCoroutine(mTrans.NormalToBlack());
+				while (!mTrans.isBlack)
+				{
+					yield return (object)null;
+				}
+				gProgress.saveData(a);
+				gProgress.currentPopUpLevel = 1;
+				gProgress.LoadScene();
+			}
+		}
+	}
+
+	public virtual IEnumerator resetScene()
+	{
+		Time.timeScale = 1f;
+		StartCoroutine(mTrans.NormalToBlack());
+		while (!mTrans.isBlack)
+		{
+			yield return (object)null;
+		}
+		Application.LoadLevel(Application.loadedLevel);
+	}
+
+	public virtual IEnumerator homeScene()
+	{
+		Time.timeScale = 1f;
+		StartCoroutine(mTrans.NormalToBlack());
+		while (!mTrans.isBlack)
+		{
+			yield return (object)null;
+		}
+		Application.LoadLevel("moleSelectLevel");
+	}
+
+	public virtual IEnumerator updateRewardScore()
+	{
+		int currentLevel = gProgress.moleLevel;
+		if (currentLevel == 1 && mSceneManager.startsCount > gProgress.moleScore01)
+		{
+			gProgress.moleScore01 = mSceneManager.startsCount;
+		}
+		if (currentLevel == 2 && mSceneManager.startsCount > gProgress.moleScore02)
+		{
+			gProgress.moleScore02 = mSceneManager.startsCount;
+		}
+		if (currentLevel == 3 && mSceneManager.startsCount > gProgress.moleScore03)
+		{
+			gProgress.moleScore03 = mSceneManager.startsCount;
+		}
+		if (currentLevel == 4 && mSceneManager.startsCount > gProgress.moleScore04)
+		{
+			gProgress.moleScore04 = mSceneManager.startsCount;
+		}
+		gProgress.saveData_mole();
+		if (currentLevel == 1)
+		{
+			easy_text.text = GameGlobal.GetInstance().mTranslate.translate("Easy");
+		}
+		if (currentLevel == 2)
+		{
+			easy_text.text = GameGlobal.GetInstance().mTranslate.translate("Medium");
+		}
+		if (currentLevel == 3)
+		{
+			easy_text.text = GameGlobal.GetInstance().mTranslate.translate("Hard");
+		}
+		if (currentLevel == 4)
+		{
+			easy_text.text = GameGlobal.GetInstance().mTranslate.translate("Hard+");
+		}
+		((TextMesh)((Component)level_X_numText).GetComponent(typeof(TextMesh))).text = string.Empty + currentLevel;
+		int totalStars = mSceneManager.startsCount;
+		int currentStar = 0;
+		Vector3 originalLocalSclae = ((Component)stars_count_Text).transform.localScale;
+		float timeToWait = 0.075f;
+		int mLevel = 1;
+		mLevel = currentLevel;
+		stars_count_Text.text = "0";
+		total_num_Text.text = "+0";
+		yield return (object)new WaitForSeconds(0.5f);
+		while (currentStar < totalStars)
+		{
+			currentStar++;
+			stars_count_Text.text = (object)currentStar + string.Empty;
+			((Component)stars_count_Text).transform.localScale = ((Component)stars_count_Text).transform.localScale * 1.1f;
+			sound_ui_point_count.Play();
+			yield return (object)new WaitForSeconds(timeToWait);
+			((Component)stars_count_Text).transform.localScale = originalLocalSclae;
+			yield return (object)new WaitForSeconds(timeToWait);
+			timeToWait -= Time.deltaTime * 1f;
+		}
+		yield return (object)new WaitForSeconds(0.5f);
+		((Behaviour)level_X_parent).enabled = true;
+		level_X_parent.Play("textScaleUp");
+		sound_ui_score_highlight.Play();
+		yield return (object)new WaitForSeconds(0.5f);
+		total_num_Text.text = "+" + mSceneManager.startsCount * mLevel;
+		((Behaviour)Total_num_Text_Parent).enabled = true;
+		Total_num_Text_Parent.Play("textScaleUp");
+		sound_ui_score_highlight.Play();
+		gProgress.accumulatedSoftMoney = mSceneManager.startsCount * mLevel;
+		gProgress.accumulatedHardMoney = 0;
+		gProgress.accumulatedExperience = 0;
+		gProgress.accumulatedMiniGame = 3;
+		gProgress.accumulatedLevelMiniGame = mLevel;
+		gProgress.saveData(false);
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class animRotation01 : MonoBehaviour
+{
+	private float randomSpeed;
+
+	public animRotation01()
+	{
+		randomSpeed = 30f;
+	}
+
+	public virtual void OnEnable()
+	{
+		randomSpeed = UnityEngine.Random.Range(28, 35);
+	}
+
+	public virtual void Update()
+	{
+		Vector3 angles = ((Component)this).transform.localEulerAngles;
+		angles.z = angles.z + Time.deltaTime * randomSpeed;
+		((Component)this).transform.localEulerAngles = angles;
+	}
+}

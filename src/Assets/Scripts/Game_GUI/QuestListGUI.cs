@@ -1,0 +1,119 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+[Serializable]
+public class QuestListGUI : MonoBehaviour
+{
+	public GenericButton backButton;
+
+	private TransNegro mTrans;
+
+	public Camera questCam;
+
+	public Camera inGameCam;
+
+	public Camera imGameGUICam;
+
+	public ScrollMissions mScrollManager;
+
+	public TextMesh inhabitantsText;
+
+	public TextMesh softMoneyText;
+
+	public TextMesh hardMoneyText;
+
+	public TextMesh levelText;
+
+	protected GameProgress gProgress;
+
+	public virtual void Start()
+	{
+		mTrans = (TransNegro)GameObject.FindGameObjectWithTag("transNegro").GetComponent(typeof(TransNegro));
+		gProgress = GameGlobal.GetInstance().gameProgress;
+	}
+
+	public virtual IEnumerator updateTexts()
+	{
+		while (true)
+		{
+			if ((bool)questCam.enabled)
+			{
+				inhabitantsText.text = new StringBuilder().Append(new StringBuilder().Append(new StringBuilder().Append(string.Empty).Append(gProgress.freeInhabitants).ToString())
+					.Append("/").ToString())
+					.Append(gProgress.totalInhabitants)
+					.ToString();
+				((TextMesh)((Component)inhabitantsText.transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = inhabitantsText.text;
+				softMoneyText.text = new StringBuilder().Append(string.Empty).Append(gProgress.soft_money).ToString();
+				((TextMesh)((Component)softMoneyText.transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = softMoneyText.text;
+				hardMoneyText.text = new StringBuilder().Append(string.Empty).Append(gProgress.hard_money).ToString();
+				((TextMesh)((Component)hardMoneyText.transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = hardMoneyText.text;
+				string _levelText = "Level";
+				_levelText = GameGlobal.GetInstance().mTranslate.translate(_levelText);
+				levelText.text = new StringBuilder().Append(_levelText).Append(" ").Append(gProgress.getLevel())
+					.ToString();
+				((TextMesh)((Component)levelText.transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = levelText.text;
+			}
+			yield return new WaitForSeconds(1f);
+		}
+	}
+
+	public virtual void OnEnable()
+	{
+		gProgress = GameGlobal.GetInstance().gameProgress;
+		StartCoroutine(updateTexts());
+		StartCoroutine(_initButtons());
+	}
+
+	public virtual void backButton_click()
+	{
+		StartCoroutine(_backButton_click());
+	}
+
+	public virtual void initScroll()
+	{
+		StartCoroutine(mScrollManager.InitScrollList());
+	}
+
+	public virtual IEnumerator _initButtons()
+	{
+		yield return new WaitForSeconds(1f);
+		initButtons();
+	}
+
+	public virtual void initButtons()
+	{
+		backButton.clickDelegate = (ClickDelegate)Delegate.Combine(backButton.clickDelegate, new ClickDelegate(backButton_click));
+	}
+
+	public virtual void disableButtons()
+	{
+		backButton.clickDelegate = (ClickDelegate)Delegate.RemoveAll(backButton.clickDelegate, new ClickDelegate(backButton_click));
+	}
+
+	public virtual IEnumerator _backButton_click()
+	{
+		bool flag = true;
+		Debug.Log("Click back");
+		disableButtons();
+		StartCoroutine(mTrans.NormalToBlackToNormal());
+		while (!mTrans.isBlack)
+		{
+			yield return null;
+		}
+		((Behaviour)questCam).enabled = false;
+		((Behaviour)inGameCam).enabled = true;
+		((Behaviour)imGameGUICam).enabled = true;
+		gProgress.currentPopUpLevel = 2;
+		gProgress.currentPopUpLevel = 1;
+		while (mTrans.isBlack == flag)
+		{
+			yield return null;
+		}
+		((InGameGUI)((Component)imGameGUICam.transform).GetComponent(typeof(InGameGUI))).initButtons();
+		MissionManager mMissionManager = (MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager));
+		mMissionManager.questList.active = false;
+	}
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class tutorial06 : tutorialbase 
+{
+
+	public GenericButton okButton;
+	public GenericButton cancelButton;
+	public GameObject sueloGallatec;
+	
+	// Use this for initialization
+	public override void Start () 
+	{
+		base.Start();
+		
+		sueloGallatec.active = false;
+
+		okButton.clickDelegate += okButton_click;
+		cancelButton.clickDelegate += cancelButton_click;
+	}
+	
+	public override IEnumerator initTutorial()
+	{
+		((Collider)cancelButton.gameObject.GetComponent(typeof(Collider))).enabled = false;
+		
+		gProgress.lastBuilding.transform.position = new Vector3(26, 0, 16);
+		
+		sueloGallatec.active = true;
+		
+		gProgress.currentPopUpLevel = 100;
+		
+		yield return new WaitForSeconds(0.5f);
+		
+		mCam.enabled = true;
+		popUp.active = true;
+		
+		mNumDialog = 0;
+		StartCoroutine(processDialog(popUpText));
+		while(mNumDialog < dialog.Length)
+			yield return null;
+		
+		mCam.enabled = false;
+		popUp.active = false;
+		
+		gProgress.currentPopUpLevel = 0;
+		
+		Building calimeroBuild = ((Building)gProgress.lastBuilding.GetComponent(typeof(Building)));
+		
+		CheckPlacing checkCollider = ((CheckPlacing)gProgress.lastBuilding.GetComponentInChildren(typeof(CheckPlacing)));
+		
+		
+		while(checkCollider.canPlaceIt != 0)
+			yield return null;
+		
+		yield return StartCoroutine( waitForButton(okButton, 3) );
+		
+		((Collider)cancelButton.gameObject.GetComponent(typeof(Collider))).enabled = true;
+		
+		gProgress.currentPopUpLevel = 1;
+		
+		sueloGallatec.active = false;
+		
+		StartCoroutine(((tutorial06a)GameObject.FindGameObjectWithTag("tutos").GetComponent(typeof(tutorial06a))).initTutorial());
+	}
+	
+	public override void okButton_click()
+	{
+		waitClick = true;
+	}
+
+	public override void cancelButton_click()
+	{
+	}	
+
+}

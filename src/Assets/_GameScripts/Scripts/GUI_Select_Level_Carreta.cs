@@ -1,0 +1,227 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class GUI_Select_Level_Carreta : MonoBehaviour{
+	 public TextMesh Easy_Text;
+	 public TextMesh level_X_num_Text;
+	 public TextMesh Stars_count_Text;
+	
+	private int currentLevel = 1;
+	
+	
+	
+	protected GameProgress gProgress;
+	
+	public GenericButton level01Button;
+	public GenericButton level02Button;
+	public GenericButton level03Button;
+	public GenericButton level04Button;
+	
+	public Renderer transparent01;
+	public Renderer transparent02;	
+	public Renderer transparent03;		
+	public Renderer transparent04;
+	
+	public GenericButton playButton;
+	public GenericButton homeButton;
+	
+	private TransNegro mTrans;
+	
+	 public TutorialMiniGames mTuto;
+	
+	
+	 public GameObject lock01=null;
+	 public GameObject lock02=null;
+	 public GameObject lock03=null;	
+   
+    public void Start (){
+    	Time.timeScale = 1;
+    	
+    	mTrans = (TransNegro)GameObject.FindGameObjectWithTag("transNegro").GetComponent(typeof(TransNegro));
+    	
+    	gProgress = GameGlobal.GetInstance().gameProgress;
+    	
+    	currentLevel =  gProgress.mineCartLevel;
+    	
+    	
+    	gProgress.currentPopUpLevel = 0;
+    	
+    	
+    level01Button.clickDelegate += level01Button_click;
+    level02Button.clickDelegate += level02Button_click;
+    level03Button.clickDelegate += level03Button_click;
+    level04Button.clickDelegate += level04Button_click;
+    
+    playButton.clickDelegate += playButton_click;
+    homeButton.clickDelegate += homeButton_click;
+    
+    	__Update();
+    	
+    	StartCoroutine(GameGlobal.GetInstance().mMusic.mStart())	;
+    	
+    		GameGlobal.GetInstance().gameProgress.loadingCam.enabled = false;
+    		
+    		
+    	lock01.active=false;
+    	lock02.active=false;
+    	lock03.active=false;
+    	
+    	
+    	if(!gProgress.miniGameFromMainGUI)
+    	{
+    		if(gProgress.getLevel()< 3)lock01.active=true;
+    		if(gProgress.getLevel()< 6)lock02.active=true;
+    		if(gProgress.getLevel()< 8)lock03.active=true;	
+    	}
+    	
+    }
+    
+    
+    public void disableDelegates(){
+    
+    
+    level01Button.clickDelegate -= level01Button_click;
+    level02Button.clickDelegate -= level02Button_click;
+    level03Button.clickDelegate -= level03Button_click;
+    level04Button.clickDelegate -= level04Button_click;
+    
+    playButton.clickDelegate -= playButton_click;
+    homeButton.clickDelegate -= homeButton_click;
+    }
+    
+    public void __Update ()
+    {
+    	
+   		((Animator)Easy_Text.transform.parent.GetComponent(typeof(Animator))).Play("textScaleUp");
+   		((Animator)level_X_num_Text.transform.parent.GetComponent(typeof(Animator))).Play("textScaleUp");
+   		((Animator)Stars_count_Text.transform.parent.GetComponent(typeof(Animator))).Play("textScaleUp");
+    	
+    	transparent01.enabled = true;
+		transparent02.enabled = true;	
+		transparent03.enabled = true;		
+    	transparent04.enabled = true;
+		
+		if(currentLevel == 1)
+    	{
+			Easy_Text.text = "Easy";
+			level_X_num_Text.text = "1";
+			Stars_count_Text.text = string.Empty + gProgress.mineCartScore01;
+			transparent01.enabled = false;
+    	}
+		if(currentLevel == 2)
+    	{
+			Easy_Text.text = "Medium";
+			level_X_num_Text.text = "2";
+			Stars_count_Text.text = string.Empty + gProgress.mineCartScore02;
+			transparent02.enabled = false;
+    	}
+		if(currentLevel == 3)
+    	{
+			Easy_Text.text = "Hard";
+			level_X_num_Text.text = "3";
+			Stars_count_Text.text = string.Empty + gProgress.mineCartScore03;
+			transparent03.enabled = false;
+    	}
+    	if(currentLevel == 4)
+    	{
+			Easy_Text.text = "Hard+";
+			level_X_num_Text.text = "4";
+			Stars_count_Text.text = string.Empty + gProgress.mineCartScore04;
+			transparent04.enabled = false;
+    	}
+    	
+    	
+    	if(currentLevel == 1)
+			Easy_Text.text = GameGlobal.GetInstance().mTranslate.translate("Easy");
+		
+		if(currentLevel == 2)
+			Easy_Text.text = GameGlobal.GetInstance().mTranslate.translate("Medium");
+		
+		if(currentLevel == 3)
+			Easy_Text.text = GameGlobal.GetInstance().mTranslate.translate("Hard");
+		
+		if(currentLevel == 4)
+			Easy_Text.text = GameGlobal.GetInstance().mTranslate.translate("Hard+");
+    	
+    	
+    }
+    
+    public void level01Button_click (){
+    	currentLevel = 1;
+    	gProgress.mineCartLevel = 1;
+    	__Update();
+    
+    }
+    public void level02Button_click (){
+    	currentLevel = 2;
+    	gProgress.mineCartLevel = 2;
+    	__Update();
+    
+    }
+    public void level03Button_click (){
+    	currentLevel = 3;
+    	gProgress.mineCartLevel = 3;
+    	__Update();
+    
+    }
+    public void level04Button_click (){
+    	currentLevel = 4;
+    	gProgress.mineCartLevel = 4;
+    	__Update();
+    
+    }
+    
+    public void playButton_click (){
+    	playScene();
+    }
+
+    public void homeButton_click (){
+    	
+    	disableDelegates();
+    	StartCoroutine(playGame());
+    
+    }
+    
+    public IEnumerator playGame()
+    {
+    	
+    	Time.timeScale = 1;
+    	
+    	StartCoroutine(mTrans.NormalToBlack());
+    	while(!mTrans.isBlack)
+    		yield return null;
+    		
+    	if(!gProgress.miniGameFromMainGUI)
+    	{
+    		gProgress.currentPopUpLevel = 1;
+    		gProgress.LoadScene();
+    	}
+    	else{
+    		Application.LoadLevel("00Main_Calimero");
+    	}
+    }
+
+    public void playScene ()
+    {
+    	if(!gProgress.miniGameFromMainGUI)
+    	{
+			if(currentLevel == 2 && gProgress.getLevel()< 3)return;
+			if(currentLevel == 3 && gProgress.getLevel()< 6)return;
+			if(currentLevel == 4 && gProgress.getLevel()< 8)return;	
+			
+			disableDelegates();
+			
+			StartCoroutine(mTuto._Update("carretaGame02"));
+		}else{
+			disableDelegates();
+			
+			StartCoroutine(mTuto._Update("carretaGame02"));
+		}
+
+    }
+   
+	public virtual void Main (){
+	}
+
+}

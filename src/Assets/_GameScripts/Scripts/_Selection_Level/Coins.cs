@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Coins : MonoBehaviour{
+	
+	public virtual void Main (){
+	}
+
+}

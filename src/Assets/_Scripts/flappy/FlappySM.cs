@@ -1,0 +1,7 @@
+using System ;
+using UnityEngine ;
+using Boo.Lang ;
+
+[System.Serializable]
+public class FlappySM : CarretaSM {
+}

@@ -1,0 +1,46 @@
+using System;
+
+[Serializable]
+public class leftGUI : UnityEngine.MonoBehaviour
+{
+    private float minAspect;
+
+    public bool leftOrRight;
+
+    public UnityEngine.Camera m2DCam;
+
+    public float _offset;
+
+    public leftGUI()
+    {
+        this._offset = 1;
+    }
+
+    public virtual void Start()
+    {
+        float screenHeight = UnityEngine.Screen.height;
+        float screenWidth = UnityEngine.Screen.width;
+        float aspect = screenWidth / screenHeight;
+        int direction = -1;
+        if (this.leftOrRight)
+        {
+            direction = 1;
+        }
+        float edgeX = (aspect * this.m2DCam.orthographicSize) * direction;
+        UnityEngine.Vector3 vector = this.transform.localPosition;
+        vector.x = edgeX;
+        this.transform.localPosition = vector;
+        this.minAspect = 1.3333334f;
+        if (!(aspect <= this.minAspect + 0.01f))
+        {
+            float offsetX = this.transform.localPosition.x * this._offset;
+            UnityEngine.Vector3 vector2 = this.transform.localPosition;
+            vector2.x = offsetX;
+            this.transform.localPosition = vector2;
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}
