@@ -100,18 +100,18 @@ public class ClickPantation : UnityEngine.MonoBehaviour
         this.mCam = ((UnityEngine.Camera)(((UnityEngine.Component)(this.transform.GetChild(0))).GetComponent(typeof(UnityEngine.Camera))));
         this.inPlantMode = false;
         this.moveCam.shouldMove = true;
-        this.closeButton.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.closeButton.clickDelegate, new CompilerGenerated.ajx(this.closeButton_click))));
-        this.kind01Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind01Button.clickDelegate, new CompilerGenerated.ajx(this.kind01Button_click))));
-        this.kind02Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind02Button.clickDelegate, new CompilerGenerated.ajx(this.kind02Button_click))));
-        this.kind03Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind03Button.clickDelegate, new CompilerGenerated.ajx(this.kind03Button_click))));
-        this.kind04Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind04Button.clickDelegate, new CompilerGenerated.ajx(this.kind04Button_click))));
-        this.kind05Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind05Button.clickDelegate, new CompilerGenerated.ajx(this.kind05Button_click))));
-        this.kind06Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind06Button.clickDelegate, new CompilerGenerated.ajx(this.kind06Button_click))));
-        this.kind07Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind07Button.clickDelegate, new CompilerGenerated.ajx(this.kind07Button_click))));
-        this.kind08Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind08Button.clickDelegate, new CompilerGenerated.ajx(this.kind08Button_click))));
-        this.kind09Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind09Button.clickDelegate, new CompilerGenerated.ajx(this.kind09Button_click))));
-        this.kind10Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind10Button.clickDelegate, new CompilerGenerated.ajx(this.kind10Button_click))));
-        this.kind11Button.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.kind11Button.clickDelegate, new CompilerGenerated.ajx(this.kind11Button_click))));
+        this.closeButton.clickDelegate = ((System.Action)(System.Delegate.Combine(this.closeButton.clickDelegate, new System.Action(this.closeButton_click))));
+        this.kind01Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind01Button.clickDelegate, new System.Action(this.kind01Button_click))));
+        this.kind02Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind02Button.clickDelegate, new System.Action(this.kind02Button_click))));
+        this.kind03Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind03Button.clickDelegate, new System.Action(this.kind03Button_click))));
+        this.kind04Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind04Button.clickDelegate, new System.Action(this.kind04Button_click))));
+        this.kind05Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind05Button.clickDelegate, new System.Action(this.kind05Button_click))));
+        this.kind06Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind06Button.clickDelegate, new System.Action(this.kind06Button_click))));
+        this.kind07Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind07Button.clickDelegate, new System.Action(this.kind07Button_click))));
+        this.kind08Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind08Button.clickDelegate, new System.Action(this.kind08Button_click))));
+        this.kind09Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind09Button.clickDelegate, new System.Action(this.kind09Button_click))));
+        this.kind10Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind10Button.clickDelegate, new System.Action(this.kind10Button_click))));
+        this.kind11Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind11Button.clickDelegate, new System.Action(this.kind11Button_click))));
         this.mPlant = null;
         this.gClickSound = ((UnityEngine.AudioSource)(UnityEngine.GameObject.FindGameObjectWithTag("g_click").GetComponent(typeof(UnityEngine.AudioSource))));
     }
@@ -262,7 +262,7 @@ public class ClickPantation : UnityEngine.MonoBehaviour
                 else
                 {
                     this.StartCoroutine_Auto(this.touchAnimated(((Building)(this.mPlant))));
-                    this.hardMoneyButton.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.Combine(this.hardMoneyButton.clickDelegate, new CompilerGenerated.ajx(this.hardMoneyButton_click))));
+                    this.hardMoneyButton.clickDelegate = ((System.Action)(System.Delegate.Combine(this.hardMoneyButton.clickDelegate, new System.Action(this.hardMoneyButton_click))));
                     this.gProgress.currentPopUpLevel = 2;
                     this.mObject.inInfoMode = true;
                     this.gProgress.lastBuildingInConstruct = ((UnityEngine.Component)(this.mPlant)).gameObject;
@@ -350,7 +350,7 @@ public class ClickPantation : UnityEngine.MonoBehaviour
     
     public virtual void removeDelegates()
     {
-        this.hardMoneyButton.clickDelegate = ((CompilerGenerated.ajx)(System.Delegate.RemoveAll(this.hardMoneyButton.clickDelegate, new CompilerGenerated.ajx(this.hardMoneyButton_click))));
+        this.hardMoneyButton.clickDelegate = ((System.Action)(System.Delegate.RemoveAll(this.hardMoneyButton.clickDelegate, new System.Action(this.hardMoneyButton_click))));
     }
     
     public virtual void kind01Button_click()

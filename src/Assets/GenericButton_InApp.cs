@@ -64,7 +64,7 @@ public class GenericButton_InApp : GenericButton
 			gProgress.mButtons_inapp[idx]=this;
 	}
 	
-	public override IEnumerator mStart(List<IAPProduct> mProductList)
+	public virtual IEnumerator mStart(List<IAPProduct> mProductList)
 	{
 		while(ElverixIAPMAnager.isInit != 2)
 		{
@@ -115,7 +115,7 @@ public class GenericButton_InApp : GenericButton
 			titleText.text = titleText.text.Substring(0, index);
 	}
 	
-	public override IEnumerator waitAndTranslate()
+	public virtual IEnumerator waitAndTranslate()
 	{
 		yield return new WaitForSeconds(0.1f);
 		titleText.text = GameGlobal.GetInstance().mTranslate.translate(mPrefabName);
@@ -127,7 +127,7 @@ public class GenericButton_InApp : GenericButton
 		ElverixIAPMAnager.PurchaseConsumible(tierAndroid);
 	}
 	
-	public override IEnumerator showDialog(int kind)
+	public virtual IEnumerator showDialog(int kind)
 	{
 		if(gProgress.currentPopUpLevel>=3)
 			yield break;

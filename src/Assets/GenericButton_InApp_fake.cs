@@ -33,7 +33,7 @@ public class GenericButton_InApp_fake : GenericButton
 		mStart();
 	}
 	
-	public override void mStart()
+	public virtual void mStart()
 	{
 		titleText.text = fakeTitlte;
 		transform.GetComponent<Collider>().enabled = false;
@@ -49,7 +49,7 @@ public class GenericButton_InApp_fake : GenericButton
 		realPriceText.text = "ES GRATIS!!";
 	}
 	
-	public override IEnumerator waitAndTranslate()
+	public virtual IEnumerator waitAndTranslate()
 	{
 		yield return new WaitForSeconds(0.1f);
 	}
@@ -63,7 +63,7 @@ public class GenericButton_InApp_fake : GenericButton
 			gProgress.soft_money += fakeAmount;
 	}
 	
-	public override void showDialog(int kind)
+	public virtual void showDialog(int kind)
 	{
 	}
 }

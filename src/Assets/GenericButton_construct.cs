@@ -8,7 +8,7 @@ public class GenericButton_construct : GenericButton
 	private int lastPopUpLevel;
 	[HideInInspector]
 	public int basePopUpLevel=1;
-	public override IEnumerator normalPopUpLevel()
+	public virtual IEnumerator normalPopUpLevel()
 	{
 		yield return new WaitForSeconds(0.7f);
 		if(gProgress.currentPopUpLevel == 1001)

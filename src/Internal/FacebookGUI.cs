@@ -30,16 +30,16 @@ public class FacebookGUI : MonoBehaviour
 
     public virtual void initButtons()
     {
-        backButton.clickDelegate = (GenericButton.ClickDelegate)Delegate.Combine(backButton.clickDelegate, new GenericButton.ClickDelegate(backButton_click));
-        mCityButton.clickDelegate = (GenericButton.ClickDelegate)Delegate.Combine(mCityButton.clickDelegate, new GenericButton.ClickDelegate(backButton_click));
-        featuredButton.clickDelegate = (GenericButton.ClickDelegate)Delegate.Combine(featuredButton.clickDelegate, new GenericButton.ClickDelegate(featuredButton_click));
+        backButton.clickDelegate = (System.Action)Delegate.Combine(backButton.clickDelegate, new System.Action(backButton_click));
+        mCityButton.clickDelegate = (System.Action)Delegate.Combine(mCityButton.clickDelegate, new System.Action(backButton_click));
+        featuredButton.clickDelegate = (System.Action)Delegate.Combine(featuredButton.clickDelegate, new System.Action(featuredButton_click));
     }
 
     public virtual void disableButtons()
     {
-        backButton.clickDelegate = (GenericButton.ClickDelegate)Delegate.RemoveAll(backButton.clickDelegate, new GenericButton.ClickDelegate(backButton_click));
-        mCityButton.clickDelegate = (GenericButton.ClickDelegate)Delegate.RemoveAll(mCityButton.clickDelegate, new GenericButton.ClickDelegate(backButton_click));
-        featuredButton.clickDelegate = (GenericButton.ClickDelegate)Delegate.RemoveAll(featuredButton.clickDelegate, new GenericButton.ClickDelegate(featuredButton_click));
+        backButton.clickDelegate = (System.Action)Delegate.RemoveAll(backButton.clickDelegate, new System.Action(backButton_click));
+        mCityButton.clickDelegate = (System.Action)Delegate.RemoveAll(mCityButton.clickDelegate, new System.Action(backButton_click));
+        featuredButton.clickDelegate = (System.Action)Delegate.RemoveAll(featuredButton.clickDelegate, new System.Action(featuredButton_click));
     }
 
     public virtual IEnumerator _backButton_click()

@@ -70,7 +70,7 @@ public class GenericButton_mill : GenericButton
         
     }
 
-    public override IEnumerator updateGUIState()
+    public virtual IEnumerator updateGUIState()
     {
         while (true)
         {
@@ -80,7 +80,7 @@ public class GenericButton_mill : GenericButton
         }
     }
 
-    public override void updateGUINow()
+    public virtual void updateGUINow()
     {
         if (mSuperMission == null) return;
 

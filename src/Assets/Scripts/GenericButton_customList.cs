@@ -104,13 +104,13 @@ public class GenericButton_customList : GenericButton {
 			uaa.DisableChild(gameObject);
 		if(!childButton.active)StartCoroutine(_enableChild());
 	}
-	public override void DisableChild(GameObject button){
+	public virtual void DisableChild(GameObject button){
 		if(button == null)return;
 		if(button == gameObject)return;
 		StartCoroutine(_disableChild());
 	}
 	
-	public override IEnumerator _disableChild(){
+	public virtual IEnumerator _disableChild(){
 
 		yield return null;
 		Vector3 childLocalScale = childButton.gameObject.transform.localScale;
@@ -121,7 +121,7 @@ public class GenericButton_customList : GenericButton {
 		yield return null;		
 	}
 	
-	public override IEnumerator _enableChild(){
+	public virtual IEnumerator _enableChild(){
 		childButton.active = true;
 		while(childButton.localScale.y < childScale){
 			Vector3 growingScale = childButton.localScale;

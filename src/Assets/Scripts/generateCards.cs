@@ -266,7 +266,7 @@ public class generateCards : MonoBehaviour
 
 	public static void RandomizeBuiltinArray(object[] arr)
 	{
-		for (int i = ((Array)arr).Length - 1; i > 0; i--)
+		for (int i = ((System.Array)arr).Length - 1; i > 0; i--)
 		{
 			int swapIndex = UnityEngine.Random.Range(0, i);
 			object obj = arr[i];

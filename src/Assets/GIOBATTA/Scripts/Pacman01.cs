@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum InhState { Free = 0, Watch, Waiting, AskPermision, Stop };
+public enum InhState { Free = 0, Watch, Waiting, AskPermision, Stop, goToBuild, goToPlant, Construct, Seeding };
 
 [System.Serializable]
 

@@ -60,23 +60,23 @@ public class GUIMole : MonoBehaviour
 		mSceneManager = (moleManager)GameObject.FindGameObjectWithTag("SM").GetComponent(typeof(moleManager));
 		Update();
 		gProgress = GameGlobal.GetInstance().gameProgress;
-		pauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(pauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(pauseButton_click));
-		resumePauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(resumePauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(resumePauseButton_click));
-		resartPauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(resartPauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(resartPauseButton_click));
-		homePauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(homePauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(homePauseButton_click));
-		continueRewardButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(continueRewardButton.clickDelegate, (Delegate)new GenericButtonEventHandler(continueRewardButton_click));
-		homeButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.Combine(homeButton.clickDelegate, (Delegate)new GenericButtonEventHandler(homeButton_click));
+		pauseButton.clickDelegate = (System.Action)(object)Delegate.Combine(pauseButton.clickDelegate, (Delegate)new System.Action(pauseButton_click));
+		resumePauseButton.clickDelegate = (System.Action)(object)Delegate.Combine(resumePauseButton.clickDelegate, (Delegate)new System.Action(resumePauseButton_click));
+		resartPauseButton.clickDelegate = (System.Action)(object)Delegate.Combine(resartPauseButton.clickDelegate, (Delegate)new System.Action(resartPauseButton_click));
+		homePauseButton.clickDelegate = (System.Action)(object)Delegate.Combine(homePauseButton.clickDelegate, (Delegate)new System.Action(homePauseButton_click));
+		continueRewardButton.clickDelegate = (System.Action)(object)Delegate.Combine(continueRewardButton.clickDelegate, (Delegate)new System.Action(continueRewardButton_click));
+		homeButton.clickDelegate = (System.Action)(object)Delegate.Combine(homeButton.clickDelegate, (Delegate)new System.Action(homeButton_click));
 		gProgress.accumulatedMiniGame = -1;
 	}
 
 	public virtual void disableDelegates()
 	{
-		pauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(pauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(pauseButton_click));
-		resumePauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(resumePauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(resumePauseButton_click));
-		resartPauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(resartPauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(resartPauseButton_click));
-		homePauseButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(homePauseButton.clickDelegate, (Delegate)new GenericButtonEventHandler(homePauseButton_click));
-		continueRewardButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(continueRewardButton.clickDelegate, (Delegate)new GenericButtonEventHandler(continueRewardButton_click));
-		homeButton.clickDelegate = (GenericButtonEventHandler)(object)Delegate.RemoveAll(homeButton.clickDelegate, (Delegate)new GenericButtonEventHandler(homeButton_click));
+		pauseButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(pauseButton.clickDelegate, (Delegate)new System.Action(pauseButton_click));
+		resumePauseButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(resumePauseButton.clickDelegate, (Delegate)new System.Action(resumePauseButton_click));
+		resartPauseButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(resartPauseButton.clickDelegate, (Delegate)new System.Action(resartPauseButton_click));
+		homePauseButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(homePauseButton.clickDelegate, (Delegate)new System.Action(homePauseButton_click));
+		continueRewardButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(continueRewardButton.clickDelegate, (Delegate)new System.Action(continueRewardButton_click));
+		homeButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(homeButton.clickDelegate, (Delegate)new System.Action(homeButton_click));
 	}
 
 	public virtual void Update()

@@ -100,12 +100,12 @@ public class ConstructGUI : MonoBehaviour
 
 	public virtual void initButtons ()
 	{
-		backButton.clickDelegate = ((GenericButton.onClick)System.Delegate.Combine (backButton.clickDelegate, new GenericButton.onClick (backButton_click)));
+		backButton.clickDelegate = ((System.Action)System.Delegate.Combine (backButton.clickDelegate, new System.Action (backButton_click)));
 	}
 
 	public virtual void disableButtons ()
 	{
-		backButton.clickDelegate = ((GenericButton.onClick)System.Delegate.RemoveAll (backButton.clickDelegate, new GenericButton.onClick (backButton_click)));
+		backButton.clickDelegate = ((System.Action)System.Delegate.RemoveAll (backButton.clickDelegate, new System.Action (backButton_click)));
 	}
 
 	public virtual IEnumerator _backButton_click ()

@@ -42,20 +42,20 @@ public class ConstructGUI_sections : MonoBehaviour
 
 	public virtual void initButtons ()
 	{                                                                  
-        section01Button.clickDelegate = ((GenericButton.onClick)System.Delegate.Combine(section01Button.clickDelegate, new GenericButton.onClick(section01Button_click)));
-        section02Button.clickDelegate = ((GenericButton.onClick)System.Delegate.Combine(section02Button.clickDelegate, new GenericButton.onClick(section02Button_click)));
-        section03Button.clickDelegate = ((GenericButton.onClick)System.Delegate.Combine(section03Button.clickDelegate, new GenericButton.onClick(section03Button_click)));
-        section04Button.start_clickDelegate = ((GenericButton.onClick)System.Delegate.Combine(section04Button.start_clickDelegate, new GenericButton.onClick(section04Button_click)));
-        section05Button.clickDelegate = ((GenericButton.onClick)System.Delegate.Combine(section05Button.clickDelegate, new GenericButton.onClick(section05Button_click)));
+        section01Button.clickDelegate = ((System.Action)System.Delegate.Combine(section01Button.clickDelegate, new System.Action(section01Button_click)));
+        section02Button.clickDelegate = ((System.Action)System.Delegate.Combine(section02Button.clickDelegate, new System.Action(section02Button_click)));
+        section03Button.clickDelegate = ((System.Action)System.Delegate.Combine(section03Button.clickDelegate, new System.Action(section03Button_click)));
+        section04Button.start_clickDelegate = ((System.Action)System.Delegate.Combine(section04Button.start_clickDelegate, new System.Action(section04Button_click)));
+        section05Button.clickDelegate = ((System.Action)System.Delegate.Combine(section05Button.clickDelegate, new System.Action(section05Button_click)));
 	}
 
 	public virtual void disableButtons ()
 	{
-        section01Button.clickDelegate = ((GenericButton.onClick)System.Delegate.RemoveAll(section01Button.clickDelegate, new GenericButton.onClick(section01Button_click)));
-        section02Button.clickDelegate = ((GenericButton.onClick)System.Delegate.RemoveAll(section02Button.clickDelegate, new GenericButton.onClick(section02Button_click)));
-        section03Button.clickDelegate = ((GenericButton.onClick)System.Delegate.RemoveAll(section03Button.clickDelegate, new GenericButton.onClick(section03Button_click)));
-        section04Button.start_clickDelegate = ((GenericButton.onClick)System.Delegate.RemoveAll(section04Button.start_clickDelegate, new GenericButton.onClick(section04Button_click)));
-        section05Button.clickDelegate = ((GenericButton.onClick)System.Delegate.RemoveAll(section05Button.clickDelegate, new GenericButton.onClick(section05Button_click)));
+        section01Button.clickDelegate = ((System.Action)System.Delegate.RemoveAll(section01Button.clickDelegate, new System.Action(section01Button_click)));
+        section02Button.clickDelegate = ((System.Action)System.Delegate.RemoveAll(section02Button.clickDelegate, new System.Action(section02Button_click)));
+        section03Button.clickDelegate = ((System.Action)System.Delegate.RemoveAll(section03Button.clickDelegate, new System.Action(section03Button_click)));
+        section04Button.start_clickDelegate = ((System.Action)System.Delegate.RemoveAll(section04Button.start_clickDelegate, new System.Action(section04Button_click)));
+        section05Button.clickDelegate = ((System.Action)System.Delegate.RemoveAll(section05Button.clickDelegate, new System.Action(section05Button_click)));
     }
 
 	public virtual void section01Button_click ()

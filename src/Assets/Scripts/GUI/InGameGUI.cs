@@ -89,26 +89,26 @@ public class InGameGUI : MonoBehaviour
 
 	public virtual void initButtons()
 	{
-		constructButton.clickDelegate = (GenericButton.OnClick)Delegate.Combine(constructButton.clickDelegate, new GenericButton.OnClick(constructButton_click));
-		constructEditButton.clickDelegate = (GenericButton.OnClick)Delegate.Combine(constructEditButton.clickDelegate, new GenericButton.OnClick(constructEditButton_click));
-		questButton.clickDelegate = (GenericButton.OnClick)Delegate.Combine(questButton.clickDelegate, new GenericButton.OnClick(questButton_click));
-		okEditButton.clickDelegate = (GenericButton.OnClick)Delegate.Combine(okEditButton.clickDelegate, new GenericButton.OnClick(okEditButton_click));
-		cancelEditButton.clickDelegate = (GenericButton.OnClick)Delegate.Combine(cancelEditButton.clickDelegate, new GenericButton.OnClick(cancelEditButton_click));
-		rotateButton.clickDelegate = (GenericButton.OnClick)Delegate.Combine(rotateButton.clickDelegate, new GenericButton.OnClick(rotateButton_click));
-		pauseButton.clickDelegate = (GenericButton.OnClick)Delegate.Combine(pauseButton.clickDelegate, new GenericButton.OnClick(pauseButton_click));
-		closeLevelButton.clickDelegate = (GenericButton.OnClick)Delegate.Combine(closeLevelButton.clickDelegate, new GenericButton.OnClick(closeLevelButton_click));
+		constructButton.clickDelegate = (System.Action)Delegate.Combine(constructButton.clickDelegate, new System.Action(constructButton_click));
+		constructEditButton.clickDelegate = (System.Action)Delegate.Combine(constructEditButton.clickDelegate, new System.Action(constructEditButton_click));
+		questButton.clickDelegate = (System.Action)Delegate.Combine(questButton.clickDelegate, new System.Action(questButton_click));
+		okEditButton.clickDelegate = (System.Action)Delegate.Combine(okEditButton.clickDelegate, new System.Action(okEditButton_click));
+		cancelEditButton.clickDelegate = (System.Action)Delegate.Combine(cancelEditButton.clickDelegate, new System.Action(cancelEditButton_click));
+		rotateButton.clickDelegate = (System.Action)Delegate.Combine(rotateButton.clickDelegate, new System.Action(rotateButton_click));
+		pauseButton.clickDelegate = (System.Action)Delegate.Combine(pauseButton.clickDelegate, new System.Action(pauseButton_click));
+		closeLevelButton.clickDelegate = (System.Action)Delegate.Combine(closeLevelButton.clickDelegate, new System.Action(closeLevelButton_click));
 	}
 
 	public virtual void disableButtons()
 	{
-		constructButton.clickDelegate = (GenericButton.OnClick)Delegate.RemoveAll(constructButton.clickDelegate, new GenericButton.OnClick(constructButton_click));
-		constructEditButton.clickDelegate = (GenericButton.OnClick)Delegate.RemoveAll(constructEditButton.clickDelegate, new GenericButton.OnClick(constructEditButton_click));
-		questButton.clickDelegate = (GenericButton.OnClick)Delegate.RemoveAll(questButton.clickDelegate, new GenericButton.OnClick(questButton_click));
-		pauseButton.clickDelegate = (GenericButton.OnClick)Delegate.RemoveAll(pauseButton.clickDelegate, new GenericButton.OnClick(pauseButton_click));
-		closeLevelButton.clickDelegate = (GenericButton.OnClick)Delegate.RemoveAll(closeLevelButton.clickDelegate, new GenericButton.OnClick(closeLevelButton_click));
-		okEditButton.clickDelegate = (GenericButton.OnClick)Delegate.RemoveAll(okEditButton.clickDelegate, new GenericButton.OnClick(okEditButton_click));
-		cancelEditButton.clickDelegate = (GenericButton.OnClick)Delegate.RemoveAll(cancelEditButton.clickDelegate, new GenericButton.OnClick(cancelEditButton_click));
-		rotateButton.clickDelegate = (GenericButton.OnClick)Delegate.RemoveAll(rotateButton.clickDelegate, new GenericButton.OnClick(rotateButton_click));
+		constructButton.clickDelegate = (System.Action)Delegate.RemoveAll(constructButton.clickDelegate, new System.Action(constructButton_click));
+		constructEditButton.clickDelegate = (System.Action)Delegate.RemoveAll(constructEditButton.clickDelegate, new System.Action(constructEditButton_click));
+		questButton.clickDelegate = (System.Action)Delegate.RemoveAll(questButton.clickDelegate, new System.Action(questButton_click));
+		pauseButton.clickDelegate = (System.Action)Delegate.RemoveAll(pauseButton.clickDelegate, new System.Action(pauseButton_click));
+		closeLevelButton.clickDelegate = (System.Action)Delegate.RemoveAll(closeLevelButton.clickDelegate, new System.Action(closeLevelButton_click));
+		okEditButton.clickDelegate = (System.Action)Delegate.RemoveAll(okEditButton.clickDelegate, new System.Action(okEditButton_click));
+		cancelEditButton.clickDelegate = (System.Action)Delegate.RemoveAll(cancelEditButton.clickDelegate, new System.Action(cancelEditButton_click));
+		rotateButton.clickDelegate = (System.Action)Delegate.RemoveAll(rotateButton.clickDelegate, new System.Action(rotateButton_click));
 	}
 
 	public virtual IEnumerator updateTexts()

@@ -85,12 +85,12 @@ public class QuestListGUI : MonoBehaviour
 
 	public virtual void initButtons()
 	{
-		backButton.clickDelegate = (ClickDelegate)Delegate.Combine(backButton.clickDelegate, new ClickDelegate(backButton_click));
+		backButton.clickDelegate = (System.Action)Delegate.Combine(backButton.clickDelegate, new System.Action(backButton_click));
 	}
 
 	public virtual void disableButtons()
 	{
-		backButton.clickDelegate = (ClickDelegate)Delegate.RemoveAll(backButton.clickDelegate, new ClickDelegate(backButton_click));
+		backButton.clickDelegate = (System.Action)Delegate.RemoveAll(backButton.clickDelegate, new System.Action(backButton_click));
 	}
 
 	public virtual IEnumerator _backButton_click()

@@ -67,7 +67,7 @@ public class showMissionInfo : MonoBehaviour
 			StartCoroutine(UpdateTime(mMission));
 			_mMission = mMission;
 			((Component)hardMButton).gameObject.active = true;
-			hardMButton.clickDelegate = (ClickDelegate)Delegate.Combine(hardMButton.clickDelegate, new ClickDelegate(hardMButton_click));
+			hardMButton.clickDelegate = (System.Action)Delegate.Combine(hardMButton.clickDelegate, new System.Action(hardMButton_click));
 		}
 		if (SimpleMissionKind.putBuilding == mMission.mKind)
 		{

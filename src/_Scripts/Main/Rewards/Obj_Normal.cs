@@ -34,7 +34,7 @@ public override IEnumerator Start () {
 		gClickSound = (AudioSource)GameObject.FindGameObjectWithTag("xp_sound").GetComponent(typeof(AudioSource));
 	}
 	
-    public override IEnumerator SetUpImage() {
+    public virtual IEnumerator SetUpImage() {
         while(LevelSerializer.IsDeserializing)
             yield return null;
 		

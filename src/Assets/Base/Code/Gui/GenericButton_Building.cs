@@ -83,7 +83,7 @@ public class GenericButton_Building : GenericButton
 		Start();
 	}
 
-	public override IEnumerator setUpDelegate()
+	public virtual IEnumerator setUpDelegate()
 	{
 		while (LevelSerializer.IsDeserializing)
 		{
@@ -93,12 +93,12 @@ public class GenericButton_Building : GenericButton
 		sceneManager.levelUpDelegate += levelUpRecive;
 	}
 
-	public override void levelUpRecive()
+	public virtual void levelUpRecive()
 	{
 		mStart();
 	}
 
-	public override void mStart()
+	public virtual void mStart()
 	{
 		if (mPrefabName.Length == 0)
 		{
@@ -218,7 +218,7 @@ public class GenericButton_Building : GenericButton
 		}
 	}
 
-	public override IEnumerator waitAndTranslate()
+	public virtual IEnumerator waitAndTranslate()
 	{
 		yield return new UnityEngine.WaitForSeconds(0.1f);
 		titleText.text = GameGlobal.GetInstance().mTranslate.translate(mPrefabName);
@@ -234,7 +234,7 @@ public class GenericButton_Building : GenericButton
 		}
 	}
 
-	public override IEnumerator showDialog(int kind)
+	public virtual IEnumerator showDialog(int kind)
 	{
 		if (gProgress.currentPopUpLevel >= 3)
 		{
@@ -259,7 +259,7 @@ public class GenericButton_Building : GenericButton
 		((ConstructGUI)UnityEngine.GameObject.FindGameObjectWithTag("guiConstruct").GetComponent(typeof(ConstructGUI))).mDialog.active = false;
 	}
 
-	public override IEnumerator putBuild(string prefabName)
+	public virtual IEnumerator putBuild(string prefabName)
 	{
 		bool dsu = true;
 		gProgress = GameGlobal.GetInstance().gameProgress;

@@ -52,23 +52,23 @@ public class GUIFlappy : MonoBehaviour
       lastStartsCount = 0;
       Update();
       gProgress = GameGlobal.GetInstance().gameProgress;
-      pauseButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.Combine(pauseButton.clickDelegate, new GenericButton.onClickDelegate(this.pauseButton_click));
-      resumePauseButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.Combine(resumePauseButton.clickDelegate, new GenericButton.onClickDelegate(this.resumePauseButton_click));
-      resartPauseButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.Combine(resartPauseButton.clickDelegate, new GenericButton.onClickDelegate(this.resartPauseButton_click));
-      homePauseButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.Combine(homePauseButton.clickDelegate, new GenericButton.onClickDelegate(this.homePauseButton_click));
-      continueRewardButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.Combine(continueRewardButton.clickDelegate, new GenericButton.onClickDelegate(this.continueRewardButton_click));
-      homeButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.Combine(homeButton.clickDelegate, new GenericButton.onClickDelegate(this.homeButton_click));
+      pauseButton.clickDelegate = (System.Action) System.Delegate.Combine(pauseButton.clickDelegate, new System.Action(this.pauseButton_click));
+      resumePauseButton.clickDelegate = (System.Action) System.Delegate.Combine(resumePauseButton.clickDelegate, new System.Action(this.resumePauseButton_click));
+      resartPauseButton.clickDelegate = (System.Action) System.Delegate.Combine(resartPauseButton.clickDelegate, new System.Action(this.resartPauseButton_click));
+      homePauseButton.clickDelegate = (System.Action) System.Delegate.Combine(homePauseButton.clickDelegate, new System.Action(this.homePauseButton_click));
+      continueRewardButton.clickDelegate = (System.Action) System.Delegate.Combine(continueRewardButton.clickDelegate, new System.Action(this.continueRewardButton_click));
+      homeButton.clickDelegate = (System.Action) System.Delegate.Combine(homeButton.clickDelegate, new System.Action(this.homeButton_click));
       gProgress.accumulatedMiniGame = -1;
    }
    
    public virtual void  disableDelegates()
    {
-      pauseButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.RemoveAll(pauseButton.clickDelegate, new GenericButton.onClickDelegate(this.pauseButton_click));
-      resumePauseButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.RemoveAll(resumePauseButton.clickDelegate, new GenericButton.onClickDelegate(this.resumePauseButton_click));
-      resartPauseButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.RemoveAll(resartPauseButton.clickDelegate, new GenericButton.onClickDelegate(this.resartPauseButton_click));
-      homePauseButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.RemoveAll(homePauseButton.clickDelegate, new GenericButton.onClickDelegate(this.homePauseButton_click));
-      continueRewardButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.RemoveAll(continueRewardButton.clickDelegate, new GenericButton.onClickDelegate(this.continueRewardButton_click));
-      homeButton.clickDelegate = (GenericButton.onClickDelegate) System.Delegate.RemoveAll(homeButton.clickDelegate, new GenericButton.onClickDelegate(this.homeButton_click));
+      pauseButton.clickDelegate = (System.Action) System.Delegate.RemoveAll(pauseButton.clickDelegate, new System.Action(this.pauseButton_click));
+      resumePauseButton.clickDelegate = (System.Action) System.Delegate.RemoveAll(resumePauseButton.clickDelegate, new System.Action(this.resumePauseButton_click));
+      resartPauseButton.clickDelegate = (System.Action) System.Delegate.RemoveAll(resartPauseButton.clickDelegate, new System.Action(this.resartPauseButton_click));
+      homePauseButton.clickDelegate = (System.Action) System.Delegate.RemoveAll(homePauseButton.clickDelegate, new System.Action(this.homePauseButton_click));
+      continueRewardButton.clickDelegate = (System.Action) System.Delegate.RemoveAll(continueRewardButton.clickDelegate, new System.Action(this.continueRewardButton_click));
+      homeButton.clickDelegate = (System.Action) System.Delegate.RemoveAll(homeButton.clickDelegate, new System.Action(this.homeButton_click));
    }
    
    public virtual void  Update()

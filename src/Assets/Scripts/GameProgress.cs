@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 
 [System.Serializable]
-public class GameProgress_backup04_08 : MonoBehaviour
+public class GameProgress : MonoBehaviour
 {
 
     //---------------------------------------------------------------------------------------------
@@ -13,7 +13,7 @@ public class GameProgress_backup04_08 : MonoBehaviour
 	public int soft_money_init;
     public int hard_money;
     public int soft_money;
-    public int experience;
+    public float experience;
     public int doubleExperience;
     public int acumulatedPlantsExp;
     public int acumulatedPlantsSoft;
@@ -26,7 +26,7 @@ public class GameProgress_backup04_08 : MonoBehaviour
     public int accumulatedMiniGame;
     public int accumulatedLevelMiniGame;
     public String lastTime;
-    public double acumulatedSeconds;
+    public float acumulatedSeconds;
     public String mForcedLanguage;
     public int totalInhabitants;
     public int freeInhabitants;
@@ -67,6 +67,7 @@ public class GameProgress_backup04_08 : MonoBehaviour
     //---------------------------------------------------------------------------------------------
     private bool isSaving;
     public bool isReady;
+    public bool serverLoading;
     public bool timeIsReady;
     public int[] hardMoneReward;
     public int[] softMoneReward;
@@ -78,7 +79,7 @@ public class GameProgress_backup04_08 : MonoBehaviour
     [HideInInspector]
     public bool canGallatecHM;
 
-    public GameProgress_backup04_08()
+    public GameProgress()
     {
 		miniGameFromMainGUI = true;
 		hard_money_init = 10;
@@ -336,7 +337,7 @@ public class GameProgress_backup04_08 : MonoBehaviour
 			System.DateTime lastTime_recovered = System.DateTime.ParseExact( lastTime, "R", null );
 			System.DateTime nowTime = System.DateTime.Now;
             System.TimeSpan finalTime = nowTime.Subtract(lastTime_recovered);
-			acumulatedSeconds = finalTime.TotalSeconds;
+			acumulatedSeconds = (float)finalTime.TotalSeconds;
 			Debug.Log("Total Acumulated seconds "  + acumulatedSeconds);
             
             timeIsReady = true;
@@ -453,7 +454,7 @@ public class GameProgress_backup04_08 : MonoBehaviour
 	
 	public virtual int getLevel()
 	{
-		level =  levelWithExp(experience);
+		level =  levelWithExp((int)experience);
 		return level;
 	}
     

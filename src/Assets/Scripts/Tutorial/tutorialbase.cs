@@ -1,0 +1,100 @@
+// tutorialbase: base of the tutorial steps tutorial01..07 (popup dialog, waits for button clicks and buildings).
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class tutorialbase : MonoBehaviour
+{
+	public Camera mCam;
+	public GameObject popUp;
+	public TextMesh popUpText;
+	public string[] dialog;
+	public ConstructGUI_sections constructGUI;
+
+	protected GameProgress gProgress;
+	protected int mNumDialog;
+	protected bool waitClick;
+
+	public virtual void Start()
+	{
+		gProgress = GameGlobal.GetInstance().gameProgress;
+	}
+
+	public virtual IEnumerator initTutorial()
+	{
+		yield break;
+	}
+
+	// One page of dialog per tap; a tap counts once the page has been shown for more than 1 s (as MissionManager.processDialog).
+	public virtual IEnumerator processDialog(TextMesh mPopUpTextMesh)
+	{
+		float mTapTime = 0f;
+		while (mNumDialog < dialog.Length)
+		{
+			mPopUpTextMesh.text = GameGlobal.GetInstance().mTranslate.translate(dialog[mNumDialog]);
+			mTapTime = 0f;
+			while (!Input.anyKeyDown || mTapTime <= 1f)
+			{
+				mTapTime += Time.deltaTime;
+				yield return null;
+			}
+			mNumDialog++;
+			mPopUpTextMesh.text = string.Empty;
+			yield return new WaitForSeconds(0.1f);
+		}
+	}
+
+	// mPopUpLevel: the popup level of the GUI the button is on (1 game GUI, 2 construct GUI, 3 placing); the step's click handler sets waitClick.
+	public virtual IEnumerator waitForButton(GenericButton mButton, int mPopUpLevel)
+	{
+		waitClick = false;
+		gProgress.currentPopUpLevel = mPopUpLevel;
+		while (!waitClick)
+			yield return null;
+	}
+
+	// Waits until the building is Ready, then until the player taps it (the step hooks the building's clickDelegate).
+	public virtual IEnumerator waitForBuild(Building mBuilding)
+	{
+		while (mBuilding.state != BuildingState.Ready)
+			yield return null;
+		waitClick = false;
+		gProgress.currentPopUpLevel = mBuilding.popUpLevel;
+		while (!waitClick)
+			yield return null;
+	}
+
+	public virtual IEnumerator focusCamOnPosition()
+	{
+		yield break;
+	}
+
+	public virtual void constructButton_click()
+	{
+	}
+
+	public virtual void gallatecHouseButton_click()
+	{
+	}
+
+	public virtual void okButton_click()
+	{
+	}
+
+	public virtual void cancelButton_click()
+	{
+	}
+
+	public virtual void calimeroHouse_click()
+	{
+	}
+
+	public virtual void minecartButton_click()
+	{
+	}
+
+	public virtual IEnumerator _minecartButton_click()
+	{
+		yield break;
+	}
+}

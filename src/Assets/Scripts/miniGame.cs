@@ -1,0 +1,2 @@
+// The minigames whose tracks RandomLevel builds.
+public enum miniGame { MineCart, Flappy }

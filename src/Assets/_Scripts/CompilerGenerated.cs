@@ -1,0 +1,5 @@
+// The callable type the UnityScript compiler generated for delegates without arguments.
+namespace CompilerGenerated
+{
+	public delegate void ajx();
+}

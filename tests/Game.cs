@@ -1,0 +1,27 @@
+// Test helper: a fresh player for each test, with its own data folder, and the game's statics cleared.
+using System;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Game : IDisposable
+{
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "calimero-tests", Guid.NewGuid().ToString("N"));
+
+	protected Game() { Restart(); }
+
+	/// <summary>A new run of the player on the same data folder, as when the game is started again.</summary>
+	protected void Restart()
+	{
+		Host.Reset(dataPath);
+		GameGlobal.Instance = null;
+		Scenes.Register();
+	}
+
+	public void Dispose()
+	{
+		Host.Reset(dataPath);
+		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+	}
+}
