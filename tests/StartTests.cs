@@ -15,6 +15,7 @@ public class StartTests : Game
 		Assert.Equal("_DownloadOBB", Application.loadedLevelName);
 		Assert.Equal("background", GUI.drawn.Single().Value.name);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "000splash", 2));
+		Host.Frame();
 		Assert.Equal("Init", GameGlobal.GetInstance().mTranslate.translate("Init"));
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "00Main_Calimero", 5));
 		Assert.True(Host.RunUntil(() => !Fade().isBlack && GameGlobal.GetInstance().mMusic.running, 5));
@@ -160,7 +161,7 @@ public class StartTests : Game
 		Host.Frame();
 		Assert.True(music.baseA.isPlaying || music.baseB.isPlaying);
 		Host.Run(8);
-		Assert.True(new[] { music.baseA, music.baseB, music.base01, music.base02 }.Any(s => s.isPlaying));
+		Assert.Contains(new[] { music.baseA, music.baseB, music.base01, music.base02 }, s => s.isPlaying);
 
 		music.StartCoroutine(music.Stop());
 		Assert.False(music.running);
