@@ -2,7 +2,7 @@
 // objects its scripts need, with the fields the scene would set; nothing here is game logic.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	/// <summary>Registers the levels (in build order) and the Resources prefabs.</summary>
 	public static void Register()
