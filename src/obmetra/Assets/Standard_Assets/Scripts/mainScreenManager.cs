@@ -339,7 +339,7 @@ public class mainScreenManager : MonoBehaviour {
 			dialogResponse = (DialogResponse)mDialog.GetComponent(typeof(DialogResponse));
 			
 			dialogResponse.response = -1;
-			dialogResponse.initButtons();
+			dialogResponse.disableButtons(); dialogResponse.initButtons();
 			
 			dialogResponse.mText.text = "Facebook_text_connect";
 			dialogResponse.mText.text = GameGlobal.GetInstance().mTranslate.translate(dialogResponse.mText.text);
@@ -357,7 +357,7 @@ public class mainScreenManager : MonoBehaviour {
 			
 			if(dialogResponse.response == 1){
 				
-				string[] permissions = new string[]{"email", "user_friends "};
+				string[] permissions = new string[]{"email", "user_friends"};
 				FacebookCombo.loginWithReadPermissions(permissions);
 				
 				

@@ -1,0 +1,199 @@
+// The main menu (play, minigames, options, reset, help and Facebook gates) and the outside services
+// (in-app store, friends' cities, the expansion-file download).
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : Game
+{
+	mainScreenManager menu;
+	Camera cam;
+	GameProgress progress;
+
+	public MenuTests()
+	{
+		FacebookCombo.FakeReset();
+		ElverixIAPMAnager.FakeReset();
+	}
+
+	void OpenMenu()
+	{
+		Host.LoadLevel("00Main_Calimero");
+		Host.Run(1.2f);
+		menu = (mainScreenManager)Object.FindObjectOfType(typeof(mainScreenManager));
+		cam = GameObject.Find("menuCamera").GetComponent<Camera>();
+		progress = GameGlobal.GetInstance().gameProgress;
+	}
+
+	void Click(GenericButton b) { Host.ClickOn(b.gameObject, cam); Host.Run(0.1f); }
+
+	void Hold(GenericButton b, float seconds) { Host.PressOn(b.gameObject, cam); Host.Run(seconds); Host.Release(); Host.Frame(); }
+
+	bool Loaded(string level) { return Host.RunUntil(() => Application.loadedLevelName == level, 5); }
+
+	[Fact]
+	public void PlayWithNoSaveStartsTheVillageAfterTheFade()
+	{
+		OpenMenu();
+		progress.miniGameFromMainGUI = true;
+		Click(menu.playButton);
+		Assert.False(menu.playButton.collider.enabled);
+		TransNegro fade = GameObject.FindGameObjectWithTag("transNegro").GetComponent<TransNegro>();
+		Assert.True(Host.RunUntil(() => fade.isBlack, 3));
+		Assert.True(Loaded("test_cam04"));
+		Assert.True(progress.loadingCam.enabled);
+		Assert.Equal(1, progress.currentPopUpLevel);
+		Assert.False(progress.miniGameFromMainGUI);
+		Assert.Contains(Host.errors, e => e.Contains("test_cam04"));
+	}
+
+	[Fact]
+	public void PlayWithASaveRestoresTheSavedVillage()
+	{
+		Host.Level("test_cam04", () => Scenes.Add<StoreInformation>(Scenes.Obj("house")));
+		Host.LoadLevel("test_cam04");
+		GameObject.Find("house").transform.position = new Vector3(5, 0, 2);
+		PlayerPrefs.SetString("SavedGame", LevelSerializer.SerializeLevel());
+		OpenMenu();
+		Click(menu.playButton);
+		Assert.True(Loaded("test_cam04"));
+		Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing, 2));
+		Assert.Equal(new Vector3(5, 0, 2), GameObject.Find("house").transform.position);
+		Assert.Equal(1, progress.currentPopUpLevel);
+	}
+
+	[Fact]
+	public void MinigamesPanelSlidesAndEachGameLoadsItsSelectLevel()
+	{
+		string[] levels = { "carretaSelectLevel", "moleSelectLevel", "flappySelectLevel", "gioSelectLevel", "memorySelectLevel" };
+		for (int i = 0; i < levels.Length; i++)
+		{
+			OpenMenu();
+			Click(menu.miniGamesButton);
+			Host.Run(1);
+			Assert.Equal(20, menu.pivot.localPosition.y);
+			if (i == 0)
+			{
+				Click(menu.backMiniGamesButton);
+				Host.Run(1);
+				Assert.Equal(0, menu.pivot.localPosition.y);
+				Click(menu.miniGamesButton);
+				Host.Run(1);
+			}
+			progress.miniGameFromMainGUI = false;
+			GenericButton game = new[] { menu.mineCartButton, menu.moleButton, menu.flappyButton, menu.giobattaButton, menu.memoryButton }[i];
+			Click(game);
+			Assert.True(progress.miniGameFromMainGUI);
+			Assert.True(Loaded(levels[i]));
+		}
+		Assert.Equal(levels, Host.levelsLoaded.Where(l => l.EndsWith("SelectLevel")));
+	}
+
+	[Fact]
+	public void OptionsPanelSlidesSidewaysAndBack()
+	{
+		OpenMenu();
+		Click(menu.optionsButton);
+		Host.Run(1);
+		Assert.Equal(-30, menu.pivot.localPosition.x);
+		Assert.Equal(1, menu.state);
+		Click(menu.optionsBackButton);
+		Host.Run(1);
+		Assert.Equal(0, menu.pivot.localPosition.x);
+		Assert.Equal(0, menu.state);
+	}
+
+	[Fact]
+	public void ResetClearsEverythingAndANewRunStartsFromNothing()
+	{
+		OpenMenu();
+		progress.soft_money = 500;
+		progress.moleLevel = 3;
+		progress.saveData_mole();
+		PlayerPrefs.SetString("SavedGame", "{}");
+		PlayerPrefs.Save();
+		LevelSerializer.SavedGames["old"] = "x";
+		string file = Path.Combine(dataPath, "village.dat");
+		File.WriteAllText(file, "saved");
+		Click(menu.optionsButton);
+		Host.Run(1);
+		Click(menu.resetButton);
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.Count == 2, 1));
+		Assert.Equal("00Main_Calimero", Application.loadedLevelName);
+		Assert.False(PlayerPrefs.HasKey("SavedGame"));
+		Assert.Empty(LevelSerializer.SavedGames);
+		Assert.False(File.Exists(file));
+		Assert.Equal(10, progress.soft_money);
+
+		Restart();
+		OpenMenu();
+		Assert.Equal(1, progress.moleLevel);
+		Assert.False(PlayerPrefs.HasKey("SavedGame"));
+	}
+
+	[Fact]
+	public void HelpOpensOnlyAfterHoldingTheParentalGate()
+	{
+		OpenMenu();
+		Animator gate = menu.kidsDialog.GetComponent<Animator>();
+		Hold(menu.helpButton, 0.8f);
+		Assert.Equal(15, menu.kidsDialog.transform.parent.localPosition.x);
+		Assert.True(menu.barraDialog.localScale.x > 0.3f);
+		Host.Run(1.2f);
+		Assert.Equal("UnShow", gate.currentState);
+		Assert.Equal(0, menu.barraDialog.localScale.x);
+		Assert.Empty(Host.openedUrls);
+
+		Hold(menu.helpButton, 2.3f);
+		Assert.Equal(new[] { "http://203.0.113.10/calimero/calimero_web/help.htm" }, Host.openedUrls);
+		Assert.Equal("UnShow", gate.currentState);
+	}
+
+	[Fact]
+	public void FacebookGateAsksForALoginOrClosesOnExit()
+	{
+		OpenMenu();
+		DialogResponse dialog = menu.mDialog.GetComponent<DialogResponse>();
+		Hold(menu.faceBookButton, 2.3f);
+		Assert.True(menu.mDialog.activeSelf);
+		Assert.Equal(20, progress.currentPopUpLevel);
+		Assert.Equal("Do you want to\nconnect to\nFacebook?", dialog.mText.text);
+
+		Click(dialog.exitButton);
+		Host.Run(1);
+		Assert.False(menu.mDialog.activeSelf);
+		Assert.Equal(0, progress.currentPopUpLevel);
+		Assert.Empty(FacebookCombo.LoginRequests);
+
+		Hold(menu.faceBookButton, 2.3f);
+		Assert.True(menu.mDialog.activeSelf);
+		Hold(dialog.faceBookButton, 1.2f);
+		Host.Run(1.5f);
+		Assert.Empty(FacebookCombo.LoginRequests);
+		Hold(dialog.faceBookButton, 2.3f);
+		Host.Run(1);
+		Assert.Equal(new[] { "email", "user_friends" }, FacebookCombo.LoginRequests.Single());
+		Assert.False(menu.mDialog.activeSelf);
+		Assert.Equal(0, progress.currentPopUpLevel);
+		Assert.True(FacebookCombo.FakeLoginCompleted());
+		Hold(menu.faceBookButton, 2.3f);
+		Assert.False(menu.mDialog.activeSelf);
+		Assert.Equal(0, progress.currentPopUpLevel);
+		Assert.Single(FacebookCombo.LoginRequests);
+	}
+
+	[Fact]
+	public void OnAPhoneTheMenuReloadsOnceAtSixtyFramesASecond()
+	{
+		Host.platform = RuntimePlatform.Android;
+		Application.targetFrameRate = -1;
+		OpenMenu();
+		Host.Run(0.5f);
+		Assert.Equal(new[] { "00Main_Calimero", "00Main_Calimero" }, Host.levelsLoaded);
+		Assert.Equal(60, Application.targetFrameRate);
+		Click(menu.optionsButton);
+		Host.Run(1);
+		Assert.Equal(-30, menu.pivot.localPosition.x);
+	}
+}
