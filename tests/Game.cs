@@ -16,6 +16,8 @@ public abstract class Game : IDisposable
 	{
 		Host.Reset(dataPath);
 		GameGlobal.Instance = null;
+		FacebookCombo.FakeReset();
+		ElverixIAPMAnager.FakeReset();
 		Scenes.Register();
 	}
 

@@ -1,8 +1,11 @@
 // The main menu (play, minigames, options, reset, help and Facebook gates) and the outside services
 // (in-app store, friends' cities, the expansion-file download).
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 public class MenuTests : Game
@@ -10,12 +13,6 @@ public class MenuTests : Game
 	mainScreenManager menu;
 	Camera cam;
 	GameProgress progress;
-
-	public MenuTests()
-	{
-		FacebookCombo.FakeReset();
-		ElverixIAPMAnager.FakeReset();
-	}
 
 	void OpenMenu()
 	{
@@ -195,5 +192,121 @@ public class MenuTests : Game
 		Click(menu.optionsButton);
 		Host.Run(1);
 		Assert.Equal(-30, menu.pivot.localPosition.x);
+	}
+
+	Camera Shop()
+	{
+		Scenes.Sound("g_click", null, "g_click");
+		Scenes.GuiCamera("guiCamera", "guiCam");
+		return cam = Scenes.GuiCamera("constructCamera", "guiConstruct");
+	}
+
+	GenericButton_InApp StoreButton(string tier, float x, string amount, bool hard)
+	{
+		var b = Scenes.StoreButton<GenericButton_InApp>("inapp" + tier, cam, new Vector3(x, 0, 0));
+		b.tierAndroid = "com.example.game." + tier;
+		b.tieriOS = "ios." + tier;
+		b.amountRM_SM = amount;
+		b.isHardOrSoft = hard;
+		return b;
+	}
+
+	[Fact]
+	public void StoreButtonsShowTheStoreListAndATapOnlyAsksToBuy()
+	{
+		GenericButton_InApp gems = null, coins = null, chest = null;
+		Host.Scene(() => { Shop(); gems = StoreButton("002", -4, "100", true); coins = StoreButton("005", 0, "500", false); chest = StoreButton("008", 4, "900", true); });
+		progress = GameGlobal.GetInstance().gameProgress;
+		Host.Run(0.2f);
+		Assert.Same(gems, progress.mButtons_inapp[1]);
+		Assert.Same(coins, progress.mButtons_inapp[4]);
+		Assert.Same(chest, progress.mButtons_inapp[7]);
+		Assert.Equal(new[] { "---", "100", "---" }, new[] { gems.titleText.text, gems.priceText.text, gems.realPriceText.text });
+		Assert.True(gems.hardMRender.enabled && !gems.softMRender.enabled);
+		Assert.True(coins.softMRender.enabled && !coins.hardMRender.enabled);
+
+		ElverixIAPMAnager.FakeProductListReceived(new List<IAPProduct> {
+			new IAPProduct { productId = "com.example.game.002", title = "Bag of gems (Calimero)", price = "0,99 EUR" },
+			new IAPProduct { productId = "com.example.game.005", title = "Coins", price = "1,99 EUR" } });
+		Host.Run(0.2f);
+		Assert.Equal(new[] { "Bag of gems ", "0,99 EUR" }, new[] { gems.titleText.text, gems.realPriceText.text });
+		Assert.Equal(new[] { "Coins", "1,99 EUR" }, new[] { coins.titleText.text, coins.realPriceText.text });
+		Assert.Equal(new[] { "---", "---" }, new[] { chest.titleText.text, chest.realPriceText.text });
+
+		int hard = progress.hard_money, soft = progress.soft_money;
+		Click(gems);
+		Click(coins);
+		Host.Run(1);
+		Assert.Equal(new[] { "com.example.game.002", "com.example.game.005" }, ElverixIAPMAnager.PurchaseRequests);
+		Assert.Equal(hard, progress.hard_money);
+		Assert.Equal(soft, progress.soft_money);
+	}
+
+	[Fact]
+	public void FreeStoreButtonGivesItsAmount()
+	{
+		GenericButton_InApp_fake free = null;
+		Host.Scene(() => { Shop(); free = Scenes.StoreButton<GenericButton_InApp_fake>("free", cam, Vector3.zero); free.fakeAmount = 25; free.isHardOrSoft = false; });
+		progress = GameGlobal.GetInstance().gameProgress;
+		Host.Run(0.2f);
+		Assert.Equal(new[] { "Fake Title", "25", "ES GRATIS!!" }, new[] { free.titleText.text, free.priceText.text, free.realPriceText.text });
+		Assert.True(free.softMRender.enabled && !free.hardMRender.enabled);
+		int soft = progress.soft_money, hard = progress.hard_money;
+		Click(free);
+		Assert.Equal(soft + 25, progress.soft_money);
+		free.isHardOrSoft = true;
+		Click(free);
+		Assert.Equal(hard + 25, progress.hard_money);
+	}
+
+	[Fact]
+	public void ExpansionFileOnAndroidIsFoundOrFetchedFromGooglePlay()
+	{
+		Host.platform = RuntimePlatform.Android;
+		GooglePlayDownloader.resetPath();
+		string obb = GooglePlayDownloader.GetMainOBBPath_ifNoExist(GooglePlayDownloader.GetExpansionFilePath());
+		Directory.CreateDirectory(Path.GetDirectoryName(obb));
+		File.WriteAllText(obb, "obb");
+		Host.LoadLevel("_DownloadOBB");
+		Host.Frame();
+		Assert.Equal("000splash", Application.loadedLevelName);
+
+		File.Delete(obb);
+		int fetches = GooglePlayDownloader.FetchOBBRequests;
+		Host.LoadLevel("_DownloadOBB");
+		Host.Run(2);
+		Assert.Equal(fetches + 1, GooglePlayDownloader.FetchOBBRequests);
+		Assert.Equal("_DownloadOBB", Application.loadedLevelName);
+		File.WriteAllText(obb, "obb");
+		Assert.True(Loaded("000splash"));
+	}
+
+	[Fact]
+	public void ExpansionFileFromTheOwnServerIsDownloadedThenTheSplashLoads()
+	{
+		Host.platform = RuntimePlatform.Android;
+		GooglePlayDownloader.resetPath();
+		string www = Path.Combine(dataPath, "www");
+		Directory.CreateDirectory(Path.Combine(www, "files.example", "expansion"));
+		File.WriteAllText(Path.Combine(www, "files.example", "expansion", "main.2.com.example.game.obb"), "expansion data");
+		_DownloadOBB obb = null;
+		Host.Scene(() => obb = Scenes.DownloadOBBOwnServer());
+		Assert.False(obb.screen01.activeSelf);
+		Host.Run(2);
+		Assert.Equal("", Application.loadedLevelName);
+		Assert.Null(GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath()));
+
+		Environment.SetEnvironmentVariable("CALIMERO_WWW_ROOT", www);
+		try
+		{
+			Host.Scene(() => obb = Scenes.DownloadOBBOwnServer());
+			Host.Run(0.5f);
+			Assert.True(obb.screen01.activeSelf);
+			Assert.StartsWith("Downloading... ", obb.textObject.GetComponent<TextMesh>().text);
+			Assert.InRange(obb.loadingBar.localScale.z, 0.2f, 0.8f);
+			Assert.True(Loaded("000splash"));
+			Assert.Equal("expansion data", File.ReadAllText(GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath())));
+		}
+		finally { Environment.SetEnvironmentVariable("CALIMERO_WWW_ROOT", null); }
 	}
 }

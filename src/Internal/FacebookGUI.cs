@@ -20,7 +20,7 @@ public class FacebookGUI : MonoBehaviour
     public virtual void Start()
     {
         mTrans = (TransNegro)GameObject.FindGameObjectWithTag("transNegro").GetComponent(typeof(TransNegro));
-        gProgress = GameGlobal.GetInstance().gameProgress;
+        gProgress = GameGlobal.GetInstance().gameProgress; initButtons();
     }
 
     public virtual void backButton_click()

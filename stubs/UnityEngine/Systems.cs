@@ -237,15 +237,18 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Reads file:// addresses and plain paths; an http(s) address reads the file of the same host and
-	/// path under the folder that CALIMERO_WWW_ROOT names (no network is reached).</summary>
+	/// <summary>Reads file:// addresses and plain paths at once; an http(s) address reads the file of the same host and
+	/// path under the folder that CALIMERO_WWW_ROOT names (no network is reached), arriving over DownloadSeconds.</summary>
 	public sealed class WWW : IDisposable
 	{
+		/// <summary>Not Unity API: how long an http(s) download takes here.</summary>
+		public static float DownloadSeconds = 1;
+		readonly float start = Time.realtimeSinceStartup, duration;
 		public readonly string url;
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1; } }
+		public bool isDone { get { return progress >= 1; } }
+		public float progress { get { return duration <= 0 ? 1 : Mathf.Clamp01((Time.realtimeSinceStartup - start) / duration); } }
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public WWW(string url)
 		{
@@ -257,6 +260,7 @@ namespace UnityEngine
 				string root = Environment.GetEnvironmentVariable("CALIMERO_WWW_ROOT");
 				var u = new Uri(url);
 				path = string.IsNullOrEmpty(root) ? null : Path.Combine(root, u.Host + u.AbsolutePath);
+				duration = DownloadSeconds;
 			}
 			try
 			{

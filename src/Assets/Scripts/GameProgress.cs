@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 [System.Serializable]
@@ -72,6 +74,7 @@ public class GameProgress : MonoBehaviour
     public int[] hardMoneReward;
     public int[] softMoneReward;
     public Camera loadingCam;
+    public GenericButton_InApp[] mButtons_inapp = new GenericButton_InApp[8];
     
     //anuncios
     [HideInInspector]
@@ -160,6 +163,7 @@ public class GameProgress : MonoBehaviour
     {
         timeIsReady = false;
         DontDestroyOnLoad(this);
+        ElverixIAPMAnager.productListReceivedEvent += productListReceived;
 
         while (LevelSerializer.IsDeserializing)
             yield return null;
@@ -542,6 +546,28 @@ public class GameProgress : MonoBehaviour
         PlayerPrefs.SetInt("gioLevel", gioLevel);
     }
     
+    public virtual void productListReceived(List<IAPProduct> products)
+    {
+        foreach (GenericButton_InApp b in mButtons_inapp) if (b) b.StartCoroutine(b.mStart(products));
+    }
+
+    public virtual void loadData_server(string id) { StartCoroutine(loadVillage_server(GameServer.GetVillage(id))); }
+
+    public virtual void loadData_server_featured() { StartCoroutine(loadVillage_server(GameServer.GetFeaturedVillage())); }
+
+    public virtual IEnumerator loadVillage_server(GameServer.Request request)
+    {
+        serverLoading = true;
+        while (!request.isDone) yield return null;
+        if (request.error == null)
+        {
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "server.village"), request.text);
+            LevelSerializer.LoadObjectTreeFromFile("server.village", null);
+            yield return null;
+        }
+        serverLoading = false;
+    }
+
     public virtual void LoadScene()
     {
         LoadScene("SavedGame");

@@ -176,7 +176,7 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 			UnityEngine.Debug.Log("file created" + futureFile);
 		}
 		GooglePlayDownloader.resetPath();
-		this.StartCoroutine_Auto(this.checkPath());
+		this.StartCoroutine_Auto(this.__loadMainLevel(""));
 	}
 
 	public System.Collections.IEnumerator __loadMainLevel(string param)

@@ -1,0 +1,77 @@
+// The host's part for the outside services: friends' cities ("test_cam04_server"), the store's buttons and the
+// expansion-file download from the game's own server.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static void RegisterMenu()
+	{
+		Host.Level("test_cam04_server", FriendsCities);
+	}
+
+	/// <summary>Friends' cities: the Facebook section on the shop camera (tag guiConstruct: back, own city,
+	/// featured and the friends list), the visit HUD on the GUI camera (tag guiCam, off until a city is shown)
+	/// and the village camera (MainCamera, off).</summary>
+	public static void FriendsCities()
+	{
+		Fade();
+		Sound("g_click", null, "g_click");
+		Camera village = GuiCamera("villageCamera", "MainCamera", false);
+		Camera shop = GuiCamera("constructCamera", "guiConstruct");
+		Camera hud = GuiCamera("guiCamera", "guiCam", false);
+		var facebook = Add<FacebookGUI>(shop.gameObject);
+		facebook.constructCam = shop;
+		facebook.imGameGUICam = hud;
+		facebook.backButton = Button("backButton", shop, null, new Vector3(-6, 4, 0), 2, "Back");
+		facebook.mCityButton = Button("myCityButton", shop, null, new Vector3(-6, -4, 0), 2, "My city");
+		facebook.featuredButton = Button("featuredButton", shop, null, new Vector3(6, 4, 0), 2, "Featured");
+
+		var visit = Add<InGameGUI_server>(hud.gameObject);
+		visit.exitButton = Button("exitButton", hud, null, new Vector3(-6, 4, 0), 1, "Exit");
+		visit.loadingObjects = Text("loading", hud.transform, new Vector3(0, 0, 11), "Loading...").gameObject;
+
+		GameObject list = Obj("friendsList", null, new Vector3(0, 2, 1));
+		Add<BoxCollider>(list).size = new Vector3(8, 6, 0.1f);
+		var scroll = Add<ScrollView>(list);
+		scroll.mCam = shop;
+		scroll.childrenTopPos = Obj("childrenTopPos", list.transform).transform;
+		scroll.transformBotomPos = Obj("bottomPos", list.transform).transform;
+		Add<TouchInput_ScrollView>(list).cam2d = shop;
+		var friends = Add<ScrollView_facebook>(list);
+		friends.mScroll = scroll;
+		GenericButton row = Button("friendTier", shop, null, new Vector3(100, 0, 0), 2);
+		var tier = Add<FacebookTier>(row.gameObject);
+		tier.mNameText = Text("name", row.transform, Vector3.zero);
+		tier.imGameGUICam = hud;
+		friends.tier = row.gameObject;
+	}
+
+	/// <summary>A store button (GenericButton_InApp or _fake) with its title, prices and hard/soft money icons, in
+	/// the shop (its Start takes the camera tagged guiConstruct).</summary>
+	public static T StoreButton<T>(string name, Camera cam, Vector3 position) where T : GenericButton
+	{
+		T b = Button<T>(name, cam, null, position, 2);
+		foreach (string part in new[] { "titleText", "priceText", "realPriceText" })
+			typeof(T).GetField(part).SetValue(b, Text(part, b.transform, Vector3.zero));
+		foreach (string part in new[] { "hardMRender", "softMRender" })
+			typeof(T).GetField(part).SetValue(b, Add<MeshRenderer>(Obj(part, b.transform)));
+		return b;
+	}
+
+	/// <summary>The first level when the expansion file comes from the game's own server: the download
+	/// screens, the loading bar and the progress text.</summary>
+	public static _DownloadOBB DownloadOBBOwnServer()
+	{
+		var go = Obj("OBBCheck");
+		Add<Camera>(go).enabled = false;
+		var obb = Add<_DownloadOBB>(go);
+		obb.loadFromOwnServer = true;
+		obb.screen01 = Obj("screen01", go.transform);
+		obb.screen02 = Obj("screen02", go.transform);
+		obb.loadingObject = Obj("loadingObject", go.transform);
+		obb.loadingObject2 = Obj("loadingObject2", go.transform);
+		obb.loadingBar = obb.loadingObject2.transform;
+		obb.textObject = Text("text", go.transform, Vector3.zero).gameObject;
+		return obb;
+	}
+}
