@@ -309,4 +309,80 @@ public class MenuTests : Game
 		}
 		finally { Environment.SetEnvironmentVariable("CALIMERO_WWW_ROOT", null); }
 	}
+
+	[Fact]
+	public void FriendsCitiesShowAFriendsOrTheFeaturedVillageAndGoBackHome()
+	{
+		string server = Path.Combine(dataPath, "server");
+		Directory.CreateDirectory(server);
+		Host.Level("test_cam04", () => Scenes.Add<StoreInformation>(Scenes.Obj("house", null, new Vector3(1, 0, 0))));
+		Host.LoadLevel("test_cam04");
+		LevelSerializer.SaveObjectTreeToFile("v", GameObject.Find("house"));
+		File.Move(Path.Combine(dataPath, "v"), Path.Combine(server, "1234.village"));
+		GameObject.Find("house").transform.position = new Vector3(5, 0, 2);
+		PlayerPrefs.SetString("SavedGame", LevelSerializer.SerializeLevel());
+
+		ConstructGUI_sections tabs = null;
+		Host.Scene(() =>
+		{
+			tabs = Scenes.Add<ConstructGUI_sections>(Shop().gameObject);
+			GenericButton[] b = Enumerable.Range(1, 5).Select(i => Scenes.Button("section0" + i, cam, null, new Vector3(2 * i - 6, 4, 0), 2)).ToArray();
+			tabs.section01Button = b[0]; tabs.section02Button = b[1]; tabs.section03Button = b[2]; tabs.section04Button = b[3]; tabs.section05Button = b[4];
+			tabs.hiHihlight = Scenes.Obj("highlight");
+			tabs.kidsDialog = Scenes.Obj("kidsDialog");
+		});
+		Host.Frame();
+		Click(tabs.section05Button);
+		Assert.True(Loaded("test_cam04_server"));
+		progress = GameGlobal.GetInstance().gameProgress;
+		Assert.True(progress.loadingCam.enabled);
+		Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", server);
+		try
+		{
+			Host.Run(0.2f);
+			cam = GameObject.Find("constructCamera").GetComponent<Camera>();
+			Camera hud = GameObject.Find("guiCamera").GetComponent<Camera>(), village = GameObject.Find("villageCamera").GetComponent<Camera>();
+			((ScrollView_facebook)Object.FindObjectOfType(typeof(ScrollView_facebook))).addFriend("Ana", "1234");
+			Host.Frame();
+			Assert.Contains("Ana", Host.TextsShown());
+			GameObject row = Object.FindObjectsOfType(typeof(FacebookTier)).Cast<FacebookTier>().Single(t => t.f_id == "1234").gameObject;
+			Click(row.GetComponent<GenericButton>());
+			Assert.True(progress.serverLoading);
+			Assert.True(Host.RunUntil(() => hud.enabled, 2));
+			Assert.False(cam.enabled);
+			Assert.True(village.enabled);
+			Assert.Contains("Loading...", Host.TextsShown());
+			Assert.True(Host.RunUntil(() => !progress.serverLoading, 3));
+			Host.Frame();
+			Assert.DoesNotContain("Loading...", Host.TextsShown());
+			Assert.Equal(new Vector3(1, 0, 0), GameObject.Find("house").transform.position);
+			Assert.Equal(1, progress.currentPopUpLevel);
+
+			Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
+			Assert.True(Loaded("test_cam04"));
+			Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing, 3));
+			Assert.Equal(new Vector3(5, 0, 2), GameObject.Find("house").transform.position);
+
+			PlayerPrefs.DeleteKey("SavedGame");
+			foreach (string button in new[] { "backButton", "myCityButton" })
+			{
+				Host.LoadLevel("test_cam04_server");
+				Host.Run(0.2f);
+				Click(GameObject.Find(button).GetComponent<GenericButton>());
+				Assert.True(Loaded("test_cam04"));
+				Assert.Equal(new Vector3(1, 0, 0), GameObject.Find("house").transform.position);
+			}
+
+			File.Copy(Path.Combine(server, "1234.village"), Path.Combine(server, "featured.village"));
+			Host.LoadLevel("test_cam04_server");
+			Host.Run(0.2f);
+			Click(GameObject.Find("featuredButton").GetComponent<GenericButton>());
+			Assert.True(progress.serverLoading);
+			Assert.True(Host.RunUntil(() => !progress.serverLoading, 4));
+			Assert.NotNull(GameObject.Find("house"));
+			Assert.Equal(1, progress.currentPopUpLevel);
+			Assert.Empty(Host.errors);
+		}
+		finally { Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", null); }
+	}
 }
