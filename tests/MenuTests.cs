@@ -1,0 +1,388 @@
+// The main menu (play, minigames, options, reset, help and Facebook gates) and the outside services
+// (in-app store, friends' cities, the expansion-file download).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+public class MenuTests : Game
+{
+	mainScreenManager menu;
+	Camera cam;
+	GameProgress progress;
+
+	void OpenMenu()
+	{
+		Host.LoadLevel("00Main_Calimero");
+		Host.Run(1.2f);
+		menu = (mainScreenManager)Object.FindObjectOfType(typeof(mainScreenManager));
+		cam = GameObject.Find("menuCamera").GetComponent<Camera>();
+		progress = GameGlobal.GetInstance().gameProgress;
+	}
+
+	void Click(GenericButton b) { Host.ClickOn(b.gameObject, cam); Host.Run(0.1f); }
+
+	void Hold(GenericButton b, float seconds) { Host.PressOn(b.gameObject, cam); Host.Run(seconds); Host.Release(); Host.Frame(); }
+
+	bool Loaded(string level) { return Host.RunUntil(() => Application.loadedLevelName == level, 5); }
+
+	[Fact]
+	public void PlayWithNoSaveStartsTheVillageAfterTheFade()
+	{
+		OpenMenu();
+		progress.miniGameFromMainGUI = true;
+		Click(menu.playButton);
+		Assert.False(menu.playButton.collider.enabled);
+		TransNegro fade = GameObject.FindGameObjectWithTag("transNegro").GetComponent<TransNegro>();
+		Assert.True(Host.RunUntil(() => fade.isBlack, 3));
+		Assert.True(Loaded("test_cam04"));
+		Assert.True(progress.loadingCam.enabled);
+		Assert.Equal(1, progress.currentPopUpLevel);
+		Assert.False(progress.miniGameFromMainGUI);
+		Assert.Contains(Host.errors, e => e.Contains("test_cam04"));
+	}
+
+	[Fact]
+	public void PlayWithASaveRestoresTheSavedVillage()
+	{
+		Host.Level("test_cam04", () => Scenes.Add<StoreInformation>(Scenes.Obj("house")));
+		Host.LoadLevel("test_cam04");
+		GameObject.Find("house").transform.position = new Vector3(5, 0, 2);
+		PlayerPrefs.SetString("SavedGame", LevelSerializer.SerializeLevel());
+		OpenMenu();
+		Click(menu.playButton);
+		Assert.True(Loaded("test_cam04"));
+		Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing, 2));
+		Assert.Equal(new Vector3(5, 0, 2), GameObject.Find("house").transform.position);
+		Assert.Equal(1, progress.currentPopUpLevel);
+	}
+
+	[Fact]
+	public void MinigamesPanelSlidesAndEachGameLoadsItsSelectLevel()
+	{
+		string[] levels = { "carretaSelectLevel", "moleSelectLevel", "flappySelectLevel", "gioSelectLevel", "memorySelectLevel" };
+		for (int i = 0; i < levels.Length; i++)
+		{
+			OpenMenu();
+			Click(menu.miniGamesButton);
+			Host.Run(1);
+			Assert.Equal(20, menu.pivot.localPosition.y);
+			if (i == 0)
+			{
+				Click(menu.backMiniGamesButton);
+				Host.Run(1);
+				Assert.Equal(0, menu.pivot.localPosition.y);
+				Click(menu.miniGamesButton);
+				Host.Run(1);
+			}
+			progress.miniGameFromMainGUI = false;
+			GenericButton game = new[] { menu.mineCartButton, menu.moleButton, menu.flappyButton, menu.giobattaButton, menu.memoryButton }[i];
+			Click(game);
+			Assert.True(progress.miniGameFromMainGUI);
+			Assert.True(Loaded(levels[i]));
+		}
+		Assert.Equal(levels, Host.levelsLoaded.Where(l => l.EndsWith("SelectLevel")));
+	}
+
+	[Fact]
+	public void OptionsPanelSlidesSidewaysAndBack()
+	{
+		OpenMenu();
+		Click(menu.optionsButton);
+		Host.Run(1);
+		Assert.Equal(-30, menu.pivot.localPosition.x);
+		Assert.Equal(1, menu.state);
+		Click(menu.optionsBackButton);
+		Host.Run(1);
+		Assert.Equal(0, menu.pivot.localPosition.x);
+		Assert.Equal(0, menu.state);
+	}
+
+	[Fact]
+	public void ResetClearsEverythingAndANewRunStartsFromNothing()
+	{
+		OpenMenu();
+		progress.soft_money = 500;
+		progress.moleLevel = 3;
+		progress.saveData_mole();
+		PlayerPrefs.SetString("SavedGame", "{}");
+		PlayerPrefs.Save();
+		LevelSerializer.SavedGames["old"] = "x";
+		string file = Path.Combine(dataPath, "village.dat");
+		File.WriteAllText(file, "saved");
+		Click(menu.optionsButton);
+		Host.Run(1);
+		Click(menu.resetButton);
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.Count == 2, 1));
+		Assert.Equal("00Main_Calimero", Application.loadedLevelName);
+		Assert.False(PlayerPrefs.HasKey("SavedGame"));
+		Assert.Empty(LevelSerializer.SavedGames);
+		Assert.False(File.Exists(file));
+		Assert.Equal(10, progress.soft_money);
+
+		Restart();
+		OpenMenu();
+		Assert.Equal(1, progress.moleLevel);
+		Assert.False(PlayerPrefs.HasKey("SavedGame"));
+	}
+
+	[Fact]
+	public void HelpOpensOnlyAfterHoldingTheParentalGate()
+	{
+		OpenMenu();
+		Animator gate = menu.kidsDialog.GetComponent<Animator>();
+		Hold(menu.helpButton, 0.8f);
+		Assert.Equal(15, menu.kidsDialog.transform.parent.localPosition.x);
+		Assert.True(menu.barraDialog.localScale.x > 0.3f);
+		Host.Run(1.2f);
+		Assert.Equal("UnShow", gate.currentState);
+		Assert.Equal(0, menu.barraDialog.localScale.x);
+		Assert.Empty(Host.openedUrls);
+
+		Hold(menu.helpButton, 2.3f);
+		Assert.Equal(new[] { "http://203.0.113.10/calimero/calimero_web/help.htm" }, Host.openedUrls);
+		Assert.Equal("UnShow", gate.currentState);
+	}
+
+	[Fact]
+	public void FacebookGateAsksForALoginOrClosesOnExit()
+	{
+		OpenMenu();
+		DialogResponse dialog = menu.mDialog.GetComponent<DialogResponse>();
+		Hold(menu.faceBookButton, 2.3f);
+		Assert.True(menu.mDialog.activeSelf);
+		Assert.Equal(20, progress.currentPopUpLevel);
+		Assert.Equal("Do you want to\nconnect to\nFacebook?", dialog.mText.text);
+
+		Click(dialog.exitButton);
+		Host.Run(1);
+		Assert.False(menu.mDialog.activeSelf);
+		Assert.Equal(0, progress.currentPopUpLevel);
+		Assert.Empty(FacebookCombo.LoginRequests);
+
+		Hold(menu.faceBookButton, 2.3f);
+		Assert.True(menu.mDialog.activeSelf);
+		Hold(dialog.faceBookButton, 1.2f);
+		Host.Run(1.5f);
+		Assert.Empty(FacebookCombo.LoginRequests);
+		Hold(dialog.faceBookButton, 2.3f);
+		Host.Run(1);
+		Assert.Equal(new[] { "email", "user_friends" }, FacebookCombo.LoginRequests.Single());
+		Assert.False(menu.mDialog.activeSelf);
+		Assert.Equal(0, progress.currentPopUpLevel);
+		Assert.True(FacebookCombo.FakeLoginCompleted());
+		Hold(menu.faceBookButton, 2.3f);
+		Assert.False(menu.mDialog.activeSelf);
+		Assert.Equal(0, progress.currentPopUpLevel);
+		Assert.Single(FacebookCombo.LoginRequests);
+	}
+
+	[Fact]
+	public void OnAPhoneTheMenuReloadsOnceAtSixtyFramesASecond()
+	{
+		Host.platform = RuntimePlatform.Android;
+		Application.targetFrameRate = -1;
+		OpenMenu();
+		Host.Run(0.5f);
+		Assert.Equal(new[] { "00Main_Calimero", "00Main_Calimero" }, Host.levelsLoaded);
+		Assert.Equal(60, Application.targetFrameRate);
+		Click(menu.optionsButton);
+		Host.Run(1);
+		Assert.Equal(-30, menu.pivot.localPosition.x);
+	}
+
+	Camera Shop()
+	{
+		Scenes.Sound("g_click", null, "g_click");
+		Scenes.GuiCamera("guiCamera", "guiCam");
+		return cam = Scenes.GuiCamera("constructCamera", "guiConstruct");
+	}
+
+	GenericButton_InApp StoreButton(string tier, float x, string amount, bool hard)
+	{
+		var b = Scenes.StoreButton<GenericButton_InApp>("inapp" + tier, cam, new Vector3(x, 0, 0));
+		b.tierAndroid = "com.example.game." + tier;
+		b.tieriOS = "ios." + tier;
+		b.amountRM_SM = amount;
+		b.isHardOrSoft = hard;
+		return b;
+	}
+
+	[Fact]
+	public void StoreButtonsShowTheStoreListAndATapOnlyAsksToBuy()
+	{
+		GenericButton_InApp gems = null, coins = null, chest = null;
+		Host.Scene(() => { Shop(); gems = StoreButton("002", -4, "100", true); coins = StoreButton("005", 0, "500", false); chest = StoreButton("008", 4, "900", true); });
+		progress = GameGlobal.GetInstance().gameProgress;
+		Host.Run(0.2f);
+		Assert.Same(gems, progress.mButtons_inapp[1]);
+		Assert.Same(coins, progress.mButtons_inapp[4]);
+		Assert.Same(chest, progress.mButtons_inapp[7]);
+		Assert.Equal(new[] { "---", "100", "---" }, new[] { gems.titleText.text, gems.priceText.text, gems.realPriceText.text });
+		Assert.True(gems.hardMRender.enabled && !gems.softMRender.enabled);
+		Assert.True(coins.softMRender.enabled && !coins.hardMRender.enabled);
+
+		ElverixIAPMAnager.FakeProductListReceived(new List<IAPProduct> {
+			new IAPProduct { productId = "com.example.game.002", title = "Bag of gems (Calimero)", price = "0,99 EUR" },
+			new IAPProduct { productId = "com.example.game.005", title = "Coins", price = "1,99 EUR" } });
+		Host.Run(0.2f);
+		Assert.Equal(new[] { "Bag of gems ", "0,99 EUR" }, new[] { gems.titleText.text, gems.realPriceText.text });
+		Assert.Equal(new[] { "Coins", "1,99 EUR" }, new[] { coins.titleText.text, coins.realPriceText.text });
+		Assert.Equal(new[] { "---", "---" }, new[] { chest.titleText.text, chest.realPriceText.text });
+
+		int hard = progress.hard_money, soft = progress.soft_money;
+		Click(gems);
+		Click(coins);
+		Host.Run(1);
+		Assert.Equal(new[] { "com.example.game.002", "com.example.game.005" }, ElverixIAPMAnager.PurchaseRequests);
+		Assert.Equal(hard, progress.hard_money);
+		Assert.Equal(soft, progress.soft_money);
+	}
+
+	[Fact]
+	public void FreeStoreButtonGivesItsAmount()
+	{
+		GenericButton_InApp_fake free = null;
+		Host.Scene(() => { Shop(); free = Scenes.StoreButton<GenericButton_InApp_fake>("free", cam, Vector3.zero); free.fakeAmount = 25; free.isHardOrSoft = false; });
+		progress = GameGlobal.GetInstance().gameProgress;
+		Host.Run(0.2f);
+		Assert.Equal(new[] { "Fake Title", "25", "ES GRATIS!!" }, new[] { free.titleText.text, free.priceText.text, free.realPriceText.text });
+		Assert.True(free.softMRender.enabled && !free.hardMRender.enabled);
+		int soft = progress.soft_money, hard = progress.hard_money;
+		Click(free);
+		Assert.Equal(soft + 25, progress.soft_money);
+		free.isHardOrSoft = true;
+		Click(free);
+		Assert.Equal(hard + 25, progress.hard_money);
+	}
+
+	[Fact]
+	public void ExpansionFileOnAndroidIsFoundOrFetchedFromGooglePlay()
+	{
+		Host.platform = RuntimePlatform.Android;
+		GooglePlayDownloader.resetPath();
+		string obb = GooglePlayDownloader.GetMainOBBPath_ifNoExist(GooglePlayDownloader.GetExpansionFilePath());
+		Directory.CreateDirectory(Path.GetDirectoryName(obb));
+		File.WriteAllText(obb, "obb");
+		Host.LoadLevel("_DownloadOBB");
+		Host.Frame();
+		Assert.Equal("000splash", Application.loadedLevelName);
+
+		File.Delete(obb);
+		int fetches = GooglePlayDownloader.FetchOBBRequests;
+		Host.LoadLevel("_DownloadOBB");
+		Host.Run(2);
+		Assert.Equal(fetches + 1, GooglePlayDownloader.FetchOBBRequests);
+		Assert.Equal("_DownloadOBB", Application.loadedLevelName);
+		File.WriteAllText(obb, "obb");
+		Assert.True(Loaded("000splash"));
+	}
+
+	[Fact]
+	public void ExpansionFileFromTheOwnServerIsDownloadedThenTheSplashLoads()
+	{
+		Host.platform = RuntimePlatform.Android;
+		GooglePlayDownloader.resetPath();
+		string www = Path.Combine(dataPath, "www");
+		Directory.CreateDirectory(Path.Combine(www, "files.example", "expansion"));
+		File.WriteAllText(Path.Combine(www, "files.example", "expansion", "main.2.com.example.game.obb"), "expansion data");
+		_DownloadOBB obb = null;
+		Host.Scene(() => obb = Scenes.DownloadOBBOwnServer());
+		Assert.False(obb.screen01.activeSelf);
+		Host.Run(2);
+		Assert.Equal("", Application.loadedLevelName);
+		Assert.Null(GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath()));
+
+		Environment.SetEnvironmentVariable("CALIMERO_WWW_ROOT", www);
+		try
+		{
+			Host.Scene(() => obb = Scenes.DownloadOBBOwnServer());
+			Host.Run(0.5f);
+			Assert.True(obb.screen01.activeSelf);
+			Assert.StartsWith("Downloading... ", obb.textObject.GetComponent<TextMesh>().text);
+			Assert.InRange(obb.loadingBar.localScale.z, 0.2f, 0.8f);
+			Assert.True(Loaded("000splash"));
+			Assert.Equal("expansion data", File.ReadAllText(GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath())));
+		}
+		finally { Environment.SetEnvironmentVariable("CALIMERO_WWW_ROOT", null); }
+	}
+
+	[Fact]
+	public void FriendsCitiesShowAFriendsOrTheFeaturedVillageAndGoBackHome()
+	{
+		string server = Path.Combine(dataPath, "server");
+		Directory.CreateDirectory(server);
+		Host.Level("test_cam04", () => Scenes.Add<StoreInformation>(Scenes.Obj("house", null, new Vector3(1, 0, 0))));
+		Host.LoadLevel("test_cam04");
+		LevelSerializer.SaveObjectTreeToFile("v", GameObject.Find("house"));
+		File.Move(Path.Combine(dataPath, "v"), Path.Combine(server, "1234.village"));
+		GameObject.Find("house").transform.position = new Vector3(5, 0, 2);
+		PlayerPrefs.SetString("SavedGame", LevelSerializer.SerializeLevel());
+
+		ConstructGUI_sections tabs = null;
+		Host.Scene(() =>
+		{
+			tabs = Scenes.Add<ConstructGUI_sections>(Shop().gameObject);
+			GenericButton[] b = Enumerable.Range(1, 5).Select(i => Scenes.Button("section0" + i, cam, null, new Vector3(2 * i - 6, 4, 0), 2)).ToArray();
+			tabs.section01Button = b[0]; tabs.section02Button = b[1]; tabs.section03Button = b[2]; tabs.section04Button = b[3]; tabs.section05Button = b[4];
+			tabs.hiHihlight = Scenes.Obj("highlight");
+			tabs.kidsDialog = Scenes.Obj("kidsDialog");
+		});
+		Host.Frame();
+		Click(tabs.section05Button);
+		Assert.True(Loaded("test_cam04_server"));
+		progress = GameGlobal.GetInstance().gameProgress;
+		Assert.True(progress.loadingCam.enabled);
+		Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", server);
+		try
+		{
+			Host.Run(0.2f);
+			cam = GameObject.Find("constructCamera").GetComponent<Camera>();
+			Camera hud = GameObject.Find("guiCamera").GetComponent<Camera>(), village = GameObject.Find("villageCamera").GetComponent<Camera>();
+			((ScrollView_facebook)Object.FindObjectOfType(typeof(ScrollView_facebook))).addFriend("Ana", "1234");
+			Host.Frame();
+			Assert.Contains("Ana", Host.TextsShown());
+			GameObject row = Object.FindObjectsOfType(typeof(FacebookTier)).Cast<FacebookTier>().Single(t => t.f_id == "1234").gameObject;
+			Click(row.GetComponent<GenericButton>());
+			Assert.True(progress.serverLoading);
+			Assert.True(Host.RunUntil(() => hud.enabled, 2));
+			Assert.False(cam.enabled);
+			Assert.True(village.enabled);
+			Assert.Contains("Loading...", Host.TextsShown());
+			Assert.True(Host.RunUntil(() => !progress.serverLoading, 3));
+			Host.Frame();
+			Assert.DoesNotContain("Loading...", Host.TextsShown());
+			Assert.Equal(new Vector3(1, 0, 0), GameObject.Find("house").transform.position);
+			Assert.Equal(1, progress.currentPopUpLevel);
+
+			Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
+			Assert.True(Loaded("test_cam04"));
+			Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing, 3));
+			Assert.Equal(new Vector3(5, 0, 2), GameObject.Find("house").transform.position);
+
+			PlayerPrefs.DeleteKey("SavedGame");
+			foreach (string button in new[] { "backButton", "myCityButton" })
+			{
+				Host.LoadLevel("test_cam04_server");
+				Host.Run(0.2f);
+				Click(GameObject.Find(button).GetComponent<GenericButton>());
+				Assert.True(Loaded("test_cam04"));
+				Assert.Equal(new Vector3(1, 0, 0), GameObject.Find("house").transform.position);
+			}
+
+			File.Copy(Path.Combine(server, "1234.village"), Path.Combine(server, "featured.village"));
+			Host.LoadLevel("test_cam04_server");
+			Host.Run(0.2f);
+			Click(GameObject.Find("featuredButton").GetComponent<GenericButton>());
+			Assert.True(progress.serverLoading);
+			Assert.True(Host.RunUntil(() => !progress.serverLoading, 4));
+			Assert.NotNull(GameObject.Find("house"));
+			Assert.Equal(1, progress.currentPopUpLevel);
+			Assert.Empty(Host.errors);
+		}
+		finally { Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", null); }
+	}
+}
