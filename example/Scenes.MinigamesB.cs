@@ -7,6 +7,7 @@ public static partial class Scenes
 	public static void RegisterMinigamesB()
 	{
 		Host.Level("flappyGame", FlappyGame);
+		Host.Level("carretaGame02", CarretaGame);
 	}
 
 	// ---- shared by the three games ----
@@ -42,6 +43,7 @@ public static partial class Scenes
 	static T MinigameGui<T>(out Camera cam) where T : MonoBehaviour
 	{
 		cam = GuiCamera("guiCam", "guiCam");
+		cam.transform.position = new Vector3(0, 200, -10); // away from the game's colliders
 		T gui = Add<T>(cam.gameObject);
 		dynamic g = gui;
 		Transform t = cam.transform;
@@ -167,5 +169,83 @@ public static partial class Scenes
 		GameObject landing = Obj("landingGUI", gui.transform, new Vector3(-6, -2, 10));
 		flappy.landingGUI = landing;
 		flappy.landingBar = Obj("landingBar", landing.transform).transform;
+	}
+
+	// ---- mine cart ----
+	/// <summary>The mine cart: the cart (GameController, layer 18, a script-driven Rigidbody) facing +x on the start
+	/// track, its four Calimeros (clips Start, Idle, Jump_Down, Jump_Ground, Speed_Up, Speed_Down), the swipe pad under
+	/// a 2D camera and the jump button; the camera target (CopyPosition) followed by the main camera's SmoothFollow;
+	/// the SM with CarretaSM and RandomLevel; the track pool (layer-8 ground and a star in each section); the finish
+	/// section; and the GUI.</summary>
+	public static void CarretaGame()
+	{
+		MinigameCommon("building_done", "cart_break", "cart_crash", "cart_jump", "cart_land", "cart_loop", "cart_push", "cart_throttle", "star_pick", "ui_point_count", "ui_score_highlight");
+		GameObject cartGo = Obj("Carreta", null, new Vector3(0, 0.5f, 0));
+		cartGo.tag = "GameController";
+		cartGo.layer = 18;
+		cartGo.transform.rotation = Quaternion.LookRotation(Vector3.right, Vector3.up);
+		Add<BoxCollider>(cartGo);
+		Add<Rigidbody>(cartGo).useGravity = false;
+		CarretaController cart = Add<CarretaController>(cartGo);
+		cart.mesh = Obj("cartMesh", cartGo.transform).transform;
+		cart.mineCartMesh2 = Obj("mineCartMesh2", cart.mesh).transform;
+		cart.mineMesh = Add<MeshRenderer>(cart.mineCartMesh2.gameObject);
+		cart.mineMesh02 = Add<MeshRenderer>(Obj("mineMesh02", cart.mineCartMesh2));
+		cart.mineMesh.sharedMaterial = cart.mineMesh02.sharedMaterial = new Material((Shader)null) { name = "mine" };
+		cart.mineMat = new Material((Shader)null) { name = "mineAlpha" };
+		cart.pjObjects = new GameObject[4];
+		cart.caliAnims = new Animation[4];
+		cart.caliMeshes = new Renderer[4];
+		cart.caliMats = new Material[4];
+		for (int i = 0; i < 4; i++)
+		{
+			cart.pjObjects[i] = Obj("pj0" + (i + 1), cart.mineCartMesh2);
+			cart.caliAnims[i] = Add<Animation>(Obj("calimero", cart.pjObjects[i].transform));
+			cart.caliMeshes[i] = Add<SkinnedMeshRenderer>(cart.caliAnims[i].gameObject);
+			cart.caliMeshes[i].sharedMaterial = new Material((Shader)null) { name = "cali" + i };
+			cart.caliMats[i] = new Material((Shader)null) { name = "caliAlpha" + i };
+		}
+		cart.punchAnim = Add<Animator>(Obj("ayudante", cart.mesh));
+
+		Camera pad = GuiCamera("camera2D");
+		pad.transform.position = new Vector3(0, -200, -10);
+		cart.mJumpCam = pad;
+		cart.mTouchInput = Add<touchGestureCarreta>(Box("swipePad", Obj("pads", pad.transform, new Vector3(0, 0, 10)).transform, new Vector3(-3.5f, -2, 0), new Vector3(7, 5, 1)));
+		cart.mJumpCollider = Box("jumpButton", pad.transform, new Vector3(5, -3, 10), new Vector3(3, 3, 1)).GetComponent<Collider>();
+
+		cart.cPosition = Add<CopyPosition>(Obj("camTarget", null, new Vector3(10, 4, 0)));
+		cart.cPosition.target = cartGo.transform;
+		Camera main = GuiCamera("Main Camera", "MainCamera");
+		main.orthographic = false;
+		SmoothFollow follow = Add<SmoothFollow>(main.gameObject);
+		follow.target = cart.cPosition.transform;
+		follow.distance = 40;
+
+		GameObject start = Obj("emptyTrack");
+		start.tag = "emptyTrack";
+		Obj("ref2", start.transform, new Vector3(30, 0, 0));
+		Box("ground", start.transform, new Vector3(12.5f, -0.5f, 0), new Vector3(35, 1, 4), 8);
+
+		GameObject sm = Obj("SM");
+		sm.tag = "SM";
+		Add<CarretaSM>(sm);
+		Add<RandomLevel>(sm);
+		Transform finish = TrackPool<setMovableTrack>(30, section =>
+		{
+			Box("ground", section, new Vector3(15, -0.5f, 0), new Vector3(30, 1, 4), 8);
+			Star<starts>(section, new Vector3(10, 1, 0), new Vector3(1, 3, 4));
+		});
+		Box("ground", finish, new Vector3(30, -0.5f, 0), new Vector3(60, 1, 4), 8);
+		setFinishTrack end = Add<setFinishTrack>(Box("finishTrigger", finish, new Vector3(5, 0, 0), new Vector3(0.5f, 60, 20), 0, true));
+		end.mLoopTarget = Obj("finishView", finish, new Vector3(30, 6, 0)).transform;
+
+		Camera gui;
+		GUICarreta carretaGui = MinigameGui<GUICarreta>(out gui);
+		Transform hud = carretaGui.GUI_inGame.transform;
+		carretaGui.estrellasText = Shadowed("estrellasText", hud, new Vector3(-6, 4.2f, 0));
+		carretaGui.speedText = Shadowed("speedText", hud, new Vector3(-6, 3.2f, 0));
+		carretaGui.speed01 = Add<MeshRenderer>(Obj("speed01", hud, new Vector3(-6, 2.5f, 0)));
+		carretaGui.speed02 = Add<MeshRenderer>(Obj("speed02", hud, new Vector3(-5.5f, 2.5f, 0)));
+		carretaGui.speed03 = Add<MeshRenderer>(Obj("speed03", hud, new Vector3(-5, 2.5f, 0)));
 	}
 }

@@ -59,4 +59,25 @@ public class MinigamesBTests : Game
 		Assert.Equal(10, bird.position.y - y, 0);
 		Assert.True(bird.GetComponentInChildren<Animation>().IsPlaying("Fly"));
 	}
+
+	[Fact]
+	public void MineCartLaunchesAtSpeed25AndTheCameraStartsFollowing()
+	{
+		Play("carretaGame02", p => p.mineCartLevel = 2);
+		CarretaController cart = GameObject.FindGameObjectWithTag("GameController").GetComponent<CarretaController>();
+		Transform cam = Camera.main.transform;
+		Assert.Equal(new[] { false, true, false, false }, cart.pjObjects.Select(o => o.activeSelf));
+		Host.Run(1.2f);
+		Assert.True(cart.caliAnims[1].IsPlaying("Start"));
+		Assert.True(cart.transform.position.x < 1);
+		Assert.True(Host.RunUntil(() => cart.punchAnim.GetBool("start"), 2));
+		Assert.True(Host.RunUntil(() => Host.TextsShown().Contains("Speed 25"), 1));
+		Vector3 camAt = cam.position;
+		Host.Run(1);
+		Assert.InRange(cart.transform.position.x, 20, 30);
+		Assert.Equal(0.5f, cart.transform.position.y, 1);
+		Assert.True(cam.position.x > camAt.x + 10);
+		Assert.True(Find("speed01").GetComponent<Renderer>().enabled);
+		Assert.Empty(Host.errors);
+	}
 }

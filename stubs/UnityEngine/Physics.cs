@@ -299,14 +299,21 @@ namespace UnityEngine
 				if (a && b) Receivers(b).ToList().ForEach(g => g.SendMessage("OnTrigger" + when, a, SendMessageOptions.DontRequireReceiver));
 				return;
 			}
+			// The contact: the point of the other's box nearest this one's centre; the normal points from it to the centre.
 			Func<Collider, Collider, Collision> hit = (self, other) => new Collision
 			{
 				collider = other,
-				contacts = new[] { new ContactPoint { point = other.bounds.center, normal = (self.bounds.center - other.bounds.center).normalized, thisCollider = self, otherCollider = other } },
+				contacts = new[] { new ContactPoint { point = Closest(other.bounds, self.bounds.center), normal = ContactNormal(self.bounds.center, other.bounds), thisCollider = self, otherCollider = other } },
 				relativeVelocity = (self.attachedRigidbody ? self.attachedRigidbody.velocity : Vector3.zero) - (other.attachedRigidbody ? other.attachedRigidbody.velocity : Vector3.zero)
 			};
 			Receivers(a).ToList().ForEach(g => g.SendMessage("OnCollision" + when, hit(a, b), SendMessageOptions.DontRequireReceiver));
 			if (a && b) Receivers(b).ToList().ForEach(g => g.SendMessage("OnCollision" + when, hit(b, a), SendMessageOptions.DontRequireReceiver));
+		}
+
+		static Vector3 ContactNormal(Vector3 centre, Bounds other)
+		{
+			Vector3 n = centre - Closest(other, centre);
+			return (n.sqrMagnitude > 1e-8f ? n : centre - other.center).normalized;
 		}
 
 		static IEnumerable<GameObject> Receivers(Collider c)
