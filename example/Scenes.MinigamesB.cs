@@ -8,6 +8,8 @@ public static partial class Scenes
 	{
 		Host.Level("flappyGame", FlappyGame);
 		Host.Level("carretaGame02", CarretaGame);
+		Host.Level("giobattaGame", GiobattaGame);
+		Host.Prefab("GioPackage", GioPackage);
 	}
 
 	// ---- shared by the three games ----
@@ -247,5 +249,104 @@ public static partial class Scenes
 		carretaGui.speed01 = Add<MeshRenderer>(Obj("speed01", hud, new Vector3(-6, 2.5f, 0)));
 		carretaGui.speed02 = Add<MeshRenderer>(Obj("speed02", hud, new Vector3(-5.5f, 2.5f, 0)));
 		carretaGui.speed03 = Add<MeshRenderer>(Obj("speed03", hud, new Vector3(-5, 2.5f, 0)));
+	}
+
+	// ---- Giobatta ----
+	static readonly float[] GioArea = { -8, 8, -8, 8 };
+
+	/// <summary>A package: Package on a trigger box.</summary>
+	public static GameObject GioPackage()
+	{
+		GameObject go = Box("GioPackage", null, Vector3.zero, new Vector3(1.5f, 1, 1.5f), 0, true);
+		Add<Package>(go);
+		return go;
+	}
+
+	/// <summary>A ghost template (inactive): NavMeshAgent, the child "Car", a layer-9 trigger, its start points and area.</summary>
+	static GameObject Ghost<T>(string name, Transform[] starts) where T : MonoBehaviour
+	{
+		GameObject go = Box(name, null, Vector3.zero, Vector3.one, 9, true);
+		Add<NavMeshAgent>(go);
+		Obj("Car", go.transform);
+		dynamic ghost = Add<T>(go);
+		ghost.initPos01 = starts[0]; ghost.initPos02 = starts[1]; ghost.initPos03 = starts[2]; ghost.initPos04 = starts[3];
+		ghost.packagePosLevel01 = ghost.packagePosLevel02 = ghost.packagePosLevel03 = ghost.packagePosLevel04 = GioArea;
+		go.SetActive(false);
+		return go;
+	}
+
+	/// <summary>Giobatta: a walled 20×20 yard (walls on layer 1) per level, each with its destination and pump; the truck
+	/// (GameController, layer 18, Rigidbody) with its swipe reader; the SM with giobattaManager and GiobattaGenerator and
+	/// the three ghost templates; "Cube_debug"; and the GUI camera with GUIGiobatta and GUIGiobattaIngame.</summary>
+	public static void GiobattaGame()
+	{
+		MinigameCommon("building_done", "ui_point_count", "ui_score_highlight", "cart_crash", "crash", "plantation_collect", "package_ready", "cocos_fuel1", "cocos_fuel2", "mole_slide_box");
+		Obj("Cube_debug");
+		GameObject sm = Obj("SM");
+		sm.tag = "SM";
+		giobattaManager manager = Add<giobattaManager>(sm);
+		GiobattaGenerator generator = Add<GiobattaGenerator>(sm);
+		generator.mSceneManager = manager;
+		generator.packagePosLevel01 = generator.packagePosLevel02 = generator.packagePosLevel03 = generator.packagePosLevel04 = GioArea;
+
+		Camera gui;
+		GUIGiobatta result = MinigameGui<GUIGiobatta>(out gui);
+		GUIGiobattaIngame hud = Add<GUIGiobattaIngame>(gui.gameObject);
+		Transform h = result.GUI_inGame.transform;
+		hud.mSceneManager = manager;
+		hud.estrellasText = Shadowed("estrellasText", h, new Vector3(-6, 4.2f, 0));
+		hud.lifeText = Text("lifeText", h, new Vector3(-3, 4.2f, 0));
+		hud.lifeTextShadow = Text("lifeTextShadow", h, new Vector3(-2.95f, 4.15f, 0.1f));
+		hud.timeText = Text("timeText", h, new Vector3(0, 4.2f, 0));
+		hud.timeTextShadow = Text("timeTextShadow", h, new Vector3(0.05f, 4.15f, 0.1f));
+		hud.oilBarra = Obj("oilBarra", h, new Vector3(3, 4.2f, 0)).transform;
+		hud.oilBarra2 = Obj("oilBarra2", h, new Vector3(3, 3.8f, 0)).transform;
+		hud.oilBarra2_full = Obj("oilBarra2_full", h, new Vector3(3, 3.8f, 0)).transform;
+		hud.outOfFuel = Text("outOfFuel", h, Vector3.zero, "Out of fuel").gameObject;
+		hud.plusText = Obj("plusText", h, new Vector3(0, 1, 0));
+		Add<Animator>(hud.plusText);
+		hud.plusTexts01 = Text("plusTexts01", hud.plusText.transform, Vector3.zero);
+		hud.plusTexts02 = Text("plusTexts02", hud.plusText.transform, new Vector3(0.05f, -0.05f, 0.1f));
+		hud.packages = new GameObject[10];
+		for (int i = 0; i < 10; i++) hud.packages[i] = Obj("package" + i, h, new Vector3(-6 + i * 0.6f, -4, 0));
+
+		var levels = new GameObject[4];
+		var starts = new Transform[4];
+		var dest = new Transform[4];
+		var pumps = new Transform[4][];
+		for (int l = 0; l < 4; l++)
+		{
+			Transform level = (levels[l] = Obj("level0" + (l + 1))).transform;
+			for (int side = 0; side < 4; side++)
+			{
+				Vector3 at = side < 2 ? new Vector3(side == 0 ? -10.5f : 10.5f, 0.5f, 0) : new Vector3(0, 0.5f, side == 2 ? -10.5f : 10.5f);
+				Box("wall", level, at, side < 2 ? new Vector3(1, 1, 22) : new Vector3(22, 1, 1), 1);
+			}
+			starts[l] = Obj("initPos0" + (l + 1), level, new Vector3(-6, 0.5f, -6)).transform;
+			Add<DestinationTrigger>(Box("destination", level, new Vector3(6, 0.5f, -6), new Vector3(2, 1, 2), 0, true)).mSceneManager = manager;
+			dest[l] = Obj("destMarker", level, new Vector3(6, 0.66f, -6)).transform;
+			Add<OilTrigger>(Box("pump", level, new Vector3(-6, 0.5f, 6), new Vector3(2, 1, 2), 0, true)).mSceneManager = manager;
+			pumps[l] = new[] { Obj("pumpMarker", level, new Vector3(-6, 0.66f, 6)).transform };
+		}
+		generator.level01 = levels[0]; generator.level02 = levels[1]; generator.level03 = levels[2]; generator.level04 = levels[3];
+		hud.destTransform01 = dest[0]; hud.destTransform02 = dest[1]; hud.destTransform03 = dest[2]; hud.destTransform04 = dest[3];
+		hud.pumpTransform01 = pumps[0]; hud.pumpTransform02 = pumps[1]; hud.pumpTransform03 = pumps[2]; hud.pumpTransform04 = pumps[3];
+		Transform[] ghostStarts = { Obj("ghostStart", null, new Vector3(6, 0.5f, 6)).transform, null, null, null };
+		ghostStarts[1] = ghostStarts[2] = ghostStarts[3] = ghostStarts[0];
+		generator.pacmanGreen = Ghost<Pacman01>("pacmanGreen", ghostStarts);
+		generator.pacmanRed = Ghost<PacmanRED>("pacmanRed", ghostStarts);
+		generator.pacmanYellow = Ghost<PacmanYellow>("pacmanYellow", ghostStarts);
+
+		GameObject truckGo = Obj("truck");
+		truckGo.tag = "GameController";
+		truckGo.layer = 18;
+		Add<BoxCollider>(truckGo);
+		truckController truck = Add<truckController>(truckGo);
+		truck.controller = Add<Rigidbody>(truckGo);
+		truck.controller.useGravity = false;
+		truck.mesh = Obj("mesh", truckGo.transform).transform;
+		truck.mSwipe = Add<SwipeControlXY>(Obj("swipe"));
+		truck.mSceneManager = manager;
+		truck.initPos01 = starts[0]; truck.initPos02 = starts[1]; truck.initPos03 = starts[2]; truck.initPos04 = starts[3];
 	}
 }

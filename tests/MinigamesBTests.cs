@@ -80,4 +80,43 @@ public class MinigamesBTests : Game
 		Assert.True(Find("speed01").GetComponent<Renderer>().enabled);
 		Assert.Empty(Host.errors);
 	}
+
+	/// <summary>Steers the truck with the arrow keys: along x until level with the target, then along z to it.</summary>
+	static void DriveTo(Transform truck, Vector3 target)
+	{
+		Key(target.x > truck.position.x ? KeyCode.RightArrow : KeyCode.LeftArrow);
+		Assert.True(Host.RunUntil(() => Mathf.Abs(target.x - truck.position.x) < 0.3f, 10));
+		Key(target.z > truck.position.z ? KeyCode.UpArrow : KeyCode.DownArrow);
+		Assert.True(Host.RunUntil(() => Mathf.Abs(target.z - truck.position.z) < 0.3f, 10));
+	}
+
+	[Fact]
+	public void GiobattaPicksUpAPackageAndDeliversItAtTheDestination()
+	{
+		Play("giobattaGame", p => p.gioLevel = 1);
+		giobattaManager manager = GameObject.FindGameObjectWithTag("SM").GetComponent<giobattaManager>();
+		Transform truck = GameObject.FindGameObjectWithTag("GameController").transform;
+		GUIGiobattaIngame hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<GUIGiobattaIngame>();
+		Assert.Equal(new Vector3(-6, 0.5f, -6), truck.position);
+		Assert.True(Find("level01").activeSelf);
+		Assert.Null(Find("level02"));
+		Assert.Contains("♥♥♥", Host.TextsShown());
+		Assert.True(Host.RunUntil(() => Object.FindObjectsOfType(typeof(Package)).Length >= 2, 5));
+
+		Package package = Object.FindObjectsOfType(typeof(Package)).Cast<Package>().Last();
+		DriveTo(truck, package.transform.position);
+		Assert.True(Host.RunUntil(() => !package, 1));
+		Assert.True(manager.numPackages >= 1);
+		Assert.True(hud.packages[0].activeSelf);
+		DriveTo(truck, new Vector3(6, 0.5f, -6));
+		Assert.True(Host.RunUntil(() => manager.startsCount > 0, 1)); // with any picked up on the way
+		Assert.Equal(0, manager.numPackages);
+		Assert.Contains("+" + manager.startsCount, Host.TextsShown());
+		Assert.Equal("" + manager.startsCount, hud.estrellasText.text);
+		Assert.False(hud.packages[0].activeSelf);
+		Assert.True(manager.fuel < 100);
+		// The first package, laid before the generator has its sounds (GiobattaGenerator.cs:33 vs :35), throws on the
+		// stand-in, whose navigation area holds every point (the origin too).
+		Assert.All(Host.errors, e => Assert.Contains("GiobattaGenerator.generateOne", e));
+	}
 }
