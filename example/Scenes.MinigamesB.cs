@@ -73,6 +73,28 @@ public static partial class Scenes
 		return gui;
 	}
 
+	/// <summary>The four Calimeros (one per level) that flappyController and CarretaController pick from: objects,
+	/// animations, meshes and see-through materials.</summary>
+	static void Calimeros(dynamic controller, Transform parent)
+	{
+		var pj = new GameObject[4];
+		var anims = new Animation[4];
+		var meshes = new Renderer[4];
+		var mats = new Material[4];
+		for (int i = 0; i < 4; i++)
+		{
+			pj[i] = Obj("pj0" + (i + 1), parent);
+			anims[i] = Add<Animation>(Obj("calimero", pj[i].transform));
+			meshes[i] = Add<SkinnedMeshRenderer>(anims[i].gameObject);
+			meshes[i].sharedMaterial = new Material((Shader)null) { name = "cali" + i };
+			mats[i] = new Material((Shader)null) { name = "caliAlpha" + i };
+		}
+		controller.pjObjects = pj;
+		controller.caliAnims = anims;
+		controller.caliMeshes = meshes;
+		controller.caliMats = mats;
+	}
+
 	/// <summary>A section of track for RandomLevel: root tagged, "ref1" at its start and "ref2" at its end (along x), and at
 	/// its middle the trigger that hands it back to the pool (or lays the next ten, on the speed sections).</summary>
 	static GameObject Section<TMovable>(string name, string tag, Transform parent, float length, bool reposition = false) where TMovable : MonoBehaviour
@@ -130,18 +152,7 @@ public static partial class Scenes
 		CharacterController body = Add<CharacterController>(bird);
 		body.height = 1;
 		flappyController flappy = Add<flappyController>(bird);
-		flappy.pjObjects = new GameObject[4];
-		flappy.caliAnims = new Animation[4];
-		flappy.caliMeshes = new Renderer[4];
-		flappy.caliMats = new Material[4];
-		for (int i = 0; i < 4; i++)
-		{
-			flappy.pjObjects[i] = Obj("pj0" + (i + 1), bird.transform);
-			flappy.caliAnims[i] = Add<Animation>(flappy.pjObjects[i]);
-			flappy.caliMeshes[i] = Add<SkinnedMeshRenderer>(Obj("mesh", flappy.pjObjects[i].transform));
-			flappy.caliMeshes[i].sharedMaterial = new Material((Shader)null) { name = "cali" + i };
-			flappy.caliMats[i] = new Material((Shader)null) { name = "caliAlpha" + i };
-		}
+		Calimeros(flappy, bird.transform);
 		Add<targetFlappy>(Obj("Target", bird.transform, new Vector3(10, 0, 0)));
 
 		GameObject start = Obj("emptyTrack");
@@ -195,18 +206,7 @@ public static partial class Scenes
 		cart.mineMesh02 = Add<MeshRenderer>(Obj("mineMesh02", cart.mineCartMesh2));
 		cart.mineMesh.sharedMaterial = cart.mineMesh02.sharedMaterial = new Material((Shader)null) { name = "mine" };
 		cart.mineMat = new Material((Shader)null) { name = "mineAlpha" };
-		cart.pjObjects = new GameObject[4];
-		cart.caliAnims = new Animation[4];
-		cart.caliMeshes = new Renderer[4];
-		cart.caliMats = new Material[4];
-		for (int i = 0; i < 4; i++)
-		{
-			cart.pjObjects[i] = Obj("pj0" + (i + 1), cart.mineCartMesh2);
-			cart.caliAnims[i] = Add<Animation>(Obj("calimero", cart.pjObjects[i].transform));
-			cart.caliMeshes[i] = Add<SkinnedMeshRenderer>(cart.caliAnims[i].gameObject);
-			cart.caliMeshes[i].sharedMaterial = new Material((Shader)null) { name = "cali" + i };
-			cart.caliMats[i] = new Material((Shader)null) { name = "caliAlpha" + i };
-		}
+		Calimeros(cart, cart.mineCartMesh2);
 		cart.punchAnim = Add<Animator>(Obj("ayudante", cart.mesh));
 
 		Camera pad = GuiCamera("camera2D");
