@@ -12,6 +12,7 @@ public static partial class Scenes
 		Host.Level("000splash", Splash);
 		Host.Level("00Main_Calimero", MainMenu);
 		RegisterMenu();
+		RegisterMinigamesB();
 	}
 
 	// ---- building blocks ----
