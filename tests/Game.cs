@@ -15,6 +15,7 @@ public abstract class Game : IDisposable
 	protected void Restart()
 	{
 		Host.Reset(dataPath);
+		UnityEngine.Random.seed = 1;
 		GameGlobal.Instance = null;
 		FacebookCombo.FakeReset();
 		ElverixIAPMAnager.FakeReset();
