@@ -34,7 +34,7 @@ public class autoBreakLine
 		if ( ready ) return;
 		
 		if( shouldTranslate )
-			mTextMesh.text = GameGlobal.GetInstance().mTranslate.translate(mText);
+			mTextMesh.text = GameGlobal.GetInstance().mTranslate.translate(mTextMesh.text);
 		
 		TextSize ts = new TextSize(mTextMesh);
 		float originalWidth = ts.width;
