@@ -31,4 +31,27 @@ public static partial class Scenes
 		building.enabled = false;
 		return d;
 	}
+
+	/// <summary>A building button with its front and its back (the description broken into lines when shown),
+	/// and its info card (an "i" seen by cam, turning to a close mark on the back).</summary>
+	public static GenericButton_info InfoCard(Camera cam, string description)
+	{
+		if (!GameObject.FindGameObjectWithTag("g_click")) Sound("g_click", null, "g_click");
+		GenericButton button = Button("buildingButton", cam, null, Vector3.zero);
+		GameObject back = Obj("GameObject_Back", button.transform);
+		var lines = Add<autoBreakLine>(button.gameObject);
+		lines.mTextMesh = Text("description", back.transform, Vector3.zero, description);
+		Text("shadow", lines.mTextMesh.transform, new Vector3(0.05f, -0.05f, 0.01f), description);
+		lines.widthToFit = 6;
+		GameObject go = Obj("info", null, new Vector3(2, 1, -0.1f));
+		Add<BoxCollider>(go).size = new Vector3(0.5f, 0.5f, 0.5f);
+		var info = Add<GenericButton_info>(go);
+		info.mCam = cam;
+		info.associatedButton = button;
+		info.front = Text("GameObject_Front", button.transform, Vector3.zero, "Mill").gameObject;
+		info.back = back;
+		info.infoMesh = Add<MeshRenderer>(Obj("i", go.transform));
+		info.closeMesh = Add<MeshRenderer>(Obj("x", go.transform));
+		return info;
+	}
 }

@@ -109,4 +109,43 @@ public class ComponentsTests : Game
 		Assert.Equal(1, sizeFor("French", SystemLanguage.Russian, ""));
 		Assert.Equal(1, sizeFor("none", SystemLanguage.English, ""));
 	}
+
+	[Fact]
+	public void InfoCardTurnsItsButtonToTheBackAndBlocksItUntilTurnedAgain()
+	{
+		Global();
+		Camera cam = null;
+		GenericButton_info info = null;
+		Host.Scene(() => info = Scenes.InfoCard(cam = Scenes.GuiCamera("guiCam"), "CalimeroHouse_description"));
+		GenericButton button = info.associatedButton;
+		int clicks = 0;
+		button.clickDelegate += () => clicks++;
+		Host.Frame();
+		Assert.Same(button.transform, info.transform.parent);
+		Assert.False(info.back.activeSelf);
+		Assert.True(info.infoMesh.enabled && !info.closeMesh.enabled);
+
+		Host.ClickOn(info.gameObject, cam);
+		Host.Run(1);
+		Assert.True(info.back.activeSelf && !info.front.activeSelf);
+		Assert.Equal(180, button.transform.localEulerAngles.y, 1);
+		Assert.True(info.closeMesh.enabled && !info.infoMesh.enabled);
+		TextMesh description = info.back.GetComponentInChildren<TextMesh>();
+		Assert.Equal("Calimero's home. Come here to play the mine cart game!", description.text.Replace("\n", " "));
+		AllLinesFit(description.text, 1, 6);
+		Assert.Equal(description.text, Shadow(description).text);
+		Host.ClickOn(button.gameObject, cam);
+		Host.Frame();
+		Assert.Equal(0, clicks);
+
+		Host.ClickOn(info.gameObject, cam);
+		Host.Run(1);
+		Assert.True(info.front.activeSelf && !info.back.activeSelf);
+		Assert.Equal(0, button.transform.localEulerAngles.y, 1);
+		Assert.True(info.infoMesh.enabled && !info.closeMesh.enabled);
+		Host.ClickOn(button.gameObject, cam);
+		Host.Frame();
+		Assert.Equal(1, clicks);
+		Assert.Empty(Host.errors);
+	}
 }
