@@ -54,4 +54,34 @@ public static partial class Scenes
 		info.closeMesh = Add<MeshRenderer>(Obj("x", go.transform));
 		return info;
 	}
+
+	/// <summary>The game camera letterboxed by ForceAspectRatio, with the black camera behind it.</summary>
+	public static ForceAspectRatio Letterbox(bool forceActive = false)
+	{
+		var ratio = Add<ForceAspectRatio>(Obj("gameCamera"));
+		Add<Camera>(ratio.gameObject);
+		ratio.black_camera = Add<Camera>(Obj("blackCamera"));
+		ratio.force_active = forceActive;
+		return ratio;
+	}
+
+	/// <summary>A GUI element snapped to one edge of the 2D camera.</summary>
+	public static leftGUI EdgeGUI(Camera cam, bool right, float offset = 1)
+	{
+		var edge = Add<leftGUI>(Obj(right ? "rightGUI" : "leftGUI", cam.transform, new Vector3(0, 0, 10)));
+		edge.m2DCam = cam;
+		edge.leftOrRight = right;
+		edge._offset = offset;
+		return edge;
+	}
+
+	/// <summary>The on-screen controls laid out by joystickPosition.</summary>
+	public static joystickPosition JoystickLayout()
+	{
+		var layout = Add<joystickPosition>(Obj("controls"));
+		layout.dirJoy = Obj("dirJoy", layout.transform).transform;
+		layout.fireJoy = Obj("fireJoy", layout.transform).transform;
+		layout.jumpBut = Obj("jumpBut", layout.transform).transform;
+		return layout;
+	}
 }

@@ -148,4 +148,71 @@ public class ComponentsTests : Game
 		Assert.Equal(1, clicks);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void ScreenHelpersFitTheScreenAndToggleCameras()
+	{
+		Global();
+		Host.platform = RuntimePlatform.Android;
+		ForceAspectRatio ratio = null;
+		leftGUI left = null, right = null;
+		joystickPosition controls = null;
+		cameraFOVAdjust fov = null;
+		SwitchCams switcher = null;
+		Camera gui = null;
+		Host.SetScreen(1920, 1080);
+		Host.Scene(() => controls = Scenes.JoystickLayout());
+		Host.Frame();
+		Host.SetScreen(960, 640);
+		Host.Scene(() =>
+		{
+			Scenes.Add<FPS60>(Scenes.Obj("fps"));
+			ratio = Scenes.Letterbox();
+			gui = Scenes.GuiCamera("guiCam");
+			left = Scenes.EdgeGUI(gui, false);
+			right = Scenes.EdgeGUI(gui, true, 0.9f);
+			fov = Scenes.Add<cameraFOVAdjust>(Scenes.Obj("camera3D", null, new Vector3(0, 0, -10)));
+			Scenes.Add<Camera>(fov.gameObject).fieldOfView = 30;
+			fov.mCollider = Scenes.Add<BoxCollider>(Scenes.Obj("truck", null, new Vector3(9, 0, 0)));
+			switcher = Scenes.Add<SwitchCams>(Scenes.Obj("switcher"));
+			switcher.switchCamButton = Scenes.Button("switchCam", gui, null, new Vector3(0, -4, 0));
+			switcher.cam01 = Scenes.Add<Camera>(Scenes.Obj("cam01"));
+			switcher.cam02 = Scenes.Add<Camera>(Scenes.Obj("cam02"));
+			Scenes.Sound("g_click", null, "g_click");
+		});
+		Host.Frame();
+		Assert.Equal(60, Application.targetFrameRate);
+		Assert.Equal(0, QualitySettings.vSyncCount);
+
+		Camera cam = ratio.camera;
+		Assert.Equal(960 / (640 * 1.77f), cam.rect.height, 4);
+		Assert.Equal((1 - cam.rect.height) / 2, cam.rect.y, 4);
+		Assert.Equal(1.77f, cam.aspect, 2);
+		Assert.True(ratio.black_camera.enabled);
+
+		Assert.Equal(-7.5f, left.transform.localPosition.x, 3);
+		Assert.Equal(7.5f * 0.9f, right.transform.localPosition.x, 3);
+
+		Assert.Equal(new Vector3(23.82571f, -13.6f, 7.821755f), controls.dirJoy.localPosition);
+		Assert.Equal(new Vector3(-23.82571f, -13.6f, 7.821755f), controls.fireJoy.localPosition);
+		Assert.Equal(new Vector3(5, 5, 1), controls.jumpBut.localScale);
+
+		Camera camera3D = fov.camera;
+		Assert.False(GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(camera3D), fov.mCollider.bounds));
+		Host.Run(10);
+		Assert.True(GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(camera3D), fov.mCollider.bounds));
+		Assert.InRange(camera3D.fieldOfView, 40, 120);
+		float widened = camera3D.fieldOfView;
+		Host.Run(1);
+		Assert.Equal(widened, camera3D.fieldOfView);
+
+		Assert.True(switcher.cam01.enabled && !switcher.cam02.enabled);
+		Host.ClickOn(switcher.switchCamButton.gameObject, gui);
+		Host.Run(0.1f);
+		Assert.True(!switcher.cam01.enabled && switcher.cam02.enabled);
+		Host.ClickOn(switcher.switchCamButton.gameObject, gui);
+		Host.Run(0.1f);
+		Assert.True(switcher.cam01.enabled && !switcher.cam02.enabled);
+		Assert.Empty(Host.errors);
+	}
 }
