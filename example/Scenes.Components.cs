@@ -84,4 +84,23 @@ public static partial class Scenes
 		layout.jumpBut = Obj("jumpBut", layout.transform).transform;
 		return layout;
 	}
+
+	/// <summary>The on-screen joystick (a pad facing cam, turned round as Unity's quads are) with its knob, and
+	/// the walker it drives.</summary>
+	public static mecanimTests JoystickWalker(Camera cam)
+	{
+		GameObject pad = Obj("joystick", null, new Vector3(-5, -2, 0));
+		pad.transform.rotation = Quaternion.Euler(0, 180, 0);
+		pad.transform.localScale = new Vector3(2, 2, 1);
+		Add<BoxCollider>(pad).size = new Vector3(1, 1, 0.1f);
+		var joy = Add<JoyInput>(pad);
+		joy.cam2d = cam;
+		joy.movableTrans = Obj("knob", pad.transform).transform;
+		Add<MeshRenderer>(joy.movableTrans.gameObject);
+		GameObject walker = Obj("walker", null, new Vector3(0, 0, 50));
+		Add<Animator>(walker);
+		var walk = Add<mecanimTests>(walker);
+		walk.mJoy = joy;
+		return walk;
+	}
 }

@@ -215,4 +215,50 @@ public class ComponentsTests : Game
 		Assert.True(switcher.cam01.enabled && !switcher.cam02.enabled);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void JoystickGivesTheTouchDirectionMovesItsKnobAndTheWalkerWalks()
+	{
+		Camera cam = null;
+		mecanimTests walker = null;
+		Host.Scene(() => walker = Scenes.JoystickWalker(cam = Scenes.GuiCamera("cam2d")));
+		JoyInput joy = walker.mJoy;
+		Animator animator = walker.GetComponent<Animator>();
+		Host.Frame();
+		Assert.Equal("Idle", animator.currentState);
+		System.Action<Vector3, TouchPhase> touch = (world, phase) =>
+		{
+			Vector3 p = cam.WorldToScreenPoint(joy.transform.position + world);
+			Host.Touches(new Touch { fingerId = 3, position = new Vector2(p.x, p.y), phase = phase });
+			Host.Frame();
+		};
+		touch(new Vector3(0.5f, 0.5f, 0), TouchPhase.Began);
+		touch(new Vector3(0.5f, 0.5f, 0), TouchPhase.Stationary);
+		Assert.Equal(0.75f, joy.x, 3);
+		Assert.Equal(0.75f, joy.y, 3);
+		Assert.True(joy.movableTrans.renderer.enabled);
+		Vector3 knob = joy.movableTrans.position - joy.transform.position;
+		Assert.True(knob.x > 0 && knob.y > 0);
+		Assert.Equal(0.44f * 2, knob.magnitude, 3);
+
+		touch(new Vector3(0.9f, -0.2f, 0), TouchPhase.Moved);
+		Assert.Equal(1, joy.x);
+		Assert.Equal(-0.3f, joy.y, 3);
+		touch(new Vector3(0, 0.9f, 0), TouchPhase.Moved);
+		Assert.Equal(0, joy.x, 3);
+		Assert.Equal(1, joy.y);
+		for (int i = 0; i < 30; i++) touch(new Vector3(0, 0.9f, 0), TouchPhase.Stationary);
+		Assert.True(animator.GetBool("walking"));
+		Assert.InRange(animator.GetFloat("walk_speed"), 0.9f, 1);
+		Assert.True(walker.transform.position.z > 55);
+
+		touch(new Vector3(0, 0.9f, 0), TouchPhase.Ended);
+		Host.Touches();
+		Host.Run(0.2f);
+		Assert.Equal(new[] { 0f, 0f }, new[] { joy.x, joy.y });
+		Assert.False(joy.movableTrans.renderer.enabled);
+		Assert.False(animator.GetBool("walking"));
+		Assert.Equal(0, animator.GetFloat("walk_speed"));
+		Assert.Empty(Host.errors);
+	}
 }
