@@ -103,4 +103,17 @@ public static partial class Scenes
 		walk.mJoy = joy;
 		return walk;
 	}
+
+	/// <summary>The village's two bridges: for each, the objects of the repaired bridge (the "_off" lists, which
+	/// the script turns on when the bridge is open) and of the broken one (the "_on" lists).</summary>
+	public static retoreBridge Bridges()
+	{
+		var bridges = Add<retoreBridge>(Obj("bridges"));
+		System.Func<string, GameObject[]> parts = name => new[] { Obj(name + "_a", bridges.transform), Obj(name + "_b", bridges.transform) };
+		bridges.bridge01_off = parts("bridge01_repaired");
+		bridges.bridge01_on = parts("bridge01_broken");
+		bridges.bridge02_off = parts("bridge02_repaired");
+		bridges.bridge02_on = parts("bridge02_broken");
+		return bridges;
+	}
 }

@@ -13,6 +13,8 @@ public class ComponentsTests : Game
 		return GameGlobal.GetInstance().gameProgress;
 	}
 
+	public ComponentsTests() { LevelSerializer.IsDeserializing = false; }
+
 	static TextMesh Shadow(Component c) { return c.transform.GetChild(0).GetComponent<TextMesh>(); }
 	static void AllLinesFit(string text, float characterSize, float width)
 	{
@@ -259,6 +261,32 @@ public class ComponentsTests : Game
 		Assert.False(joy.movableTrans.renderer.enabled);
 		Assert.False(animator.GetBool("walking"));
 		Assert.Equal(0, animator.GetFloat("walk_speed"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void BridgesShowRepairedOrBrokenOnceLoadedAndAgainWhenOpened()
+	{
+		GameProgress progress = Global();
+		progress.bridge01 = true;
+		progress.bridge02 = false;
+		retoreBridge bridges = null;
+		LevelSerializer.IsDeserializing = true;
+		Host.Scene(() => bridges = Scenes.Bridges());
+		System.Func<GameObject[], bool> shown = parts => parts.All(p => p.activeSelf);
+		System.Func<GameObject[], bool> hidden = parts => parts.All(p => !p.activeSelf);
+		Host.Run(0.5f);
+		Assert.True(shown(bridges.bridge01_on) && shown(bridges.bridge02_on) && shown(bridges.bridge01_off));
+
+		LevelSerializer.IsDeserializing = false;
+		Host.Frame();
+		Assert.True(shown(bridges.bridge01_off) && hidden(bridges.bridge01_on));
+		Assert.True(hidden(bridges.bridge02_off) && shown(bridges.bridge02_on));
+
+		progress.bridge02 = true;
+		bridges.OpenBridge();
+		Assert.True(shown(bridges.bridge02_off) && hidden(bridges.bridge02_on));
+		Assert.True(shown(bridges.bridge01_off) && hidden(bridges.bridge01_on));
 		Assert.Empty(Host.errors);
 	}
 }
