@@ -116,4 +116,24 @@ public static partial class Scenes
 		bridges.bridge02_on = parts("bridge02_broken");
 		return bridges;
 	}
+
+	/// <summary>The village camera rig: the main camera (looking down at 40°, turned 30°) under the object that
+	/// moves it (MoveObject, off: only its edit-mode flag is read here).</summary>
+	public static Camera CameraRig()
+	{
+		GameObject rig = Obj("CamMove");
+		Add<MoveObject>(rig).enabled = false;
+		GameObject go = Obj("Main Camera", rig.transform, new Vector3(0, 20, -20));
+		go.tag = "MainCamera";
+		go.transform.rotation = Quaternion.Euler(40, 30, 0);
+		return Add<Camera>(go);
+	}
+
+	/// <summary>A piece of scenery with a visible mesh (as a child) and the component T.</summary>
+	public static T Scenery<T>(string name, Vector3 position) where T : Component
+	{
+		GameObject go = Obj(name, null, position);
+		Add<MeshRenderer>(Obj("mesh", go.transform));
+		return Add<T>(go);
+	}
 }

@@ -289,4 +289,80 @@ public class ComponentsTests : Game
 		Assert.True(shown(bridges.bridge01_off) && hidden(bridges.bridge01_on));
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void SceneryTreesMillSignsAndDecorationsMove()
+	{
+		UnityEngine.Random.seed = 7;
+		Camera main = null, cam = null;
+		animateArbol tree = null; animateMill mill = null; orientObject sign = null; orientTreeLake lakeTree = null;
+		animFront01 front = null, unseen = null; animRotation01 spinner = null; animslide01 slider = null;
+		flapTap tap = null; ChangeColorjs colour = null;
+		Host.Scene(() =>
+		{
+			main = Scenes.CameraRig();
+			cam = Scenes.GuiCamera("cam");
+			tree = Scenes.Scenery<animateArbol>("arbol", new Vector3(0, 0, 100));
+			mill = Scenes.Scenery<animateMill>("mill", new Vector3(5, 0, 100));
+			Scenes.Add<RiverAnim>(mill.gameObject);
+			Scenes.Add<playAnim>(mill.gameObject);
+			sign = Scenes.Scenery<orientObject>("sign", new Vector3(10, 0, 100));
+			lakeTree = Scenes.Scenery<orientTreeLake>("treeLake", Vector3.zero);
+			lakeTree.transform.parent = Scenes.Obj("lake", null, new Vector3(15, 0, 100)).transform;
+			front = Scenes.Scenery<animFront01>("front", new Vector3(0, 0, 20));
+			unseen = Scenes.Scenery<animFront01>("unseen", new Vector3(0, 50, 20));
+			spinner = Scenes.Scenery<animRotation01>("spinner", new Vector3(-5, 0, 100));
+			slider = Scenes.Scenery<animslide01>("slider", new Vector3(-10, 0, 100));
+			slider.endValue = 4;
+			tap = Scenes.Scenery<flapTap>("tapHint", new Vector3(-15, 0, 100));
+			tap.mTransform = tap.transform.GetChild(0);
+			tap.mTransform.localScale = new Vector3(2, 2, 2);
+			colour = Scenes.Scenery<ChangeColorjs>("block", new Vector3(-20, 0, 100));
+			Scenes.Add<MeshRenderer>(colour.gameObject);
+		});
+		var sway = new System.Collections.Generic.List<float>();
+		var slide = new System.Collections.Generic.List<float>();
+		var scales = new System.Collections.Generic.HashSet<float>();
+		for (int i = 0; i < 90; i++)
+		{
+			Host.Frame();
+			sway.Add(tree.transform.eulerAngles.z);
+			slide.Add(slider.transform.localPosition.z);
+			scales.Add(tap.mTransform.localScale.x);
+		}
+		Assert.All(sway, z => Assert.InRange(z, 0, 8.1f));
+		Assert.True(sway.Max() > 1);
+		Assert.Equal(30, mill.transform.localEulerAngles.y, 0);
+		Assert.InRange(spinner.transform.localEulerAngles.z / 3, 28 * 0.98f, 35 * 1.02f);
+		Assert.All(slide, z => Assert.InRange(z, -0.2f, 4.2f));
+		Assert.True(slide.Min() < 0.2f && slide.Max() > 3.8f);
+		Assert.Equal(new[] { 1.5f, 2f }, scales.OrderBy(x => x));
+		Assert.True(colour.transform.position.x > -20);
+		Assert.Equal(1, colour.renderer.material.color.a);
+		Assert.NotEqual(Color.white, colour.renderer.material.color);
+
+		Assert.Equal(-30, front.transform.position.z - 20, 0);
+		Assert.Equal(20, unseen.transform.position.z);
+		front.gameObject.SetActive(false);
+		front.gameObject.SetActive(true);
+		Assert.Equal(20, front.transform.position.z);
+
+		Assert.Equal(main.transform.forward, sign.transform.forward);
+		Assert.Equal(main.transform.eulerAngles.y, lakeTree.transform.eulerAngles.y, 2);
+		Assert.Equal(0, lakeTree.transform.eulerAngles.x, 2);
+		Host.Run(0.5f);
+		main.transform.rotation = Quaternion.Euler(40, 90, 0);
+		lakeTree.transform.parent.rotation = Quaternion.Euler(0, 45, 0);
+		Host.Frame();
+		Assert.NotEqual(main.transform.forward, sign.transform.forward);
+		Assert.Equal(90, lakeTree.transform.eulerAngles.y, 1);
+		main.transform.rotation = Quaternion.Euler(40, 120, 0);
+		Host.Frame();
+		Assert.Equal(90, lakeTree.transform.eulerAngles.y, 1);
+		main.transform.parent.GetComponent<MoveObject>().inEditMode = true;
+		sign.flip = true;
+		Host.Frame();
+		Assert.Equal(main.transform.forward * -1, sign.transform.forward);
+		Assert.Empty(Host.errors);
+	}
 }
