@@ -136,4 +136,46 @@ public static partial class Scenes
 		Add<MeshRenderer>(Obj("mesh", go.transform));
 		return Add<T>(go);
 	}
+
+	/// <summary>A scroll list seen by cam and the example that fills it with its tiers.</summary>
+	public static exampleScrollView ScrollList(Camera cam, int tiers)
+	{
+		GameObject go = Obj("scrollView");
+		Add<BoxCollider>(go).size = new Vector3(4, 6, 0.1f);
+		Add<TouchInput_ScrollView>(go).cam2d = cam;
+		var scroll = Add<ScrollView>(go);
+		scroll.mCam = cam;
+		scroll.childrenTopPos = Obj("childrenTopPos", go.transform).transform;
+		scroll.transformBotomPos = Obj("bottomPos", go.transform).transform;
+		var example = Add<exampleScrollView>(Obj("example"));
+		example.mScroll = scroll;
+		example.tiers = new GameObject[tiers];
+		for (int i = 0; i < tiers; i++) example.tiers[i] = Text("tier" + i, null, new Vector3(0, 0, 50), "tier " + i).gameObject;
+		return example;
+	}
+
+	/// <summary>The knife game's board: a finger ball drawn where the board is touched, and the knife sound.</summary>
+	public static LineRenderDrawer Board(Camera cam)
+	{
+		GameObject go = Obj("board");
+		Add<BoxCollider>(go).size = new Vector3(10, 6, 0.1f);
+		var drawer = Add<LineRenderDrawer>(go);
+		drawer.mCollider = go.collider;
+		drawer.mCam = cam;
+		drawer.mLineTransform = Obj("ball", go.transform).transform;
+		drawer.bolaRender = Add<MeshRenderer>(drawer.mLineTransform.gameObject);
+		drawer.sKnife = Sound("knife", go.transform);
+		return drawer;
+	}
+
+	/// <summary>Scenery that plays a particle and one of two sounds when its mesh comes into view.</summary>
+	public static soundParticle SoundParticle(Vector3 position)
+	{
+		var sp = Scenery<soundParticle>("soundParticle", position);
+		sp.mMesh = sp.GetComponentInChildren<MeshRenderer>();
+		sp.mParticle = Add<ParticleSystem>(sp.gameObject);
+		sp.mSound01 = Sound("sound01", sp.transform);
+		sp.mSound02 = Sound("sound02", sp.transform);
+		return sp;
+	}
 }

@@ -365,4 +365,70 @@ public class ComponentsTests : Game
 		Assert.Equal(main.transform.forward * -1, sign.transform.forward);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void SceneryEffectsPlayWhenSeenDieDampAndFillTheirList()
+	{
+		Global();
+		Camera cam = null;
+		soundParticle seen = null, hidden = null;
+		particleDie dying = null;
+		LineRenderDrawer board = null;
+		limitVelocityOverLifeTime damped = null;
+		exampleScrollView list = null;
+		Host.Scene(() =>
+		{
+			cam = Scenes.GuiCamera("cam2d");
+			seen = Scenes.SoundParticle(new Vector3(0, 0, 5));
+			hidden = Scenes.SoundParticle(new Vector3(0, 50, 5));
+			dying = Scenes.Add<particleDie>(Scenes.Obj("dust"));
+			board = Scenes.Board(cam);
+			damped = Scenes.Add<limitVelocityOverLifeTime>(Scenes.Obj("sparks"));
+			Scenes.Add<ParticleSystem>(damped.gameObject);
+			list = Scenes.ScrollList(cam, 3);
+		});
+		list.gameObject.SetActive(false);
+		Host.Frame();
+		Assert.True(seen.mParticle.isPlaying && !hidden.mParticle.isPlaying);
+		Host.Run(0.6f);
+		Assert.True(seen.mSound01.isPlaying ^ seen.mSound02.isPlaying);
+		Assert.False(hidden.mSound01.isPlaying || hidden.mSound02.isPlaying);
+
+		dying.StartCoroutine(dying.StartDie());
+		Host.Run(2.9f);
+		Assert.True(dying);
+		Host.Run(0.2f);
+		Assert.False(dying);
+
+		Host.Press(cam.WorldToScreenPoint(new Vector3(-3, 1, 0)));
+		Host.Run(0.2f);
+		Assert.True(board.bolaRender.enabled);
+		Assert.Equal(-3, board.mLineTransform.position.x, 1);
+		Assert.False(board.sKnife.isPlaying);
+		Host.MoveMouse(cam.WorldToScreenPoint(new Vector3(2, -1, 0)));
+		Host.Run(0.2f);
+		Assert.Equal(2, board.mLineTransform.position.x, 1);
+		Assert.True(board.sKnife.isPlaying);
+		Host.Release();
+		Host.Frame();
+		Assert.False(board.bolaRender.enabled);
+
+		ParticleSystem sparks = damped.GetComponent<ParticleSystem>();
+		sparks.Emit(10);
+		var particles = new ParticleSystem.Particle[10];
+		sparks.GetParticles(particles);
+		Assert.Equal(5, particles[0].velocity.magnitude, 3);
+		Host.Run(1);
+		Assert.Equal(10, sparks.GetParticles(particles));
+		Assert.All(particles, p => Assert.True(p.velocity.magnitude < 0.01f));
+
+		list.gameObject.SetActive(true);
+		Host.Frame();
+		Assert.Equal(3, list.mScroll.numChildren);
+		Assert.All(list.tiers, t => Assert.True(t && t.activeSelf && t.transform.parent == list.mScroll.childrenTopPos));
+		Assert.Equal(-list.mScroll.sizeOfTier, list.tiers[1].transform.position.y - list.tiers[0].transform.position.y, 3);
+		list.mScroll.updateDelegate();
+		Assert.True(list.mScroll.updateIsReady);
+		Assert.Empty(Host.errors);
+	}
 }

@@ -372,7 +372,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public float startSize = 1, playbackSpeed = 1, duration = 5, startLifetime = 5, emissionRate = 10;
+		public float startSize = 1, startSpeed = 5, playbackSpeed = 1, duration = 5, startLifetime = 5, emissionRate = 10;
 		public bool loop = true, playOnAwake = true;
 		[NonSerialized] bool playing;
 		[NonSerialized] float started;
@@ -386,7 +386,7 @@ namespace UnityEngine
 		public void Clear() { particles = new Particle[0]; }
 		public void Emit(int count)
 		{
-			particles = particles.Concat(Enumerable.Repeat(new Particle { position = transform.position, lifetime = startLifetime, size = startSize }, count))
+			particles = particles.Concat(Enumerable.Repeat(new Particle { position = transform.position, velocity = transform.forward * startSpeed, lifetime = startLifetime, size = startSize }, count))
 				.Take(maxParticles).ToArray();
 		}
 		public int GetParticles(Particle[] array)
