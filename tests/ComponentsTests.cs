@@ -431,4 +431,36 @@ public class ComponentsTests : Game
 		Assert.True(list.mScroll.updateIsReady);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void DevelopmentHelpersLogTheLevelCurveAndWipeTheGameIntoTheVillage()
+	{
+		Global();
+		PlayerPrefs.SetString("SavedGame", "village");
+		LevelSerializer.SavedGames["village"] = "village";
+		Time.timeScale = 0.5f;
+		Host.Scene(() =>
+		{
+			GameObject dev = Scenes.Obj("dev");
+			Scenes.Add<calculate_exp>(dev);
+			Scenes.Add<reset_test04>(dev);
+			foreach (System.Type holder in new[] { typeof(toolBones), typeof(GenericAction), typeof(Coins), typeof(readyTime), typeof(localNot_test),
+				typeof(autoResize), typeof(objectButtonInfo), typeof(plantButtonInfo), typeof(README) })
+				dev.AddComponent(holder);
+			Scenes.Add<testBackground>(dev).background = new Texture2D(960, 640) { name = "test" };
+		});
+		Host.Frame();
+		string[] curve = Host.log.Take(12).ToArray();
+		Assert.Equal(new[] { "1", "2", "2", "-------" }, curve.Take(4));
+		Assert.Equal("-------", curve[7]);
+		int[] levels = curve.Where(l => l != "-------").Select(int.Parse).ToArray();
+		Assert.Equal(levels.OrderBy(l => l), levels);
+		Assert.True(levels[3] < levels[5] && levels[6] < levels[8] && levels[8] < levels[9]);
+		Assert.Equal("test", GUI.drawn.Single().Value.name);
+
+		Assert.False(PlayerPrefs.HasKey("SavedGame"));
+		Assert.Empty(LevelSerializer.SavedGames);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal("test_cam04", Application.loadedLevelName);
+	}
 }
