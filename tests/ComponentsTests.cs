@@ -463,4 +463,51 @@ public class ComponentsTests : Game
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal("test_cam04", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void ScreenHelpersLeaveWideScreensAndLayOutNarrowOnes()
+	{
+		ForceAspectRatio wide = null, forced = null;
+		Host.SetScreen(1920, 1080);
+		Host.Scene(() => { wide = Scenes.Letterbox(); forced = Scenes.Letterbox(true); Scenes.Add<FPS60>(Scenes.Obj("fps")); });
+		Host.Frame();
+		Assert.Equal(6000, Application.targetFrameRate);
+		Assert.Equal(new Rect(0, 0, 1, 1), wide.camera.rect);
+		Assert.False(wide.black_camera.enabled);
+		Assert.True(forced.black_camera.enabled);
+
+		leftGUI left = null;
+		joystickPosition tablet = null, between = null;
+		Host.SetScreen(1024, 768);
+		Host.Scene(() => { left = Scenes.EdgeGUI(Scenes.GuiCamera("gui"), false, 0.5f); tablet = Scenes.JoystickLayout(); });
+		Host.Frame();
+		Assert.Equal(-5 * 4 / 3f, left.transform.localPosition.x, 3);
+		Assert.Equal(new Vector3(18.88788f, -13.16698f, 7.821755f), tablet.dirJoy.localPosition);
+		Assert.Equal(new Vector3(5, 5, 1), tablet.jumpBut.localScale);
+		Host.SetScreen(960, 640);
+		Host.Scene(() => between = Scenes.JoystickLayout());
+		Host.Frame();
+		Assert.Equal(Vector3.zero, between.dirJoy.localPosition);
+		Assert.Equal(Vector3.one, between.dirJoy.localScale);
+	}
+
+	[Fact]
+	public void LocalizedTextThatFitsKeepsItsSizeAndAnUnknownKeyStaysAsWritten()
+	{
+		Global();
+		localizeTextMesh marked = null, unknown = null;
+		localizeTextMeshBreakLine shortText = null;
+		Host.Scene(() =>
+		{
+			marked = Scenes.LocalizedText<localizeTextMesh>("*Mill*", Vector3.zero);
+			unknown = Scenes.LocalizedText<localizeTextMesh>("Hello there", Vector3.up);
+			shortText = Scenes.LocalizedText<localizeTextMeshBreakLine>("Plantation Ready", Vector3.down);
+		});
+		Host.Run(0.5f);
+		Assert.Equal(new[] { "Mill", "Mill" }, new[] { marked.GetComponent<TextMesh>().text, Shadow(marked).text });
+		Assert.Equal(1, marked.GetComponent<TextMesh>().characterSize);
+		Assert.Equal("Hello there", unknown.GetComponent<TextMesh>().text);
+		Assert.Equal(1, unknown.GetComponent<TextMesh>().characterSize);
+		Assert.Equal("Plantation Ready", Shadow(shortText).text);
+	}
 }
