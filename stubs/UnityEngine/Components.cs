@@ -163,16 +163,21 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!enabled || destroyed || !gameObject.activeInHierarchy) return false;
-				Bounds b = bounds;
-				return Camera.allCameras.Any(c => (c.cullingMask & (1 << gameObject.layer)) != 0 && GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(c), b));
+				return SeenBy(Camera.allCameras.Select(c => new KeyValuePair<Camera, Plane[]>(c, GeometryUtility.CalculateFrustumPlanes(c))));
 			}
+		}
+		bool SeenBy(IEnumerable<KeyValuePair<Camera, Plane[]>> views)
+		{
+			if (!enabled || destroyed || !gameObject.activeInHierarchy) return false;
+			Bounds b = bounds;
+			return views.Any(v => (v.Key.cullingMask & (1 << gameObject.layer)) != 0 && GeometryUtility.TestPlanesAABB(v.Value, b));
 		}
 		internal static void UpdateVisibility()
 		{
+			var views = Camera.allCameras.Select(c => new KeyValuePair<Camera, Plane[]>(c, GeometryUtility.CalculateFrustumPlanes(c))).ToArray();
 			foreach (Renderer r in Engine.objects.ToArray().Where(g => g).SelectMany(g => g.components.OfType<Renderer>()).ToArray())
 			{
-				bool v = r.isVisible;
+				bool v = r.SeenBy(views);
 				if (v == r.wasVisible || r.destroyed) continue;
 				r.wasVisible = v;
 				r.gameObject.SendMessage(v ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);

@@ -15,8 +15,7 @@ using Object = UnityEngine.Object;
 
 internal static class Snapshot
 {
-	/// <summary>The objects reachable from the active root objects (with their inactive descendants), depth first.
-	/// Inactive root objects cannot be listed through the engine's API and are left out.</summary>
+	/// <summary>The scene's objects, active or not, from their root objects down, depth first.</summary>
 	internal sealed class Scene
 	{
 		internal readonly List<GameObject> order = new List<GameObject>();
@@ -26,7 +25,7 @@ internal static class Snapshot
 		internal static Scene Walk()
 		{
 			var s = new Scene();
-			var roots = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.root).Distinct();
+			var roots = Resources.FindObjectsOfTypeAll(typeof(Transform)).Cast<Transform>().Select(t => t.root).Distinct();
 			foreach (var seg in Segments(roots)) s.Add(seg.Key, seg.Value);
 			return s;
 		}

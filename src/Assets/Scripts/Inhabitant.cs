@@ -35,7 +35,17 @@ public class Inhabitant : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		serialized = 0;
-		while (LevelSerializer.IsDeserializing) yield return null;
+		if (LevelSerializer.IsDeserializing)
+		{
+			while (LevelSerializer.IsDeserializing) yield return null;
+			GameObject inHabitant = (GameObject)Instantiate(Resources.Load(name.Replace("(Clone)", ""), typeof(GameObject)));
+			Transform ant = inHabitant.transform.Find("specialChar");
+			ant.parent = transform;
+			ant.localPosition = Vector3.zero;
+			ant.localRotation = Quaternion.identity;
+			skinedRender = ((Inhabitant)inHabitant.GetComponent(typeof(Inhabitant))).skinedRender;
+			Destroy(inHabitant);
+		}
 		animTarget = (Animation)transform.Find("specialChar").GetComponent(typeof(Animation));
 		mesh = (Transform)transform.Find("specialChar").GetComponent(typeof(Transform));
 		createAgent(mesh.gameObject);

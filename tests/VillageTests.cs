@@ -1,0 +1,159 @@
+// The village (level "test_cam04"): its start, villagers, HUD and camera; experience, level-up, rewards, minigame
+// winnings, pause, save and resume.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class VillageTests : Game
+{
+	GameProgress progress { get { return GameGlobal.GetInstance().gameProgress; } }
+	static T Tagged<T>(string tag) where T : Component { return GameObject.FindGameObjectWithTag(tag).GetComponent<T>(); }
+	static SceneManager sm { get { return Tagged<SceneManager>("SM"); } }
+	static InGameGUI hud { get { return Tagged<InGameGUI>("guiCam"); } }
+
+	void Village(float seconds = 3)
+	{
+		LevelSerializer.IsDeserializing = false;
+		Time.timeScale = 1;
+		Random.seed = 4;
+		Host.LoadLevel("test_cam04");
+		Host.Run(seconds);
+	}
+
+	[Fact]
+	public void NewVillageHasOneFreeVillagerAndCalimeroAndStartsTheMusic()
+	{
+		Village(0.2f);
+		Assert.Equal("SM", sm.gameObject.tag);
+		Assert.False(GameGlobal.GetInstance().mMusic.running);
+		Host.Run(0.5f);
+		Assert.True(GameGlobal.GetInstance().mMusic.running);
+		Assert.Equal(1, sm.freeInhabitants.Count);
+		Assert.Equal(0, sm.busyInhabitants.Count);
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		var villagers = Object.FindObjectsOfType(typeof(Inhabitant)).Cast<Inhabitant>().ToList();
+		Assert.Equal(2, villagers.Count);
+		Assert.Contains(villagers, v => v is InhabitantCalimero && v.transform.position == new Vector3(-22, 0, 0));
+		Assert.Contains(villagers, v => v.GetType() == typeof(Inhabitant) && sm.freeInhabitants[0] == (object)v.gameObject);
+		Assert.Empty(Host.errors);
+	}
+
+	static Building Site(Vector3 at)
+	{
+		Building b = null;
+		Host.Scene(() =>
+		{
+			GameObject go = Scenes.Obj("site", null, at);
+			b = Scenes.Add<Building>(go);
+			b.constructedObject = Scenes.Obj("constructed", go.transform);
+			b.minNumToConstruct = 1;
+			b.secondsToConstruct = 1000;
+		});
+		return b;
+	}
+
+	[Fact]
+	public void WorkersGoToTheBuildingWorkThereAndComeBackFree()
+	{
+		Village();
+		Building site = Site(new Vector3(10, 0, 10));
+		Host.Frame();
+		sm.createInhabitant("InhabitantCalimero");
+		Host.Frame();
+		Assert.Equal(2, progress.freeInhabitants);
+		sm.assignInhabitantsToConstruct(3, site.gameObject);
+		Assert.Equal(2, progress.freeInhabitants);
+		sm.assignInhabitantsToConstruct(1, site.gameObject);
+		Assert.Equal(new[] { 2, 1, 1 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		var worker = ((GameObject)sm.busyInhabitants[0]).GetComponent<Inhabitant>();
+		Assert.Equal(InhState.goToBuild, worker.state);
+		worker.speed = 20;
+		Assert.True(Host.RunUntil(() => site.state == BuildingState.Construct, 4));
+		Assert.Equal(InhState.Construct, worker.state);
+		Assert.Same(worker.gameObject, site.constructArray[0]);
+		Host.Run(0.2f);
+		Assert.True(worker.animTarget.IsPlaying("Work"));
+
+		sm.setInhabitantFree(worker.gameObject);
+		Assert.Equal(new[] { 2, 2, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		Assert.Equal(InhState.Free, worker.state);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void FreeVillagersWanderToPointsInTheVillage()
+	{
+		Village();
+		var villagers = Object.FindObjectsOfType(typeof(Inhabitant)).Cast<Inhabitant>().ToList();
+		foreach (Inhabitant v in villagers)
+		{
+			Assert.InRange(v.freePoint.x, -20, 40);
+			Assert.InRange(v.freePoint.z, -10, 40);
+		}
+		Inhabitant walker = villagers[0];
+		walker.speed = 60;
+		Vector3 start = walker.mesh.position;
+		Host.Run(0.3f);
+		Assert.True(walker.animTarget.IsPlaying("Walk") || walker.animTarget.IsPlaying("Idle"));
+		Assert.True(Host.RunUntil(() => (walker.mesh.position - walker.freePoint).magnitude < 1.5f, 4));
+		Assert.NotEqual(start, walker.mesh.position);
+		Host.Run(1);
+		Assert.Equal(InhAnimState.Idle, walker.animState);
+		Assert.True(walker.animTarget.IsPlaying("Idle"));
+	}
+
+	[Fact]
+	public void HudShowsVillagersAndMoneyEverySecond()
+	{
+		Village();
+		Assert.Equal(new[] { "1/1", "10", "10" }, new[] { hud.inhabitantsText.text, hud.softMoneyText.text, hud.hardMoneyText.text });
+		Assert.True(hud.GetComponent<Camera>().enabled);
+		progress.soft_money = 250;
+		progress.hard_money = 3;
+		Host.Run(1.1f);
+		Assert.Equal(new[] { "250", "3" }, new[] { hud.softMoneyText.text, hud.hardMoneyText.text });
+		Assert.Contains("250", Host.TextsShown());
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void DraggingTheGroundPansAndTheWheelZoomsWithinBoundsUnlessAPopUpIsOpen()
+	{
+		Village();
+		MoveCamera mc = Tagged<MoveCamera>("CamMove");
+		Vector3 target = mc.target.position;
+		Host.Press(new Vector3(480, 320, 0));
+		Host.Frame();
+		Host.MoveMouse(new Vector3(380, 320, 0));
+		Host.Frame();
+		Host.MoveMouse(new Vector3(280, 320, 0));
+		Host.Frame();
+		Host.Release();
+		Host.Frame();
+		Assert.NotEqual(target, mc.target.position);
+		Host.Run(1);
+		Assert.True((mc.transform.position - mc.target.position).magnitude < 0.5f);
+
+		Host.Axis("Mouse ScrollWheel", 0.1f);
+		Host.Run(2);
+		Assert.InRange(mc.acumulatedZoom, 60, 62);
+		Host.Axis("Mouse ScrollWheel", -0.1f);
+		Host.Run(3);
+		Assert.InRange(mc.acumulatedZoom, 108, 110);
+		Host.Axis("Mouse ScrollWheel", 0);
+		mc.target.position = new Vector3(500, 0, 500);
+		Host.Frame();
+		Assert.Equal(new Vector3(165 - mc.acumulatedZoom, 0, 105 - mc.acumulatedZoom), mc.target.position);
+
+		progress.currentPopUpLevel = 2;
+		target = mc.target.position;
+		Host.Axis("Mouse ScrollWheel", 0.1f);
+		Host.Press(new Vector3(480, 320, 0));
+		Host.Frame();
+		Host.MoveMouse(new Vector3(100, 100, 0));
+		Host.Run(0.5f);
+		Host.Release();
+		Assert.InRange(mc.acumulatedZoom, 108, 110);
+		Assert.Equal(mc.transform.position, mc.target.position);
+	}
+}
