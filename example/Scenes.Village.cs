@@ -118,7 +118,7 @@ public static partial class Scenes
 		GameObject rig = Obj("CamMove", null, new Vector3(-20, 0, -40));
 		rig.tag = "CamMove";
 		rig.transform.eulerAngles = new Vector3(0, 45, 0);
-		GameObject camGo = Obj("Main Camera", rig.transform, new Vector3(0, 60, -60));
+		GameObject camGo = Obj("Main Camera", rig.transform, new Vector3(0, 40, -40));
 		camGo.tag = "MainCamera";
 		camGo.transform.localEulerAngles = new Vector3(45, 0, 0);
 		Camera world = Add<Camera>(camGo);

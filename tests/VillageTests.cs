@@ -156,4 +156,89 @@ public class VillageTests : Game
 		Assert.InRange(mc.acumulatedZoom, 108, 110);
 		Assert.Equal(mc.transform.position, mc.target.position);
 	}
+
+	[Fact]
+	public void ExperienceBarShowsLevelAndProgressInsideIt()
+	{
+		Village();
+		progress.experience = 25;
+		Host.Run(1.1f);
+		Assert.Equal(new[] { "1", "50%" }, new[] { hud.levelText.text, hud.mTextLevel.text });
+		Assert.Equal(0.5f, hud.barraLevel.localScale.x, 3);
+		Assert.Equal(1, progress.currentLevel);
+	}
+
+	[Fact]
+	public void LevelUpPaysTheRewardsShowsTheUnlocksAndCloses()
+	{
+		Village();
+		progress.hardMoneReward[2] = 5;
+		progress.softMoneReward[2] = 7;
+		LevelUpGUI panel = hud.LevelUpModeObj.GetComponent<LevelUpGUI>();
+		panel.mUnlockLevels[2].info = new[] { new plantationInfo { mGuiTexture = new Texture2D(4, 4) }, new plantationInfo { mGuiTexture = new Texture2D(4, 4) } };
+		progress.experience = 60;
+		Assert.True(Host.RunUntil(() => hud.LevelUpModeObj.activeSelf, 3));
+		Assert.Equal(2, progress.currentLevel);
+		Assert.Equal(new[] { 15, 17 }, new[] { progress.hard_money, progress.soft_money });
+		Assert.Equal(new[] { "2", "+5", "+7" }, new[] { panel.levelUpText.text, panel.hardMText.text, panel.softMText.text });
+		Assert.Equal(new[] { true, true, false }, new[] { panel.item01.enabled, panel.item02.enabled, panel.item03.enabled });
+		Assert.Same(panel.mUnlockLevels[2].info[1].mGuiTexture, panel.item02.material.mainTexture);
+		Assert.False(hud.playModeObj.activeSelf);
+		Assert.True(GameObject.Find("00Music2D/ReadySound").GetComponent<AudioSource>().isPlaying);
+		Host.Run(0.6f);
+		Assert.True(panel.mAnimation.IsPlaying("Level_Up_Main"));
+
+		Host.ClickOn(hud.closeLevelButton.gameObject, hud.imGameGUICam);
+		Host.Run(0.5f);
+		Assert.False(hud.LevelUpModeObj.activeSelf);
+		Assert.True(hud.playModeObj.activeSelf);
+		Assert.Equal(1, progress.currentPopUpLevel);
+		Host.Run(1.1f);
+		Assert.Equal(new[] { "2", "10%" }, new[] { hud.levelText.text, hud.mTextLevel.text });
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void RewardDropsAreCollectedByATapOrByThemselves()
+	{
+		Village();
+		progress.currentPopUpLevel = 1;
+		Transform at = Scenes.Obj("spot", null, new Vector3(-20, 0, -40)).transform;
+		progress.spawnExperience(at, 25, false);
+		var drops = Object.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>().ToList();
+		Assert.Equal(new[] { 10f, 10, 5 }, drops.Select(d => d.amount_xp));
+		progress.spawnObject(at, false, 3);
+		Host.Run(5);
+		XP_Reward tapped = drops[0];
+		drops[1].transform.position = tapped.transform.position + new Vector3(3, 0, 3);
+		drops[2].transform.position = tapped.transform.position + new Vector3(0, 0, 15);
+		Camera world = Camera.main;
+		Host.PressOn(tapped.transform.Find("Cube").gameObject, world);
+		Host.Frame();
+		Host.Release();
+		Host.Frame();
+		Host.Frame();
+		Assert.Equal(20, progress.experience);
+		Assert.Equal("+10", tapped.mText.text);
+		Assert.False(tapped.mRender.gameObject.activeSelf);
+		Host.Run(2.2f);
+		Assert.False(tapped);
+		Assert.False(drops[1]);
+		Assert.True(drops[2]);
+		var obj = Object.FindObjectOfType(typeof(Obj_Reward)) as Obj_Reward;
+		Assert.Equal("object3", obj.transform.Find("Cube").renderer.material.name);
+		Host.Run(1);
+		Host.PressOn(obj.transform.Find("Cube").gameObject, world);
+		Host.Frame();
+		Host.Release();
+		Host.Run(0.2f);
+		Assert.Contains("NewObject conseguido 3", Host.log);
+		Assert.Equal("+1", obj.mText.text);
+
+		progress.spawnSoftMoney(at, 15, true);
+		progress.spawnHardMoney(at, 12, true);
+		Host.Run(1.5f);
+		Assert.Equal(new[] { 25, 22 }, new[] { progress.soft_money, progress.hard_money });
+		Assert.Empty(Host.errors);
+	}
 }
