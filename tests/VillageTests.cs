@@ -241,4 +241,79 @@ public class VillageTests : Game
 		Assert.Equal(new[] { 25, 22 }, new[] { progress.soft_money, progress.hard_money });
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void PauseSavesTheVillageAndTheMenuClosesOrGoesBackToTheMainMenu()
+	{
+		Village();
+		progress.currentPopUpLevel = 1;
+		Camera gui = hud.imGameGUICam;
+		Assert.False(hud.pauseMenu.activeSelf);
+		Host.ClickOn(hud.pauseButton.gameObject, gui);
+		Host.Run(0.2f);
+		Assert.True(hud.pauseMenu.activeSelf);
+		Assert.True(Time.timeScale < 0.01f);
+		Assert.Equal(5, progress.currentPopUpLevel);
+		Assert.True(PlayerPrefs.HasKey("SavedGame"));
+		Assert.False(string.IsNullOrEmpty(progress.lastTime));
+		var menu = hud.pauseMenu.GetComponent<pausemenu_mainGame>();
+		Host.ClickOn(menu.closeButton.gameObject, gui);
+		Host.Frame();
+		Assert.False(hud.pauseMenu.activeSelf);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(1, progress.currentPopUpLevel);
+
+		Host.ClickOn(hud.pauseButton.gameObject, gui);
+		Host.Run(0.2f);
+		Host.ClickOn(menu.saveButton.gameObject, gui);
+		Host.Frame();
+		Assert.Equal("00Main_Calimero", Application.loadedLevelName);
+		Assert.Equal(1, progress.mineCartForMainGame);
+		Assert.Equal(0, progress.currentPopUpLevel);
+
+		Village();
+		progress.soft_money = 99;
+		Host.ClickOn(hud.pauseButton.gameObject, hud.imGameGUICam);
+		Host.Run(0.2f);
+		Host.ClickOn(hud.pauseMenu.GetComponent<pausemenu_mainGame>().resetButton.gameObject, hud.imGameGUICam);
+		Host.Frame();
+		Assert.Equal("00Main_Calimero", Application.loadedLevelName);
+		Assert.False(PlayerPrefs.HasKey("SavedGame"));
+		Assert.Equal(10, progress.soft_money);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void SavedVillageComesBackFromTheMainMenuAsItWas()
+	{
+		Village();
+		progress.soft_money = 123;
+		progress.hard_money = 4;
+		progress.experience = 30;
+		Host.ApplicationPause(true);
+		Assert.True(PlayerPrefs.HasKey("SavedGame"));
+
+		Restart();
+		Host.LoadLevel("00Main_Calimero");
+		Host.Run(2);
+		var play = Object.FindObjectOfType(typeof(mainScreenManager)) as mainScreenManager;
+		Host.ClickOn(play.playButton.gameObject, Camera.main);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "test_cam04", 5));
+		Host.Run(2);
+		Assert.False(LevelSerializer.IsDeserializing);
+		Assert.Equal(new[] { 123, 4 }, new[] { progress.soft_money, progress.hard_money });
+		Assert.Equal(30, progress.experience);
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		var villagers = Object.FindObjectsOfType(typeof(Inhabitant)).Cast<Inhabitant>().ToList();
+		Assert.Equal(2, villagers.Count);
+		Assert.All(villagers, v => Assert.NotNull(v.transform.Find("specialChar")));
+		Assert.Same(villagers.Single(v => v.GetType() == typeof(Inhabitant)).gameObject, sm.freeInhabitants[0]);
+		Assert.Equal("123", hud.softMoneyText.text);
+
+		Host.ApplicationPause(false);
+		Host.Frame();
+		Assert.True(progress.timeIsReady);
+		Assert.True(progress.acumulatedSeconds >= 0);
+		Assert.Empty(Host.errors);
+	}
 }

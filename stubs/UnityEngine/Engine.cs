@@ -414,11 +414,21 @@ namespace UnityEngine
 		static void Starts()
 		{
 			foreach (MonoBehaviour mb in Behaviours().ToArray())
-				if (mb && mb.awoken && !mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
+				if (mb && mb.awoken && !mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !Doomed(mb))
 				{
 					mb.started = true;
 					Message(mb, "Start");
 				}
+		}
+
+		/// <summary>Destroyed this frame: such a script gets no Start, as in Unity.</summary>
+		static bool Doomed(MonoBehaviour mb)
+		{
+			foreach (var p in pendingDestroy)
+				if (p.Key <= Time.time)
+					for (Transform t = mb.transform; t != null; t = t.parent)
+						if (ReferenceEquals(p.Value, mb) || ReferenceEquals(p.Value, t.gameObject)) return true;
+			return false;
 		}
 
 		internal static void LoadLevelNow(string name)

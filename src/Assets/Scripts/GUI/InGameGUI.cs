@@ -431,7 +431,7 @@ public class InGameGUI : MonoBehaviour
 			((Behaviour)imGameGUICam).enabled = true;
 			gProgress.currentPopUpLevel = 2;
 			gProgress.currentPopUpLevel = 1;
-			((InGameGUI)((Component)((Component)imGameGUICam).transform).GetComponent(typeof(InGameGUI))).initButtons();
+			//((InGameGUI)((Component)((Component)imGameGUICam).transform).GetComponent(typeof(InGameGUI))).initButtons();
 		}
 	}
 
