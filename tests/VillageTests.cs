@@ -316,4 +316,32 @@ public class VillageTests : Game
 		Assert.True(progress.acumulatedSeconds >= 0);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void MinigameWinningsArePaidAtItsHouseAfterTheResume()
+	{
+		Village(0.1f);
+		GameProgress p = progress;
+		p.accumulatedMiniGame = 1;
+		p.accumulatedLevelMiniGame = 2;
+		p.accumulatedSoftMoney = 20;
+		p.accumulatedExperience = 15;
+		Host.Scene(() =>
+		{
+			GameObject house = Scenes.Obj("CalimeroHouse", null, new Vector3(10, 0, 10));
+			house.tag = "CalimeroHouse";
+			Scenes.Obj("center", house.transform);
+		});
+		Host.Run(3);
+		Assert.Equal(1, p.accumulatedMiniGame);
+		Host.ApplicationPause(false);
+		Assert.True(Host.RunUntil(() => p.accumulatedMiniGame == 0, 10));
+		Assert.Contains("cobrando miniJuego", Host.log);
+		Host.Run(2.5f);
+		Assert.Contains("NewObject conseguido 1", Host.log);
+		Assert.Equal(new[] { 30f, 15 }, new[] { (float)p.soft_money, p.experience });
+		Assert.Equal(new Vector3(-10, 0, -10), Tagged<MoveCamera>("CamMove").target.position);
+		Assert.Equal(0, p.accumulatedSoftMoney + p.accumulatedExperience);
+		Assert.Empty(Host.errors);
+	}
 }
