@@ -13,6 +13,7 @@ public static partial class Scenes
 		Host.Level("00Main_Calimero", MainMenu);
 		RegisterMenu();
 		RegisterMinigamesB();
+		RegisterVillage();
 	}
 
 	// ---- building blocks ----
