@@ -42,7 +42,7 @@ public class MenuTests : Game
 		Assert.True(progress.loadingCam.enabled);
 		Assert.Equal(1, progress.currentPopUpLevel);
 		Assert.False(progress.miniGameFromMainGUI);
-		Assert.Contains(Host.errors, e => e.Contains("test_cam04"));
+		Assert.Equal("test_cam04", Application.loadedLevelName);
 	}
 
 	[Fact]
