@@ -34,7 +34,7 @@ public class BuildingWorkshop : Building
 			this.constructedObject.active = true;
 			this.state = BuildingState.Ready;
 			ConstructedDelegate(this.prefabName);
-			for(int i=0; i<constructArray.Count; i++)
+			for(int i=0; 0<constructArray.Count; i++)
 			{
 				//Seta a habilidades dos inhabitants de volta para free e faz todos voltarem a lenhar/minar/etc
 				GameObject oInhab = (GameObject)constructArray.Pop();

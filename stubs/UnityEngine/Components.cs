@@ -163,16 +163,21 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!enabled || destroyed || !gameObject.activeInHierarchy) return false;
-				Bounds b = bounds;
-				return Camera.allCameras.Any(c => (c.cullingMask & (1 << gameObject.layer)) != 0 && GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(c), b));
+				return SeenBy(Camera.allCameras.Select(c => (c.cullingMask, GeometryUtility.CalculateFrustumPlanes(c))).ToArray());
 			}
+		}
+		bool SeenBy((int mask, Plane[] planes)[] views)
+		{
+			if (!enabled || destroyed || !gameObject.activeInHierarchy) return false;
+			Bounds b = bounds;
+			return views.Any(c => (c.mask & (1 << gameObject.layer)) != 0 && GeometryUtility.TestPlanesAABB(c.planes, b));
 		}
 		internal static void UpdateVisibility()
 		{
+			var views = Camera.allCameras.Select(c => (c.cullingMask, GeometryUtility.CalculateFrustumPlanes(c))).ToArray();
 			foreach (Renderer r in Engine.objects.ToArray().Where(g => g).SelectMany(g => g.components.OfType<Renderer>()).ToArray())
 			{
-				bool v = r.isVisible;
+				bool v = r.SeenBy(views);
 				if (v == r.wasVisible || r.destroyed) continue;
 				r.wasVisible = v;
 				r.gameObject.SendMessage(v ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
@@ -189,7 +194,8 @@ namespace UnityEngine
 	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component
 	{
-		public string text = "";
+		string shown = "";
+		public string text { get { return shown; } set { shown = value ?? ""; } }
 		public float characterSize = 1, lineSpacing = 1;
 		public int fontSize;
 		public Color color = Color.white;

@@ -166,7 +166,9 @@ namespace UnityEngine
 			}
 			finally { deferring = wasDeferring; buildingAsset = wasAsset; }
 			if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
-			if (!deferring) AwakenAll();
+			if (!deferring)
+				foreach (Transform t in copy.transform.SelfAndDescendants().ToList())
+					if (t.gameObject.activeInHierarchy) foreach (Component c in t.gameObject.components.ToArray()) Awaken(c);
 			return (Object)map[original];
 		}
 

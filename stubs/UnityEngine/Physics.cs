@@ -272,12 +272,14 @@ namespace UnityEngine
 		static void Contacts()
 		{
 			List<Collider> all = All().ToList();
+			Dictionary<Collider, Bounds> box = all.ToDictionary(c => c, c => c.bounds);
+			Dictionary<Collider, Rigidbody> body = all.ToDictionary(c => c, c => c.attachedRigidbody);
 			var now = new Dictionary<(Collider, Collider), bool>();
-			foreach (Collider a in all.Where(Dynamic))
+			foreach (Collider a in all.Where(c => c is CharacterController || body[c]))
 				foreach (Collider b in all)
 				{
-					if (a == b || Ignored(a, b) || now.ContainsKey((b, a)) || (a.attachedRigidbody && a.attachedRigidbody == b.attachedRigidbody)) continue;
-					Bounds ba = a.bounds, bb = b.bounds;
+					if (a == b || Ignored(a, b) || now.ContainsKey((b, a)) || (body[a] && body[a] == body[b])) continue;
+					Bounds ba = box[a], bb = box[b];
 					ba.extents += Vector3.one * 1e-3f;
 					if (ba.Intersects(bb)) now[(a, b)] = a.isTrigger || b.isTrigger;
 				}

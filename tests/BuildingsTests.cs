@@ -1,0 +1,77 @@
+// The village's buildings: the shop, buying, placing, construction, roads, edit/remove, and the building menus.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BuildingsTests : Game
+{
+	GameProgress gp;
+	Camera gui, shop, world;
+
+	void Village(params string[] section1)
+	{
+		Host.Scene(() => Scenes.BuildingsVillage(section1, new[] { "Road" }));
+		gp = GameGlobal.GetInstance().gameProgress;
+		gui = GameObject.FindGameObjectWithTag("guiCam").GetComponent<Camera>();
+		shop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<Camera>();
+		world = GameObject.FindGameObjectWithTag("CamMove").transform.GetChild(0).GetComponent<Camera>();
+		Host.Run(2.5f);
+		gp.currentPopUpLevel = 1;
+	}
+	static GameObject Find(string name) { return GameObject.Find(name); }
+	static T Of<T>(string tag) where T : Component { return GameObject.FindGameObjectWithTag(tag).GetComponent<T>(); }
+	void Click(string name, Camera cam) { Host.ClickOn(Find(name), cam); Host.Run(0.2f); }
+	void OpenShop() { Click("constructButton", gui); Assert.True(Host.RunUntil(() => shop.enabled && !world.enabled, 3)); Host.Run(1.5f); }
+	Building Buy(string prefab)
+	{
+		Click("tile_" + prefab, shop);
+		Host.Run(2);
+		return gp.lastBuilding ? gp.lastBuilding.GetComponent<Building>() : null;
+	}
+
+	[Fact]
+	public void ShopBuyPlaceAndConstructAWorkshop()
+	{
+		Village("Workshop", "School");
+		gp.soft_money = 20;
+		OpenShop();
+		Assert.Contains("Workshop", Host.TextsShown());
+		Assert.Contains("0H 0M 30S", Host.TextsShown());
+		Assert.Null(Buy("Workshop"));
+		Assert.Equal("Not enough free villagers to build\nthis.", Of<ConstructGUI>("guiConstruct").mDialogText.text);
+		Assert.True(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
+		Host.KeyDown(KeyCode.Space);
+		Host.Frame();
+		Host.KeyUp(KeyCode.Space);
+		Host.Run(0.2f);
+		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
+		Of<SceneManager>("SM").createInhabitant();
+		Building w = Buy("Workshop");
+		Assert.NotNull(w);
+		Assert.True(world.enabled && !shop.enabled);
+		Assert.Equal(new Vector3(0, 0, 0), w.transform.position);
+		Assert.True(Of<MoveObject>("CamMove").inEditMode);
+		// drag it, overlap check, OK
+		Host.PressOn(w.transform.Find("click").gameObject, world);
+		Host.Run(0.3f);
+		Host.MoveMouse(world.WorldToScreenPoint(new Vector3(6.3f, 0, 4.2f)));
+		Host.Run(0.5f);
+		Host.Release();
+		Host.Run(1.5f);
+		Assert.Equal(new Vector3(6, 0, 4), w.transform.position);
+		Click("okEditButton", gui);
+		Assert.Equal(15, gp.soft_money);
+		Assert.Equal(BuildingState.preConstruct, w.state);
+		Assert.Equal(0, gp.freeInhabitants);
+		Assert.True(Host.RunUntil(() => w.state == BuildingState.Construct, 20));
+		Assert.True(w.inConstrcutObject.transform.GetChild(1).gameObject.activeSelf);
+		Host.Run(12);
+		Assert.True(w.inConstrcutObject.transform.GetChild(2).gameObject.activeSelf);
+		Assert.True(Host.RunUntil(() => w.state == BuildingState.Ready, 25));
+		Assert.True(w.constructedObject.activeSelf);
+		Assert.False(w.inConstrcutObject.activeSelf);
+		Assert.Equal(2, gp.freeInhabitants);
+		Assert.Contains(GameObject.FindObjectsOfType(typeof(Inhabitant)), i => i.name.StartsWith("InhabitantGalletoni"));
+		Assert.Empty(Host.errors);
+	}
+}
