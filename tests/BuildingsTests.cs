@@ -10,7 +10,7 @@ public class BuildingsTests : Game
 
 	void Village(params string[] section1)
 	{
-		Host.Scene(() => Scenes.BuildingsVillage(section1, new[] { "Road" }));
+		Host.Scene(() => Scenes.BuildingsVillage(section1.Length > 0 ? section1 : new[] { "Road" }, new[] { "Road" }));
 		gp = GameGlobal.GetInstance().gameProgress;
 		gui = GameObject.FindGameObjectWithTag("guiCam").GetComponent<Camera>();
 		shop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<Camera>();
@@ -72,6 +72,50 @@ public class BuildingsTests : Game
 		Assert.False(w.inConstrcutObject.activeSelf);
 		Assert.Equal(2, gp.freeInhabitants);
 		Assert.Contains(GameObject.FindObjectsOfType(typeof(Inhabitant)), i => i.name.StartsWith("InhabitantGalletoni"));
+		Assert.Empty(Host.errors);
+	}
+
+	Building Put<T>(string name, Vector3 at) where T : Building
+	{
+		GameObject go = null;
+		Host.Scene(() => { go = Scenes.BuildingPrefab<T>(name, 1, 10, b => { b.state = BuildingState.Ready; b.waitTime = 60; }); go.transform.position = at; });
+		Host.Run(0.5f);
+		return go.GetComponent<Building>();
+	}
+
+	[Fact]
+	public void MinigameHouseMenusLoadOnlyTheirOwnGame()
+	{
+		Village();
+		Building school = Put<BuildingSchool>("School", new Vector3(-6, 0, 0));
+		Building house = Put<BuildingCalimero>("CalimeroHouse", new Vector3(6, 0, 0));
+		gp.experience = 10;
+		Host.ClickOn(school.transform.Find("click").gameObject, world);
+		Host.Run(1);
+		Assert.Contains("School", Host.TextsShown());
+		Assert.True(Find("specialButton").activeInHierarchy);
+		Click("closeButton", gui);
+		Host.Run(0.5f);
+		Host.ClickOn(house.transform.Find("click").gameObject, world);
+		Host.Run(1);
+		Assert.Contains("Calimero's House", Host.TextsShown());
+		Click("specialButton", gui);
+		Assert.Equal(new[] { "carretaSelectLevel" }, Host.levelsLoaded);
+		Assert.Equal(BuildingState.Waiting, house.state);
+		Assert.Equal(BuildingState.Ready, school.state);
+		Assert.False(gp.miniGameFromMainGUI);
+	}
+
+	[Fact]
+	public void TappingTheHiddenTreeSendsTheFindEvent()
+	{
+		Village();
+		var search = Of<searchOnNoEdit>("Dec_noEdit");
+		var picked = Enumerable.Range(0, 40).Select(i => { UnityEngine.Random.seed = i; search.SelectNew(); return search.mSelectedObject; }).Distinct().Count();
+		Assert.Equal(3, picked);
+		ParticleSystem particle = Of<ClickBuilding>("CamMove").arbolTocarParticle;
+		Host.ClickOn(search.mSelectedObject.Find("click").gameObject, world);
+		Host.Run(0.5f);
 		Assert.Empty(Host.errors);
 	}
 }

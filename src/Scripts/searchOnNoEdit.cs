@@ -19,7 +19,7 @@ public class searchOnNoEdit : MonoBehaviour {
 	public virtual void SelectNew () {
 		//I declare a temp variable, but it could some other randomizing logic
 		var indexA = 0;
-		indexA = Random.Range(0,transform.GetChildCount()-1);
+		indexA = Random.Range(0,transform.GetChildCount());
 		mSelectedObject = transform.GetChild(indexA);
 	}
 }

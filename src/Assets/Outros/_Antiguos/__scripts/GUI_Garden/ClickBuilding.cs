@@ -115,7 +115,7 @@ public class ClickBuilding : MonoBehaviour
         specialButton.clickDelegate -= specialButton_click_giobatta;
         specialButton.clickDelegate -= specialButton_click_mole;
         specialButton.clickDelegate -= specialButton_click_fly;
-        specialButton.clickDelegate -= specialButton_click_mill;
+        specialButton.clickDelegate -= specialButton_click_mill; specialButton.clickDelegate -= specialButton_click_memory; specialButton.clickDelegate -= specialButton_click_PoliceCotPotMot;
 
         hardMoneyButton.clickDelegate -= hardMoneyButton_click;
         hardMoneyButton.clickDelegate -= hardMoneyButton_object_click;
@@ -129,7 +129,7 @@ public class ClickBuilding : MonoBehaviour
         specialButton.clickDelegate -= specialButton_click_giobatta;
         specialButton.clickDelegate -= specialButton_click_mole;
         specialButton.clickDelegate -= specialButton_click_fly;
-        specialButton.clickDelegate -= specialButton_click_mill;
+        specialButton.clickDelegate -= specialButton_click_mill; specialButton.clickDelegate -= specialButton_click_memory; specialButton.clickDelegate -= specialButton_click_PoliceCotPotMot;
     }
 	public virtual void Update()
     {
