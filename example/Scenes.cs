@@ -14,6 +14,7 @@ public static partial class Scenes
 		RegisterMenu();
 		RegisterMinigamesB();
 		RegisterVillage();
+		RegisterBuildings();
 	}
 
 	// ---- building blocks ----

@@ -189,7 +189,8 @@ namespace UnityEngine
 	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component
 	{
-		public string text = "";
+		string shown = "";
+		public string text { get { return shown; } set { shown = value ?? ""; } }
 		public float characterSize = 1, lineSpacing = 1;
 		public int fontSize;
 		public Color color = Color.white;
