@@ -212,7 +212,7 @@ public class GUI_Select_Level_Flappy : MonoBehaviour{
 				StartCoroutine(mTuto._Update("flappyGame"));
 		}
 		
-		StartCoroutine(mTuto._Update("flappyGame"));
+		//StartCoroutine(mTuto._Update("flappyGame"));
     }
 
 	public virtual void Main (){
