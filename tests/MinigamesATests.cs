@@ -27,7 +27,7 @@ public class MinigamesATests : Game
 	static GameObject Find(string name) { return GameObject.Find(name); }
 	static Camera Cam(string name) { return Find(name).GetComponent<Camera>(); }
 	static string TextOf(string name) { return Find(name).GetComponent<TextMesh>().text; }
-	static void Click(string button, string cam = "guiCam") { Host.ClickOn(Find(button), Cam(cam)); Host.Frame(); }
+	static void Click(string button, string cam = "guiCam") { Host.Frame(); Host.ClickOn(Find(button), Cam(cam)); Host.Frame(); }
 	void SetField(string name, object value) { typeof(GameProgress).GetField(name).SetValue(progress, value); }
 	object Field(string name) { return typeof(GameProgress).GetField(name).GetValue(progress); }
 	static GameObject Lock(int i) { return Find("level0" + (i + 1) + "Button").transform.Find("lock0" + i).gameObject; }
@@ -74,7 +74,7 @@ public class MinigamesATests : Game
 		Host.Frame();
 	}
 	static int Key(KeyCode key) { Host.KeyDown(key); Host.Frame(); Host.KeyUp(key); return Tuto().currentScreen; }
-	static bool Asked(string level, float seconds = 3) { return Host.RunUntil(() => Host.levelsLoaded.Last() == level, seconds); }
+	static bool Asked(string level, float seconds = 3) { return Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == level, seconds); }
 
 	[Fact]
 	public void PlayShowsTheHowToSlidesThatPageByKeysAndSwipesAndATopPressLoadsTheGame()
@@ -151,5 +151,178 @@ public class MinigamesATests : Game
 			Assert.True(Asked("test_cam04"));
 			Assert.Equal(1, progress.currentPopUpLevel);
 		}
+	}
+
+	// ---- whack-a-mole ----
+	static moleManager Moles() { return Find("SM").GetComponent<moleManager>(); }
+	static GameObject MoleIn(molePlatform hole) { return hole.toPlaceObject.childCount > 0 ? hole.toPlaceObject.GetChild(0).gameObject : null; }
+	/// <summary>Runs until a mole of that name can be hit, and gives it.</summary>
+	static GameObject WaitForMole(string name, float seconds = 30)
+	{
+		GameObject found = null;
+		Host.RunUntil(() => (found = Moles().platforms.Select(MoleIn).FirstOrDefault(m => m && m.name == name + "(Clone)"
+			&& m.transform.position.y > -0.5f && m.GetComponent<moleGeneric>().state == 0 && m.GetComponent<Collider>().enabled)) != null, seconds);
+		return found;
+	}
+	moleManager StartMoles(int seed, int level)
+	{
+		UnityEngine.Random.seed = seed;
+		progress.moleLevel = level;
+		Load("mole_game");
+		return Moles();
+	}
+	static void Hit(GameObject mole) { Host.ClickOn(mole, Cam("Main Camera")); }
+
+	[Fact]
+	public void AMoleRoundRaisesMolesForAWhileAndEndsWhenTheTimeRunsOut()
+	{
+		moleManager manager = StartMoles(1, 1);
+		Host.Run(1.9f);
+		Assert.All(manager.platforms, p => Assert.Null(MoleIn(p)));
+		Assert.Equal("198", TextOf("timeText"));
+		Assert.True(Host.RunUntil(() => manager.platforms.Any(p => p.moleState == molePlatformState.Up), 1.5f));
+		molePlatform hole = manager.platforms.First(p => p.moleState == molePlatformState.Up);
+		GameObject mole = MoleIn(hole);
+		Assert.Equal(0, mole.transform.position.y, 3);
+		Assert.True(mole.GetComponent<Collider>().enabled);
+		float stay = mole.name == "mole_03(Clone)" ? 1 : 3;
+		Host.Run(stay - 0.2f);
+		Assert.Equal(molePlatformState.Up, hole.moleState);
+		Host.Run(0.3f);
+		Assert.Equal(molePlatformState.MovingDown, hole.moleState);
+		Host.Run(1.2f);
+		Assert.False(mole);
+		Assert.Equal(-3, hole.transform.position.y, 3);
+
+		manager.totalTime = 3;
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 4));
+		Assert.Null(Find("GUI_inGame"));
+		Assert.Equal(0, manager.totalTime);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void HitMolesGiveStarsByKindAndTheRedMoleTakesTime()
+	{
+		moleManager manager = StartMoles(2, 2);
+		GameObject mole = WaitForMole("mole_01");
+		Hit(mole);
+		Host.Run(0.4f);
+		Assert.Equal(new[] { "1", "1" }, new[] { TextOf("estrellasText"), TextOf("shadow") });
+		Assert.True(Host.RunUntil(() => !mole, 2.5f));
+
+		mole = WaitForMole("mole_02");
+		Hit(mole);
+		Host.Run(0.4f);
+		Assert.Equal("1", TextOf("estrellasText"));
+		Hit(mole);
+		Host.Run(0.1f);
+		Assert.Equal("2", TextOf("estrellasText"));
+
+		mole = WaitForMole("mole_04");
+		Hit(mole);
+		Host.Run(0.4f);
+		Assert.Equal("3", TextOf("estrellasText"));
+
+		mole = WaitForMole("mole_03");
+		float before = manager.totalTime;
+		Hit(mole);
+		Host.Frame();
+		Assert.Equal(before - 5, manager.totalTime, 0);
+		Assert.Equal(Color.red, Find("timeText").GetComponent<TextMesh>().color);
+		Assert.NotNull(Find("lessObject"));
+		Host.Run(2.1f);
+		Assert.Equal(Color.white, Find("timeText").GetComponent<TextMesh>().color);
+		Assert.Null(Find("lessObject"));
+		Assert.Equal(3, manager.startsCount);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TheThreeMole07GiveTheirStarsOnlyWhenHitInOrder()
+	{
+		moleManager manager = StartMoles(4, 4);
+		GameObject[] trio = new[] { "a", "b", "c" }.Select(x => WaitForMole("mole_07" + x)).ToArray();
+		foreach (GameObject m in trio) Hit(m);
+		Host.Run(0.2f);
+		Assert.Equal(3, manager.startsCount);
+		Assert.All(trio, m => Assert.Equal(100, m.GetComponent<mole07>().state));
+		Assert.True(Host.RunUntil(() => trio.All(m => !m), 1.5f));
+
+		trio = new[] { "c", "b", "a" }.Select(x => WaitForMole("mole_07" + x)).ToArray();
+		foreach (GameObject m in trio) Hit(m);
+		Host.Run(1.5f);
+		Assert.All(trio, m => Assert.Equal(0, m.GetComponent<mole07>().state));
+		Assert.All(trio, m => Assert.Equal(molePlatformState.Up, m.transform.parent.parent.GetComponent<molePlatform>().moleState));
+		Assert.Equal("3", TextOf("estrellasText"));
+		Assert.Empty(Host.errors);
+	}
+
+	/// <summary>Ends the round now (as if its time ran out) and waits for the reward to be counted.</summary>
+	void EndRound(System.Action runOut)
+	{
+		runOut();
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 3));
+		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame != -1, 6));
+	}
+
+	[Fact]
+	public void TheMoleResultSavesTheBestScoreAndWinningsAndContinueReplaysOrGoesToTheVillage()
+	{
+		progress.moleScore02 = 1;
+		StartMoles(2, 2);
+		Hit(WaitForMole("mole_01"));
+		Hit(WaitForMole("mole_04"));
+		Host.Run(0.3f);
+		EndRound(() => Moles().totalTime = 0.1f);
+		Assert.Equal(new[] { "2", "+4", "Medium", "2" }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
+		Assert.Equal(new[] { 2, 2 }, new[] { PlayerPrefs.GetInt("moleScore02"), PlayerPrefs.GetInt("moleLevel") });
+		Assert.Equal(new[] { 2, 4, 3, 2 }, new[] { progress.moleScore02, progress.accumulatedSoftMoney, progress.accumulatedMiniGame, progress.accumulatedLevelMiniGame });
+		Host.levelsLoaded.Clear();
+		Click("continueRewardButton");
+		Assert.True(Asked("mole_game"));
+
+		progress.miniGameFromMainGUI = false;
+		PlayerPrefs.SetString("SavedGame", "{\"level\":\"test_cam04\",\"objects\":[]}");
+		Host.Frame();
+		Moles().totalTime = 0.1f;
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 3));
+		Click("continueRewardButton");
+		Host.Run(1.5f);
+		Assert.Equal("mole_game", Host.levelsLoaded.Last());
+		EndRound(() => { });
+		Assert.Equal(2, PlayerPrefs.GetInt("moleScore02"));
+		Assert.Equal(0, progress.accumulatedSoftMoney);
+		Click("continueRewardButton");
+		Assert.True(Asked("test_cam04"));
+		Assert.Equal(1, progress.currentPopUpLevel);
+	}
+
+	[Fact]
+	public void MolePauseStopsTimeAndItsMenuResumesRestartsOrGoesHome()
+	{
+		Load("mole_game");
+		moleManager manager = Moles();
+		Click("pauseButton");
+		Assert.Equal(0.0001f, Time.timeScale);
+		Assert.NotNull(Find("GUI_pauseMenu"));
+		float left = manager.totalTime;
+		Host.Run(1);
+		Assert.Equal(left, manager.totalTime, 2);
+		Click("resumePauseButton");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Null(Find("GUI_pauseMenu"));
+		Host.Run(0.5f);
+		Assert.True(manager.totalTime < left - 0.4f);
+
+		Host.levelsLoaded.Clear();
+		Click("pauseButton");
+		Click("resartPauseButton");
+		Assert.True(Asked("mole_game"));
+		Host.Frame();
+		Click("pauseButton");
+		Click("homePauseButton");
+		Assert.True(Asked("moleSelectLevel"));
+		Assert.Empty(Host.errors);
 	}
 }

@@ -95,7 +95,7 @@ public class molePlatform : MonoBehaviour {
 			
 			moleState = molePlatformState.preUp;
 			canDown = false;
-			
+			mKind = 7;
 				
 			moleObject.transform.parent = toPlaceObject;
 			moleObject.transform.localPosition =  Vector3.zero;
