@@ -175,8 +175,8 @@ public static partial class Scenes
 		MusicSounds("Card_drop", "Card_drop2", "Card_hide", "Card_show", "building_done", "ui_exp_star", "ui_point_count", "ui_score_highlight");
 		var sm = Obj("SM");
 		sm.tag = "SM";
-		var manager = Add<CardsManager>(sm);
 		var cards = Add<generateCards>(sm);
+		var manager = Add<CardsManager>(sm);
 		cards.easyImages = new Texture2D[12];
 		for (int i = 0; i < 12; i++) cards.easyImages[i] = new Texture2D(64, 64) { name = "picture" + i };
 		cards.mediumImages = cards.hardImages = cards.hard_Images = new Texture2D[0];

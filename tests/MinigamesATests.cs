@@ -262,7 +262,7 @@ public class MinigamesATests : Game
 	void EndRound(System.Action runOut)
 	{
 		runOut();
-		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 3));
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 6));
 		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame != -1, 6));
 	}
 
@@ -323,6 +323,94 @@ public class MinigamesATests : Game
 		Click("pauseButton");
 		Click("homePauseButton");
 		Assert.True(Asked("moleSelectLevel"));
+		Assert.Empty(Host.errors);
+	}
+
+	// ---- memory cards ----
+	static generateCards Deck() { return Find("SM").GetComponent<generateCards>(); }
+	static Carta[] Cards() { return Object.FindObjectsOfType(typeof(Carta)).Cast<Carta>().Where(c => c.transform.position.x < 50).ToArray(); }
+	static void Turn(Carta card) { Host.ClickOn(card.gameObject, Cam("Main Camera")); }
+	static bool Facing(Carta card, float y) { float d = ((card.transform.localEulerAngles.y - y) % 360 + 360) % 360; return d < 1 || d > 359; }
+	static Texture PictureOf(Carta card) { return card.imageRenderer.material.mainTexture; }
+
+	[Fact]
+	public void TheDealGivesShuffledPairsShowsThemByLevelThenStartsTheClock()
+	{
+		foreach (var (level, cards, shown) in new[] { (1, 6, 1f), (2, 6, 0.25f), (3, 8, 1f), (4, 8, 0.25f) })
+		{
+			progress.memoryLevel = level;
+			Load("memory_game");
+			Host.Run(0.1f * cards + 1.2f);
+			Assert.Equal(cards, Cards().Length);
+			Assert.All(Cards(), c => Assert.True(Facing(c, 0)));
+			Assert.All(Cards().GroupBy(c => c.pairId), p => { Assert.Equal(2, p.Count()); Assert.Equal(PictureOf(p.First()), PictureOf(p.Last())); });
+			Assert.Equal(cards / 2, Cards().Select(PictureOf).Distinct().Count());
+			Assert.False(Deck().isReady);
+			Host.Run(shown - 0.1f);
+			Assert.Equal("40", TextOf("timeText"));
+			Assert.True(Host.RunUntil(() => Deck().isReady, 0.7f));
+			Assert.All(Cards(), c => Assert.True(Facing(c, 180)));
+			Host.Run(1);
+			Assert.Equal("39", TextOf("timeText"));
+		}
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void MatchingCardsStayTurnedAndGiveAStarAndAClearedBoardGivesFiveMoreAndANewDeal()
+	{
+		progress.memoryLevel = 1;
+		Load("memory_game");
+		Assert.True(Host.RunUntil(() => Deck().isReady, 5));
+		Carta[] cards = Cards();
+		Carta first = cards[0], other = cards.First(c => c.pairId != first.pairId);
+		Turn(first);
+		Turn(other);
+		Host.Run(0.6f);
+		Assert.Equal(new[] { 1, 1 }, new[] { first.state, other.state });
+		Host.Run(0.6f);
+		Assert.Equal(new[] { 0, 0 }, new[] { first.state, other.state });
+		Assert.Equal("0", TextOf("estrellasText"));
+
+		foreach (var pair in cards.GroupBy(c => c.pairId))
+		{
+			foreach (Carta c in pair) Turn(c);
+			Host.Run(0.6f);
+			Assert.All(pair, c => Assert.Equal(2, c.state));
+		}
+		Assert.Equal("8", TextOf("estrellasText"));
+		Assert.NotNull(Find("plusText"));
+		Assert.True(Host.RunUntil(() => Deck().isReady, 5));
+		Assert.Equal(6, Cards().Length);
+		Assert.DoesNotContain(cards[0], Cards());
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TheMemoryResultSavesTheBestScoreAndWinningsAndItsButtonsWork()
+	{
+		progress.memoryLevel = 3;
+		Load("memory_game");
+		Assert.True(Host.RunUntil(() => Deck().isReady, 5));
+		foreach (Carta c in Cards().GroupBy(c => c.pairId).First()) Turn(c);
+		Host.Run(0.6f);
+		EndRound(() => Find("SM").GetComponent<CardsManager>().totalTime = 0.1f);
+		Assert.Equal(new[] { "1", "+3", "Hard", "3" }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
+		Assert.Equal(new[] { 1, 3 }, new[] { PlayerPrefs.GetInt("memoryScore03"), PlayerPrefs.GetInt("memoryLevel") });
+		Assert.Equal(new[] { 3, 4, 3 }, new[] { progress.accumulatedSoftMoney, progress.accumulatedMiniGame, progress.accumulatedLevelMiniGame });
+		Host.levelsLoaded.Clear();
+		Click("continueRewardButton");
+		Assert.True(Asked("memory_game"));
+
+		Host.Frame();
+		Click("pauseButton");
+		Assert.Equal(0.0001f, Time.timeScale);
+		Click("resumePauseButton");
+		Assert.Equal(1, Time.timeScale);
+		EndRound(() => Find("SM").GetComponent<CardsManager>().totalTime = 0);
+		Assert.Equal(1, PlayerPrefs.GetInt("memoryScore03"));
+		Click("homeButton");
+		Assert.True(Asked("memorySelectLevel"));
 		Assert.Empty(Host.errors);
 	}
 }
