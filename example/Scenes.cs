@@ -15,6 +15,7 @@ public static partial class Scenes
 		RegisterMinigamesB();
 		RegisterVillage();
 		RegisterBuildings();
+		RegisterMinigamesA();
 	}
 
 	// ---- building blocks ----
