@@ -112,6 +112,15 @@ public class ClickPantation : UnityEngine.MonoBehaviour
         this.kind09Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind09Button.clickDelegate, new System.Action(this.kind09Button_click))));
         this.kind10Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind10Button.clickDelegate, new System.Action(this.kind10Button_click))));
         this.kind11Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind11Button.clickDelegate, new System.Action(this.kind11Button_click))));
+        this.kind12Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind12Button.clickDelegate, new System.Action(this.kind12Button_click))));
+        this.kind13Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind13Button.clickDelegate, new System.Action(this.kind13Button_click))));
+        this.kind14Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind14Button.clickDelegate, new System.Action(this.kind14Button_click))));
+        this.kind15Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind15Button.clickDelegate, new System.Action(this.kind15Button_click))));
+        this.kind16Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind16Button.clickDelegate, new System.Action(this.kind16Button_click))));
+        this.kind17Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind17Button.clickDelegate, new System.Action(this.kind17Button_click))));
+        this.kind18Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind18Button.clickDelegate, new System.Action(this.kind18Button_click))));
+        this.kind19Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind19Button.clickDelegate, new System.Action(this.kind19Button_click))));
+        this.kind20Button.clickDelegate = ((System.Action)(System.Delegate.Combine(this.kind20Button.clickDelegate, new System.Action(this.kind20Button_click))));
         this.mPlant = null;
         this.gClickSound = ((UnityEngine.AudioSource)(UnityEngine.GameObject.FindGameObjectWithTag("g_click").GetComponent(typeof(UnityEngine.AudioSource))));
     }

@@ -159,20 +159,19 @@ namespace UnityEngine
 				return new Bounds(transform.position, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)));
 			}
 		}
-		public bool isVisible
+		public bool isVisible { get { return SeenBy(Camera.allCameras); } }
+		bool SeenBy(Camera[] cameras)
 		{
-			get
-			{
-				if (!enabled || destroyed || !gameObject.activeInHierarchy) return false;
-				Bounds b = bounds;
-				return Camera.allCameras.Any(c => (c.cullingMask & (1 << gameObject.layer)) != 0 && GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(c), b));
-			}
+			if (!enabled || destroyed || !gameObject.activeInHierarchy) return false;
+			Bounds b = bounds;
+			return cameras.Any(c => (c.cullingMask & (1 << gameObject.layer)) != 0 && GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(c), b));
 		}
 		internal static void UpdateVisibility()
 		{
+			Camera[] cameras = Camera.allCameras;
 			foreach (Renderer r in Engine.objects.ToArray().Where(g => g).SelectMany(g => g.components.OfType<Renderer>()).ToArray())
 			{
-				bool v = r.isVisible;
+				bool v = r.SeenBy(cameras);
 				if (v == r.wasVisible || r.destroyed) continue;
 				r.wasVisible = v;
 				r.gameObject.SendMessage(v ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);

@@ -55,10 +55,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void Broadcast(string name)
+		internal static void Broadcast(string name, params object[] args)
 		{
 			foreach (MonoBehaviour mb in Behaviours().ToArray())
-				if (mb && mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Message(mb, name);
+				if (mb && mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Message(mb, name, args);
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours()
@@ -105,9 +105,9 @@ namespace UnityEngine
 			if (c is Behaviour && ((Behaviour)c).enabled && !c.destroyed && c.gameObject.activeInHierarchy) Enable((Behaviour)c);
 		}
 
-		internal static void AwakenAll()
+		internal static void AwakenAll(IEnumerable<GameObject> among = null)
 		{
-			foreach (GameObject g in objects.ToArray())
+			foreach (GameObject g in (among ?? objects).ToArray())
 				if (g && g.activeInHierarchy)
 					foreach (Component c in g.components.ToArray()) Awaken(c);
 		}
@@ -166,7 +166,7 @@ namespace UnityEngine
 			}
 			finally { deferring = wasDeferring; buildingAsset = wasAsset; }
 			if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
-			if (!deferring) AwakenAll();
+			if (!deferring) AwakenAll(copy.transform.SelfAndDescendants().Select(t => t.gameObject));
 			return (Object)map[original];
 		}
 

@@ -87,6 +87,8 @@ namespace UnityEngine
 		public static void Axis(string name, float value) { Input.axes[name] = value; }
 		public static void ButtonDown(string name) { Input.buttonsDown.Add(name); }
 		public static void Touches(params Touch[] touches) { Input.touches = touches; }
+		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to every script.</summary>
+		public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
 
 		// ---- what the game showed ----
 		/// <summary>The texts of the TextMeshes on active objects, in scene order.</summary>

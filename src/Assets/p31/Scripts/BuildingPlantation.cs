@@ -489,8 +489,8 @@ public class BuildingPlantation : Building {
 				.CollectedVegetable(mPlantInfo[currentPlantKind].name);
 
 			if(GameObject.FindGameObjectWithTag("Paperazzi")) {
-				gProgress.acumulatedPlantsExp += mPlantInfo[currentPlantKind].softMoneyReward;
-				gProgress.acumulatedPlantsSoft += mPlantInfo[currentPlantKind].experienceReward;
+				gProgress.acumulatedPlantsSoft += mPlantInfo[currentPlantKind].softMoneyReward;
+				gProgress.acumulatedPlantsExp += mPlantInfo[currentPlantKind].experienceReward;
 			}
 			
 			s_collect.Play();
