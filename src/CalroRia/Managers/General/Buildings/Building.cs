@@ -245,6 +245,16 @@ public class Building : MonoBehaviour
 		serialized++;
 	}
 
+	public virtual void OnApplicationPause(bool pauseStatus)
+	{
+		if (pauseStatus)
+			return;
+		gProgress = GameGlobal.GetInstance().gameProgress;
+		if (!gProgress.isReady)
+			return;
+		StartCoroutine_Auto(onPauseRecoverTime());
+	}
+
 	public virtual void reCalulateTime()
 	{
 		if (state == BuildingState.Construct)
