@@ -205,4 +205,30 @@ public class PlantationTests : Game
 		Assert.Contains("Watermelon", Host.TextsShown());
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void AKindIsRefusedWithoutItsCostOrLevelAndTheMenuCloses()
+	{
+		Village();
+		progress.soft_money = 5;
+		TapPlant();
+		Host.Run(1);
+		Tap(cp.kind02Button);
+		progress.soft_money = 500;
+		Tap(KindButton(12));
+		Assert.Equal(500, progress.soft_money);
+		Assert.Equal(BuildingState.Ready, plant.state);
+		Assert.True(cp.plantModeObj.activeSelf);
+		Tap(cp.closeButton);
+		Assert.False(cp.plantModeObj.activeSelf);
+		Assert.True(cp.playModeObj.activeSelf);
+		Assert.Equal(1, progress.currentPopUpLevel);
+
+		progress.experience = 150;
+		Plant(12);
+		Assert.Equal(500 - plant.mPlantInfo[11].cost_s, progress.soft_money);
+		Assert.Equal(11, plant.currentPlantKind);
+		Assert.True(Stage(12, 0).activeSelf);
+		Assert.Empty(Host.errors);
+	}
 }
