@@ -159,19 +159,20 @@ namespace UnityEngine
 				return new Bounds(transform.position, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)));
 			}
 		}
-		public bool isVisible { get { return SeenBy(Camera.allCameras); } }
-		bool SeenBy(Camera[] cameras)
+		public bool isVisible { get { return SeenBy(Views()); } }
+		static (Camera, Plane[])[] Views() { return Camera.allCameras.Select(c => (c, GeometryUtility.CalculateFrustumPlanes(c))).ToArray(); }
+		bool SeenBy((Camera, Plane[])[] views)
 		{
 			if (!enabled || destroyed || !gameObject.activeInHierarchy) return false;
 			Bounds b = bounds;
-			return cameras.Any(c => (c.cullingMask & (1 << gameObject.layer)) != 0 && GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(c), b));
+			return views.Any(v => (v.Item1.cullingMask & (1 << gameObject.layer)) != 0 && GeometryUtility.TestPlanesAABB(v.Item2, b));
 		}
 		internal static void UpdateVisibility()
 		{
-			Camera[] cameras = Camera.allCameras;
+			var views = Views();
 			foreach (Renderer r in Engine.objects.ToArray().Where(g => g).SelectMany(g => g.components.OfType<Renderer>()).ToArray())
 			{
-				bool v = r.SeenBy(cameras);
+				bool v = r.SeenBy(views);
 				if (v == r.wasVisible || r.destroyed) continue;
 				r.wasVisible = v;
 				r.gameObject.SendMessage(v ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
@@ -323,7 +324,7 @@ namespace UnityEngine
 				else if (s.time >= s.length || s.time <= 0 && s.speed < 0)
 				{
 					s.time = Mathf.Clamp(s.time, 0, s.length);
-					if (s.wrapMode != WrapMode.ClampForever) s.enabled = false;
+					if (s.wrapMode != WrapMode.ClampForever) { s.enabled = false; s.time = 0; }
 				}
 			}
 		}

@@ -105,9 +105,10 @@ namespace UnityEngine
 			if (c is Behaviour && ((Behaviour)c).enabled && !c.destroyed && c.gameObject.activeInHierarchy) Enable((Behaviour)c);
 		}
 
-		internal static void AwakenAll(IEnumerable<GameObject> among = null)
+		/// <summary>Awakes what is not awake yet: every object, or (as Instantiate does) only root's tree.</summary>
+		internal static void AwakenAll(GameObject root = null)
 		{
-			foreach (GameObject g in (among ?? objects).ToArray())
+			foreach (GameObject g in (root ? root.transform.SelfAndDescendants().Select(t => t.gameObject) : objects).ToArray())
 				if (g && g.activeInHierarchy)
 					foreach (Component c in g.components.ToArray()) Awaken(c);
 		}
@@ -166,7 +167,7 @@ namespace UnityEngine
 			}
 			finally { deferring = wasDeferring; buildingAsset = wasAsset; }
 			if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
-			if (!deferring) AwakenAll(copy.transform.SelfAndDescendants().Select(t => t.gameObject));
+			if (!deferring) AwakenAll(copy);
 			return (Object)map[original];
 		}
 
