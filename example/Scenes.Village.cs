@@ -34,13 +34,6 @@ public static partial class Scenes
 			reward.keyMat = new Material((Shader)null) { name = "key" };
 			return go;
 		});
-		if (Resources.Load("Plantation", typeof(GameObject)) == null) // the plantations' own prefab replaces this one
-			Host.Prefab("Plantation", () =>
-			{
-				GameObject go = Obj("Plantation");
-				Add<BuildingPlantation>(go).mPlantInfo = new plantationInfo[0];
-				return go;
-			});
 	}
 
 	/// <summary>A villager: the script on the root, the model "specialChar" with Idle/Walk/Work clips.</summary>

@@ -16,6 +16,7 @@ public static partial class Scenes
 		RegisterVillage();
 		RegisterBuildings();
 		RegisterMinigamesA();
+		RegisterPlantation();
 	}
 
 	// ---- building blocks ----
