@@ -290,7 +290,7 @@ public class VillageTests : Game
 		progress.soft_money = 123;
 		progress.hard_money = 4;
 		progress.experience = 30;
-		Host.ApplicationPause(true);
+		Host.Pause(true);
 		Assert.True(PlayerPrefs.HasKey("SavedGame"));
 
 		Restart();
@@ -310,7 +310,7 @@ public class VillageTests : Game
 		Assert.Same(villagers.Single(v => v.GetType() == typeof(Inhabitant)).gameObject, sm.freeInhabitants[0]);
 		Assert.Equal("123", hud.softMoneyText.text);
 
-		Host.ApplicationPause(false);
+		Host.Pause(false);
 		Host.Frame();
 		Assert.True(progress.timeIsReady);
 		Assert.True(progress.acumulatedSeconds >= 0);
@@ -334,7 +334,7 @@ public class VillageTests : Game
 		});
 		Host.Run(3);
 		Assert.Equal(1, p.accumulatedMiniGame);
-		Host.ApplicationPause(false);
+		Host.Pause(false);
 		Assert.True(Host.RunUntil(() => p.accumulatedMiniGame == 0, 10));
 		Assert.Contains("cobrando miniJuego", Host.log);
 		Host.Run(2.5f);

@@ -57,15 +57,6 @@ namespace UnityEngine
 		/// <summary>Loads a level at once, as the player does with the first level.</summary>
 		public static void LoadLevel(string name) { Engine.LoadLevelNow(name); }
 
-		/// <summary>The application goes to the background (true) or comes back (false): OnApplicationPause to every script.</summary>
-		public static void ApplicationPause(bool paused)
-		{
-			foreach (GameObject g in Engine.objects.ToArray())
-				if (g && g.activeInHierarchy)
-					foreach (Component c in g.components.ToArray())
-						if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) Engine.Message((MonoBehaviour)c, "OnApplicationPause", paused);
-		}
-
 		public static void Frame(float dt = 1 / 30f) { Engine.Frame(dt); }
 		public static void Run(float seconds, float dt = 1 / 30f) { for (float t = 0; t < seconds - 1e-4f; t += dt) Frame(dt); }
 		public static bool RunUntil(Func<bool> done, float maxSeconds = 30, float dt = 1 / 30f)
