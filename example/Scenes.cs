@@ -11,6 +11,7 @@ public static partial class Scenes
 		Host.Level("_DownloadOBB", DownloadOBB);
 		Host.Level("000splash", Splash);
 		Host.Level("00Main_Calimero", MainMenu);
+		RegisterMissions();
 	}
 
 	// ---- building blocks ----

@@ -1,0 +1,137 @@
+// Missions: unlock, offer, accept, progress, complete, reward, the quest list; the mill's chests; the tutorials.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MissionsTests : Game
+{
+	MissionManager mm;
+	Camera villageCam;
+	GameProgress progress;
+
+	/// <summary>The village's mission objects: the manager, the icon tap handler, and the given characters.</summary>
+	void Village(Action<MissionManager> missions, params string[] characters)
+	{
+		Host.Scene(() =>
+		{
+			mm = Scenes.MissionManagerObject();
+			villageCam = Scenes.MissionTapper();
+			Scenes.Fade().autoPlay = false;
+			for (int i = 0; i < characters.Length; i++) Scenes.Character(characters[i], new Vector3(i * 4, 0, 0));
+			missions(mm);
+		});
+		progress = GameGlobal.GetInstance().gameProgress;
+	}
+
+	static GameObject Icon(SimpleMission m, bool finished = false)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(readyMission)).Cast<readyMission>()
+			.Where(r => r.mMission == m && r.finished == finished).Select(r => r.gameObject).FirstOrDefault();
+	}
+
+	void Tap() { Host.KeyDown(KeyCode.Space); Host.Frame(); Host.KeyUp(KeyCode.Space); Host.Run(1.2f); }
+
+	/// <summary>Taps through a dialog until done (a tap completes a page, another turns it).</summary>
+	void Read(Func<bool> done) { for (int i = 0; i < 30 && !done(); i++) Tap(); Assert.True(done()); }
+
+	/// <summary>Offer, tap the icon, read the dialog: the mission is active.</summary>
+	void Accept(SimpleMission m)
+	{
+		Assert.True(Host.RunUntil(() => Icon(m), 10));
+		Host.Run(0.5f);
+		Host.ClickOn(Icon(m), villageCam);
+		Assert.True(Host.RunUntil(() => mm.popUp.activeSelf, 2));
+		Read(() => m.state == 2);
+	}
+
+	[Fact]
+	public void NewGameUnlocksEachCharactersFirstMissionAndOffersItOverTheCharacter()
+	{
+		SimpleMission first = null, second = null, high = null;
+		Village(mm =>
+		{
+			first = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.evento);
+			second = Scenes.Mission(mm, "Gigi", 1, SimpleMissionKind.evento);
+			high = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.evento, 3);
+			Scenes.Mission(mm, "Pot", 0, SimpleMissionKind.evento);
+		}, "Gigi", "Lila");
+		Host.Frame();
+		Assert.Equal(new[] { first, second }, mm.mMissions_Gigi);
+		Assert.Equal(0, first.state);
+		Assert.Equal(-1, second.state);
+		Assert.Equal("InhabitantGigi", first.pj_name);
+		Assert.Equal(9, first.pj_owned);
+		Assert.False(mm.popUp.activeSelf);
+		Assert.False(mm.questList.activeSelf);
+
+		Host.Run(3);
+		Assert.Equal(1, first.state);
+		GameObject icon = Icon(first);
+		Assert.NotNull(icon);
+		Assert.Equal(new Vector3(0, 2.5f, 0), icon.transform.position);
+		Assert.Equal(0, high.state);
+		Assert.Equal(0, mm.mMissions_Pot[0].state);
+		progress.experience = 200;
+		Host.Run(6);
+		Assert.Equal(1, high.state);
+		Assert.NotNull(Icon(high));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TappingTheIconReadsTheMissionThenTheFinishedOnePaysAndUnlocksTheNext()
+	{
+		SimpleMission m = null, next = null;
+		Village(mm =>
+		{
+			m = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.evento);
+			m.eventoName = "party";
+			m.descriptionSize = 2;
+			m.description = new string[2];
+			m.softReward = 25; m.hardReward = 3; m.expReward = 12;
+			next = Scenes.Mission(mm, "Gigi", 1, SimpleMissionKind.evento);
+		}, "Gigi");
+		Assert.True(Host.RunUntil(() => Icon(m), 10));
+		Host.Run(0.5f);
+		Host.ClickOn(Icon(m), villageCam);
+		Assert.True(Host.RunUntil(() => mm.popUp.activeSelf, 2));
+		Assert.Equal(mm.pj_materials[9], mm.iconMesh.sharedMaterial);
+		Host.Run(1);
+		string typed = mm.popUpText.text;
+		Host.Frame();
+		Assert.StartsWith(typed, mm.popUpText.text);
+		Assert.True(typed.Length < mm.popUpText.text.Length && mm.popUpText.text.Length < 8);
+		Host.KeyDown(KeyCode.Space); Host.Frame(); Host.Frame();
+		Assert.Equal("0Gigi_D0", mm.popUpText.text);
+		Host.Run(1.2f);
+		Tap();
+		Assert.True(Host.RunUntil(() => mm.popUpText.text == "0Gigi_D1", 1));
+		Read(() => m.state == 2);
+		Assert.Equal(1, progress.currentPopUpLevel);
+		Assert.Contains(m, mm.mActiveMissions.Cast<SimpleMission>());
+
+		mm.NewEvento("other");
+		Host.Run(2.5f);
+		Assert.Equal(2, m.state);
+		mm.NewEvento("party");
+		Assert.True(Host.RunUntil(() => m.state == 10, 3));
+		Assert.DoesNotContain(m, mm.mActiveMissions.Cast<SimpleMission>());
+		Assert.True(Host.RunUntil(() => mm.popUpText.text == "0Gigi_DF0", 5));
+		Read(() => progress.currentPopUpLevel == 1);
+		GameObject done = Icon(m, true);
+		Assert.NotNull(done);
+		Host.Run(0.5f);
+		Host.ClickOn(done, villageCam);
+		Host.Frame();
+		Assert.Equal(11, m.state);
+		var drops = UnityEngine.Object.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>().ToList();
+		Assert.Equal(25, drops.Sum(d => d.amount_soft));
+		Assert.Equal(3, drops.Sum(d => d.amount_hard));
+		Assert.Equal(12, drops.Sum(d => d.amount_xp));
+		Assert.Equal(0, next.state);
+		Assert.True(Host.RunUntil(() => Icon(next), 5));
+		Assert.False(done);
+		Assert.Empty(Host.errors);
+	}
+}
