@@ -55,6 +55,8 @@ public class MissionsTests : Game
 			second = Scenes.Mission(mm, "Gigi", 1, SimpleMissionKind.evento);
 			high = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.evento, 3);
 			Scenes.Mission(mm, "Pot", 0, SimpleMissionKind.evento);
+			Scenes.Mission(mm, "Mayor", 0, SimpleMissionKind.evento);
+			Scenes.Mission(mm, "Mot", 0, SimpleMissionKind.evento);
 		}, "Gigi", "Lila");
 		Host.Frame();
 		Assert.Equal(new[] { first, second }, mm.mMissions_Gigi);
@@ -64,6 +66,8 @@ public class MissionsTests : Game
 		Assert.Equal(9, first.pj_owned);
 		Assert.False(mm.popUp.activeSelf);
 		Assert.False(mm.questList.activeSelf);
+		Assert.Equal("InhabitantMayor", mm.mMissions_Mayor.Single().pj_name);
+		Assert.Equal(new[] { 16, 17 }, new[] { mm.mMissions_Mayor.Single().pj_owned, mm.mMissions_Mot.Single().pj_owned });
 
 		Host.Run(3);
 		Assert.Equal(1, first.state);
@@ -132,6 +136,84 @@ public class MissionsTests : Game
 		Assert.Equal(0, next.state);
 		Assert.True(Host.RunUntil(() => Icon(next), 5));
 		Assert.False(done);
+		Assert.Empty(Host.errors);
+	}
+
+	static GameObject BuildingPrefab(string name)
+	{
+		var go = new GameObject(name);
+		go.AddComponent<Building>().mGuiTexture = new Texture2D(8, 8) { name = name };
+		return go;
+	}
+
+	[Fact]
+	public void EachKindOfMissionGoesOnWithItsRelay()
+	{
+		SimpleMission build = null, plant = null, collect = null, gallatec = null, hardMoney = null, objects = null, send = null;
+		int levelUps = 0;
+		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
+		Host.Prefab("GallatecHouse", () => BuildingPrefab("GallatecHouse"));
+		Host.Prefab("Plantation", () =>
+		{
+			var go = new GameObject("Plantation");
+			go.AddComponent<BuildingPlantation>().mPlantInfo = new[] { new plantationInfo { name = "Carrot", mGuiTexture = new Texture2D(8, 8) { name = "Carrot" } } };
+			return go;
+		});
+		Village(mm =>
+		{
+			build = Scenes.Mission(mm, "Abrogio", 0, SimpleMissionKind.putBuilding);
+			build.buildings = new[] { "Todysi" };
+			plant = Scenes.Mission(mm, "Alfredo", 0, SimpleMissionKind.plantVegetable);
+			plant.vegetableName = "Carrot";
+			collect = Scenes.Mission(mm, "Camila", 0, SimpleMissionKind.collectVegetable);
+			collect.vegetableName = "Carrot";
+			collect.numVegetables = 2;
+			gallatec = Scenes.Mission(mm, "Cesira", 0, SimpleMissionKind.evento);
+			gallatec.eventoName = "plantGallatecHouse";
+			hardMoney = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.evento);
+			hardMoney.eventoName = "hardMoneyGallatecHouse";
+			objects = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.getObjects);
+			objects.codeName = 2;
+			objects.numObjects = 2;
+			send = Scenes.Mission(mm, "Kinos", 0, SimpleMissionKind.sendCharacter);
+			send.waitTime = 3;
+			var sm = new GameObject("SceneManager").AddComponent<SceneManager>();
+			sm.enabled = false;
+			sm.levelUpDelegate = () => levelUps++;
+		}, "Abrogio", "Alfredo", "Camila", "Cesira", "Gigi", "Lila", "Kinos");
+		foreach (SimpleMission m in new[] { build, plant, collect, gallatec, hardMoney, objects }) Accept(m);
+		Assert.True(progress.canGallatec);
+		Assert.True(levelUps > 0);
+		Assert.True(progress.canGallatecHM);
+		Assert.Equal("object2", mm.ojbMat01.material.mainTexture.name);
+
+		var house = new GameObject("Todysi(Clone)") { tag = "Todysi" }.AddComponent<Building>();
+		house.enabled = false;
+		house.state = BuildingState.Ready;
+		mm.ConstructedBuilding("Todysi");
+		mm.NewVegetable("Carrot");
+		mm.CollectedVegetable("Carrot");
+		mm.NewEvento("plantGallatecHouse");
+		mm.NewObject(2);
+		mm.NewObject(3);
+		Host.Run(3);
+		Assert.Equal(new[] { 10, 10, 2, 10, 2, 2 }, new[] { build, plant, collect, gallatec, hardMoney, objects }.Select(m => m.state));
+		Assert.Equal(1, build.numBuildingsConstructed);
+		Assert.Equal(1, collect.numCollectedVegetable);
+		Assert.Equal(1, objects.numCollectedObject);
+		mm.CollectedVegetable("Carrot");
+		mm.NewObject(2);
+		mm.NewEvento("hardMoneyGallatecHouse");
+		Host.Run(3);
+		Assert.All(new[] { collect, hardMoney, objects }, m => Assert.Equal(10, m.state));
+
+		Read(() => progress.currentPopUpLevel <= 1 && send.state == 1);
+		Accept(send);
+		Inhabitant kinos = GameObject.FindGameObjectWithTag("InhabitantKinos").GetComponent<Inhabitant>();
+		Assert.False(kinos.skinedRender.enabled);
+		Assert.Null(Icon(send));
+		Assert.True(Host.RunUntil(() => send.state == 10, 4));
+		Assert.True(kinos.skinedRender.enabled);
 		Assert.Empty(Host.errors);
 	}
 }

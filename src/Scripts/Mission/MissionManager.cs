@@ -1362,7 +1362,7 @@ public class MissionManager : MonoBehaviour
 		simpleMissions_Jojo = transform.FindChild("SimpleMissions_Jojo");
 		simpleMissions_Kinos = transform.FindChild("SimpleMissions_Kinos");
 		simpleMissions_Lila = transform.FindChild("SimpleMissions_Lila");
-		simpleMissions_Mayor = transform.FindChild("SimpleMissions_Mot");
+		simpleMissions_Mayor = transform.FindChild("SimpleMissions_Mayor");
 		simpleMissions_Mot = transform.FindChild("SimpleMissions_Mot");
 		simpleMissions_Papi = transform.FindChild("SimpleMissions_Papi");
 		simpleMissions_Papo = transform.FindChild("SimpleMissions_Papo");
