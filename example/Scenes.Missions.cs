@@ -52,6 +52,7 @@ public static partial class Scenes
 		Sound("typeSound", null, "typeSound");
 		Sound("readyS", null, "readyS");
 		Sound("xp_sound", null, "xp_sound");
+		Sound("g_click", null, "g_click");
 		mm.widthToFit = 10;
 		mm.popUp = Obj("popUp", go.transform, new Vector3(0, 0, 10));
 		mm.popUpText = Text("popUpText", mm.popUp.transform, new Vector3(0, 1, 0));
@@ -150,5 +151,40 @@ public static partial class Scenes
 		move.tag = "CamMove";
 		Add<MoveObject>(move).enabled = false;
 		return cam;
+	}
+
+	/// <summary>The village's GUI camera (tag "guiCam") with InGameGUI: its buttons, figures and level bar, the
+	/// construct and village cameras, and the sounds and SceneManager object it looks up.</summary>
+	public static InGameGUI GameGui()
+	{
+		Camera cam = GuiCamera("guiCam", "guiCam");
+		cam.transform.position = new Vector3(-100, 0, -10);
+		var gui = Add<InGameGUI>(cam.gameObject);
+		Transform p = cam.transform;
+		gui.imGameGUICam = cam;
+		gui.inGameCam = GuiCamera("inGameCam");
+		gui.constructCam = GuiCamera("constructCam", "Untagged", false);
+		gui.questButton = Button("questButton", cam, p, new Vector3(6, 4, 10), 1, "Quests");
+		gui.constructButton = Button("constructButton", cam, p, new Vector3(6, -4, 10), 1, "Construct");
+		gui.constructEditButton = Button("constructEditButton", cam, p, new Vector3(3, -4, 10), 1);
+		gui.okEditButton = Button("okEditButton", cam, p, new Vector3(0, -4, 10), 1);
+		gui.cancelEditButton = Button("cancelEditButton", cam, p, new Vector3(-3, -4, 10), 1);
+		gui.rotateButton = Button("rotateButton", cam, p, new Vector3(-6, -4, 10), 1);
+		gui.pauseButton = Button("pauseButton", cam, p, new Vector3(-6, 4, 10), 1);
+		gui.closeLevelButton = Button("closeLevelButton", cam, p, new Vector3(-3, 4, 10), 1);
+		gui.inhabitantsText = Text("inhabitantsText", p, new Vector3(-4, 3, 10));
+		gui.softMoneyText = Text("softMoneyText", p, new Vector3(-2, 3, 10));
+		gui.hardMoneyText = Text("hardMoneyText", p, new Vector3(0, 3, 10));
+		gui.levelText = Text("levelText", p, new Vector3(2, 3, 10));
+		gui.mTextLevel = Text("mTextLevel", p, new Vector3(3, 3, 10));
+		gui.barraLevel = Obj("barraLevel", p, new Vector3(3, 2, 10)).transform;
+		gui.playModeObj = Obj("playModeObj", p);
+		gui.LevelUpModeObj = Obj("LevelUpModeObj", p);
+		gui.pauseMenu = Obj("pauseMenu", p);
+		var quests = (QuestListGUI)Object.FindObjectOfType(typeof(QuestListGUI));
+		if (quests) { quests.inGameCam = gui.inGameCam; quests.imGameGUICam = cam; }
+		Sound("rotateS", null, "rotateS");
+		Sound("accSound", null, "accSound");
+		return gui;
 	}
 }

@@ -216,4 +216,59 @@ public class MissionsTests : Game
 		Assert.True(kinos.skinedRender.enabled);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void QuestListShowsTheActiveMissionsAndHardMoneyFinishesASentCharacter()
+	{
+		SimpleMission build = null, send = null, offered = null;
+		InGameGUI gui = null;
+		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
+		Village(mm =>
+		{
+			build = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.putBuilding);
+			build.buildings = new[] { "Todysi" };
+			build.numBuildings = 2;
+			build.softReward = 30; build.hardReward = 2; build.expReward = 15;
+			send = Scenes.Mission(mm, "Kinos", 0, SimpleMissionKind.sendCharacter);
+			send.waitTime = 3725;
+			offered = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.evento);
+			gui = Scenes.GameGui();
+			new GameObject("SceneManager").AddComponent<SceneManager>().enabled = false;
+		}, "Gigi", "Kinos", "Lila");
+		GameObject.FindGameObjectWithTag("SM").GetComponent<SceneManager>().levelUpDelegate = () => { };
+		Accept(build);
+		Accept(send);
+		progress.hard_money = 20;
+		Host.ClickOn(gui.questButton.gameObject, gui.imGameGUICam);
+		Assert.True(Host.RunUntil(() => mm.questList.activeSelf && mm.GetComponent<Camera>().enabled, 3));
+		Host.Run(2);
+		Assert.False(gui.imGameGUICam.enabled);
+		var rows = UnityEngine.Object.FindObjectsOfType(typeof(showMissionInfo)).Cast<showMissionInfo>().Where(r => r.gameObject.activeInHierarchy).ToList();
+		Assert.Equal(new[] { "0Gigi_DR", "0Kinos_DR" }, rows.Select(r => r.description.text));
+		Assert.Equal(new[] { "30", "2", "15", "0 / 2" }, new[] { rows[0].softText, rows[0].hardText, rows[0].expText, rows[0].completedAmount }.Select(t => t.text));
+		Assert.Equal("Gigi", rows[0].iconMesh.sharedMaterial.name);
+		Assert.Equal("Todysi", rows[0].ojbMat01.material.mainTexture.name);
+		Assert.False(rows[0].hardMButton.gameObject.activeSelf);
+		Assert.StartsWith("1H 1M", rows[1].completedAmount.text);
+		Assert.Equal("13", rows[1].hardToSkipText.text);
+		Assert.Contains("Level 1", Host.TextsShown());
+
+		Host.ClickOn(rows[1].hardMButton.gameObject, mm.GetComponent<Camera>());
+		Host.Run(0.2f);
+		Assert.Equal(7, progress.hard_money);
+		Assert.True(send.currentTimeToWait >= 3725);
+		Assert.True(Host.RunUntil(() => !mm.questList.activeSelf, 3));
+		Assert.True(gui.imGameGUICam.enabled && gui.inGameCam.enabled);
+		Assert.True(Host.RunUntil(() => send.state == 10, 1));
+
+		Read(() => progress.currentPopUpLevel == 1);
+		Host.ClickOn(gui.questButton.gameObject, gui.imGameGUICam);
+		Assert.True(Host.RunUntil(() => mm.questList.activeSelf, 3));
+		Host.Run(2);
+		rows = UnityEngine.Object.FindObjectsOfType(typeof(showMissionInfo)).Cast<showMissionInfo>().Where(r => r.gameObject.activeInHierarchy).ToList();
+		Assert.Single(rows);
+		Host.ClickOn(mm.questList.GetComponent<QuestListGUI>().backButton.gameObject, mm.GetComponent<Camera>());
+		Assert.True(Host.RunUntil(() => !mm.questList.activeSelf, 3));
+		Assert.Equal(1, progress.currentPopUpLevel);
+	}
 }

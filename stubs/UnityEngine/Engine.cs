@@ -166,8 +166,14 @@ namespace UnityEngine
 			}
 			finally { deferring = wasDeferring; buildingAsset = wasAsset; }
 			if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
-			if (!deferring) AwakenAll();
+			if (!deferring) AwakenTree(copy); // as Unity: only the new objects wake, not others still pending
 			return (Object)map[original];
+		}
+
+		static void AwakenTree(GameObject g)
+		{
+			if (g.activeInHierarchy) foreach (Component c in g.components.ToArray()) Awaken(c);
+			foreach (Transform t in g.transform.Cast<Transform>().ToArray()) AwakenTree(t.gameObject);
 		}
 
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
