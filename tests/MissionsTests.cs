@@ -271,4 +271,23 @@ public class MissionsTests : Game
 		Assert.True(Host.RunUntil(() => !mm.questList.activeSelf, 3));
 		Assert.Equal(1, progress.currentPopUpLevel);
 	}
+
+	[Fact]
+	public void TimeAwayCountsForACharacterSentOnAMission()
+	{
+		SimpleMission send = null;
+		Village(mm =>
+		{
+			send = Scenes.Mission(mm, "Kinos", 0, SimpleMissionKind.sendCharacter);
+			send.waitTime = 3600;
+			new GameObject("SceneManager").AddComponent<SceneManager>().enabled = false;
+		}, "Kinos");
+		Accept(send);
+		Host.Pause(true);
+		Assert.False(string.IsNullOrEmpty(PlayerPrefs.GetString("SavedGame")));
+		progress.lastTime = DateTime.Now.AddHours(-2).ToString("R");
+		Host.Pause(false);
+		Assert.True(Host.RunUntil(() => send.state == 10, 1));
+		Assert.True(send.currentTimeToWait >= 7200);
+	}
 }

@@ -55,10 +55,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void Broadcast(string name)
+		internal static void Broadcast(string name, params object[] args)
 		{
 			foreach (MonoBehaviour mb in Behaviours().ToArray())
-				if (mb && mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Message(mb, name);
+				if (mb && mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Message(mb, name, args);
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours()

@@ -87,6 +87,8 @@ namespace UnityEngine
 		public static void Axis(string name, float value) { Input.axes[name] = value; }
 		public static void ButtonDown(string name) { Input.buttonsDown.Add(name); }
 		public static void Touches(params Touch[] touches) { Input.touches = touches; }
+		/// <summary>The player leaves the app (paused) or comes back to it: OnApplicationPause to the scripts.</summary>
+		public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
 
 		// ---- what the game showed ----
 		/// <summary>The texts of the TextMeshes on active objects, in scene order.</summary>
