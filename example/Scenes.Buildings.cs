@@ -183,13 +183,7 @@ public static partial class Scenes
 
 		var mm = Add<MissionManager>(Obj("MissionManager"));
 		mm.tag = "MissionManager";
-		foreach (string group in new[] { "00SUPER_Missions", "SimpleMissions_Abrogio", "SimpleMissions_Alfredo", "SimpleMissions_Calimero",
-			"SimpleMissions_Camila", "SimpleMissions_Cesira", "SimpleMissions_Children", "SimpleMissions_Cot", "SimpleMissions_Galletoni",
-			"SimpleMissions_Gigi", "SimpleMissions_Giobatta", "SimpleMissions_Giovanni", "SimpleMissions_Gustavo", "SimpleMissions_Jojo",
-			"SimpleMissions_Kinos", "SimpleMissions_Lila", "SimpleMissions_Mot", "SimpleMissions_Papi", "SimpleMissions_Papo",
-			"SimpleMissions_Paulo", "SimpleMissions_Pierrot", "SimpleMissions_Pilou", "SimpleMissions_Pot", "SimpleMissions_Gallatec",
-			"SimpleMissions_Sarah", "SimpleMissions_Valeriano", "SimpleMissions_Vielo", "SimpleMissions_zPepe" })
-			Obj(group, mm.transform);
+		MissionGroups(mm.transform);
 		mm.popUp = Obj("popUp", mm.transform);
 		mm.questList = Obj("questList", mm.transform);
 

@@ -238,13 +238,7 @@ public static partial class Scenes
 		millGui.infoMode = Obj("infoMode", Obj("infoModeParent", mill.transform, new Vector3(0, 0, 10)).transform);
 
 		var missions = Add<MissionManager>(quest.gameObject);
-		foreach (string child in new[] { "00SUPER_Missions", "SimpleMissions_Abrogio", "SimpleMissions_Alfredo", "SimpleMissions_Calimero",
-			"SimpleMissions_Camila", "SimpleMissions_Cesira", "SimpleMissions_Children", "SimpleMissions_Cot", "SimpleMissions_Galletoni",
-			"SimpleMissions_Gigi", "SimpleMissions_Giobatta", "SimpleMissions_Giovanni", "SimpleMissions_Gustavo", "SimpleMissions_Jojo",
-			"SimpleMissions_Kinos", "SimpleMissions_Lila", "SimpleMissions_Mot", "SimpleMissions_Papi", "SimpleMissions_Papo",
-			"SimpleMissions_Paulo", "SimpleMissions_Pierrot", "SimpleMissions_Pilou", "SimpleMissions_Pot", "SimpleMissions_Gallatec",
-			"SimpleMissions_Sarah", "SimpleMissions_Valeriano", "SimpleMissions_Vielo", "SimpleMissions_zPepe" })
-			Obj(child, quest.transform);
+		MissionGroups(quest.transform);
 		missions.popUp = Panel("popUp", quest.transform);
 		missions.questList = Panel("questList", quest.transform);
 	}

@@ -17,6 +17,7 @@ public static partial class Scenes
 		RegisterBuildings();
 		RegisterMinigamesA();
 		RegisterPlantation();
+		RegisterMissions();
 	}
 
 	// ---- building blocks ----
