@@ -8,16 +8,6 @@ public static partial class Scenes
 
 	public static void RegisterVillage()
 	{
-		// The singleton as the village uses it: level-up rewards sized past the top level (no data), and stored in a save.
-		Host.Prefab("00_GameGlobal", () =>
-		{
-			GameObject go = GameGlobalPrefab();
-			GameProgress progress = go.GetComponent<GameProgress>();
-			progress.hardMoneReward = new int[MaxLevel + 2];
-			progress.softMoneReward = new int[MaxLevel + 2];
-			Add<StoreInformation>(go);
-			return go;
-		});
 		Host.Level("test_cam04", Village);
 		Host.Prefab("Inhabitant", () => Villager<Inhabitant>("Inhabitant"));
 		Host.Prefab("InhabitantB", () => Villager<Inhabitant>("InhabitantB"));

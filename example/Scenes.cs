@@ -92,12 +92,16 @@ public static partial class Scenes
 	}
 
 	// ---- prefabs ----
-	/// <summary>The singleton that GameGlobal keeps: GameProgress, Translate and loopMusic with its 4 loops.</summary>
+	/// <summary>The singleton that GameGlobal keeps: GameProgress (stored in a save; level-up rewards sized past the top
+	/// level, with no data), Translate and loopMusic with its 4 loops.</summary>
 	public static GameObject GameGlobalPrefab()
 	{
 		var go = new GameObject("00_GameGlobal");
 		go.tag = "Singleton";
+		Add<StoreInformation>(go);
 		var progress = Add<GameProgress>(go);
+		progress.hardMoneReward = new int[MaxLevel + 2];
+		progress.softMoneReward = new int[MaxLevel + 2];
 		progress.loadingCam = Add<Camera>(Obj("loadingCam", go.transform));
 		progress.loadingCam.enabled = false;
 		Add<Translate>(go);
