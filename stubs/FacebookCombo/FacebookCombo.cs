@@ -8,7 +8,6 @@ public static class FacebookCombo
 {
 	static bool sessionValid;
 	static bool loginPending;
-	static string[] lastPermissions;
 	static readonly List<string[]> loginRequests = new List<string[]>();
 
 	/// <summary>True once a login has completed (only through FakeLoginCompleted here).</summary>
@@ -20,18 +19,11 @@ public static class FacebookCombo
 	/// <summary>Asks for a login with these read permissions. Records them; does not log in.</summary>
 	public static void loginWithReadPermissions(string[] permissions)
 	{
-		lastPermissions = permissions == null ? null : (string[])permissions.Clone();
-		loginRequests.Add(lastPermissions);
+		loginRequests.Add(permissions == null ? null : (string[])permissions.Clone());
 		loginPending = true;
 	}
 
 	// ---- Stand-in only (not Facebook API) ----
-
-	/// <summary>Stand-in only: the permissions of the last loginWithReadPermissions call (null if none).</summary>
-	public static string[] LastRequestedReadPermissions
-	{
-		get { return lastPermissions == null ? null : (string[])lastPermissions.Clone(); }
-	}
 
 	/// <summary>Stand-in only: every loginWithReadPermissions call's permissions, oldest first.</summary>
 	public static IList<string[]> LoginRequests { get { return loginRequests.AsReadOnly(); } }
@@ -51,7 +43,6 @@ public static class FacebookCombo
 	{
 		sessionValid = false;
 		loginPending = false;
-		lastPermissions = null;
 		loginRequests.Clear();
 	}
 }

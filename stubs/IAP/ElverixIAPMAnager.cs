@@ -10,7 +10,7 @@ public static class ElverixIAPMAnager
 	static readonly List<string> purchaseRequests = new List<string>();
 
 	/// <summary>Billing state; 2 means ready (GenericButton_InApp.mStart waits for it). 0 here: no store.
-	/// Only a test's FakeSetInit changes it.</summary>
+	/// Only a test's FakeProductListReceived changes it.</summary>
 	public static int isInit { get; private set; }
 
 	/// <summary>The store's product list, announced when the store has it (never here: only a test's
@@ -28,12 +28,6 @@ public static class ElverixIAPMAnager
 
 	/// <summary>Stand-in only: every PurchaseConsumible product id, oldest first.</summary>
 	public static IList<string> PurchaseRequests { get { return purchaseRequests.AsReadOnly(); } }
-
-	/// <summary>Stand-in only: a test sets the billing state (2 = ready).</summary>
-	public static void FakeSetInit(int value)
-	{
-		isInit = value;
-	}
 
 	/// <summary>Stand-in only: the store becomes ready (isInit 2) and announces its product list.</summary>
 	public static void FakeProductListReceived(List<IAPProduct> products)
