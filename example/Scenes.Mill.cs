@@ -33,7 +33,7 @@ public static partial class Scenes
 		Add<TouchInput_ScrollView>(scrollGo).cam2d = cam;
 		var scroll = Add<ScrollView>(scrollGo);
 		scroll.mCam = cam;
-		scroll.sizeOfTier = 0.25f;
+		scroll.sizeOfTier = 1.2f;
 		scroll.childrenTopPos = Obj("childrenTop", scrollGo.transform).transform;
 		scroll.transformBotomPos = Obj("bottom", scrollGo.transform).transform;
 		var chests = Add<ScrollView_Mill>(scrollGo);

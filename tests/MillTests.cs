@@ -137,4 +137,91 @@ public class MillTests : Game
 		Assert.Same(chests[0], mm.mActiveSuperMission);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void AFinishedSuperMissionTurnsTheMillToRewardAndTappingItPaysAndUnlocksTheNextChest()
+	{
+		Village(c =>
+		{
+			c[0].state = 2;
+			c[0].numBuildings = 1; c[0].buildings = new[] { "Workshop" };
+			c[0].numObjects = 1; c[0].codeName = 1;
+			c[0].numObjects02 = 1; c[0].codeName02 = 2;
+			c[0].numObjects03 = 2; c[0].codeName03 = 3;
+			c[0].description_final = new[] { "SM1_DF0" };
+			c[0].df_character = "Gigi";
+			c[0].softReward = 40; c[0].hardReward = 4; c[0].expReward = 20;
+		});
+		Assert.Same(chests[0], mm.mActiveSuperMission);
+		mm.ConstructedBuilding("Road");
+		mm.ConstructedBuilding("Workshop");
+		mm.NewObject(1);
+		mm.NewObject(2);
+		mm.NewObject(3);
+		Host.Run(2.5f);
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { chests[0].numBuildingsConstructed, chests[0].numCollectedObject, chests[0].numCollectedObject02, chests[0].numCollectedObject03 });
+		Assert.Equal(2, chests[0].state);
+		Assert.Equal(BuildingMill.MillState.newChest, mill.millState);
+		mm.NewObject(3);
+		Assert.True(Host.RunUntil(() => chests[0].state == 10, 3));
+		Assert.Equal(BuildingMill.MillState.getReward, mill.millState);
+		Assert.True(Host.RunUntil(() => mm.popUpText.text == "SM1_DF0", 3));
+		Assert.Equal("Gigi", mm.iconMesh.sharedMaterial.name);
+		for (int i = 0; i < 10 && gp.currentPopUpLevel != 1; i++) Tap();
+		Assert.Equal(1, gp.currentPopUpLevel);
+
+		Host.ClickOn(mill.transform.Find("click").gameObject, world);
+		Host.Run(0.5f);
+		Assert.Equal(11, chests[0].state);
+		var drops = Object.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>().ToList();
+		Assert.Equal(new[] { 40f, 4, 20 }, new[] { drops.Sum(d => d.amount_soft), drops.Sum(d => d.amount_hard), drops.Sum(d => d.amount_xp) });
+		Assert.Equal(BuildingMill.MillState.newChest, mill.millState);
+		Assert.Equal(0, chests[1].state);
+		Assert.True(Host.RunUntil(() => chests[1].state == 1, 2));
+		Assert.Equal(-1, chests[2].state);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TappingALockedChestShowsNothingAndADoneChestShowsItComplete()
+	{
+		Village(c => c[0].state = 11);
+		EnterMill();
+		GenericButton_mill[] tiers = Tiers();
+		GameObject panel = mm.infoMill;
+		Host.ClickOn(tiers[1].gameObject, millCam);
+		Host.Run(0.5f);
+		Assert.False(panel.activeSelf);
+		Host.ClickOn(tiers[0].gameObject, millCam);
+		Host.Run(0.5f);
+		Assert.True(panel.activeSelf);
+		infoModeMill info = panel.GetComponentInChildren<infoModeMill>();
+		Assert.Equal("fixed1", info.itemRender.sharedMaterial.name);
+		Assert.True(info.infoRewardComplete.activeSelf);
+		Assert.False(info.infoRewardToComplete.activeSelf || info.buildingObject.activeSelf || info.ObjectObject.activeSelf);
+		Assert.Equal(new[] { "Chest 1", "Mill" }, new[] { info.titleText.text, info.subSubTitleText.text });
+		Assert.Equal(11, chests[0].state);
+	}
+
+	[Fact]
+	public void CalimerosFirstGameMissionOpensTheMillAndItsFinalDialogWaitsForTheVillage()
+	{
+		SimpleMission game = null;
+		Village(c =>
+		{
+			game = Scenes.Mission(mm, "Calimero", 0, SimpleMissionKind.evento);
+			game.eventoName = "calimeroGame01";
+			game.state = 2;
+		});
+		Scenes.Character("Calimero", new Vector3(-6, 0, 0));
+		mm.NewEvento("calimeroGame01");
+		Assert.True(Host.RunUntil(() => millCam.enabled && !world.enabled, 6));
+		Assert.Equal(10, game.state);
+		Host.Run(3);
+		Assert.False(mm.popUp.activeSelf);
+		Assert.Equal(20, Tiers().Length);
+		Host.ClickOn(millCam.GetComponent<MillGUI>().backButton.gameObject, millCam);
+		Assert.True(Host.RunUntil(() => mm.popUpText.text == "0Calimero_DF0", 5));
+		Assert.True(world.enabled && !millCam.enabled);
+	}
 }

@@ -36,5 +36,6 @@ public class BuildingMill : Building
 			}
 		}
 		SwitchState(MillState.newChest);
+		((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).activeNewSuperMission();
 	}
 }
