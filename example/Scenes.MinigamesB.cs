@@ -165,13 +165,13 @@ public static partial class Scenes
 		sm.tag = "SM";
 		Add<FlappySM>(sm);
 		Add<RandomLevel>(sm)._MiniGame = miniGame.Flappy;
-		Transform finish = TrackPool<setMovableTrack_Flappy>(10, section =>
+		Transform finish = TrackPool<setMovableTrack_Flappy>(20, section =>
 		{
 			Star<starts_flappy>(section, new Vector3(3, 4, 0), new Vector3(1, 40, 4));
 			Box("obstacle", section, new Vector3(7, 13, 0), new Vector3(1, 4, 4), 9);
 		});
 		Add<setFinishTrack_Flappy>(Box("finishTrigger", finish, new Vector3(5, 0, 0), new Vector3(0.5f, 60, 20), 0, true));
-		hayEnd hay = Add<hayEnd>(Box("hayEnd", finish, new Vector3(25, 0, 0), new Vector3(2, 60, 20), 0, true));
+		hayEnd hay = Add<hayEnd>(Box("hayEnd", finish, new Vector3(15, 0, 0), new Vector3(2, 60, 20), 0, true));
 		hay.mAnim = Add<Animator>(hay.gameObject);
 		hay.mParticle = Add<ParticleSystem>(hay.gameObject);
 
@@ -275,7 +275,7 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>Giobatta: a walled 20×20 yard (walls on layer 1) per level, each with its destination and pump; the truck
+	/// <summary>Giobatta: a walled 20×20 yard (ground, a block in the middle and walls on layer 1) per level, each with its destination and pump; the truck
 	/// (GameController, layer 18, Rigidbody) with its swipe reader; the SM with giobattaManager and GiobattaGenerator and
 	/// the three ghost templates; "Cube_debug"; and the GUI camera with GUIGiobatta and GUIGiobattaIngame.</summary>
 	public static void GiobattaGame()
@@ -317,6 +317,8 @@ public static partial class Scenes
 		for (int l = 0; l < 4; l++)
 		{
 			Transform level = (levels[l] = Obj("level0" + (l + 1))).transform;
+			Box("ground", level, new Vector3(0, -0.1f, 0), new Vector3(22, 1, 22)); // the navigation area, its top at 0.4
+			Box("house", level, new Vector3(0, 0.5f, 0), Vector3.one, 1); // a block in the middle, off the navigation area
 			for (int side = 0; side < 4; side++)
 			{
 				Vector3 at = side < 2 ? new Vector3(side == 0 ? -10.5f : 10.5f, 0.5f, 0) : new Vector3(0, 0.5f, side == 2 ? -10.5f : 10.5f);
@@ -340,7 +342,7 @@ public static partial class Scenes
 		GameObject truckGo = Obj("truck");
 		truckGo.tag = "GameController";
 		truckGo.layer = 18;
-		Add<BoxCollider>(truckGo);
+		Add<BoxCollider>(truckGo).size = new Vector3(1, 0.2f, 1); // on the ground
 		truckController truck = Add<truckController>(truckGo);
 		truck.controller = Add<Rigidbody>(truckGo);
 		truck.controller.useGravity = false;

@@ -60,6 +60,140 @@ public class MinigamesBTests : Game
 		Assert.True(bird.GetComponentInChildren<Animation>().IsPlaying("Fly"));
 	}
 
+	/// <summary>Starts the run with one key and lets the bird run up, take off and reach free flight.</summary>
+	flappyController TakeOff(int level)
+	{
+		Play("flappyGame", p => p.flappyLevel = level);
+		flappyController bird = GameObject.FindGameObjectWithTag("GameController").GetComponent<flappyController>();
+		Host.Frame();
+		Key(KeyCode.Space);
+		Assert.True(Host.RunUntil(() => bird.gameStage == 1, 8));
+		return bird;
+	}
+
+	[Fact]
+	public void FlappyFlightJumpsFallsPicksStarsAndIsSlowedByObstacles()
+	{
+		flappyController bird = TakeOff(1);
+		Transform t = bird.transform;
+		CarretaSM sm = GameObject.FindGameObjectWithTag("SM").GetComponent<CarretaSM>();
+		float y = t.position.y, x = t.position.x;
+		Host.Run(0.3f);
+		Assert.True(t.position.y < y);
+		Assert.Equal(x + 3, t.position.x, 1); // 10 a second along x
+		y = t.position.y;
+		Key(KeyCode.Space);
+		Host.Run(0.2f);
+		Assert.True(t.position.y > y + 1);
+		Host.Run(3);
+		Assert.Equal(-5, t.position.y); // the floor of the flight
+		Assert.True(sm.startsCount >= 2);
+		Assert.Equal("" + sm.startsCount, Find("estrellasText").GetComponent<TextMesh>().text);
+
+		// Climbing to the ceiling (13) runs into an obstacle (layer 9, at 11-15): slowed, blinking, no stars for a while.
+		while (bird.canPickStars) { Key(KeyCode.Space); Host.Run(0.2f); Assert.InRange(t.position.y, -5, 13); }
+		Assert.Equal("caliAlpha0", bird.caliMesh.sharedMaterial.name);
+		x = t.position.x;
+		int stars = sm.startsCount;
+		Host.Run(0.5f);
+		Assert.InRange(t.position.x - x, 1, 3);
+		Assert.True(Host.RunUntil(() => bird.canPickStars, 8));
+		Assert.True(t.position.x - x > 40);
+		Assert.Equal(stars, sm.startsCount);
+		Assert.Equal("cali0", bird.caliMesh.sharedMaterial.name);
+		Assert.True(Host.RunUntil(() => sm.startsCount > stars, 3));
+		Assert.Empty(Host.errors);
+	}
+
+	static Transform[] FlappySections()
+	{
+		return Object.FindObjectsOfType(typeof(setMovableTrack_Flappy)).Cast<Component>().Select(c => c.transform.parent).OrderBy(s => s.position.x).ToArray();
+	}
+
+	[Fact]
+	public void FlappyTrackLaysTenSectionsOfTheLevelRecyclesThePassedOnesAndEndsWithTheFinish()
+	{
+		flappyController bird = TakeOff(2);
+		Transform[] laid = FlappySections();
+		Assert.Equal(10, laid.Length);
+		Assert.Equal(new[] { "bs01", "bs01", "bs01", "bs01", "bs01", "bs01", "bs01", "emptySpeed", "bs01", "bs01" }, laid.Select(s => s.tag));
+		Vector3 end = Find("emptyTrack").transform.Find("ref2").position;
+		foreach (Transform s in laid) { Assert.Equal(end, s.Find("ref1").position); end = s.Find("ref2").position; }
+		Assert.Null(Find("emptyFinish"));
+
+		bird.speed = 30; // the level's pace, quickened
+		Assert.True(Host.RunUntil(() => Find("emptyFinish") != null, 20));
+		Assert.Equal(new Vector3(460, 0, 0), Find("emptyFinish").transform.Find("ref1").position);
+		Assert.True(laid.Count(s => s.position.x >= 260) >= 4); // passed sections laid again in the second round
+		Assert.Equal(new[] { "bs01", "emptySpeed", "emptySpeed2" }, FlappySections().Select(s => s.tag).Distinct().OrderBy(n => n));
+		Assert.Empty(Host.errors);
+	}
+
+	static string TextOf(string name) { return Find(name).GetComponent<TextMesh>().text; }
+	static void Click(string button) { Host.Frame(); Host.ClickOn(Find(button), Find("guiCam").GetComponent<Camera>()); Host.Frame(); }
+
+	[Fact]
+	public void FlappyFinishGlidesDownThenSavesTheBestScoreAndWinningsAndContinueGoesToTheVillage()
+	{
+		flappyController bird = TakeOff(3);
+		CarretaSM sm = GameObject.FindGameObjectWithTag("SM").GetComponent<CarretaSM>();
+		bird.speed = 30;
+		Assert.True(Host.RunUntil(() => bird.gameStage == 2, 25));
+		Assert.Null(Find("Target").transform.parent);
+		Host.Run(3);
+		float x = bird.transform.position.x;
+		Host.Run(0.5f);
+		Assert.Equal(x, bird.transform.position.x, 0);
+		Assert.InRange(bird.transform.position.y, -1.2f, -0.8f);
+		Assert.Equal("HayEnd", Find("hayEnd").GetComponent<Animator>().currentState);
+		Assert.Null(Find("rewardScreen"));
+
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 2.5f));
+		Assert.Null(Find("GUI_inGame"));
+		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == 5, 8));
+		int stars = sm.startsCount;
+		Assert.True(stars > 10);
+		Assert.Equal(new[] { "" + stars, "+" + stars * 3, "Hard", "3" }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
+		Assert.Equal(new[] { stars, 3 }, new[] { PlayerPrefs.GetInt("flappyScore03"), PlayerPrefs.GetInt("flappyLevel") });
+		Assert.Equal(new[] { stars * 3, 0, 0, 3 }, new[] { progress.accumulatedSoftMoney, progress.accumulatedHardMoney, progress.accumulatedExperience, progress.accumulatedLevelMiniGame });
+
+		progress.miniGameFromMainGUI = false;
+		PlayerPrefs.SetString("SavedGame", "{\"level\":\"test_cam04\",\"objects\":[]}");
+		Click("continueRewardButton");
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "test_cam04", 3));
+		Assert.Equal(1, progress.currentPopUpLevel);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void FlappyPauseStopsTheRunResumeGoesOnRestartReplaysAndHomeGoesToTheSelectScreen()
+	{
+		Play("flappyGame", p => p.flappyLevel = 1);
+		Transform bird = GameObject.FindGameObjectWithTag("GameController").transform;
+		Key(KeyCode.Space);
+		Host.Run(0.5f);
+		Click("pauseButton");
+		Assert.True(Find("GUI_pauseMenu").activeSelf);
+		Assert.Equal(2, progress.currentPopUpLevel);
+		float x = bird.position.x;
+		Host.Run(1);
+		Assert.Equal(x, bird.position.x, 2);
+		Click("resumePauseButton");
+		Assert.Null(Find("GUI_pauseMenu"));
+		Host.Run(0.5f);
+		Assert.True(bird.position.x > x + 1);
+
+		Click("pauseButton");
+		Click("resartPauseButton");
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "flappyGame" && Host.levelsLoaded.Count(l => l == "flappyGame") == 2, 3));
+		Assert.Equal(1, Time.timeScale);
+		Host.Frame();
+		Click("pauseButton");
+		Click("homePauseButton");
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "flappySelectLevel", 3));
+		Assert.Empty(Host.errors);
+	}
+
 	[Fact]
 	public void MineCartLaunchesAtSpeed25AndTheCameraStartsFollowing()
 	{
@@ -115,8 +249,6 @@ public class MinigamesBTests : Game
 		Assert.Equal("" + manager.startsCount, hud.estrellasText.text);
 		Assert.False(hud.packages[0].activeSelf);
 		Assert.True(manager.fuel < 100);
-		// The first package, laid before the generator has its sounds (GiobattaGenerator.cs:33 vs :35), throws on the
-		// stand-in, whose navigation area holds every point (the origin too).
-		Assert.All(Host.errors, e => Assert.Contains("GiobattaGenerator.generateOne", e));
+		Assert.Empty(Host.errors);
 	}
 }

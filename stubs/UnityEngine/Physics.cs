@@ -366,13 +366,19 @@ namespace UnityEngine
 		public bool hit;
 	}
 
-	/// <summary>Every point is on the navigation mesh: the stand-in bakes none.</summary>
+	/// <summary>The navigation mesh is the level's walkable ground: the tops of solid colliders (the stand-in bakes none).</summary>
 	public static class NavMesh
 	{
 		public const int AllAreas = -1;
+		/// <summary>The top of a solid collider within maxDistance above or below the point; none when the point lies inside a
+		/// solid (a wall or block) or over no ground.</summary>
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
-			hit = new NavMeshHit { position = sourcePosition, hit = true, mask = areaMask };
+			hit = new NavMeshHit();
+			RaycastHit ground = Physics.RaycastAll(sourcePosition + Vector3.up * maxDistance, Vector3.down, maxDistance * 2, Physics.AllLayers)
+				.FirstOrDefault(h => !h.collider.isTrigger);
+			if (!ground.collider || ground.normal.y < 0.5f) return false;
+			hit = new NavMeshHit { position = ground.point, normal = ground.normal, distance = Vector3.Distance(ground.point, sourcePosition), hit = true, mask = areaMask };
 			return true;
 		}
 		public static int GetNavMeshLayerFromName(string layerName) { return layerName == "Default" ? 0 : layerName == "Not Walkable" ? 1 : layerName == "Jump" ? 2 : 3; }
