@@ -318,7 +318,7 @@ public static partial class Scenes
 		{
 			Transform level = (levels[l] = Obj("level0" + (l + 1))).transform;
 			Box("ground", level, new Vector3(0, -0.1f, 0), new Vector3(22, 1, 22)); // the navigation area, its top at 0.4
-			Box("house", level, new Vector3(0, 0.5f, 0), Vector3.one, 1); // a block in the middle, off the navigation area
+			Box("house", level, new Vector3(0, 0.5f, -2.5f), new Vector3(4, 1, 6), 1); // a block over the middle, off the navigation area
 			for (int side = 0; side < 4; side++)
 			{
 				Vector3 at = side < 2 ? new Vector3(side == 0 ? -10.5f : 10.5f, 0.5f, 0) : new Vector3(0, 0.5f, side == 2 ? -10.5f : 10.5f);

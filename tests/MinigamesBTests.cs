@@ -215,13 +215,15 @@ public class MinigamesBTests : Game
 		Assert.Empty(Host.errors);
 	}
 
-	/// <summary>Steers the truck with the arrow keys: along x until level with the target, then along z to it.</summary>
-	static void DriveTo(Transform truck, Vector3 target)
+	/// <summary>Steers the truck with the arrow keys: along x until level with the target, then along z to it (or z first).</summary>
+	static void DriveTo(Transform truck, Vector3 target, bool zFirst = false)
 	{
-		Key(target.x > truck.position.x ? KeyCode.RightArrow : KeyCode.LeftArrow);
-		Assert.True(Host.RunUntil(() => Mathf.Abs(target.x - truck.position.x) < 0.3f, 10));
-		Key(target.z > truck.position.z ? KeyCode.UpArrow : KeyCode.DownArrow);
-		Assert.True(Host.RunUntil(() => Mathf.Abs(target.z - truck.position.z) < 0.3f, 10));
+		for (int axis = zFirst ? 2 : 0, n = 0; n < 2; n++, axis = 2 - axis)
+		{
+			int a = axis;
+			Key(target[a] > truck.position[a] ? (a == 0 ? KeyCode.RightArrow : KeyCode.UpArrow) : (a == 0 ? KeyCode.LeftArrow : KeyCode.DownArrow));
+			Assert.True(Host.RunUntil(() => Mathf.Abs(target[a] - truck.position[a]) < 0.3f, 10));
+		}
 	}
 
 	[Fact]
@@ -249,6 +251,74 @@ public class MinigamesBTests : Game
 		Assert.Equal("" + manager.startsCount, hud.estrellasText.text);
 		Assert.False(hud.packages[0].activeSelf);
 		Assert.True(manager.fuel < 100);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void GiobattaTruckTurnsBySwipeOrKeyOnceTheWayIsFreeAtTheLevelsSpeed()
+	{
+		Play("giobattaGame", p => p.gioLevel = 3);
+		Transform truck = GameObject.FindGameObjectWithTag("GameController").transform;
+		Assert.True(Find("level03").activeSelf);
+		Assert.Null(Find("level01"));
+		Pacman01 ghost = (Pacman01)Object.FindObjectOfType(typeof(Pacman01));
+		Assert.Equal(4, ghost.GetComponent<NavMeshAgent>().speed);
+
+		Vector3 at = new Vector3(100, 100, 0);
+		Host.Press(at);
+		Host.Frame();
+		Host.MoveMouse(at + new Vector3(Screen.width * 0.05f, 0, 0)); // a swipe to the right
+		Host.Run(2 / 30f);
+		Host.Release();
+		Host.Run(0.5f);
+		float x = truck.position.x;
+		Host.Run(0.5f);
+		Assert.InRange(truck.position.x - x, 2.6f, 2.9f); // 5.5 a second
+		Assert.Equal(-6, truck.position.z, 2);
+
+		// Under the block in the middle (x -2..2) the turn up waits until the way is free.
+		Assert.True(Host.RunUntil(() => truck.position.x > -1, 1));
+		Key(KeyCode.UpArrow);
+		Assert.True(Host.RunUntil(() => truck.position.z > -5.8f, 2));
+		Assert.InRange(truck.position.x, 2, 3);
+		Host.Run(4);
+		Assert.InRange(truck.position.z, 9.2f, 9.5f); // stopped short of the wall
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void GiobattaResultAtTheEndOfTimeSavesTheBestScoreAndWinningsAndPauseContinueAndHomeWork()
+	{
+		Play("giobattaGame", p => p.gioLevel = 2);
+		giobattaManager manager = GameObject.FindGameObjectWithTag("SM").GetComponent<giobattaManager>();
+		Transform truck = GameObject.FindGameObjectWithTag("GameController").transform;
+		Click("pauseButton");
+		float time = manager.totalTime;
+		Host.Run(1);
+		Assert.Equal(time, manager.totalTime, 2);
+		Click("resumePauseButton");
+		Package package = null; // one the block in the middle does not stand in the way of
+		Assert.True(Host.RunUntil(() => (package = Object.FindObjectsOfType(typeof(Package)).Cast<Package>().FirstOrDefault(p => p.transform.position.x > 2.5f || p.transform.position.z > 1.5f)) != null, 10));
+		DriveTo(truck, package.transform.position, package.transform.position.z > 1.5f);
+		DriveTo(truck, new Vector3(6, 0.5f, -6));
+		Assert.True(Host.RunUntil(() => manager.startsCount > 0, 1));
+		int score = manager.startsCount;
+
+		manager.totalTime = 0.5f; // the round's last moment
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 1));
+		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == 2, 8));
+		Assert.Equal(new[] { "" + score, "+" + score * 2, "Medium", "2" }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
+		Assert.Equal(new[] { score, 2 }, new[] { PlayerPrefs.GetInt("gioScore02"), PlayerPrefs.GetInt("gioLevel") });
+		Assert.Equal(new[] { score * 2, 2 }, new[] { progress.accumulatedSoftMoney, progress.accumulatedLevelMiniGame });
+
+		Host.levelsLoaded.Clear();
+		Click("continueRewardButton"); // from the minigames menu: play again
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "giobattaGame", 3));
+		Host.Frame();
+		Click("pauseButton");
+		Click("homePauseButton");
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "gioSelectLevel", 3));
+		Assert.Equal(score, PlayerPrefs.GetInt("gioScore02"));
 		Assert.Empty(Host.errors);
 	}
 }
