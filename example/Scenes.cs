@@ -18,6 +18,7 @@ public static partial class Scenes
 		RegisterMinigamesA();
 		RegisterPlantation();
 		RegisterMissions();
+		RegisterTutorials();
 	}
 
 	// ---- building blocks ----

@@ -12,6 +12,7 @@ public class tutorial01 : tutorialbase {
 		base.Start();
 		constructButton.clickDelegate += constructButton_click;
 		calimeroHouseButton.clickDelegate += calimeroHouseButton_click;
+		StartCoroutine(initTutorial());
 	}
 	
 	public virtual IEnumerator initTutorial (){

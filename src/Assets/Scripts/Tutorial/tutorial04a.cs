@@ -58,7 +58,7 @@ public class tutorial04a : tutorialbase
 	
 	public override IEnumerator focusCamOnPosition()
 	{ 
-		Transform myCam = GameObject.FindGameObjectWithTag("CamMove").transform;
+		Transform myCam = GameObject.FindGameObjectWithTag("CamMove").GetComponent<MoveCamera>().target;
 				
 		float myCamY = myCam.position.y;
 		float mTime = 0;

@@ -16,6 +16,7 @@ public class tutorial05 : tutorialbase
 		
 		constructButton.clickDelegate += constructButton_click;
 		gallatecHouseButton.clickDelegate += gallatecHouseButton_click;
+		StartCoroutine(initTutorial());
 	}
 	
 	public override IEnumerator initTutorial()

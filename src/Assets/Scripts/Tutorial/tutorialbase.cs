@@ -48,7 +48,7 @@ public class tutorialbase : MonoBehaviour
 	public virtual IEnumerator waitForButton(GenericButton mButton, int mPopUpLevel)
 	{
 		waitClick = false;
-		gProgress.currentPopUpLevel = mPopUpLevel;
+		gProgress.currentPopUpLevel = Mathf.Min(gProgress.currentPopUpLevel, mPopUpLevel);
 		while (!waitClick)
 			yield return null;
 	}
