@@ -19,6 +19,7 @@ public static partial class Scenes
 		RegisterPlantation();
 		RegisterMissions();
 		RegisterMill();
+		RegisterTutorials();
 	}
 
 	// ---- building blocks ----
