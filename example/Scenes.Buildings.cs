@@ -65,7 +65,7 @@ public static partial class Scenes
 	{
 		Add<SceneManager>(Obj("SceneManager")).tag = "SM";
 		Fade();
-		foreach (string tag in new[] { "g_click", "rotateS", "accSound", "caerSound", "typeSound", "readyS" }) Sound(tag, null, tag);
+		foreach (string tag in new[] { "rotateS", "accSound", "caerSound" }) Sound(tag, null, tag);
 		var caer = Obj("caerParticle");
 		caer.tag = "caerParticle";
 		Add<ParticleSystem>(caer);
@@ -181,11 +181,7 @@ public static partial class Scenes
 			tree.transform.position = new Vector3(-10 + 4 * i, 0, 10);
 		}
 
-		var mm = Add<MissionManager>(Obj("MissionManager"));
-		mm.tag = "MissionManager";
-		MissionGroups(mm.transform);
-		mm.popUp = Obj("popUp", mm.transform);
-		mm.questList = Obj("questList", mm.transform);
+		MissionManagerObject();
 
 		// the shop
 		var cg = Add<ConstructGUI>(shopCam.gameObject);

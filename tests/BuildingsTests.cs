@@ -8,9 +8,10 @@ public class BuildingsTests : Game
 	GameProgress gp;
 	Camera gui, shop, world;
 
-	void Village(params string[] section1)
+	void Village(params string[] section1) { Village(null, section1); }
+	void Village(System.Action<MissionManager> missions, params string[] section1)
 	{
-		Host.Scene(() => Scenes.BuildingsVillage(section1.Length > 0 ? section1 : new[] { "Road" }, new[] { "Road" }));
+		Host.Scene(() => { Scenes.BuildingsVillage(section1.Length > 0 ? section1 : new[] { "Road" }, new[] { "Road" }); missions?.Invoke(Of<MissionManager>("MissionManager")); });
 		gp = GameGlobal.GetInstance().gameProgress;
 		gui = GameObject.FindGameObjectWithTag("guiCam").GetComponent<Camera>();
 		shop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<Camera>();
@@ -75,10 +76,10 @@ public class BuildingsTests : Game
 		Assert.Empty(Host.errors);
 	}
 
-	Building Put<T>(string name, Vector3 at) where T : Building
+	Building Put<T>(string name, Vector3 at, System.Action<T> set = null) where T : Building
 	{
 		GameObject go = null;
-		Host.Scene(() => { go = Scenes.BuildingPrefab<T>(name, 1, 10, b => { b.state = BuildingState.Ready; b.waitTime = 60; }); go.transform.position = at; });
+		Host.Scene(() => { go = Scenes.BuildingPrefab<T>(name, 1, 10, b => { b.state = BuildingState.Ready; b.waitTime = 60; set?.Invoke(b); }); go.transform.position = at; });
 		Host.Run(0.5f);
 		return go.GetComponent<Building>();
 	}
@@ -109,13 +110,64 @@ public class BuildingsTests : Game
 	[Fact]
 	public void TappingTheHiddenTreeSendsTheFindEvent()
 	{
-		Village();
+		SimpleMission find = null;
+		Village(mm => find = Evento(mm, "Abrogio", "clickFindObject"));
 		var search = Of<searchOnNoEdit>("Dec_noEdit");
 		var picked = Enumerable.Range(0, 40).Select(i => { UnityEngine.Random.seed = i; search.SelectNew(); return search.mSelectedObject; }).Distinct().Count();
 		Assert.Equal(3, picked);
-		ParticleSystem particle = Of<ClickBuilding>("CamMove").arbolTocarParticle;
+		Transform other = search.mSelectedObject == search.transform.GetChild(0) ? search.transform.GetChild(1) : search.transform.GetChild(0);
+		Host.ClickOn(other.Find("click").gameObject, world);
+		Host.Run(3);
+		Assert.Equal(2, find.state);
+		var star = System.Array.Find(GameObject.FindObjectsOfType(typeof(ParticleSystem)), p => p.name.StartsWith("arbolTocarParticle(Clone)"));
+		Assert.Equal(other.position + Vector3.up * 4, ((ParticleSystem)star).transform.position);
 		Host.ClickOn(search.mSelectedObject.Find("click").gameObject, world);
+		Host.Run(3);
+		Assert.Equal(10, find.state);
+		Assert.Empty(Host.errors);
+	}
+
+	SimpleMission Evento(MissionManager mm, string pj, string evento)
+	{
+		SimpleMission m = Scenes.Mission(mm, pj, 0, SimpleMissionKind.evento);
+		m.eventoName = evento;
+		m.state = 2;
+		return m;
+	}
+
+	[Fact]
+	public void TappingABuildingUnderConstructionShowsItsInfoAndHardMoneySkipsIt()
+	{
+		SimpleMission skip = null;
+		Village(mm => skip = Evento(mm, "Abrogio", "hardMoneyWorkshop"));
+		Building w = Put<BuildingWorkshop>("Workshop", new Vector3(6, 0, 0), b => { b.secondsToConstruct = 30; b.HMoneyToSkip = 3; });
+		w.state = BuildingState.Construct;
+		w.inConstrcutObject.SetActive(true);
+		w.constructedObject.SetActive(false);
+		gp.hard_money = 2;
+		Host.ClickOn(w.transform.Find("click").gameObject, world);
+		Host.Run(1);
+		Assert.True(Find("infoMode").activeInHierarchy);
+		Assert.Equal(2, gp.currentPopUpLevel);
+		Assert.Contains("Remaining 0H 0M 29S", Host.TextsShown());
+		Assert.Equal("3", Find("skipPrice").GetComponent<TextMesh>().text);
+		Assert.Equal("Workshop", Find("infoMode/picture").GetComponent<Renderer>().material.mainTexture.name);
+		Assert.InRange(Find("infoMode/bar").transform.localScale.x, 0.02f, 0.06f);
+		Click("hardMoneyButton", gui);
+		gp.canGallatecHM = true;
+		Click("hardMoneyButton", gui);
+		Assert.Equal(2, gp.hard_money);
+		Assert.Equal(BuildingState.Construct, w.state);
+		gp.hard_money = 5;
+		Click("hardMoneyButton", gui);
+		Assert.Equal(2, gp.hard_money);
+		Assert.Equal(BuildingState.Ready, w.state);
 		Host.Run(0.5f);
+		Assert.False(Of<MoveObject>("CamMove").infoModeObj.activeSelf);
+		Assert.Equal(1, gp.currentPopUpLevel);
+		Host.Run(3);
+		Assert.Equal(10, skip.state);
+		Assert.True(Of<MissionManager>("MissionManager").popUp.activeSelf);
 		Assert.Empty(Host.errors);
 	}
 }
