@@ -12,6 +12,7 @@ public static partial class Scenes
 		Host.Prefab("School", () => BuildingPrefab<BuildingSchool>("School", 1, 10, b => { b.hardMoneyNeeded = 5; b.requestedLevel = 2; b.waitTime = 60; b.once = true; }));
 		Host.Prefab("CalimeroHouse", () => BuildingPrefab<BuildingCalimero>("CalimeroHouse", 1, 10, b => b.waitTime = 60));
 		Host.Prefab("PoliceDep", () => BuildingPrefab<BuildingPoliceDep>("PoliceDep", 1, 10, b => b.waitTime = 60));
+		Host.Prefab("DoVinci", () => BuildingPrefab<BuildingDoVinci>("DoVinci", 1, 10, b => b.mObjectInfo = Objects("Brush", 5, 0, 1, "Easel", 0, 2, 1, "Paper", 0, 0, 1, "Statue", 1, 0, 5)));
 		Host.Prefab("Arbol", () => BuildingPrefab<BuildingDecor_arbol01>("Arbol", 0, 0, b => b.isDecoration = true));
 	}
 
@@ -55,6 +56,17 @@ public static partial class Scenes
 		foreach (string side in new[] { "Right", "Left", "Up", "Down" }) Add<MeshRenderer>(Obj(side, go.transform, new Vector3(0, 0.1f, 0)));
 		set(b);
 		return go;
+	}
+
+	/// <summary>The objects a building makes, from (name, soft cost, hard cost, level) quads: each takes 20 s,
+	/// gives 4 experience, costs 1 gem to skip and has a material with its picture.</summary>
+	public static ObjectInfo[] Objects(params object[] q)
+	{
+		var objects = new ObjectInfo[q.Length / 4];
+		for (int i = 0; i < objects.Length; i++)
+			objects[i] = new ObjectInfo { name = (string)q[4 * i], cost_s = (int)q[4 * i + 1], cost_h = (int)q[4 * i + 2], levelRequested = (int)q[4 * i + 3],
+				timeToPlant = 20, experienceReward = 4, HMoneyToSkip = 1, mMaterial = new Material((Shader)null) { mainTexture = new Texture2D(8, 8) { name = (string)q[4 * i] } } };
+		return objects;
 	}
 
 	/// <summary>The village's building part: SceneManager, fade and sounds, the ground (layer 8), CamMove with

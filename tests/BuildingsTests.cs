@@ -170,4 +170,52 @@ public class BuildingsTests : Game
 		Assert.True(Of<MissionManager>("MissionManager").popUp.activeSelf);
 		Assert.Empty(Host.errors);
 	}
+
+	Building PutPrefab(string prefab, Vector3 at)
+	{
+		var go = (GameObject)Object.Instantiate(Resources.Load(prefab));
+		go.transform.position = at;
+		go.GetComponent<Building>().state = BuildingState.Ready;
+		Host.Run(0.5f);
+		return go.GetComponent<Building>();
+	}
+	void Tap(Building b) { Host.ClickOn(b.transform.Find("click").gameObject, world); Host.Run(1); }
+
+	[Fact]
+	public void ABuildingMakesAnObjectChosenFromItsMenu()
+	{
+		Village();
+		Building v = PutPrefab("DoVinci", new Vector3(6, 0, 0));
+		gp.soft_money = 10;
+		gp.hard_money = 1;
+		Tap(v);
+		ClickBuilding cb = Of<ClickBuilding>("CamMove");
+		Assert.True(cb.objectInfoMode.activeInHierarchy);
+		Assert.Equal(new[] { "Brush", "Easel", "Paper", "Statue" }, cb.plantButtons.Select(p => p.nameText.text));
+		Assert.Equal(new[] { "5", "2", "Free", "1" }, cb.plantButtons.Select(p => p.costText.text));
+		Assert.Equal(new[] { "Level1", "Level1", "Level1", "Level5" }, cb.plantButtons.Select(p => p.levelText.text));
+		Assert.Equal(new[] { false, false, false, true }, cb.plantButtons.Select(p => p.lockedRender.activeSelf));
+		Assert.Equal("0H 0M 20S", cb.plantButtons[0].timeText.text);
+		Assert.Equal("Easel", cb.plantButtons[1].mTextureRenderer.material.mainTexture.name);
+		Click("kind04", gui);
+		Click("kind02", gui);
+		Assert.Equal(BuildingState.Ready, v.state);
+		Click("kind01", gui);
+		Assert.Equal(BuildingState.Working, v.state);
+		Assert.Equal(5, gp.soft_money);
+		Host.Run(0.5f);
+		Assert.False(cb.buildingModeObj.activeSelf);
+		Assert.Equal(1, gp.currentPopUpLevel);
+		Tap(v);
+		Assert.True(Of<MoveObject>("CamMove").infoModeObj.activeSelf);
+		Assert.Contains("Remaining 0H 0M 19S", Host.TextsShown());
+		Assert.Equal("Brush", cb.mTextureRenderer.material.mainTexture.name);
+		Click("closeInfoButton", gui);
+		Assert.True(Host.RunUntil(() => v.state == BuildingState.RewardObject, 20));
+		Host.Run(0.5f);
+		Tap(v);
+		Assert.Equal(BuildingState.Ready, v.state);
+		Assert.Single(GameObject.FindObjectsOfType(typeof(XP_Reward)));
+		Assert.Empty(Host.errors);
+	}
 }
