@@ -132,7 +132,7 @@ public static partial class Scenes
 		mo.editRemoveModeObj02 = Obj("editRemove02", g);
 		mo.costText = Text("costText", mo.editRemoveModeObj02.transform, new Vector3(0, 3, 0));
 		Text("shadow", mo.costText.transform, Vector3.zero);
-		mo.editRemoveModeObj03 = Obj("editRemove03", g, new Vector3(0, 0, -1));
+		mo.editRemoveModeObj03 = Obj("editRemove03", g);
 		mo.dialogER_okButton = Button("removeOk", gui, mo.editRemoveModeObj03.transform, new Vector3(2, 0, 0), 1);
 		mo.dialogER_cancelButton = Button("removeCancel", gui, mo.editRemoveModeObj03.transform, new Vector3(-2, 0, 0), 1);
 

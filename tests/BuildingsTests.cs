@@ -218,4 +218,63 @@ public class BuildingsTests : Game
 		Assert.Single(GameObject.FindObjectsOfType(typeof(XP_Reward)));
 		Assert.Empty(Host.errors);
 	}
+
+	void Drag(Building b, Vector3 to)
+	{
+		Host.PressOn(b.transform.Find("click").gameObject, world);
+		Host.Run(0.3f);
+		Host.MoveMouse(world.WorldToScreenPoint(to));
+		Host.Run(0.5f);
+		Host.Release();
+		Host.Run(1.5f);
+	}
+
+	[Fact]
+	public void EditModeMovesABuildingWhereItFitsAndRemovesItForItsPrice()
+	{
+		Village();
+		Building a = Put<BuildingWorkshop>("Workshop", new Vector3(6, 0, 0), b => b.softMoneyToRemove = 3);
+		Building b2 = Put<BuildingWorkshop>("Workshop", new Vector3(-6, 0, 0));
+		MoveObject mo = Of<MoveObject>("CamMove");
+		gp.soft_money = 10;
+		Click("constructEditButton", gui);
+		Host.Run(0.5f);
+		Assert.True(mo.inEditMode && mo.editRemoveModeObj01.activeSelf && mo.editModeObj.activeSelf);
+		Tap(Of<searchOnNoEdit>("Dec_noEdit").transform.GetChild(0).GetComponent<Building>());
+		Assert.Null(gp.lastBuilding);
+		Tap(a);
+		Assert.Equal(a.gameObject, gp.lastBuilding);
+		Assert.Equal("Remove Cost : 3", mo.costText.text);
+		Assert.True(a.placingObject.gameObject.activeSelf);
+		Drag(a, new Vector3(-6, 0, 0));
+		Assert.Equal(new Vector3(-6, 0, 0), a.transform.position);
+		Assert.Equal(Color.red.r, a.placingObject.GetComponent<Renderer>().material.color.r);
+		Click("okEditButton", gui);
+		Click("closeEditRemoveButton", gui);
+		Assert.True(mo.inEditMode);
+		Drag(a, new Vector3(2, 0, 8));
+		Assert.Equal(new Vector3(2, 0, 8), a.transform.position);
+		Assert.Equal(Color.green.g, a.placingObject.GetComponent<Renderer>().material.color.g);
+		Click("okEditButton", gui);
+		Assert.True(gp.lastBuilding == null && mo.inEditMode);
+		Assert.False(a.placingObject.gameObject.activeSelf);
+		Click("closeEditRemoveButton", gui);
+		Host.Run(0.5f);
+		Assert.True(mo.playModeObj.activeSelf && !mo.inEditMode);
+		Click("constructEditButton", gui);
+		Host.Run(0.5f);
+		Tap(a);
+		Click("cancelEditButton", gui);
+		Assert.True(mo.editRemoveModeObj03.activeSelf);
+		Click("removeCancel", gui);
+		Assert.True(mo.editRemoveModeObj01.activeSelf && !mo.editRemoveModeObj03.activeSelf && a);
+		Click("cancelEditButton", gui);
+		Click("removeOk", gui);
+		Host.Run(0.5f);
+		Assert.False(a);
+		Assert.Equal(7, gp.soft_money);
+		Assert.False(mo.inEditMode);
+		Assert.True(b2);
+		Assert.Empty(Host.errors);
+	}
 }
