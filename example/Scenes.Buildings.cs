@@ -13,6 +13,7 @@ public static partial class Scenes
 		Host.Prefab("CalimeroHouse", () => BuildingPrefab<BuildingCalimero>("CalimeroHouse", 1, 10, b => b.waitTime = 60));
 		Host.Prefab("PoliceDep", () => BuildingPrefab<BuildingPoliceDep>("PoliceDep", 1, 10, b => b.waitTime = 60));
 		Host.Prefab("DoVinci", () => BuildingPrefab<BuildingDoVinci>("DoVinci", 1, 10, b => b.mObjectInfo = Objects("Brush", 5, 0, 1, "Easel", 0, 2, 1, "Paper", 0, 0, 1, "Statue", 1, 0, 5)));
+		Host.Prefab("colliderPotCotMot", PoliceSpot);
 		Host.Prefab("Arbol", () => BuildingPrefab<BuildingDecor_arbol01>("Arbol", 0, 0, b => b.isDecoration = true));
 	}
 
@@ -55,6 +56,16 @@ public static partial class Scenes
 		b.inConstrcutObject.SetActive(false);
 		foreach (string side in new[] { "Right", "Left", "Up", "Down" }) Add<MeshRenderer>(Obj(side, go.transform, new Vector3(0, 0.1f, 0)));
 		set(b);
+		return go;
+	}
+
+	/// <summary>A hidden spot of the police game: a tall box collider that follows a villager, and its hidden mark.</summary>
+	public static GameObject PoliceSpot()
+	{
+		var go = new GameObject("colliderPotCotMot");
+		Add<BoxCollider>(go).size = new Vector3(2, 4, 2);
+		Add<colliderPotCotMot>(go);
+		Add<MeshRenderer>(Obj("mark", go.transform)).enabled = false;
 		return go;
 	}
 
@@ -110,11 +121,11 @@ public static partial class Scenes
 		ig.questButton = Button("questButton", gui, ig.playModeObj.transform, new Vector3(0, -4, 0), 1);
 		ig.pauseButton = Button("pauseButton", gui, ig.playModeObj.transform, new Vector3(-3, -4, 0), 1);
 		ig.closeLevelButton = Button("closeLevelButton", gui, ig.LevelUpModeObj.transform, new Vector3(0, 0, 0), 10000);
-		ig.inhabitantsText = Text("inhabitants", g, new Vector3(-6, 4, 1));
-		ig.softMoneyText = Text("soft", g, new Vector3(-3, 4, 1));
-		ig.hardMoneyText = Text("hard", g, new Vector3(0, 4, 1));
-		ig.levelText = Text("level", g, new Vector3(3, 4, 1));
-		ig.mTextLevel = Text("levelPercent", g, new Vector3(5, 4, 1));
+		ig.inhabitantsText = HudText("inhabitants", g, new Vector3(-6, 4, 1));
+		ig.softMoneyText = HudText("soft", g, new Vector3(-3, 4, 1));
+		ig.hardMoneyText = HudText("hard", g, new Vector3(0, 4, 1));
+		ig.levelText = HudText("level", g, new Vector3(3, 4, 1));
+		ig.mTextLevel = HudText("levelPercent", g, new Vector3(5, 4, 1));
 		ig.barraLevel = Obj("barraLevel", g, new Vector3(5, 3.5f, 1)).transform;
 
 		var mo = Add<MoveObject>(camMove);

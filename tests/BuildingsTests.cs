@@ -277,4 +277,40 @@ public class BuildingsTests : Game
 		Assert.True(b2);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void ThePoliceGameHidesPotCotAndMotAndPaysForEachOneFound()
+	{
+		Village();
+		Inhabitant[] pjs = null;
+		Host.Scene(() => pjs = new[] { "Pot", "Cot", "Mot" }.Select((pj, i) => Scenes.Character(pj, new Vector3(-6 + 6 * i, 0, -8))).ToArray());
+		Building police = Put<BuildingPoliceDep>("PoliceDep", new Vector3(0, 0, 6));
+		gp.soft_money = 0;
+		Tap(police);
+		Assert.Contains("Police Station", Host.TextsShown());
+		Assert.Contains("PotCotMot Game", Host.TextsShown());
+		Click("specialButton", gui);
+		Host.Run(0.5f);
+		Assert.Equal(BuildingState.InGame, police.state);
+		var spots = GameObject.FindObjectsOfType(typeof(colliderPotCotMot)).Cast<colliderPotCotMot>().OrderBy(c => c.numCollider).ToArray();
+		Assert.Equal(3, spots.Length);
+		Tap(police);
+		Assert.False(Of<ClickBuilding>("CamMove").specialButton.gameObject.activeSelf);
+		Click("closeButton", gui);
+		Host.Run(1.5f);
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Equal(pjs[i].mesh.position, spots[i].transform.position);
+			Host.ClickOn(spots[i].gameObject, world);
+			Host.Run(0.5f);
+			Assert.True(spots[i].transform.GetChild(0).GetComponent<Renderer>().enabled);
+			Assert.False(spots[i].GetComponent<Collider>().enabled);
+			Assert.True(spots[i].finished);
+		}
+		Host.Run(2);
+		Assert.Equal(15, gp.soft_money);
+		Assert.Equal(BuildingState.Waiting, police.state);
+		Assert.False(spots[0]);
+		Assert.Empty(Host.errors);
+	}
 }

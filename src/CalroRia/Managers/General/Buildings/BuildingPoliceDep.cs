@@ -13,7 +13,7 @@ public class BuildingPoliceDep : Building
 		colliderPotCotMot[] colliders = new colliderPotCotMot[pjNames.Length];
 		for (int i = 0; i < pjNames.Length; i++)
 		{
-			GameObject mPJ = GameObject.FindGameObjectWithTag(pjNames[i]);
+			GameObject mPJ = GameObject.FindGameObjectWithTag("Inhabitant" + pjNames[i]);
 			if (mPJ == null)
 				continue;
 			GameObject mCollider = (GameObject)Instantiate((GameObject)Resources.Load("colliderPotCotMot", typeof(GameObject)));
