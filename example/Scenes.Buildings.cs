@@ -7,7 +7,7 @@ public static partial class Scenes
 	public static void RegisterBuildings()
 	{
 		Host.Prefab("InhabitantGalletoni", () => Villager<Inhabitant>("InhabitantGalletoni"));
-		Host.Prefab("Road", () => BuildingPrefab<BuildingDecor01>("Road", 0, 0, b => { b.isDecoration = true; b.softMoneyNeeded = 2; b.softMoneyToRemove = 1; }));
+		Host.Prefab("Road", () => BuildingPrefab<BuildingDecor01>("Road", 1, 0, b => { b.isDecoration = true; b.softMoneyNeeded = 2; b.softMoneyToRemove = 1; }));
 		Host.Prefab("Workshop", () => BuildingPrefab<BuildingWorkshop>("Workshop", 2, 30, b => { b.softMoneyNeeded = 5; b.expReward = 0; b.HMoneyToSkip = 3; b.softMoneyToRemove = 3; }));
 		Host.Prefab("School", () => BuildingPrefab<BuildingSchool>("School", 1, 10, b => { b.hardMoneyNeeded = 5; b.requestedLevel = 2; b.waitTime = 60; b.once = true; }));
 		Host.Prefab("CalimeroHouse", () => BuildingPrefab<BuildingCalimero>("CalimeroHouse", 1, 10, b => b.waitTime = 60));

@@ -26,7 +26,7 @@ public class BuildingsTests : Game
 	Building Buy(string prefab)
 	{
 		Click("tile_" + prefab, shop);
-		Host.Run(2);
+		Host.Run(3.5f);
 		return gp.lastBuilding ? gp.lastBuilding.GetComponent<Building>() : null;
 	}
 
@@ -311,6 +311,41 @@ public class BuildingsTests : Game
 		Assert.Equal(15, gp.soft_money);
 		Assert.Equal(BuildingState.Waiting, police.state);
 		Assert.False(spots[0]);
+		Assert.Empty(Host.errors);
+	}
+
+	static bool[] Borders(Building road) { return new[] { "Right", "Left", "Up", "Down" }.Select(n => road.transform.Find(n).GetComponent<Renderer>().enabled).ToArray(); }
+
+	[Fact]
+	public void RoadsArePaidLaidOneAfterAnotherAndJoinTheirBorders()
+	{
+		Village("Road");
+		Of<SceneManager>("SM").createInhabitant();
+		gp.soft_money = 10;
+		OpenShop();
+		Building r1 = Buy("Road");
+		Click("okEditButton", gui);
+		Host.Run(1);
+		Assert.Equal(8, gp.soft_money);
+		Assert.Equal(BuildingState.Ready, r1.state);
+		Building r2 = gp.lastBuilding.GetComponent<Building>();
+		Assert.Equal(new Vector3(2, 0, 0), r2.transform.position);
+		Assert.True(Of<MoveObject>("CamMove").inEditMode);
+		Click("okEditButton", gui);
+		Host.Run(1.5f);
+		Assert.Equal(6, gp.soft_money);
+		Assert.Equal(new[] { true, false, true, true }, Borders(r1));
+		Assert.Equal(new[] { false, false, true, true }, Borders(r2));
+		Building r3 = gp.lastBuilding.GetComponent<Building>();
+		Click("rotateButton", gui);
+		Host.Run(1);
+		Assert.Equal(90, r3.transform.eulerAngles.y, 3);
+		Assert.Equal(new Vector3(4, 0, 0), r3.transform.position);
+		Click("cancelEditButton", gui);
+		Host.Run(0.5f);
+		Assert.False(r3);
+		Assert.False(Of<MoveObject>("CamMove").inEditMode);
+		Assert.Equal(6, gp.soft_money);
 		Assert.Empty(Host.errors);
 	}
 }
