@@ -7,11 +7,13 @@ public static partial class Scenes
 	public static void RegisterBuildings()
 	{
 		Host.Prefab("InhabitantGalletoni", () => Villager<Inhabitant>("InhabitantGalletoni"));
-		Host.Prefab("Road", () => BuildingPrefab<BuildingDecor01>("Road", 0, 0, b => { b.isDecoration = true; b.softMoneyNeeded = 2; b.softMoneyToRemove = 1; }));
+		Host.Prefab("Road", () => BuildingPrefab<BuildingDecor01>("Road", 1, 0, b => { b.isDecoration = true; b.softMoneyNeeded = 2; b.softMoneyToRemove = 1; }));
 		Host.Prefab("Workshop", () => BuildingPrefab<BuildingWorkshop>("Workshop", 2, 30, b => { b.softMoneyNeeded = 5; b.expReward = 0; b.HMoneyToSkip = 3; b.softMoneyToRemove = 3; }));
 		Host.Prefab("School", () => BuildingPrefab<BuildingSchool>("School", 1, 10, b => { b.hardMoneyNeeded = 5; b.requestedLevel = 2; b.waitTime = 60; b.once = true; }));
 		Host.Prefab("CalimeroHouse", () => BuildingPrefab<BuildingCalimero>("CalimeroHouse", 1, 10, b => b.waitTime = 60));
 		Host.Prefab("PoliceDep", () => BuildingPrefab<BuildingPoliceDep>("PoliceDep", 1, 10, b => b.waitTime = 60));
+		Host.Prefab("DoVinci", () => BuildingPrefab<BuildingDoVinci>("DoVinci", 1, 10, b => b.mObjectInfo = Objects("Brush", 5, 0, 1, "Easel", 0, 2, 1, "Paper", 0, 0, 1, "Statue", 1, 0, 5)));
+		Host.Prefab("colliderPotCotMot", PoliceSpot);
 		Host.Prefab("Arbol", () => BuildingPrefab<BuildingDecor_arbol01>("Arbol", 0, 0, b => b.isDecoration = true));
 	}
 
@@ -57,6 +59,27 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>A hidden spot of the police game: a tall box collider that follows a villager, and its hidden mark.</summary>
+	public static GameObject PoliceSpot()
+	{
+		var go = new GameObject("colliderPotCotMot");
+		Add<BoxCollider>(go).size = new Vector3(2, 4, 2);
+		Add<colliderPotCotMot>(go);
+		Add<MeshRenderer>(Obj("mark", go.transform)).enabled = false;
+		return go;
+	}
+
+	/// <summary>The objects a building makes, from (name, soft cost, hard cost, level) quads: each takes 20 s,
+	/// gives 4 experience, costs 1 gem to skip and has a material with its picture.</summary>
+	public static ObjectInfo[] Objects(params object[] q)
+	{
+		var objects = new ObjectInfo[q.Length / 4];
+		for (int i = 0; i < objects.Length; i++)
+			objects[i] = new ObjectInfo { name = (string)q[4 * i], cost_s = (int)q[4 * i + 1], cost_h = (int)q[4 * i + 2], levelRequested = (int)q[4 * i + 3],
+				timeToPlant = 20, experienceReward = 4, HMoneyToSkip = 1, mMaterial = new Material((Shader)null) { mainTexture = new Texture2D(8, 8) { name = (string)q[4 * i] } } };
+		return objects;
+	}
+
 	/// <summary>The village's building part: SceneManager, fade and sounds, the ground (layer 8), CamMove with
 	/// its camera looking down on (0, 0, 0) and MoveObject/MoveCamera/ClickBuilding, the in-game GUI camera
 	/// (guiCam, InGameGUI), the shop camera (guiConstruct, ConstructGUI/ConstructGUI_sections and a scroll list
@@ -65,7 +88,7 @@ public static partial class Scenes
 	{
 		Add<SceneManager>(Obj("SceneManager")).tag = "SM";
 		Fade();
-		foreach (string tag in new[] { "g_click", "rotateS", "accSound", "caerSound", "typeSound", "readyS" }) Sound(tag, null, tag);
+		foreach (string tag in new[] { "rotateS", "accSound", "caerSound" }) Sound(tag, null, tag);
 		var caer = Obj("caerParticle");
 		caer.tag = "caerParticle";
 		Add<ParticleSystem>(caer);
@@ -98,11 +121,11 @@ public static partial class Scenes
 		ig.questButton = Button("questButton", gui, ig.playModeObj.transform, new Vector3(0, -4, 0), 1);
 		ig.pauseButton = Button("pauseButton", gui, ig.playModeObj.transform, new Vector3(-3, -4, 0), 1);
 		ig.closeLevelButton = Button("closeLevelButton", gui, ig.LevelUpModeObj.transform, new Vector3(0, 0, 0), 10000);
-		ig.inhabitantsText = Text("inhabitants", g, new Vector3(-6, 4, 1));
-		ig.softMoneyText = Text("soft", g, new Vector3(-3, 4, 1));
-		ig.hardMoneyText = Text("hard", g, new Vector3(0, 4, 1));
-		ig.levelText = Text("level", g, new Vector3(3, 4, 1));
-		ig.mTextLevel = Text("levelPercent", g, new Vector3(5, 4, 1));
+		ig.inhabitantsText = HudText("inhabitants", g, new Vector3(-6, 4, 1));
+		ig.softMoneyText = HudText("soft", g, new Vector3(-3, 4, 1));
+		ig.hardMoneyText = HudText("hard", g, new Vector3(0, 4, 1));
+		ig.levelText = HudText("level", g, new Vector3(3, 4, 1));
+		ig.mTextLevel = HudText("levelPercent", g, new Vector3(5, 4, 1));
 		ig.barraLevel = Obj("barraLevel", g, new Vector3(5, 3.5f, 1)).transform;
 
 		var mo = Add<MoveObject>(camMove);
@@ -120,7 +143,7 @@ public static partial class Scenes
 		mo.editRemoveModeObj02 = Obj("editRemove02", g);
 		mo.costText = Text("costText", mo.editRemoveModeObj02.transform, new Vector3(0, 3, 0));
 		Text("shadow", mo.costText.transform, Vector3.zero);
-		mo.editRemoveModeObj03 = Obj("editRemove03", g, new Vector3(0, 0, -1));
+		mo.editRemoveModeObj03 = Obj("editRemove03", g);
 		mo.dialogER_okButton = Button("removeOk", gui, mo.editRemoveModeObj03.transform, new Vector3(2, 0, 0), 1);
 		mo.dialogER_cancelButton = Button("removeCancel", gui, mo.editRemoveModeObj03.transform, new Vector3(-2, 0, 0), 1);
 
@@ -181,11 +204,7 @@ public static partial class Scenes
 			tree.transform.position = new Vector3(-10 + 4 * i, 0, 10);
 		}
 
-		var mm = Add<MissionManager>(Obj("MissionManager"));
-		mm.tag = "MissionManager";
-		MissionGroups(mm.transform);
-		mm.popUp = Obj("popUp", mm.transform);
-		mm.questList = Obj("questList", mm.transform);
+		MissionManagerObject();
 
 		// the shop
 		var cg = Add<ConstructGUI>(shopCam.gameObject);

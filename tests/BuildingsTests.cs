@@ -8,9 +8,10 @@ public class BuildingsTests : Game
 	GameProgress gp;
 	Camera gui, shop, world;
 
-	void Village(params string[] section1)
+	void Village(params string[] section1) { Village(null, section1); }
+	void Village(System.Action<MissionManager> missions, params string[] section1)
 	{
-		Host.Scene(() => Scenes.BuildingsVillage(section1.Length > 0 ? section1 : new[] { "Road" }, new[] { "Road" }));
+		Host.Scene(() => { Scenes.BuildingsVillage(section1.Length > 0 ? section1 : new[] { "Road" }, new[] { "Road" }); missions?.Invoke(Of<MissionManager>("MissionManager")); });
 		gp = GameGlobal.GetInstance().gameProgress;
 		gui = GameObject.FindGameObjectWithTag("guiCam").GetComponent<Camera>();
 		shop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<Camera>();
@@ -25,7 +26,7 @@ public class BuildingsTests : Game
 	Building Buy(string prefab)
 	{
 		Click("tile_" + prefab, shop);
-		Host.Run(2);
+		Host.Run(3.5f);
 		return gp.lastBuilding ? gp.lastBuilding.GetComponent<Building>() : null;
 	}
 
@@ -75,10 +76,10 @@ public class BuildingsTests : Game
 		Assert.Empty(Host.errors);
 	}
 
-	Building Put<T>(string name, Vector3 at) where T : Building
+	Building Put<T>(string name, Vector3 at, System.Action<T> set = null) where T : Building
 	{
 		GameObject go = null;
-		Host.Scene(() => { go = Scenes.BuildingPrefab<T>(name, 1, 10, b => { b.state = BuildingState.Ready; b.waitTime = 60; }); go.transform.position = at; });
+		Host.Scene(() => { go = Scenes.BuildingPrefab<T>(name, 1, 10, b => { b.state = BuildingState.Ready; b.waitTime = 60; set?.Invoke(b); }); go.transform.position = at; });
 		Host.Run(0.5f);
 		return go.GetComponent<Building>();
 	}
@@ -109,13 +110,242 @@ public class BuildingsTests : Game
 	[Fact]
 	public void TappingTheHiddenTreeSendsTheFindEvent()
 	{
-		Village();
+		SimpleMission find = null;
+		Village(mm => find = Evento(mm, "Abrogio", "clickFindObject"));
 		var search = Of<searchOnNoEdit>("Dec_noEdit");
 		var picked = Enumerable.Range(0, 40).Select(i => { UnityEngine.Random.seed = i; search.SelectNew(); return search.mSelectedObject; }).Distinct().Count();
 		Assert.Equal(3, picked);
-		ParticleSystem particle = Of<ClickBuilding>("CamMove").arbolTocarParticle;
+		Transform other = search.mSelectedObject == search.transform.GetChild(0) ? search.transform.GetChild(1) : search.transform.GetChild(0);
+		Host.ClickOn(other.Find("click").gameObject, world);
+		Host.Run(3);
+		Assert.Equal(2, find.state);
+		var star = System.Array.Find(GameObject.FindObjectsOfType(typeof(ParticleSystem)), p => p.name.StartsWith("arbolTocarParticle(Clone)"));
+		Assert.Equal(other.position + Vector3.up * 4, ((ParticleSystem)star).transform.position);
 		Host.ClickOn(search.mSelectedObject.Find("click").gameObject, world);
+		Host.Run(3);
+		Assert.Equal(10, find.state);
+		Assert.Empty(Host.errors);
+	}
+
+	SimpleMission Evento(MissionManager mm, string pj, string evento)
+	{
+		SimpleMission m = Scenes.Mission(mm, pj, 0, SimpleMissionKind.evento);
+		m.eventoName = evento;
+		m.state = 2;
+		return m;
+	}
+
+	[Fact]
+	public void TappingABuildingUnderConstructionShowsItsInfoAndHardMoneySkipsIt()
+	{
+		SimpleMission skip = null;
+		Village(mm => skip = Evento(mm, "Abrogio", "hardMoneyWorkshop"));
+		Building w = Put<BuildingWorkshop>("Workshop", new Vector3(6, 0, 0), b => { b.secondsToConstruct = 30; b.HMoneyToSkip = 3; });
+		w.state = BuildingState.Construct;
+		w.inConstrcutObject.SetActive(true);
+		w.constructedObject.SetActive(false);
+		gp.hard_money = 2;
+		Host.ClickOn(w.transform.Find("click").gameObject, world);
+		Host.Run(1);
+		Assert.True(Find("infoMode").activeInHierarchy);
+		Assert.Equal(2, gp.currentPopUpLevel);
+		Assert.Contains("Remaining 0H 0M 29S", Host.TextsShown());
+		Assert.Equal("3", Find("skipPrice").GetComponent<TextMesh>().text);
+		Assert.Equal("Workshop", Find("infoMode/picture").GetComponent<Renderer>().material.mainTexture.name);
+		Assert.InRange(Find("infoMode/bar").transform.localScale.x, 0.02f, 0.06f);
+		Click("hardMoneyButton", gui);
+		gp.canGallatecHM = true;
+		Click("hardMoneyButton", gui);
+		Assert.Equal(2, gp.hard_money);
+		Assert.Equal(BuildingState.Construct, w.state);
+		gp.hard_money = 5;
+		Click("hardMoneyButton", gui);
+		Assert.Equal(2, gp.hard_money);
+		Assert.Equal(BuildingState.Ready, w.state);
 		Host.Run(0.5f);
+		Assert.False(Of<MoveObject>("CamMove").infoModeObj.activeSelf);
+		Assert.Equal(1, gp.currentPopUpLevel);
+		Host.Run(3);
+		Assert.Equal(10, skip.state);
+		Assert.True(Of<MissionManager>("MissionManager").popUp.activeSelf);
+		Assert.Empty(Host.errors);
+	}
+
+	Building PutPrefab(string prefab, Vector3 at)
+	{
+		var go = (GameObject)Object.Instantiate(Resources.Load(prefab));
+		go.transform.position = at;
+		go.GetComponent<Building>().state = BuildingState.Ready;
+		Host.Run(0.5f);
+		return go.GetComponent<Building>();
+	}
+	void Tap(Building b) { Host.ClickOn(b.transform.Find("click").gameObject, world); Host.Run(1); }
+
+	[Fact]
+	public void ABuildingMakesAnObjectChosenFromItsMenu()
+	{
+		Village();
+		Building v = PutPrefab("DoVinci", new Vector3(6, 0, 0));
+		gp.soft_money = 10;
+		gp.hard_money = 1;
+		Tap(v);
+		ClickBuilding cb = Of<ClickBuilding>("CamMove");
+		Assert.True(cb.objectInfoMode.activeInHierarchy);
+		Assert.Equal(new[] { "Brush", "Easel", "Paper", "Statue" }, cb.plantButtons.Select(p => p.nameText.text));
+		Assert.Equal(new[] { "5", "2", "Free", "1" }, cb.plantButtons.Select(p => p.costText.text));
+		Assert.Equal(new[] { "Level1", "Level1", "Level1", "Level5" }, cb.plantButtons.Select(p => p.levelText.text));
+		Assert.Equal(new[] { false, false, false, true }, cb.plantButtons.Select(p => p.lockedRender.activeSelf));
+		Assert.Equal("0H 0M 20S", cb.plantButtons[0].timeText.text);
+		Assert.Equal("Easel", cb.plantButtons[1].mTextureRenderer.material.mainTexture.name);
+		Click("kind04", gui);
+		Click("kind02", gui);
+		Assert.Equal(BuildingState.Ready, v.state);
+		Click("kind01", gui);
+		Assert.Equal(BuildingState.Working, v.state);
+		Assert.Equal(5, gp.soft_money);
+		Host.Run(0.5f);
+		Assert.False(cb.buildingModeObj.activeSelf);
+		Assert.Equal(1, gp.currentPopUpLevel);
+		Tap(v);
+		Assert.True(Of<MoveObject>("CamMove").infoModeObj.activeSelf);
+		Assert.Contains("Remaining 0H 0M 19S", Host.TextsShown());
+		Assert.Equal("Brush", cb.mTextureRenderer.material.mainTexture.name);
+		Click("closeInfoButton", gui);
+		Assert.True(Host.RunUntil(() => v.state == BuildingState.RewardObject, 20));
+		Host.Run(0.5f);
+		Tap(v);
+		Assert.Equal(BuildingState.Ready, v.state);
+		Assert.Single(GameObject.FindObjectsOfType(typeof(XP_Reward)));
+		Assert.Empty(Host.errors);
+	}
+
+	void Drag(Building b, Vector3 to)
+	{
+		Host.PressOn(b.transform.Find("click").gameObject, world);
+		Host.Run(0.3f);
+		Host.MoveMouse(world.WorldToScreenPoint(to));
+		Host.Run(0.5f);
+		Host.Release();
+		Host.Run(1.5f);
+	}
+
+	[Fact]
+	public void EditModeMovesABuildingWhereItFitsAndRemovesItForItsPrice()
+	{
+		Village();
+		Building a = Put<BuildingWorkshop>("Workshop", new Vector3(6, 0, 0), b => b.softMoneyToRemove = 3);
+		Building b2 = Put<BuildingWorkshop>("Workshop", new Vector3(-6, 0, 0));
+		MoveObject mo = Of<MoveObject>("CamMove");
+		gp.soft_money = 10;
+		Click("constructEditButton", gui);
+		Host.Run(0.5f);
+		Assert.True(mo.inEditMode && mo.editRemoveModeObj01.activeSelf && mo.editModeObj.activeSelf);
+		Tap(Of<searchOnNoEdit>("Dec_noEdit").transform.GetChild(0).GetComponent<Building>());
+		Assert.Null(gp.lastBuilding);
+		Tap(a);
+		Assert.Equal(a.gameObject, gp.lastBuilding);
+		Assert.Equal("Remove Cost : 3", mo.costText.text);
+		Assert.True(a.placingObject.gameObject.activeSelf);
+		Drag(a, new Vector3(-6, 0, 0));
+		Assert.Equal(new Vector3(-6, 0, 0), a.transform.position);
+		Assert.Equal(Color.red.r, a.placingObject.GetComponent<Renderer>().material.color.r);
+		Click("okEditButton", gui);
+		Click("closeEditRemoveButton", gui);
+		Assert.True(mo.inEditMode);
+		Drag(a, new Vector3(2, 0, 8));
+		Assert.Equal(new Vector3(2, 0, 8), a.transform.position);
+		Assert.Equal(Color.green.g, a.placingObject.GetComponent<Renderer>().material.color.g);
+		Click("okEditButton", gui);
+		Assert.True(gp.lastBuilding == null && mo.inEditMode);
+		Assert.False(a.placingObject.gameObject.activeSelf);
+		Click("closeEditRemoveButton", gui);
+		Host.Run(0.5f);
+		Assert.True(mo.playModeObj.activeSelf && !mo.inEditMode);
+		Click("constructEditButton", gui);
+		Host.Run(0.5f);
+		Tap(a);
+		Click("cancelEditButton", gui);
+		Assert.True(mo.editRemoveModeObj03.activeSelf);
+		Click("removeCancel", gui);
+		Assert.True(mo.editRemoveModeObj01.activeSelf && !mo.editRemoveModeObj03.activeSelf && a);
+		Click("cancelEditButton", gui);
+		Click("removeOk", gui);
+		Host.Run(0.5f);
+		Assert.False(a);
+		Assert.Equal(7, gp.soft_money);
+		Assert.False(mo.inEditMode);
+		Assert.True(b2);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ThePoliceGameHidesPotCotAndMotAndPaysForEachOneFound()
+	{
+		Village();
+		Inhabitant[] pjs = null;
+		Host.Scene(() => pjs = new[] { "Pot", "Cot", "Mot" }.Select((pj, i) => Scenes.Character(pj, new Vector3(-6 + 6 * i, 0, -8))).ToArray());
+		Building police = Put<BuildingPoliceDep>("PoliceDep", new Vector3(0, 0, 6));
+		gp.soft_money = 0;
+		Tap(police);
+		Assert.Contains("Police Station", Host.TextsShown());
+		Assert.Contains("PotCotMot Game", Host.TextsShown());
+		Click("specialButton", gui);
+		Host.Run(0.5f);
+		Assert.Equal(BuildingState.InGame, police.state);
+		var spots = GameObject.FindObjectsOfType(typeof(colliderPotCotMot)).Cast<colliderPotCotMot>().OrderBy(c => c.numCollider).ToArray();
+		Assert.Equal(3, spots.Length);
+		Tap(police);
+		Assert.False(Of<ClickBuilding>("CamMove").specialButton.gameObject.activeSelf);
+		Click("closeButton", gui);
+		Host.Run(1.5f);
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Equal(pjs[i].mesh.position, spots[i].transform.position);
+			Host.ClickOn(spots[i].gameObject, world);
+			Host.Run(0.5f);
+			Assert.True(spots[i].transform.GetChild(0).GetComponent<Renderer>().enabled);
+			Assert.False(spots[i].GetComponent<Collider>().enabled);
+			Assert.True(spots[i].finished);
+		}
+		Host.Run(2);
+		Assert.Equal(15, gp.soft_money);
+		Assert.Equal(BuildingState.Waiting, police.state);
+		Assert.False(spots[0]);
+		Assert.Empty(Host.errors);
+	}
+
+	static bool[] Borders(Building road) { return new[] { "Right", "Left", "Up", "Down" }.Select(n => road.transform.Find(n).GetComponent<Renderer>().enabled).ToArray(); }
+
+	[Fact]
+	public void RoadsArePaidLaidOneAfterAnotherAndJoinTheirBorders()
+	{
+		Village("Road");
+		Of<SceneManager>("SM").createInhabitant();
+		gp.soft_money = 10;
+		OpenShop();
+		Building r1 = Buy("Road");
+		Click("okEditButton", gui);
+		Host.Run(1);
+		Assert.Equal(8, gp.soft_money);
+		Assert.Equal(BuildingState.Ready, r1.state);
+		Building r2 = gp.lastBuilding.GetComponent<Building>();
+		Assert.Equal(new Vector3(2, 0, 0), r2.transform.position);
+		Assert.True(Of<MoveObject>("CamMove").inEditMode);
+		Click("okEditButton", gui);
+		Host.Run(1.5f);
+		Assert.Equal(6, gp.soft_money);
+		Assert.Equal(new[] { true, false, true, true }, Borders(r1));
+		Assert.Equal(new[] { false, false, true, true }, Borders(r2));
+		Building r3 = gp.lastBuilding.GetComponent<Building>();
+		Click("rotateButton", gui);
+		Host.Run(1);
+		Assert.Equal(90, r3.transform.eulerAngles.y, 3);
+		Assert.Equal(new Vector3(4, 0, 0), r3.transform.position);
+		Click("cancelEditButton", gui);
+		Host.Run(0.5f);
+		Assert.False(r3);
+		Assert.False(Of<MoveObject>("CamMove").inEditMode);
+		Assert.Equal(6, gp.soft_money);
 		Assert.Empty(Host.errors);
 	}
 }
