@@ -17,6 +17,7 @@ public abstract class Game : IDisposable
 		Host.Reset(dataPath);
 		UnityEngine.Random.seed = 1;
 		GameGlobal.Instance = null;
+		LevelSerializer.IsDeserializing = false;
 		FacebookCombo.FakeReset();
 		ElverixIAPMAnager.FakeReset();
 		Scenes.Register();
