@@ -231,16 +231,10 @@ public static partial class Scenes
 		Add<Animator>(sections.kidsDialog);
 		sections.barraDialog = Obj("barraDialog", sections.kidsDialog.transform).transform;
 
-		var scrollGo = Obj("scroll", top.transform, new Vector3(1, 0, 0));
+		var scroll = Scroll("scroll", top.transform, new Vector3(1, 0, 0), shopCam, Vector3.one);
+		GameObject scrollGo = scroll.gameObject;
 		scrollGo.transform.localScale = new Vector3(8, 8, 1);
-		Add<BoxCollider>(scrollGo);
-		var input = Add<TouchInput_ScrollView>(scrollGo);
-		input.cam2d = shopCam;
-		var scroll = Add<ScrollView>(scrollGo);
-		scroll.mCam = shopCam;
 		scroll.sizeOfTier = 0.25f;
-		scroll.childrenTopPos = Obj("childrenTop", scrollGo.transform).transform;
-		scroll.transformBotomPos = Obj("bottom", scrollGo.transform).transform;
 		var shop = Add<ScrollView_shop>(scrollGo);
 		shop.mScroll = scroll;
 		sections.scrollShop = shop;

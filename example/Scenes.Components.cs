@@ -140,13 +140,7 @@ public static partial class Scenes
 	/// <summary>A scroll list seen by cam and the example that fills it with its tiers.</summary>
 	public static exampleScrollView ScrollList(Camera cam, int tiers)
 	{
-		GameObject go = Obj("scrollView");
-		Add<BoxCollider>(go).size = new Vector3(4, 6, 0.1f);
-		Add<TouchInput_ScrollView>(go).cam2d = cam;
-		var scroll = Add<ScrollView>(go);
-		scroll.mCam = cam;
-		scroll.childrenTopPos = Obj("childrenTopPos", go.transform).transform;
-		scroll.transformBotomPos = Obj("bottomPos", go.transform).transform;
+		var scroll = Scroll("scrollView", null, Vector3.zero, cam, new Vector3(4, 6, 0.1f));
 		var example = Add<exampleScrollView>(Obj("example"));
 		example.mScroll = scroll;
 		example.tiers = new GameObject[tiers];

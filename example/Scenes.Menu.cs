@@ -30,13 +30,8 @@ public static partial class Scenes
 		visit.exitButton = Button("exitButton", hud, null, new Vector3(-6, 4, 0), 1, "Exit");
 		visit.loadingObjects = Text("loading", hud.transform, new Vector3(0, 0, 11), "Loading...").gameObject;
 
-		GameObject list = Obj("friendsList", null, new Vector3(0, 2, 1));
-		Add<BoxCollider>(list).size = new Vector3(8, 6, 0.1f);
-		var scroll = Add<ScrollView>(list);
-		scroll.mCam = shop;
-		scroll.childrenTopPos = Obj("childrenTopPos", list.transform).transform;
-		scroll.transformBotomPos = Obj("bottomPos", list.transform).transform;
-		Add<TouchInput_ScrollView>(list).cam2d = shop;
+		var scroll = Scroll("friendsList", null, new Vector3(0, 2, 1), shop, new Vector3(8, 6, 0.1f));
+		GameObject list = scroll.gameObject;
 		var friends = Add<ScrollView_facebook>(list);
 		friends.mScroll = scroll;
 		GenericButton row = Button("friendTier", shop, null, new Vector3(100, 0, 0), 2);

@@ -27,15 +27,10 @@ public static partial class Scenes
 		mill.infoMode = Obj("infoMode", panel.transform);
 		ChestInfo(Add<infoModeMill>(mill.infoMode));
 
-		var scrollGo = Obj("scroll", c, new Vector3(-2, 0, 10));
+		var scroll = Scroll("scroll", c, new Vector3(-2, 0, 10), cam, Vector3.one);
+		GameObject scrollGo = scroll.gameObject;
 		scrollGo.transform.localScale = new Vector3(8, 8, 1);
-		Add<BoxCollider>(scrollGo);
-		Add<TouchInput_ScrollView>(scrollGo).cam2d = cam;
-		var scroll = Add<ScrollView>(scrollGo);
-		scroll.mCam = cam;
 		scroll.sizeOfTier = 1.2f;
-		scroll.childrenTopPos = Obj("childrenTop", scrollGo.transform).transform;
-		scroll.transformBotomPos = Obj("bottom", scrollGo.transform).transform;
 		var chests = Add<ScrollView_Mill>(scrollGo);
 		chests.mScroll = scroll;
 		var tier = Button<GenericButton_mill>("chest", cam, c, new Vector3(0, 0, 10), 3);

@@ -62,6 +62,20 @@ public static partial class Scenes
 		return t;
 	}
 
+	/// <summary>A scroll list seen by cam: its box collider, the drag input and the ScrollView with its top and
+	/// bottom marks.</summary>
+	public static ScrollView Scroll(string name, Transform parent, Vector3 position, Camera cam, Vector3 size)
+	{
+		GameObject go = Obj(name, parent, position);
+		Add<BoxCollider>(go).size = size;
+		Add<TouchInput_ScrollView>(go).cam2d = cam;
+		var scroll = Add<ScrollView>(go);
+		scroll.mCam = cam;
+		scroll.childrenTopPos = Obj("childrenTop", go.transform).transform;
+		scroll.transformBotomPos = Obj("bottom", go.transform).transform;
+		return scroll;
+	}
+
 	/// <summary>A button: a box collider seen by cam, with a GenericButton (or a subclass) on it.</summary>
 	public static T Button<T>(string name, Camera cam, Transform parent, Vector3 position, int popUpLevel = 0, string label = null) where T : GenericButton
 	{
