@@ -63,7 +63,8 @@ public class GenericButton_InApp_fake : GenericButton
 			gProgress.soft_money += fakeAmount;
 	}
 	
-	public virtual void showDialog(int kind)
+	public virtual IEnumerator showDialog(int kind)
 	{
+		yield break;
 	}
 }
