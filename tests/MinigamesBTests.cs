@@ -321,4 +321,54 @@ public class MinigamesBTests : Game
 		Assert.Equal(score, PlayerPrefs.GetInt("gioScore02"));
 		Assert.Empty(Host.errors);
 	}
+	[Fact]
+	public void GiobattaFuelDrainsWithSpeedThePumpRefillsItAndEmptyFuelCostsALifeTheLoadAndThePositionUntilTheRoundEnds()
+	{
+		Play("giobattaGame", p => p.gioLevel = 1);
+		giobattaManager manager = GameObject.FindGameObjectWithTag("SM").GetComponent<giobattaManager>();
+		Transform truck = GameObject.FindGameObjectWithTag("GameController").transform, pump = Find("pumpMarker").transform;
+		GUIGiobattaIngame hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<GUIGiobattaIngame>();
+		float fuel = manager.fuel;
+		Host.Run(1);
+		Assert.Equal(fuel - 3, manager.fuel, 1); // standing: 3 a second
+		Key(KeyCode.RightArrow);
+		Host.Run(0.5f);
+		fuel = manager.fuel;
+		Host.Run(1);
+		Assert.Equal(fuel - 1.6f, manager.fuel, 1); // at 4 a second: v²·0.1
+		Assert.Equal(manager.fuel / 100, hud.oilBarra.localScale.x, 2);
+		Assert.Contains("" + Mathf.RoundToInt(manager.totalTime), Host.TextsShown());
+
+		Package package = null; // one the block in the middle does not stand in the way of
+		Assert.True(Host.RunUntil(() => (package = Object.FindObjectsOfType(typeof(Package)).Cast<Package>().FirstOrDefault(p => p.transform.position.z < -5.5f || p.transform.position.x < -2.5f)) != null, 10));
+		DriveTo(truck, package.transform.position, package.transform.position.x < -2.5f);
+		Assert.True(Host.RunUntil(() => manager.numPackages > 0, 1));
+		manager.fuel = 30; // running low: the pumps call
+		Host.Run(0.1f);
+		Assert.Equal(0.8f, pump.position.y, 2);
+		DriveTo(truck, new Vector3(-6, 0.5f, 3));
+		fuel = manager.fuel;
+		Host.Run(1.5f); // through the pump (z 4.5-7.5) at 4 a second: +50 a second
+		Assert.InRange(manager.fuel - fuel, 32, 36);
+		Assert.True(Host.RunUntil(() => pump.position.y < 0.7f, 2));
+		Assert.True(hud.packages[0].activeSelf);
+
+		manager.fuel = 1; // a while later, standing by the wall
+		Assert.True(Host.RunUntil(() => manager.fuel <= 0, 1));
+		Host.Frame();
+		Assert.True(Find("outOfFuel").activeSelf);
+		Assert.True(Host.RunUntil(() => manager.life == 2, 2.2f));
+		Host.Frame();
+		Assert.Equal(new[] { 100f, 0 }, new[] { manager.fuel, manager.numPackages });
+		Assert.False(hud.packages[0].activeSelf);
+		Assert.Equal(new Vector3(-6, 0.5f, -6), truck.position);
+		Assert.Contains("♥♥", Host.TextsShown());
+		Assert.DoesNotContain("♥♥♥", Host.TextsShown());
+
+		manager.fuel = manager.life = 1; // the last life on the last drop
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 3));
+		Assert.Equal(0, manager.life);
+		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == 2, 8));
+		Assert.Empty(Host.errors);
+	}
 }
