@@ -371,4 +371,41 @@ public class MinigamesBTests : Game
 		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == 2, 8));
 		Assert.Empty(Host.errors);
 	}
+
+	static NavMeshAgent Ghost(System.Type type) { Component ghost = (Component)Object.FindObjectOfType(type); return ghost ? ghost.GetComponent<NavMeshAgent>() : null; }
+
+	[Fact]
+	public void GiobattaGhostsComeOnTheLevelsScheduleGreenWandersRedChasesAndScattersYellowHeadsAheadAndATouchCostsALife()
+	{
+		Play("giobattaGame", p => p.gioLevel = 3);
+		float start = Time.time;
+		giobattaManager manager = GameObject.FindGameObjectWithTag("SM").GetComponent<giobattaManager>();
+		truckController truck = GameObject.FindGameObjectWithTag("GameController").GetComponent<truckController>();
+		Transform t = truck.transform;
+		NavMeshAgent green = Ghost(typeof(Pacman01)), red = null, yellow = null;
+		Assert.Equal(new NavMeshAgent[] { null, null }, new[] { Ghost(typeof(PacmanRED)), Ghost(typeof(PacmanYellow)) });
+		Key(KeyCode.UpArrow); // the truck drives up to the wall and waits there
+		Vector3 point = green.destination;
+		Assert.True(Host.RunUntil(() => green.destination != point, 10));
+		Assert.InRange(Vector3.Distance(green.transform.position, point), 0, 1); // reached, then off to another random point
+		Assert.True(Vector3.Distance(green.destination, point) > 1);
+
+		Assert.True(Host.RunUntil(() => (red = Ghost(typeof(PacmanRED))) != null, 18));
+		Assert.InRange(Time.time - start, 18, 18.1f);
+		PacmanRED redGhost = red.GetComponent<PacmanRED>();
+		Assert.True(Host.RunUntil(() => redGhost.state == PacmamState.Chase && red.velocity.sqrMagnitude > 2, 5));
+		Host.Frame();
+		Assert.True(Vector3.Distance(t.position + truck.mesh.forward * 0.5f, red.destination) < 0.01f);
+		Assert.True(Host.RunUntil(() => redGhost.state == PacmamState.Scatter, 15));
+		Host.Frame();
+		Assert.True(Vector3.Distance(t.position, red.destination) > 1);
+		Assert.True(Host.RunUntil(() => Vector3.Distance(t.position, red.transform.position) < 1, 15));
+		Assert.True(Host.RunUntil(() => manager.life == 2, 2.2f));
+
+		Assert.True(Host.RunUntil(() => (yellow = Ghost(typeof(PacmanYellow))) != null, 36 - (Time.time - start)));
+		Assert.InRange(Time.time - start, 36, 36.1f);
+		Host.Run(0.2f);
+		Assert.True(Vector3.Distance(t.position + truck.mesh.forward * 5, yellow.destination) < 0.01f);
+		Assert.Empty(Host.errors);
+	}
 }
