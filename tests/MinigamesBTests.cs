@@ -321,4 +321,91 @@ public class MinigamesBTests : Game
 		Assert.Equal(score, PlayerPrefs.GetInt("gioScore02"));
 		Assert.Empty(Host.errors);
 	}
+	[Fact]
+	public void GiobattaFuelDrainsWithSpeedThePumpRefillsItAndEmptyFuelCostsALifeTheLoadAndThePositionUntilTheRoundEnds()
+	{
+		Play("giobattaGame", p => p.gioLevel = 1);
+		giobattaManager manager = GameObject.FindGameObjectWithTag("SM").GetComponent<giobattaManager>();
+		Transform truck = GameObject.FindGameObjectWithTag("GameController").transform, pump = Find("pumpMarker").transform;
+		GUIGiobattaIngame hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<GUIGiobattaIngame>();
+		float fuel = manager.fuel;
+		Host.Run(1);
+		Assert.Equal(fuel - 3, manager.fuel, 1); // standing: 3 a second
+		Key(KeyCode.RightArrow);
+		Host.Run(0.5f);
+		fuel = manager.fuel;
+		Host.Run(1);
+		Assert.Equal(fuel - 1.6f, manager.fuel, 1); // at 4 a second: v²·0.1
+		Assert.Equal(manager.fuel / 100, hud.oilBarra.localScale.x, 2);
+		Assert.Contains("" + Mathf.RoundToInt(manager.totalTime), Host.TextsShown());
+
+		Package package = null; // one the block in the middle does not stand in the way of
+		Assert.True(Host.RunUntil(() => (package = Object.FindObjectsOfType(typeof(Package)).Cast<Package>().FirstOrDefault(p => p.transform.position.z < -5.5f || p.transform.position.x < -2.5f)) != null, 10));
+		DriveTo(truck, package.transform.position, package.transform.position.x < -2.5f);
+		Assert.True(Host.RunUntil(() => manager.numPackages > 0, 1));
+		manager.fuel = 30; // running low: the pumps call
+		Host.Run(0.1f);
+		Assert.Equal(0.8f, pump.position.y, 2);
+		DriveTo(truck, new Vector3(-6, 0.5f, 3));
+		fuel = manager.fuel;
+		Host.Run(1.5f); // through the pump (z 4.5-7.5) at 4 a second: +50 a second
+		Assert.InRange(manager.fuel - fuel, 32, 36);
+		Assert.True(Host.RunUntil(() => pump.position.y < 0.7f, 2));
+		Assert.True(hud.packages[0].activeSelf);
+
+		manager.fuel = 1; // a while later, standing by the wall
+		Assert.True(Host.RunUntil(() => manager.fuel <= 0, 1));
+		Host.Frame();
+		Assert.True(Find("outOfFuel").activeSelf);
+		Assert.True(Host.RunUntil(() => manager.life == 2, 2.2f));
+		Host.Frame();
+		Assert.Equal(new[] { 100f, 0 }, new[] { manager.fuel, manager.numPackages });
+		Assert.False(hud.packages[0].activeSelf);
+		Assert.Equal(new Vector3(-6, 0.5f, -6), truck.position);
+		Assert.Contains("♥♥", Host.TextsShown());
+		Assert.DoesNotContain("♥♥♥", Host.TextsShown());
+
+		manager.fuel = manager.life = 1; // the last life on the last drop
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 3));
+		Assert.Equal(0, manager.life);
+		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == 2, 8));
+		Assert.Empty(Host.errors);
+	}
+
+	static NavMeshAgent Ghost(System.Type type) { Component ghost = (Component)Object.FindObjectOfType(type); return ghost ? ghost.GetComponent<NavMeshAgent>() : null; }
+
+	[Fact]
+	public void GiobattaGhostsComeOnTheLevelsScheduleGreenWandersRedChasesAndScattersYellowHeadsAheadAndATouchCostsALife()
+	{
+		Play("giobattaGame", p => p.gioLevel = 3);
+		float start = Time.time;
+		giobattaManager manager = GameObject.FindGameObjectWithTag("SM").GetComponent<giobattaManager>();
+		truckController truck = GameObject.FindGameObjectWithTag("GameController").GetComponent<truckController>();
+		Transform t = truck.transform;
+		NavMeshAgent green = Ghost(typeof(Pacman01)), red = null, yellow = null;
+		Assert.Equal(new NavMeshAgent[] { null, null }, new[] { Ghost(typeof(PacmanRED)), Ghost(typeof(PacmanYellow)) });
+		Key(KeyCode.UpArrow); // the truck drives up to the wall and waits there
+		Vector3 point = green.destination;
+		Assert.True(Host.RunUntil(() => green.destination != point, 10));
+		Assert.InRange(Vector3.Distance(green.transform.position, point), 0, 1); // reached, then off to another random point
+		Assert.True(Vector3.Distance(green.destination, point) > 1);
+
+		Assert.True(Host.RunUntil(() => (red = Ghost(typeof(PacmanRED))) != null, 18));
+		Assert.InRange(Time.time - start, 18, 18.1f);
+		PacmanRED redGhost = red.GetComponent<PacmanRED>();
+		Assert.True(Host.RunUntil(() => redGhost.state == PacmamState.Chase && red.velocity.sqrMagnitude > 2, 5));
+		Host.Frame();
+		Assert.True(Vector3.Distance(t.position + truck.mesh.forward * 0.5f, red.destination) < 0.01f);
+		Assert.True(Host.RunUntil(() => redGhost.state == PacmamState.Scatter, 15));
+		Host.Frame();
+		Assert.True(Vector3.Distance(t.position, red.destination) > 1);
+		Assert.True(Host.RunUntil(() => Vector3.Distance(t.position, red.transform.position) < 1, 15));
+		Assert.True(Host.RunUntil(() => manager.life == 2, 2.2f));
+
+		Assert.True(Host.RunUntil(() => (yellow = Ghost(typeof(PacmanYellow))) != null, 36 - (Time.time - start)));
+		Assert.InRange(Time.time - start, 36, 36.1f);
+		Host.Run(0.2f);
+		Assert.True(Vector3.Distance(t.position + truck.mesh.forward * 5, yellow.destination) < 0.01f);
+		Assert.Empty(Host.errors);
+	}
 }
