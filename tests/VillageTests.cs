@@ -227,6 +227,11 @@ public class VillageTests : Game
 		Assert.True(drops[2]);
 		var obj = Object.FindObjectOfType(typeof(Obj_Reward)) as Obj_Reward;
 		Assert.Equal("object3", obj.transform.Find("Cube").renderer.material.name);
+		// the newer tap handler on the camera rig collects the tapped drop only
+		GameObject rig = GameObject.FindGameObjectWithTag("CamMove");
+		Object.Destroy(rig.GetComponent<ClickXP>());
+		Host.Scene(() => Scenes.Add<ClickObjectReward>(rig));
+		drops[2].transform.position = obj.transform.position + new Vector3(3, 0, 0);
 		Host.Run(1);
 		Host.PressOn(obj.transform.Find("Cube").gameObject, world);
 		Host.Frame();
@@ -234,6 +239,10 @@ public class VillageTests : Game
 		Host.Run(0.2f);
 		Assert.Contains("NewObject conseguido 3", Host.log);
 		Assert.Equal("+1", obj.mText.text);
+		Assert.Equal(20, progress.experience);
+		Host.Run(2);
+		Assert.False(obj);
+		Assert.True(drops[2]);
 
 		progress.spawnSoftMoney(at, 15, true);
 		progress.spawnHardMoney(at, 12, true);
@@ -290,6 +299,23 @@ public class VillageTests : Game
 		progress.soft_money = 123;
 		progress.hard_money = 4;
 		progress.experience = 30;
+		Building house = null, shop = null;
+		Host.Scene(() =>
+		{
+			house = ((GameObject)Object.Instantiate(Resources.Load("CalimeroHouse"))).GetComponent<Building>();
+			house.transform.position = new Vector3(10, 0, 10);
+			house.state = BuildingState.Ready;
+			shop = ((GameObject)Object.Instantiate(Resources.Load("Workshop"))).GetComponent<Building>();
+			shop.transform.position = new Vector3(-10, 0, 10);
+		});
+		Host.Run(0.5f);
+		sm.createInhabitant();
+		Host.Frame();
+		shop.toPlaceBuilding();
+		foreach (GameObject w in sm.busyInhabitants) w.GetComponent<Inhabitant>().speed = 40;
+		Assert.True(Host.RunUntil(() => shop.state == BuildingState.Construct, 5));
+		Host.Run(2);
+		float built = shop.currentTimeToConstruct;
 		Host.Pause(true);
 		Assert.True(PlayerPrefs.HasKey("SavedGame"));
 
@@ -303,17 +329,26 @@ public class VillageTests : Game
 		Assert.False(LevelSerializer.IsDeserializing);
 		Assert.Equal(new[] { 123, 4 }, new[] { progress.soft_money, progress.hard_money });
 		Assert.Equal(30, progress.experience);
-		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		Assert.Equal(new[] { 2, 0, 2 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		var villagers = Object.FindObjectsOfType(typeof(Inhabitant)).Cast<Inhabitant>().ToList();
-		Assert.Equal(2, villagers.Count);
+		Assert.Equal(3, villagers.Count);
 		Assert.All(villagers, v => Assert.NotNull(v.transform.Find("specialChar")));
-		Assert.Same(villagers.Single(v => v.GetType() == typeof(Inhabitant)).gameObject, sm.freeInhabitants[0]);
+		house = GameObject.FindGameObjectWithTag("CalimeroHouse").GetComponent<Building>();
+		shop = GameObject.FindGameObjectWithTag("Workshop").GetComponent<Building>();
+		Assert.Equal(new[] { BuildingState.Ready, BuildingState.Construct }, new[] { house.state, shop.state });
+		Assert.Equal(new Vector3(-10, 0, 10), shop.transform.position);
+		Assert.True(house.constructedObject.activeSelf && !house.transform.Find("SueloCollider/Placing").gameObject.activeSelf);
+		Assert.True(shop.inConstrcutObject.activeSelf && !shop.constructedObject.activeSelf);
+		Assert.Equal(built, shop.currentTimeToConstruct);
+		Assert.Equal(new[] { sm.busyInhabitants[0], sm.busyInhabitants[1] }, new[] { shop.constructArray[0], shop.constructArray[1] });
 		Assert.Equal("123", hud.softMoneyText.text);
 
 		Host.Pause(false);
 		Host.Frame();
 		Assert.True(progress.timeIsReady);
 		Assert.True(progress.acumulatedSeconds >= 0);
+		Assert.True(Host.RunUntil(() => shop.state == BuildingState.Ready, 30));
+		Assert.Equal(new[] { 2, 2, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		Assert.Empty(Host.errors);
 	}
 
