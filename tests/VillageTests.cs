@@ -176,7 +176,13 @@ public class VillageTests : Game
 		progress.softMoneReward[2] = 7;
 		LevelUpGUI panel = hud.LevelUpModeObj.GetComponent<LevelUpGUI>();
 		panel.mUnlockLevels[2].info = new[] { new plantationInfo { mGuiTexture = new Texture2D(4, 4) }, new plantationInfo { mGuiTexture = new Texture2D(4, 4) } };
+		progress.currentPopUpLevel = 2;
 		progress.experience = 60;
+		Host.Run(1.5f);
+		Assert.False(hud.playModeObj.activeSelf || hud.LevelUpModeObj.activeSelf);
+		progress.currentPopUpLevel = 1;
+		Host.Frame();
+		Assert.True(hud.playModeObj.activeSelf);
 		Assert.True(Host.RunUntil(() => hud.LevelUpModeObj.activeSelf, 3));
 		Assert.Equal(2, progress.currentLevel);
 		Assert.Equal(new[] { 15, 17 }, new[] { progress.hard_money, progress.soft_money });

@@ -1,4 +1,4 @@
-// Level-up helper on the InGameGUI object: brings the play menu back on screen and pops the level-up panel in.
+// Level-up helper on the InGameGUI object: hides the play menu and brings it back, and pops the level-up panel in.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -6,9 +6,12 @@ using UnityEngine;
 [Serializable]
 public class unShowGUI : MonoBehaviour
 {
+	bool shown = true;
+
 	public virtual IEnumerator showMenu()
 	{
-		((InGameGUI)GetComponent(typeof(InGameGUI))).playModeObj.active = true;
+		shown = !shown;
+		((InGameGUI)GetComponent(typeof(InGameGUI))).playModeObj.active = shown;
 		yield break;
 	}
 
