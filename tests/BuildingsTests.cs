@@ -316,8 +316,7 @@ public class BuildingsTests : Game
 
 	static bool[] Borders(Building road) { return new[] { "Right", "Left", "Up", "Down" }.Select(n => road.transform.Find(n).GetComponent<Renderer>().enabled).ToArray(); }
 
-	[Fact]
-	public void RoadsArePaidLaidOneAfterAnotherAndJoinTheirBorders()
+	Building FirstRoad()
 	{
 		Village("Road");
 		Of<SceneManager>("SM").createInhabitant();
@@ -326,6 +325,23 @@ public class BuildingsTests : Game
 		Building r1 = Buy("Road");
 		Click("okEditButton", gui);
 		Host.Run(1);
+		return r1;
+	}
+
+	[Fact]
+	public void AfterARoadIsLaidEachHudButtonAnswersOncePerClick()
+	{
+		FirstRoad();
+		Click("cancelEditButton", gui);
+		Click("pauseButton", gui);
+		Assert.True(Of<InGameGUI>("guiCam").pauseMenu.activeSelf);
+		Assert.Equal(5, gp.currentPopUpLevel);
+	}
+
+	[Fact]
+	public void RoadsArePaidLaidOneAfterAnotherAndJoinTheirBorders()
+	{
+		Building r1 = FirstRoad();
 		Assert.Equal(8, gp.soft_money);
 		Assert.Equal(BuildingState.Ready, r1.state);
 		Building r2 = gp.lastBuilding.GetComponent<Building>();
