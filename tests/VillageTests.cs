@@ -320,7 +320,8 @@ public class VillageTests : Game
 		shop.toPlaceBuilding();
 		foreach (GameObject w in sm.busyInhabitants) w.GetComponent<Inhabitant>().speed = 40;
 		Assert.True(Host.RunUntil(() => shop.state == BuildingState.Construct, 5));
-		Host.Run(2);
+		progress.spawnExperience(Scenes.Obj("spot", null, new Vector3(-20, 0, -40)).transform, 5, false);
+		Host.Run(3);
 		float built = shop.currentTimeToConstruct;
 		Host.Pause(true);
 		Assert.True(PlayerPrefs.HasKey("SavedGame"));
@@ -348,12 +349,19 @@ public class VillageTests : Game
 		Assert.Equal(built, shop.currentTimeToConstruct);
 		Assert.Equal(new[] { sm.busyInhabitants[0], sm.busyInhabitants[1] }, new[] { shop.constructArray[0], shop.constructArray[1] });
 		Assert.Equal("123", hud.softMoneyText.text);
+		var drop = (XP_Reward)Object.FindObjectOfType(typeof(XP_Reward));
+		Assert.Equal(5, drop.amount_xp);
 
 		Host.Pause(false);
 		Host.Frame();
 		Assert.True(progress.timeIsReady);
 		Assert.True(progress.acumulatedSeconds >= 0);
 		Assert.True(Host.RunUntil(() => shop.state == BuildingState.Ready, 30));
+		Host.PressOn(drop.mRender.gameObject, Camera.main);
+		Host.Frame();
+		Host.Release();
+		Host.Frame();
+		Assert.Equal(35, progress.experience);
 		Assert.Equal(new[] { 2, 2, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		Assert.Empty(Host.errors);
 	}
