@@ -352,11 +352,13 @@ public class VillageTests : Game
 		var drop = (XP_Reward)Object.FindObjectOfType(typeof(XP_Reward));
 		Assert.Equal(5, drop.amount_xp);
 
+		progress.lastTime = System.DateTime.Now.AddSeconds(-40).ToString("R"); // saved 40 s ago
 		Host.Pause(false);
 		Host.Frame();
 		Assert.True(progress.timeIsReady);
-		Assert.True(progress.acumulatedSeconds >= 0);
-		Assert.True(Host.RunUntil(() => shop.state == BuildingState.Ready, 30));
+		Assert.InRange(progress.acumulatedSeconds, 39, 42);
+		Host.Run(0.3f);
+		Assert.Equal(BuildingState.Ready, shop.state);
 		Host.PressOn(drop.mRender.gameObject, Camera.main);
 		Host.Frame();
 		Host.Release();
