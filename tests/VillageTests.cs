@@ -176,7 +176,13 @@ public class VillageTests : Game
 		progress.softMoneReward[2] = 7;
 		LevelUpGUI panel = hud.LevelUpModeObj.GetComponent<LevelUpGUI>();
 		panel.mUnlockLevels[2].info = new[] { new plantationInfo { mGuiTexture = new Texture2D(4, 4) }, new plantationInfo { mGuiTexture = new Texture2D(4, 4) } };
+		progress.currentPopUpLevel = 2;
 		progress.experience = 60;
+		Host.Run(1.5f);
+		Assert.False(hud.playModeObj.activeSelf || hud.LevelUpModeObj.activeSelf);
+		progress.currentPopUpLevel = 1;
+		Host.Frame();
+		Assert.True(hud.playModeObj.activeSelf);
 		Assert.True(Host.RunUntil(() => hud.LevelUpModeObj.activeSelf, 3));
 		Assert.Equal(2, progress.currentLevel);
 		Assert.Equal(new[] { 15, 17 }, new[] { progress.hard_money, progress.soft_money });
@@ -227,6 +233,11 @@ public class VillageTests : Game
 		Assert.True(drops[2]);
 		var obj = Object.FindObjectOfType(typeof(Obj_Reward)) as Obj_Reward;
 		Assert.Equal("object3", obj.transform.Find("Cube").renderer.material.name);
+		// the newer tap handler on the camera rig collects the tapped drop only
+		GameObject rig = GameObject.FindGameObjectWithTag("CamMove");
+		Object.Destroy(rig.GetComponent<ClickXP>());
+		Host.Scene(() => Scenes.Add<ClickObjectReward>(rig));
+		drops[2].transform.position = obj.transform.position + new Vector3(3, 0, 0);
 		Host.Run(1);
 		Host.PressOn(obj.transform.Find("Cube").gameObject, world);
 		Host.Frame();
@@ -234,6 +245,10 @@ public class VillageTests : Game
 		Host.Run(0.2f);
 		Assert.Contains("NewObject conseguido 3", Host.log);
 		Assert.Equal("+1", obj.mText.text);
+		Assert.Equal(20, progress.experience);
+		Host.Run(2);
+		Assert.False(obj);
+		Assert.True(drops[2]);
 
 		progress.spawnSoftMoney(at, 15, true);
 		progress.spawnHardMoney(at, 12, true);
@@ -290,6 +305,24 @@ public class VillageTests : Game
 		progress.soft_money = 123;
 		progress.hard_money = 4;
 		progress.experience = 30;
+		Building house = null, shop = null;
+		Host.Scene(() =>
+		{
+			house = ((GameObject)Object.Instantiate(Resources.Load("CalimeroHouse"))).GetComponent<Building>();
+			house.transform.position = new Vector3(10, 0, 10);
+			house.state = BuildingState.Ready;
+			shop = ((GameObject)Object.Instantiate(Resources.Load("Workshop"))).GetComponent<Building>();
+			shop.transform.position = new Vector3(-10, 0, 10);
+		});
+		Host.Run(0.5f);
+		sm.createInhabitant();
+		Host.Frame();
+		shop.toPlaceBuilding();
+		foreach (GameObject w in sm.busyInhabitants) w.GetComponent<Inhabitant>().speed = 40;
+		Assert.True(Host.RunUntil(() => shop.state == BuildingState.Construct, 5));
+		progress.spawnExperience(Scenes.Obj("spot", null, new Vector3(-20, 0, -40)).transform, 5, false);
+		Host.Run(3);
+		float built = shop.currentTimeToConstruct;
 		Host.Pause(true);
 		Assert.True(PlayerPrefs.HasKey("SavedGame"));
 
@@ -303,17 +336,35 @@ public class VillageTests : Game
 		Assert.False(LevelSerializer.IsDeserializing);
 		Assert.Equal(new[] { 123, 4 }, new[] { progress.soft_money, progress.hard_money });
 		Assert.Equal(30, progress.experience);
-		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		Assert.Equal(new[] { 2, 0, 2 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		var villagers = Object.FindObjectsOfType(typeof(Inhabitant)).Cast<Inhabitant>().ToList();
-		Assert.Equal(2, villagers.Count);
+		Assert.Equal(3, villagers.Count);
 		Assert.All(villagers, v => Assert.NotNull(v.transform.Find("specialChar")));
-		Assert.Same(villagers.Single(v => v.GetType() == typeof(Inhabitant)).gameObject, sm.freeInhabitants[0]);
+		house = GameObject.FindGameObjectWithTag("CalimeroHouse").GetComponent<Building>();
+		shop = GameObject.FindGameObjectWithTag("Workshop").GetComponent<Building>();
+		Assert.Equal(new[] { BuildingState.Ready, BuildingState.Construct }, new[] { house.state, shop.state });
+		Assert.Equal(new Vector3(-10, 0, 10), shop.transform.position);
+		Assert.True(house.constructedObject.activeSelf && !house.transform.Find("SueloCollider/Placing").gameObject.activeSelf);
+		Assert.True(shop.inConstrcutObject.activeSelf && !shop.constructedObject.activeSelf);
+		Assert.Equal(built, shop.currentTimeToConstruct);
+		Assert.Equal(new[] { sm.busyInhabitants[0], sm.busyInhabitants[1] }, new[] { shop.constructArray[0], shop.constructArray[1] });
 		Assert.Equal("123", hud.softMoneyText.text);
+		var drop = (XP_Reward)Object.FindObjectOfType(typeof(XP_Reward));
+		Assert.Equal(5, drop.amount_xp);
 
+		progress.lastTime = System.DateTime.Now.AddSeconds(-40).ToString("R"); // saved 40 s ago
 		Host.Pause(false);
 		Host.Frame();
 		Assert.True(progress.timeIsReady);
-		Assert.True(progress.acumulatedSeconds >= 0);
+		Assert.InRange(progress.acumulatedSeconds, 39, 42);
+		Host.Run(0.3f);
+		Assert.Equal(BuildingState.Ready, shop.state);
+		Host.PressOn(drop.mRender.gameObject, Camera.main);
+		Host.Frame();
+		Host.Release();
+		Host.Frame();
+		Assert.Equal(35, progress.experience);
+		Assert.Equal(new[] { 2, 2, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		Assert.Empty(Host.errors);
 	}
 
