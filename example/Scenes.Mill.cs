@@ -100,10 +100,10 @@ public static partial class Scenes
 	}
 
 	/// <summary>The village's building part with the full MissionManager (its 20 super missions), the mill screen and
-	/// a finished Mill at (6, 0, 0).</summary>
-	public static void MillVillage()
+	/// a finished Mill at (6, 0, 0); the shop's first section sells the given buildings (a road if none).</summary>
+	public static void MillVillage(string[] section1 = null)
 	{
-		BuildingsVillage(new[] { "Road" }, new[] { "Road" });
+		BuildingsVillage(section1 ?? new[] { "Road" }, new[] { "Road" });
 		Object.DestroyImmediate(GameObject.FindGameObjectWithTag("MissionManager"));
 		MissionManager mm = MissionManagerObject();
 		SuperMissions(mm);

@@ -7,6 +7,7 @@ public static partial class Scenes
 	public static void RegisterTutorials()
 	{
 		Host.Prefab("GallatecHouse", () => BuildingPrefab<Building>("GallatecHouse", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 5; }));
+		Host.Prefab("tutorialParticle", () => { var go = Obj("tutorialParticle"); Add<ParticleSystem>(go); return go; });
 	}
 
 	/// <summary>A step on "tutos": its popup (off) with a two-page dialog on the tutorial camera, and the shop sections.</summary>
@@ -23,12 +24,14 @@ public static partial class Scenes
 	}
 
 	/// <summary>The village's building part with the Calimero and Gallatec houses in the shop, and "tutos" holding chain A
-	/// (tutorial01..04a) or chain B (tutorial05..07) and TutorialParticle.</summary>
-	public static GameObject TutorialVillage(bool chainB)
+	/// (tutorial01..04a) or chain B (tutorial05..07) and TutorialParticle; with no chain, the Calimero house is the shop's
+	/// last tile, the village has the mill screen and a finished Mill at (6, 0, 0), and its camera rig taps mission icons.</summary>
+	public static GameObject TutorialVillage(bool? chainB)
 	{
 		// a shop tile sells only what has a price
 		((GameObject)Resources.Load("CalimeroHouse", typeof(GameObject))).GetComponent<Building>().softMoneyNeeded = 5;
-		BuildingsVillage(new[] { "CalimeroHouse", "GallatecHouse" }, new[] { "Road" });
+		if (chainB == null) MillVillage(new[] { "Workshop", "PoliceDep", "DoVinci", "Road", "GallatecHouse", "Mill", "CalimeroHouse" });
+		else BuildingsVillage(new[] { "CalimeroHouse", "GallatecHouse" }, new[] { "Road" });
 		var gui = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
 		var cb = GameObject.FindGameObjectWithTag("CamMove").GetComponent<ClickBuilding>();
 		ScrollView_shop scrollShop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<ConstructGUI_sections>().scrollShop;
@@ -36,14 +39,26 @@ public static partial class Scenes
 		// one tile a tier: tiers 1 unit apart, tiles 2 x 0.8 in the scaled list
 		scrollShop.mScroll.sizeOfTier = 1;
 		foreach (GameObject tile in tiles) tile.GetComponent<BoxCollider>().size = new Vector3(0.25f, 0.1f, 1);
-		GenericButton calimeroTile = tiles[0].GetComponent<GenericButton>(), gallatecTile = tiles[1].GetComponent<GenericButton>();
+		GenericButton calimeroTile = Tile(tiles, "CalimeroHouse"), gallatecTile = Tile(tiles, "GallatecHouse");
 		var tutos = Obj("tutos");
 		tutos.tag = "tutos";
 		Camera cam = GuiCamera("tutoCam", "Untagged", false);
 		cam.transform.position = new Vector3(0, 100, -10);
 		var sueloCalimero = Obj("sueloCalimero", null, new Vector3(30, 0.1f, 6));
-		var sueloGallatec = Obj("sueloGallatec", null, new Vector3(chainB ? 26 : 30, 0.1f, chainB ? 16 : 6));
-		if (!chainB)
+		var sueloGallatec = Obj("sueloGallatec", null, new Vector3(chainB == true ? 26 : 30, 0.1f, chainB == true ? 16 : 6));
+		var pointers = Add<TutorialParticle>(tutos);
+		pointers.particle01 = ((GameObject)Resources.Load("tutorialParticle", typeof(GameObject))).transform;
+		pointers.scrollTouch = scrollShop.mScroll;
+		pointers.constructButton = gui.constructButton.transform;
+		pointers.caliHouseScrollButton = calimeroTile.transform;
+		pointers.minecartButton = cb.specialButton.transform;
+		if (chainB == null)
+		{
+			pointers.millScrollButton = Tile(tiles, "Mill").transform;
+			pointers.scrollTouchMill = GameObject.FindGameObjectWithTag("guiMill").GetComponentInChildren<ScrollView>();
+			Add<ClickReadyMission>(cb.gameObject);
+		}
+		else if (chainB == false)
 		{
 			var t01 = Step<tutorial01>(tutos, cam);
 			t01.constructButton = gui.constructButton;
@@ -78,4 +93,6 @@ public static partial class Scenes
 		}
 		return tutos;
 	}
+
+	static GenericButton Tile(GameObject[] tiles, string prefabName) { return System.Array.Find(tiles, t => t.name == "tile_" + prefabName).GetComponent<GenericButton>(); }
 }

@@ -1,4 +1,6 @@
-// The tutorials: chain A (tutorial01..04a) and chain B (tutorial05..07) on "tutos", started by their first steps.
+// The tutorials: chain A (tutorial01..04a) and chain B (tutorial05..07) on "tutos", started by their first steps, and
+// the pointer particles of Calimero's missions.
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,7 +11,7 @@ public class TutorialsTests : Game
 	Camera gui, shop, world, tuto;
 	GameObject tutos;
 
-	void Village(bool chainB)
+	void Village(bool? chainB)
 	{
 		Host.Scene(() => Scenes.TutorialVillage(chainB));
 		gp = GameGlobal.GetInstance().gameProgress;
@@ -53,6 +55,33 @@ public class TutorialsTests : Game
 		Click("tile_" + house, shop);
 		Assert.Equal(house + "(Clone)", gp.lastBuilding.name);
 		return gp.lastBuilding.GetComponent<Building>();
+	}
+
+	/// <summary>Calimero's mission offered over him in the pointer village: the player taps its icon and reads it.</summary>
+	SimpleMission Accept(int numMission, SimpleMissionKind kind, Action<SimpleMission> set)
+	{
+		Village(null);
+		SimpleMission m = null;
+		Host.Scene(() =>
+		{
+			m = Scenes.Mission(GameObject.FindGameObjectWithTag("MissionManager").GetComponent<MissionManager>(), "Calimero", numMission, kind);
+			m.state = 0;
+			set(m);
+			Scenes.Character("Calimero", new Vector3(-10, 0, -5));
+		});
+		GameObject icon = null;
+		Assert.True(Host.RunUntil(() => icon = GameObject.Find("readyMission(Clone)"), 10));
+		Host.Run(0.5f);
+		Host.ClickOn(icon, world);
+		for (int i = 0; i < 20 && m.state < 2; i++) { Host.KeyDown(KeyCode.Space); Host.Frame(); Host.KeyUp(KeyCode.Space); Host.Run(1.2f); }
+		Assert.Equal(2, m.state);
+		return m;
+	}
+	/// <summary>What the pointer particle stands on.</summary>
+	static Transform Pointer()
+	{
+		GameObject p = GameObject.Find("tutorialParticle(Clone)");
+		return p ? p.transform.parent : null;
 	}
 
 	[Fact]
@@ -100,7 +129,7 @@ public class TutorialsTests : Game
 		Building gallatec = Buy("GallatecHouse");
 		Assert.Equal(new Vector3(26, 0, 16), gallatec.transform.position);
 		Assert.True(tutos.GetComponent<tutorial06>().sueloGallatec.activeSelf);
-		Pages("tutorial06");
+		Pages("tutorial06", 1000);
 		Host.Run(2);
 		Click("okEditButton", gui);
 		Pages("tutorial06a", 0);
@@ -109,5 +138,54 @@ public class TutorialsTests : Game
 		Pages("tutorial07");
 		Assert.Equal(1, gp.currentPopUpLevel);
 		Assert.All(Host.errors, e => Assert.Contains("'scroll' is inactive", e));
+	}
+
+	[Fact]
+	public void CalimerosFirstMissionPointsAtTheConstructButtonThenScrollsTheShopToHisHouse()
+	{
+		Accept(0, SimpleMissionKind.putBuilding, m => m.buildings = new[] { "CalimeroHouse" });
+		Assert.True(Host.RunUntil(() => Pointer(), 3));
+		Assert.Equal("constructButton", Pointer().name);
+		Click("constructButton", gui);
+		Assert.True(Host.RunUntil(() => Pointer() && Pointer().name == "tile_CalimeroHouse", 5));
+		Transform tile = Pointer();
+		Assert.True(shop.WorldToViewportPoint(tile.position).y < 0.5f);
+		Host.Run(1);
+		// scrolled until the entry stands one tier under the top of the list
+		Assert.InRange(shop.WorldToViewportPoint(tile.position).y, 0.75f, 0.8f);
+		Assert.Equal(100000, gp.currentPopUpLevel);
+		Host.ClickOn(shop.GetComponent<ConstructGUI>().backButton.gameObject, shop);
+		Host.Run(2);
+		Assert.True(shop.enabled);
+		Click("tile_CalimeroHouse", shop);
+		Assert.Equal("CalimeroHouse(Clone)", gp.lastBuilding.name);
+		Assert.Null(Pointer());
+		Assert.Equal(2, tile.GetComponent<GenericButton>().popUpLevel);
+		Assert.True(Host.RunUntil(() => gui.enabled && gp.currentPopUpLevel == 1, 3));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void CalimerosMillMissionPointsAtTheMillItsButtonAndTheFirstChest()
+	{
+		Accept(3, SimpleMissionKind.evento, m => m.eventoName = "chestOpened");
+		Assert.True(Host.RunUntil(() => Pointer(), 3));
+		Assert.Equal("Mill", Pointer().parent.name);
+		Host.ClickOn(Pointer().parent.Find("click").gameObject, world);
+		Host.Run(1);
+		Assert.Equal("specialButton", Pointer().name);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)), p => p.name == "tutorialParticle(Clone)");
+		Click("specialButton", gui);
+		Assert.True(Host.RunUntil(() => Pointer() && Pointer().name == "chest(Clone)", 5));
+		Camera millCam = GameObject.FindGameObjectWithTag("guiMill").GetComponent<Camera>();
+		Assert.Equal(100000, gp.currentPopUpLevel);
+		Host.Run(2);
+		Host.ClickOn(millCam.GetComponent<MillGUI>().backButton.gameObject, millCam);
+		Host.Run(2);
+		Assert.True(millCam.enabled);
+		Host.ClickOn(Pointer().gameObject, millCam);
+		Host.Run(1);
+		Assert.Null(Pointer());
+		Assert.Empty(Host.errors);
 	}
 }

@@ -344,6 +344,8 @@ namespace UnityEngine
 				}
 				else if (y is WWW) { var w = (WWW)y; co.wait = () => Time.frameCount > frame && w.isDone; }
 				else co.wait = () => Time.frameCount > frame;
+				// as Unity's delayed calls: a coroutine resumes after those that yielded before it
+				coroutines.Remove(co); coroutines.Add(co);
 				return;
 			}
 		}
