@@ -222,6 +222,8 @@ public static partial class Scenes
 		SmoothFollow follow = Add<SmoothFollow>(main.gameObject);
 		follow.target = cart.cPosition.transform;
 		follow.distance = 40;
+		follow.height = 2;
+		follow.heightDamping = 3;
 
 		GameObject start = Obj("emptyTrack");
 		start.tag = "emptyTrack";
@@ -234,8 +236,13 @@ public static partial class Scenes
 		Add<RandomLevel>(sm);
 		Transform finish = TrackPool<setMovableTrack>(30, section =>
 		{
-			Box("ground", section, new Vector3(15, -0.5f, 0), new Vector3(30, 1, 4), 8);
 			Star<starts>(section, new Vector3(10, 1, 0), new Vector3(1, 3, 4));
+			if (section.tag == "bs01") Box("rock", section, new Vector3(22, 0.5f, 0), new Vector3(1, 1, 4), 9); // level 2: a rock on the rails
+			if (section.tag != "bs02") { Box("ground", section, new Vector3(15, -0.5f, 0), new Vector3(30, 1, 4), 8); return; }
+			// level 3: a hole (x 14-22) with its trigger below the rails, and the safe point after it
+			Box("ground", section, new Vector3(7, -0.5f, 0), new Vector3(14, 1, 4), 8);
+			Box("ground", section, new Vector3(26, -0.5f, 0), new Vector3(8, 1, 4), 8);
+			Add<CaidaHuecoTrigger>(Box("hole", section, new Vector3(18, -1.5f, 0), new Vector3(8, 3, 4), 0, true)).mSafePoint = Obj("safePoint", section, new Vector3(25, 0.5f, 0)).transform;
 		});
 		Box("ground", finish, new Vector3(30, -0.5f, 0), new Vector3(60, 1, 4), 8);
 		setFinishTrack end = Add<setFinishTrack>(Box("finishTrigger", finish, new Vector3(5, 0, 0), new Vector3(0.5f, 60, 20), 0, true));

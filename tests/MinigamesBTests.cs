@@ -215,6 +215,72 @@ public class MinigamesBTests : Game
 		Assert.Empty(Host.errors);
 	}
 
+	/// <summary>Launches the cart on a level and waits until it rides at 25.</summary>
+	CarretaController Launch(int level)
+	{
+		Play("carretaGame02", p => p.mineCartLevel = level);
+		CarretaController cart = GameObject.FindGameObjectWithTag("GameController").GetComponent<CarretaController>();
+		Assert.True(Host.RunUntil(() => cart.speed == 25 && cart.isGrounded, 4));
+		return cart;
+	}
+
+	/// <summary>A finger drawn across the swipe pad by dx pixels and lifted.</summary>
+	static void Swipe(float dx)
+	{
+		Vector3 at = Host.ScreenPointOf(Find("swipePad"), Find("camera2D").GetComponent<Camera>());
+		foreach (var (x, phase) in new[] { (at.x, TouchPhase.Began), (at.x + dx, TouchPhase.Moved), (at.x + dx, TouchPhase.Ended) })
+		{
+			Host.Touches(new Touch { position = new Vector2(x, at.y), phase = phase });
+			Host.Frame();
+		}
+		Host.Touches();
+		Host.Frame();
+	}
+
+	[Fact]
+	public void MineCartSwipesAndKeysStepTheSpeedSpaceJumpsAndStarsAddToTheScore()
+	{
+		CarretaController cart = Launch(1);
+		CarretaSM sm = GameObject.FindGameObjectWithTag("SM").GetComponent<CarretaSM>();
+		string[] lights = { "speed01", "speed02", "speed03" };
+		System.Func<bool[]> lit = () => lights.Select(n => Find(n).GetComponent<Renderer>().enabled).ToArray();
+		Swipe(100);
+		Assert.Equal(30, cart.speed);
+		Host.Frame();
+		Assert.Equal("Speed 30", TextOf("speedText"));
+		Assert.Equal(new[] { false, true, false }, lit());
+		Key(KeyCode.RightArrow);
+		Host.Frame();
+		Assert.Equal(40, cart.speed);
+		Assert.Equal(40, cart.GetComponent<Rigidbody>().velocity.x, 1);
+		Assert.Equal(new[] { false, false, true }, lit());
+		Key(KeyCode.RightArrow); // no step above 40
+		Key(KeyCode.A);
+		Assert.Equal(30, cart.speed);
+		Swipe(-100);
+		Assert.Equal(25, cart.speed);
+		Key(KeyCode.LeftArrow); // none below 25
+		Host.Frame();
+		Assert.Equal(new[] { "Speed 25", "Speed 25" }, new[] { TextOf("speedText"), Find("speedText").transform.GetChild(0).GetComponent<TextMesh>().text });
+		Assert.Equal(new[] { true, false, false }, lit());
+
+		float y = cart.transform.position.y;
+		Key(KeyCode.Space);
+		Host.Run(0.4f);
+		Assert.True(cart.transform.position.y > y + 2);
+		Assert.False(cart.isGrounded);
+		Key(KeyCode.Space); // not in the air
+		Assert.True(Host.RunUntil(() => cart.isGrounded, 1));
+		Host.Run(0.5f);
+		Assert.Equal(y, cart.transform.position.y, 1);
+
+		int stars = sm.startsCount;
+		Host.Run(2.5f);
+		Assert.True(sm.startsCount >= stars + 2);
+		Assert.Equal("" + sm.startsCount, TextOf("estrellasText"));
+		Assert.Empty(Host.errors);
+	}
+
 	/// <summary>Steers the truck with the arrow keys: along x until level with the target, then along z to it (or z first).</summary>
 	static void DriveTo(Transform truck, Vector3 target, bool zFirst = false)
 	{
