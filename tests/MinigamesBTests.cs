@@ -281,6 +281,41 @@ public class MinigamesBTests : Game
 		Assert.Empty(Host.errors);
 	}
 
+	[Fact]
+	public void MineCartRockCrashSlowsItAndBlocksStarsAndAHoleDropsItBackAtTheSafePoint()
+	{
+		CarretaController cart = Launch(2);
+		CarretaSM sm = GameObject.FindGameObjectWithTag("SM").GetComponent<CarretaSM>();
+		Assert.True(Host.RunUntil(() => cart.caerObstacle, 3));
+		Assert.InRange(cart.transform.position.x, 50, 52); // at the first rock
+		Assert.Equal(2, cart.speed, 0);
+		Assert.Equal("caliAlpha1", cart.caliMesh.sharedMaterial.name);
+		int stars = sm.startsCount;
+		Assert.True(Host.RunUntil(() => cart.speed == 25, 3.1f));
+		Assert.True(cart.transform.position.x > 72); // past the next star and through the next rock
+		Assert.Equal(stars, sm.startsCount);
+		Assert.True(Host.RunUntil(() => cart.canPickStars, 6));
+		Assert.Equal("cali1", cart.caliMesh.sharedMaterial.name);
+		Assert.True(Host.RunUntil(() => cart.transform.position.x % 30 > 12 && cart.transform.position.x % 30 < 16, 2));
+		Key(KeyCode.Space); // over the next rock, to the next star
+		Assert.True(Host.RunUntil(() => sm.startsCount > stars, 2));
+		Assert.False(cart.caerObstacle);
+
+		cart = Launch(3);
+		Assert.True(Host.RunUntil(() => cart.caerObstacle, 3));
+		Assert.InRange(cart.transform.position.x, 43, 45); // over the hole
+		Host.Run(1.5f);
+		Assert.True(cart.transform.position.y < -5);
+		Assert.True(Host.RunUntil(() => cart.transform.position.y > 0, 1));
+		Assert.Equal(new Vector3(55, 0.5f, 0), cart.transform.position);
+		Host.Run(1.5f);
+		Assert.Equal(55, cart.transform.position.x, 1); // held there for 2 s
+		Host.Run(1);
+		Assert.True(cart.transform.position.x > 60);
+		Assert.Equal(0.5f, cart.transform.position.y, 1);
+		Assert.Empty(Host.errors);
+	}
+
 	/// <summary>Steers the truck with the arrow keys: along x until level with the target, then along z to it (or z first).</summary>
 	static void DriveTo(Transform truck, Vector3 target, bool zFirst = false)
 	{
