@@ -316,6 +316,68 @@ public class MinigamesBTests : Game
 		Assert.Empty(Host.errors);
 	}
 
+	[Fact]
+	public void MineCartTrackEndsWithTheFinishThatStopsTheCartSavesTheBestScoreAndWinningsAndContinueGoesToTheVillage()
+	{
+		CarretaController cart = Launch(1);
+		CarretaSM sm = GameObject.FindGameObjectWithTag("SM").GetComponent<CarretaSM>();
+		Transform[] laid = Object.FindObjectsOfType(typeof(setMovableTrack)).Cast<Component>().Select(c => c.transform.parent).OrderBy(s => s.position.x).ToArray();
+		Assert.Equal(new[] { "bs00", "bs00", "bs00", "bs00", "bs00", "bs00", "bs00", "emptySpeed", "bs00", "bs00" }, laid.Select(s => s.tag));
+		Assert.Equal(new Vector3(30, 0, 0), laid[0].Find("ref1").position);
+		Assert.Null(Find("emptyFinish"));
+		Key(KeyCode.D);
+		Key(KeyCode.D);
+		Assert.True(Host.RunUntil(() => Find("emptyFinish") != null, 16, 1 / 15f));
+		Assert.Equal(new Vector3(630, 0, 0), Find("emptyFinish").transform.Find("ref1").position);
+		Assert.True(laid.Count(s => s.position.x >= 330) >= 4); // passed sections laid again
+		Assert.True(Host.RunUntil(() => cart.speed < 1, 4));
+		float x = cart.transform.position.x;
+		Host.Run(0.5f);
+		Assert.Equal(x, cart.transform.position.x, 0);
+		Assert.Null(Find("rewardScreen"));
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 1.5f));
+		Assert.Null(Find("GUI_inGame"));
+		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == 1, 8));
+		int stars = sm.startsCount;
+		Assert.True(stars > 15);
+		Assert.Equal(new[] { "" + stars, "+" + stars, "Easy", "1" }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
+		Assert.Equal(new[] { stars, 1 }, new[] { PlayerPrefs.GetInt("mineCartScore01"), PlayerPrefs.GetInt("mineCartLevel") });
+		Assert.Equal(new[] { stars, 0, 0, 1 }, new[] { progress.accumulatedSoftMoney, progress.accumulatedHardMoney, progress.accumulatedExperience, progress.accumulatedLevelMiniGame });
+
+		progress.miniGameFromMainGUI = false;
+		PlayerPrefs.SetString("SavedGame", "{\"level\":\"test_cam04\",\"objects\":[]}");
+		Click("continueRewardButton");
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "test_cam04", 3));
+		Assert.Equal(1, progress.currentPopUpLevel);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void MineCartPauseStopsTheRideResumeGoesOnRestartReplaysAndHomeGoesToTheSelectScreen()
+	{
+		CarretaController cart = Launch(1);
+		Click("pauseButton");
+		Assert.True(Find("GUI_pauseMenu").activeSelf);
+		Assert.Equal(2, progress.currentPopUpLevel);
+		float x = cart.transform.position.x;
+		Host.Run(1);
+		Assert.Equal(x, cart.transform.position.x, 1);
+		Click("resumePauseButton");
+		Assert.Null(Find("GUI_pauseMenu"));
+		Host.Run(0.5f);
+		Assert.True(cart.transform.position.x > x + 10);
+
+		Click("pauseButton");
+		Click("resartPauseButton");
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.Count(l => l == "carretaGame02") == 2, 3));
+		Assert.Equal(1, Time.timeScale);
+		Host.Frame();
+		Click("pauseButton");
+		Click("homePauseButton");
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "carretaSelectLevel", 3));
+		Assert.Empty(Host.errors);
+	}
+
 	/// <summary>Steers the truck with the arrow keys: along x until level with the target, then along z to it (or z first).</summary>
 	static void DriveTo(Transform truck, Vector3 target, bool zFirst = false)
 	{
