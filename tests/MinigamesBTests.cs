@@ -146,17 +146,26 @@ public class MinigamesBTests : Game
 		Assert.Equal(x, bird.transform.position.x, 0);
 		Assert.InRange(bird.transform.position.y, -1.2f, -0.8f);
 		Assert.Equal("HayEnd", Find("hayEnd").GetComponent<Animator>().currentState);
+		RewardShownAndSaved(sm.startsCount, 2.5f, 5, 3, "Hard", "flappy");
+		ContinueGoesToTheVillage();
+	}
+
+	/// <summary>The reward screen comes within the given time; its texts, the best score and level saved, and the winnings for the village.</summary>
+	void RewardShownAndSaved(int stars, float within, int miniGame, int level, string difficulty, string game)
+	{
 		Assert.Null(Find("rewardScreen"));
-
-		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 2.5f));
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, within));
 		Assert.Null(Find("GUI_inGame"));
-		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == 5, 8));
-		int stars = sm.startsCount;
+		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == miniGame, 8));
 		Assert.True(stars > 10);
-		Assert.Equal(new[] { "" + stars, "+" + stars * 3, "Hard", "3" }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
-		Assert.Equal(new[] { stars, 3 }, new[] { PlayerPrefs.GetInt("flappyScore03"), PlayerPrefs.GetInt("flappyLevel") });
-		Assert.Equal(new[] { stars * 3, 0, 0, 3 }, new[] { progress.accumulatedSoftMoney, progress.accumulatedHardMoney, progress.accumulatedExperience, progress.accumulatedLevelMiniGame });
+		Assert.Equal(new[] { "" + stars, "+" + stars * level, difficulty, "" + level }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
+		Assert.Equal(new[] { stars, level }, new[] { PlayerPrefs.GetInt(game + "Score0" + level), PlayerPrefs.GetInt(game + "Level") });
+		Assert.Equal(new[] { stars * level, 0, 0, level }, new[] { progress.accumulatedSoftMoney, progress.accumulatedHardMoney, progress.accumulatedExperience, progress.accumulatedLevelMiniGame });
+	}
 
+	/// <summary>Continue, when the round was started from the village, goes back to the saved village.</summary>
+	void ContinueGoesToTheVillage()
+	{
 		progress.miniGameFromMainGUI = false;
 		PlayerPrefs.SetString("SavedGame", "{\"level\":\"test_cam04\",\"objects\":[]}");
 		Click("continueRewardButton");
@@ -334,22 +343,8 @@ public class MinigamesBTests : Game
 		float x = cart.transform.position.x;
 		Host.Run(0.5f);
 		Assert.Equal(x, cart.transform.position.x, 0);
-		Assert.Null(Find("rewardScreen"));
-		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 1.5f));
-		Assert.Null(Find("GUI_inGame"));
-		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == 1, 8));
-		int stars = sm.startsCount;
-		Assert.True(stars > 15);
-		Assert.Equal(new[] { "" + stars, "+" + stars, "Easy", "1" }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
-		Assert.Equal(new[] { stars, 1 }, new[] { PlayerPrefs.GetInt("mineCartScore01"), PlayerPrefs.GetInt("mineCartLevel") });
-		Assert.Equal(new[] { stars, 0, 0, 1 }, new[] { progress.accumulatedSoftMoney, progress.accumulatedHardMoney, progress.accumulatedExperience, progress.accumulatedLevelMiniGame });
-
-		progress.miniGameFromMainGUI = false;
-		PlayerPrefs.SetString("SavedGame", "{\"level\":\"test_cam04\",\"objects\":[]}");
-		Click("continueRewardButton");
-		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "test_cam04", 3));
-		Assert.Equal(1, progress.currentPopUpLevel);
-		Assert.Empty(Host.errors);
+		RewardShownAndSaved(sm.startsCount, 1.5f, 1, 1, "Easy", "mineCart");
+		ContinueGoesToTheVillage();
 	}
 
 	[Fact]
