@@ -208,6 +208,9 @@ public static partial class Scenes
 		cart.mineMat = new Material((Shader)null) { name = "mineAlpha" };
 		Calimeros(cart, cart.mineCartMesh2);
 		cart.punchAnim = Add<Animator>(Obj("ayudante", cart.mesh));
+		GameObject dust = Obj("dust", cart.mesh, new Vector3(-0.5f, -0.5f, 0));
+		Add<activeParticleOnGround>(dust).mParticle = Add<ParticleEmitter>(dust);
+		dust.GetComponent<ParticleEmitter>().localVelocity = new Vector3(-1, 0, 0);
 
 		Camera pad = GuiCamera("camera2D");
 		pad.transform.position = new Vector3(0, -200, -10);
@@ -238,6 +241,7 @@ public static partial class Scenes
 		{
 			Star<starts>(section, new Vector3(10, 1, 0), new Vector3(1, 3, 4));
 			if (section.tag == "bs01") Box("rock", section, new Vector3(22, 0.5f, 0), new Vector3(1, 1, 4), 9); // level 2: a rock on the rails
+			if (section.tag == "bs03") CartLoop(section);
 			if (section.tag != "bs02") { Box("ground", section, new Vector3(15, -0.5f, 0), new Vector3(30, 1, 4), 8); return; }
 			// level 3: a hole (x 14-22) with its trigger below the rails, and the safe point after it
 			Box("ground", section, new Vector3(7, -0.5f, 0), new Vector3(14, 1, 4), 8);
@@ -256,6 +260,23 @@ public static partial class Scenes
 		carretaGui.speed01 = Add<MeshRenderer>(Obj("speed01", hud, new Vector3(-6, 2.5f, 0)));
 		carretaGui.speed02 = Add<MeshRenderer>(Obj("speed02", hud, new Vector3(-5.5f, 2.5f, 0)));
 		carretaGui.speed03 = Add<MeshRenderer>(Obj("speed03", hud, new Vector3(-5, 2.5f, 0)));
+	}
+
+	/// <summary>Level 4's loop, cut to its climb: the way in (camera and speed triggers, the loop particle), a
+	/// collapsing floor (layer 10, activeCollider) climbing at 45° from x 2 to 24.6, and the top (layer 8) with the way out.</summary>
+	static void CartLoop(Transform section)
+	{
+		TriggerLoop cam = Add<TriggerLoop>(Box("loopIn", section, new Vector3(1, 1, 0), new Vector3(0.5f, 2, 4), 0, true));
+		cam.loopTarget = Obj("loopView", section, new Vector3(13, 12, 0)).transform;
+		Add<TriggerLoop_speedChange>(cam.gameObject);
+		Add<ParticleSystem>(Add<activeLoopParticle>(Box("loopParticle", section, new Vector3(1, 1, 0), new Vector3(0.5f, 2, 4), 0, true)).gameObject);
+		GameObject floor = Box("floor", Obj("loopFloor", section).transform, new Vector3(13.67f, 10.96f, 0), new Vector3(32, 1, 4), 10);
+		floor.transform.rotation = Quaternion.Euler(0, 0, 45);
+		Add<activeCollider>(floor).mColldier = floor.GetComponent<Collider>();
+		Box("top", section, new Vector3(27.31f, 22.13f, 0), new Vector3(5.37f, 1, 4), 8);
+		GameObject exit = Box("loopOut", section, new Vector3(27.5f, 23.6f, 0), new Vector3(0.5f, 2, 4), 0, true);
+		Add<TriggerLoop_speedChange>(exit).inOut = false;
+		Add<TriggerLoop>(exit).inOut = false;
 	}
 
 	// ---- Giobatta ----

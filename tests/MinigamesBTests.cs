@@ -373,6 +373,32 @@ public class MinigamesBTests : Game
 		Assert.Empty(Host.errors);
 	}
 
+	[Fact]
+	public void MineCartLoopWidensTheCameraAndIsClimbedAt40ElseTheCartFallsAndRestartsAt25()
+	{
+		CarretaController cart = Launch(4);
+		SmoothFollow follow = Camera.main.GetComponent<SmoothFollow>();
+		ParticleEmitter dust = Find("dust").GetComponent<ParticleEmitter>();
+		Host.Frame();
+		Assert.True(dust.emit);
+		Assert.Equal(-2.5f, dust.localVelocity.x, 2); // with the speed
+		Key(KeyCode.RightArrow);
+		Key(KeyCode.RightArrow);
+		Assert.True(Host.RunUntil(() => cart.inLoop, 2));
+		Assert.Contains(Object.FindObjectsOfType(typeof(activeLoopParticle)).Cast<Component>(), c => c.GetComponent<ParticleSystem>().isPlaying);
+		Assert.True(Host.RunUntil(() => follow.distance == 60, 1));
+		Assert.True(Host.RunUntil(() => !cart.inLoop, 2)); // over the top and out
+		Assert.True(cart.transform.position.y > 22);
+		Assert.True(Host.RunUntil(() => cart.speed == 40 && follow.distance == 40, 2));
+
+		cart = Launch(4); // at 25: set to 30 in the loop, it runs out of speed on the way up
+		Assert.True(Host.RunUntil(() => cart.dontMove, 3));
+		Assert.InRange(cart.transform.position.y, 5, 20);
+		Assert.True(Host.RunUntil(() => cart.speed == 25 && cart.isGrounded, 5));
+		Assert.InRange(cart.transform.position.y, 0.4f, 0.7f);
+		Assert.Empty(Host.errors);
+	}
+
 	/// <summary>Steers the truck with the arrow keys: along x until level with the target, then along z to it (or z first).</summary>
 	static void DriveTo(Transform truck, Vector3 target, bool zFirst = false)
 	{

@@ -248,6 +248,23 @@ namespace UnityEngine
 			return best > 1e-5f;
 		}
 
+		/// <summary>The smallest move that takes collider a out of box b along b's own axes (b may be turned, as a
+		/// tilted floor is): a's box is taken in b's frame.</summary>
+		static bool Separation(Collider a, Collider b, out Vector3 push)
+		{
+			Vector3 h = a.LocalSize * 0.5f, min = Vector3.one * float.MaxValue, max = Vector3.one * float.MinValue;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 p = b.transform.InverseTransformPoint(a.transform.TransformPoint(a.center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z))) - b.center;
+				min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+				max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+			}
+			Vector3 local;
+			bool apart = !Separation(new Bounds((min + max) * 0.5f, max - min), new Bounds(Vector3.zero, b.LocalSize), out local);
+			push = b.transform.TransformPoint(b.center + local) - b.transform.TransformPoint(b.center);
+			return !apart;
+		}
+
 		internal static void Step(float dt)
 		{
 			foreach (Rigidbody r in Engine.objects.Where(g => g && g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
@@ -260,10 +277,10 @@ namespace UnityEngine
 					foreach (Collider other in Solids(own).ToList())
 					{
 						Vector3 push;
-						if (!Separation(own.bounds, other.bounds, out push)) continue;
+						if (!Separation(own, other, out push)) continue;
 						r.transform.position += push;
-						for (int i = 0; i < 3; i++)
-							if (push[i] != 0 && Math.Sign(r.velocity[i]) == -Math.Sign(push[i])) { Vector3 v = r.velocity; v[i] = 0; r.velocity = v; }
+						float into = Vector3.Dot(r.velocity, push.normalized);
+						if (into < 0) r.velocity -= push.normalized * into;
 					}
 			}
 			Contacts();
