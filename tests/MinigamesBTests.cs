@@ -146,17 +146,26 @@ public class MinigamesBTests : Game
 		Assert.Equal(x, bird.transform.position.x, 0);
 		Assert.InRange(bird.transform.position.y, -1.2f, -0.8f);
 		Assert.Equal("HayEnd", Find("hayEnd").GetComponent<Animator>().currentState);
+		RewardShownAndSaved(sm.startsCount, 2.5f, 5, 3, "Hard", "flappy");
+		ContinueGoesToTheVillage();
+	}
+
+	/// <summary>The reward screen comes within the given time; its texts, the best score and level saved, and the winnings for the village.</summary>
+	void RewardShownAndSaved(int stars, float within, int miniGame, int level, string difficulty, string game)
+	{
 		Assert.Null(Find("rewardScreen"));
-
-		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, 2.5f));
+		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, within));
 		Assert.Null(Find("GUI_inGame"));
-		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == 5, 8));
-		int stars = sm.startsCount;
+		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == miniGame, 8));
 		Assert.True(stars > 10);
-		Assert.Equal(new[] { "" + stars, "+" + stars * 3, "Hard", "3" }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
-		Assert.Equal(new[] { stars, 3 }, new[] { PlayerPrefs.GetInt("flappyScore03"), PlayerPrefs.GetInt("flappyLevel") });
-		Assert.Equal(new[] { stars * 3, 0, 0, 3 }, new[] { progress.accumulatedSoftMoney, progress.accumulatedHardMoney, progress.accumulatedExperience, progress.accumulatedLevelMiniGame });
+		Assert.Equal(new[] { "" + stars, "+" + stars * level, difficulty, "" + level }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
+		Assert.Equal(new[] { stars, level }, new[] { PlayerPrefs.GetInt(game + "Score0" + level), PlayerPrefs.GetInt(game + "Level") });
+		Assert.Equal(new[] { stars * level, 0, 0, level }, new[] { progress.accumulatedSoftMoney, progress.accumulatedHardMoney, progress.accumulatedExperience, progress.accumulatedLevelMiniGame });
+	}
 
+	/// <summary>Continue, when the round was started from the village, goes back to the saved village.</summary>
+	void ContinueGoesToTheVillage()
+	{
 		progress.miniGameFromMainGUI = false;
 		PlayerPrefs.SetString("SavedGame", "{\"level\":\"test_cam04\",\"objects\":[]}");
 		Click("continueRewardButton");
@@ -212,6 +221,181 @@ public class MinigamesBTests : Game
 		Assert.Equal(0.5f, cart.transform.position.y, 1);
 		Assert.True(cam.position.x > camAt.x + 10);
 		Assert.True(Find("speed01").GetComponent<Renderer>().enabled);
+		Assert.Empty(Host.errors);
+	}
+
+	/// <summary>Launches the cart on a level and waits until it rides at 25.</summary>
+	CarretaController Launch(int level)
+	{
+		Play("carretaGame02", p => p.mineCartLevel = level);
+		CarretaController cart = GameObject.FindGameObjectWithTag("GameController").GetComponent<CarretaController>();
+		Assert.True(Host.RunUntil(() => cart.speed == 25 && cart.isGrounded, 4));
+		return cart;
+	}
+
+	/// <summary>A finger drawn across the swipe pad by dx pixels and lifted.</summary>
+	static void Swipe(float dx)
+	{
+		Vector3 at = Host.ScreenPointOf(Find("swipePad"), Find("camera2D").GetComponent<Camera>());
+		foreach (var (x, phase) in new[] { (at.x, TouchPhase.Began), (at.x + dx, TouchPhase.Moved), (at.x + dx, TouchPhase.Ended) })
+		{
+			Host.Touches(new Touch { position = new Vector2(x, at.y), phase = phase });
+			Host.Frame();
+		}
+		Host.Touches();
+		Host.Frame();
+	}
+
+	[Fact]
+	public void MineCartSwipesAndKeysStepTheSpeedSpaceJumpsAndStarsAddToTheScore()
+	{
+		CarretaController cart = Launch(1);
+		CarretaSM sm = GameObject.FindGameObjectWithTag("SM").GetComponent<CarretaSM>();
+		string[] lights = { "speed01", "speed02", "speed03" };
+		System.Func<bool[]> lit = () => lights.Select(n => Find(n).GetComponent<Renderer>().enabled).ToArray();
+		Swipe(100);
+		Assert.Equal(30, cart.speed);
+		Host.Frame();
+		Assert.Equal("Speed 30", TextOf("speedText"));
+		Assert.Equal(new[] { false, true, false }, lit());
+		Key(KeyCode.RightArrow);
+		Host.Frame();
+		Assert.Equal(40, cart.speed);
+		Assert.Equal(40, cart.GetComponent<Rigidbody>().velocity.x, 1);
+		Assert.Equal(new[] { false, false, true }, lit());
+		Key(KeyCode.RightArrow); // no step above 40
+		Key(KeyCode.A);
+		Assert.Equal(30, cart.speed);
+		Swipe(-100);
+		Assert.Equal(25, cart.speed);
+		Key(KeyCode.LeftArrow); // none below 25
+		Host.Frame();
+		Assert.Equal(new[] { "Speed 25", "Speed 25" }, new[] { TextOf("speedText"), Find("speedText").transform.GetChild(0).GetComponent<TextMesh>().text });
+		Assert.Equal(new[] { true, false, false }, lit());
+
+		float y = cart.transform.position.y;
+		Key(KeyCode.Space);
+		Host.Run(0.4f);
+		Assert.True(cart.transform.position.y > y + 2);
+		Assert.False(cart.isGrounded);
+		Key(KeyCode.Space); // not in the air
+		Assert.True(Host.RunUntil(() => cart.isGrounded, 1));
+		Host.Run(0.5f);
+		Assert.Equal(y, cart.transform.position.y, 1);
+
+		int stars = sm.startsCount;
+		Host.Run(2.5f);
+		Assert.True(sm.startsCount >= stars + 2);
+		Assert.Equal("" + sm.startsCount, TextOf("estrellasText"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void MineCartRockCrashSlowsItAndBlocksStarsAndAHoleDropsItBackAtTheSafePoint()
+	{
+		CarretaController cart = Launch(2);
+		CarretaSM sm = GameObject.FindGameObjectWithTag("SM").GetComponent<CarretaSM>();
+		Assert.True(Host.RunUntil(() => cart.caerObstacle, 3));
+		Assert.InRange(cart.transform.position.x, 50, 52); // at the first rock
+		Assert.Equal(2, cart.speed, 0);
+		Assert.Equal("caliAlpha1", cart.caliMesh.sharedMaterial.name);
+		int stars = sm.startsCount;
+		Assert.True(Host.RunUntil(() => cart.speed == 25, 3.1f));
+		Assert.True(cart.transform.position.x > 72); // past the next star and through the next rock
+		Assert.Equal(stars, sm.startsCount);
+		Assert.True(Host.RunUntil(() => cart.canPickStars, 6));
+		Assert.Equal("cali1", cart.caliMesh.sharedMaterial.name);
+		Assert.True(Host.RunUntil(() => cart.transform.position.x % 30 > 12 && cart.transform.position.x % 30 < 16, 2));
+		Key(KeyCode.Space); // over the next rock, to the next star
+		Assert.True(Host.RunUntil(() => sm.startsCount > stars, 2));
+		Assert.False(cart.caerObstacle);
+
+		cart = Launch(3);
+		Assert.True(Host.RunUntil(() => cart.caerObstacle, 3));
+		Assert.InRange(cart.transform.position.x, 43, 45); // over the hole
+		Host.Run(1.5f);
+		Assert.True(cart.transform.position.y < -5);
+		Assert.True(Host.RunUntil(() => cart.transform.position.y > 0, 1));
+		Assert.Equal(new Vector3(55, 0.5f, 0), cart.transform.position);
+		Host.Run(1.5f);
+		Assert.Equal(55, cart.transform.position.x, 1); // held there for 2 s
+		Host.Run(1);
+		Assert.True(cart.transform.position.x > 60);
+		Assert.Equal(0.5f, cart.transform.position.y, 1);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void MineCartTrackEndsWithTheFinishThatStopsTheCartSavesTheBestScoreAndWinningsAndContinueGoesToTheVillage()
+	{
+		CarretaController cart = Launch(1);
+		CarretaSM sm = GameObject.FindGameObjectWithTag("SM").GetComponent<CarretaSM>();
+		Transform[] laid = Object.FindObjectsOfType(typeof(setMovableTrack)).Cast<Component>().Select(c => c.transform.parent).OrderBy(s => s.position.x).ToArray();
+		Assert.Equal(new[] { "bs00", "bs00", "bs00", "bs00", "bs00", "bs00", "bs00", "emptySpeed", "bs00", "bs00" }, laid.Select(s => s.tag));
+		Assert.Equal(new Vector3(30, 0, 0), laid[0].Find("ref1").position);
+		Assert.Null(Find("emptyFinish"));
+		Key(KeyCode.D);
+		Key(KeyCode.D);
+		Assert.True(Host.RunUntil(() => Find("emptyFinish") != null, 16, 1 / 15f));
+		Assert.Equal(new Vector3(630, 0, 0), Find("emptyFinish").transform.Find("ref1").position);
+		Assert.True(laid.Count(s => s.position.x >= 330) >= 4); // passed sections laid again
+		Assert.True(Host.RunUntil(() => cart.speed < 1, 4));
+		float x = cart.transform.position.x;
+		Host.Run(0.5f);
+		Assert.Equal(x, cart.transform.position.x, 0);
+		RewardShownAndSaved(sm.startsCount, 1.5f, 1, 1, "Easy", "mineCart");
+		ContinueGoesToTheVillage();
+	}
+
+	[Fact]
+	public void MineCartPauseStopsTheRideResumeGoesOnRestartReplaysAndHomeGoesToTheSelectScreen()
+	{
+		CarretaController cart = Launch(1);
+		Click("pauseButton");
+		Assert.True(Find("GUI_pauseMenu").activeSelf);
+		Assert.Equal(2, progress.currentPopUpLevel);
+		float x = cart.transform.position.x;
+		Host.Run(1);
+		Assert.Equal(x, cart.transform.position.x, 1);
+		Click("resumePauseButton");
+		Assert.Null(Find("GUI_pauseMenu"));
+		Host.Run(0.5f);
+		Assert.True(cart.transform.position.x > x + 10);
+
+		Click("pauseButton");
+		Click("resartPauseButton");
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.Count(l => l == "carretaGame02") == 2, 3));
+		Assert.Equal(1, Time.timeScale);
+		Host.Frame();
+		Click("pauseButton");
+		Click("homePauseButton");
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "carretaSelectLevel", 3));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void MineCartLoopWidensTheCameraAndIsClimbedAt40ElseTheCartFallsAndRestartsAt25()
+	{
+		CarretaController cart = Launch(4);
+		SmoothFollow follow = Camera.main.GetComponent<SmoothFollow>();
+		ParticleEmitter dust = Find("dust").GetComponent<ParticleEmitter>();
+		Host.Frame();
+		Assert.True(dust.emit);
+		Assert.Equal(-2.5f, dust.localVelocity.x, 2); // with the speed
+		Key(KeyCode.RightArrow);
+		Key(KeyCode.RightArrow);
+		Assert.True(Host.RunUntil(() => cart.inLoop, 2));
+		Assert.Contains(Object.FindObjectsOfType(typeof(activeLoopParticle)).Cast<Component>(), c => c.GetComponent<ParticleSystem>().isPlaying);
+		Assert.True(Host.RunUntil(() => follow.distance == 60, 1));
+		Assert.True(Host.RunUntil(() => !cart.inLoop, 2)); // over the top and out
+		Assert.True(cart.transform.position.y > 22);
+		Assert.True(Host.RunUntil(() => cart.speed == 40 && follow.distance == 40, 2));
+
+		cart = Launch(4); // at 25: set to 30 in the loop, it runs out of speed on the way up
+		Assert.True(Host.RunUntil(() => cart.dontMove, 3));
+		Assert.InRange(cart.transform.position.y, 5, 20);
+		Assert.True(Host.RunUntil(() => cart.speed == 25 && cart.isGrounded, 5));
+		Assert.InRange(cart.transform.position.y, 0.4f, 0.7f);
 		Assert.Empty(Host.errors);
 	}
 
