@@ -118,11 +118,12 @@ public static partial class Scenes
 		return m;
 	}
 
-	/// <summary>A villager with missions: tagged "Inhabitant&lt;pj&gt;", with its mesh "specialChar" (animation, renderer).</summary>
+	/// <summary>A villager with missions: tagged "Inhabitant&lt;pj&gt;", stored in the save, with its mesh "specialChar" (animation, renderer).</summary>
 	public static Inhabitant Character(string pj, Vector3 position)
 	{
 		var go = Obj("Inhabitant" + pj, null, position);
 		go.tag = "Inhabitant" + pj;
+		Add<StoreInformation>(go);
 		var mesh = Obj("specialChar", go.transform);
 		var anim = Add<Animation>(mesh);
 		foreach (string clip in new[] { "Idle", "Walk", "Work" }) anim.AddClip(new AnimationClip { name = clip, length = 1 }, clip);

@@ -10,17 +10,20 @@ public class MissionsTests : Game
 	Camera villageCam;
 	GameProgress progress;
 
-	/// <summary>The village's mission objects: the manager, the icon tap handler, and the given characters.</summary>
+	/// <summary>The village level's mission objects: the manager, the icon tap handler, and the given characters (which a
+	/// loaded game brings back from its save).</summary>
 	void Village(Action<MissionManager> missions, params string[] characters)
 	{
-		Host.Scene(() =>
+		foreach (string pj in characters) Host.Prefab("Inhabitant" + pj, () => Scenes.Character(pj, Vector3.zero).gameObject);
+		Host.Level("missionVillage", () =>
 		{
 			mm = Scenes.MissionManagerObject();
 			villageCam = Scenes.MissionTapper();
 			Scenes.Fade().autoPlay = false;
-			for (int i = 0; i < characters.Length; i++) Scenes.Character(characters[i], new Vector3(i * 4, 0, 0));
+			for (int i = 0; i < characters.Length && !LevelSerializer.IsDeserializing; i++) Scenes.Character(characters[i], new Vector3(i * 4, 0, 0));
 			missions(mm);
 		});
+		Host.LoadLevel("missionVillage");
 		progress = GameGlobal.GetInstance().gameProgress;
 	}
 
@@ -149,7 +152,8 @@ public class MissionsTests : Game
 	[Fact]
 	public void EachKindOfMissionGoesOnWithItsRelay()
 	{
-		SimpleMission build = null, plant = null, collect = null, gallatec = null, hardMoney = null, objects = null, send = null;
+		SimpleMission build = null, plant = null, collect = null, gallatec = null, hardMoney = null, objects = null, find = null, send = null;
+		Transform tree = null;
 		int levelUps = 0;
 		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
 		Host.Prefab("GallatecHouse", () => BuildingPrefab("GallatecHouse"));
@@ -175,13 +179,20 @@ public class MissionsTests : Game
 			objects = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.getObjects);
 			objects.codeName = 2;
 			objects.numObjects = 2;
+			find = Scenes.Mission(mm, "Jojo", 0, SimpleMissionKind.findObject);
+			find.codeName = 3;
+			var hidden = new GameObject("decorNoEdit") { tag = "Dec_noEdit" };
+			hidden.AddComponent<searchOnNoEdit>();
+			tree = new GameObject("tree").transform;
+			tree.parent = hidden.transform;
+			tree.position = new Vector3(20, 0, 5);
 			send = Scenes.Mission(mm, "Kinos", 0, SimpleMissionKind.sendCharacter);
 			send.waitTime = 3;
 			var sm = new GameObject("SceneManager").AddComponent<SceneManager>();
 			sm.enabled = false;
 			sm.levelUpDelegate = () => levelUps++;
-		}, "Abrogio", "Alfredo", "Camila", "Cesira", "Gigi", "Lila", "Kinos");
-		foreach (SimpleMission m in new[] { build, plant, collect, gallatec, hardMoney, objects }) Accept(m);
+		}, "Abrogio", "Alfredo", "Camila", "Cesira", "Gigi", "Lila", "Jojo", "Kinos");
+		foreach (SimpleMission m in new[] { build, plant, collect, gallatec, hardMoney, find, objects }) Accept(m);
 		Assert.True(progress.canGallatec);
 		Assert.True(levelUps > 0);
 		Assert.True(progress.canGallatecHM);
@@ -194,10 +205,15 @@ public class MissionsTests : Game
 		mm.NewVegetable("Carrot");
 		mm.CollectedVegetable("Carrot");
 		mm.NewEvento("plantGallatecHouse");
+		mm.NewEvento("clickFindObject");
+		var found = (Obj_Reward)UnityEngine.Object.FindObjectOfType(typeof(Obj_Reward));
+		Assert.Equal(3, found.codeName);
+		Assert.Equal(tree.position, found.transform.position);
 		mm.NewObject(2);
+		Host.Run(3);
 		mm.NewObject(3);
 		Host.Run(3);
-		Assert.Equal(new[] { 10, 10, 2, 10, 2, 2 }, new[] { build, plant, collect, gallatec, hardMoney, objects }.Select(m => m.state));
+		Assert.Equal(new[] { 10, 10, 2, 10, 2, 2, 10 }, new[] { build, plant, collect, gallatec, hardMoney, objects, find }.Select(m => m.state));
 		Assert.Equal(1, build.numBuildingsConstructed);
 		Assert.Equal(1, collect.numCollectedVegetable);
 		Assert.Equal(1, objects.numCollectedObject);
@@ -289,5 +305,40 @@ public class MissionsTests : Game
 		Host.Pause(false);
 		Assert.True(Host.RunUntil(() => send.state == 10, 1));
 		Assert.True(send.currentTimeToWait >= 7200);
+	}
+
+	[Fact]
+	public void MissionsGoOnAfterTheSavedVillageIsLoaded()
+	{
+		SimpleMission rewarded = null, offered = null, active = null;
+		Village(mm =>
+		{
+			rewarded = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.evento);
+			rewarded.eventoName = "party";
+			offered = Scenes.Mission(mm, "Gigi", 1, SimpleMissionKind.evento);
+			active = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.getObjects);
+			active.codeName = 2;
+			active.numObjects = 2;
+			new GameObject("SceneManager").AddComponent<SceneManager>().enabled = false;
+		}, "Gigi", "Lila");
+		Accept(rewarded);
+		mm.NewEvento("party");
+		Read(() => rewarded.state == 10 && progress.currentPopUpLevel == 1);
+		Host.Run(0.5f);
+		Host.ClickOn(Icon(rewarded, true), villageCam);
+		Accept(active);
+		mm.NewObject(2);
+		Assert.True(Host.RunUntil(() => active.numCollectedObject == 1 && Icon(offered), 10));
+		Host.Pause(true);
+
+		progress.LoadScene();
+		Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing && Icon(offered), 10));
+		Host.Frame();
+		Assert.Equal(new Vector3(0, 2.5f, 0), Icon(offered).transform.position);
+		Assert.Equal(new[] { -1, 1, 2, 1 }, new[] { rewarded.state, offered.state, active.state, active.numCollectedObject });
+		Assert.Equal(new[] { active }, mm.mActiveMissions.Cast<SimpleMission>());
+		mm.NewObject(2);
+		Assert.True(Host.RunUntil(() => active.state == 10, 3));
+		Assert.Empty(Host.errors);
 	}
 }

@@ -486,6 +486,7 @@ public class GameProgress : MonoBehaviour
 
         PlayerPrefs.SetString(mGameName,LevelSerializer.SerializeLevel(true));
         PlayerPrefs.Save();
+        ((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).SendSaveEvent();
         Debug.Log("saved game flush "  + Application.loadedLevelName);
 	}
     
