@@ -142,6 +142,27 @@ public class MissionsTests : Game
 		Assert.Empty(Host.errors);
 	}
 
+	[Fact]
+	public void OnlyAQuickTapWithNothingElseOpenReadsTheMission()
+	{
+		SimpleMission m = null;
+		Village(mm => m = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.evento), "Gigi");
+		Assert.True(Host.RunUntil(() => Icon(m), 10));
+		Host.Run(0.5f);
+		Host.PressOn(Icon(m), villageCam);
+		Host.Run(0.4f);
+		Host.Release();
+		Host.Run(1);
+		progress.currentPopUpLevel = 3;
+		Host.ClickOn(Icon(m), villageCam);
+		Host.Run(1);
+		Assert.False(mm.popUp.activeSelf);
+		Assert.Equal(3, progress.currentPopUpLevel);
+		progress.currentPopUpLevel = 1;
+		Host.ClickOn(Icon(m), villageCam);
+		Assert.True(Host.RunUntil(() => mm.popUp.activeSelf, 2));
+	}
+
 	static GameObject BuildingPrefab(string name)
 	{
 		var go = new GameObject(name);
@@ -236,7 +257,7 @@ public class MissionsTests : Game
 	[Fact]
 	public void QuestListShowsTheActiveMissionsAndHardMoneyFinishesASentCharacter()
 	{
-		SimpleMission build = null, send = null, offered = null;
+		SimpleMission build = null, send = null, offered = null, objects = null;
 		InGameGUI gui = null;
 		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
 		Village(mm =>
@@ -248,27 +269,39 @@ public class MissionsTests : Game
 			send = Scenes.Mission(mm, "Kinos", 0, SimpleMissionKind.sendCharacter);
 			send.waitTime = 3725;
 			offered = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.evento);
+			objects = Scenes.Mission(mm, "Pilou", 0, SimpleMissionKind.getObjects);
+			objects.codeName = 1;
+			objects.numObjects = 3;
 			gui = Scenes.GameGui();
 			new GameObject("SceneManager").AddComponent<SceneManager>().enabled = false;
-		}, "Gigi", "Kinos", "Lila");
+		}, "Gigi", "Kinos", "Lila", "Pilou");
 		GameObject.FindGameObjectWithTag("SM").GetComponent<SceneManager>().levelUpDelegate = () => { };
 		Accept(build);
 		Accept(send);
-		progress.hard_money = 20;
+		Accept(objects);
+		mm.NewObject(1);
+		Assert.True(Host.RunUntil(() => objects.numCollectedObject == 1, 3));
+		progress.hard_money = 12;
 		Host.ClickOn(gui.questButton.gameObject, gui.imGameGUICam);
 		Assert.True(Host.RunUntil(() => mm.questList.activeSelf && mm.GetComponent<Camera>().enabled, 3));
 		Host.Run(2);
 		Assert.False(gui.imGameGUICam.enabled);
 		var rows = UnityEngine.Object.FindObjectsOfType(typeof(showMissionInfo)).Cast<showMissionInfo>().Where(r => r.gameObject.activeInHierarchy).ToList();
-		Assert.Equal(new[] { "0Gigi_DR", "0Kinos_DR" }, rows.Select(r => r.description.text));
+		Assert.Equal(new[] { "0Gigi_DR", "0Kinos_DR", "0Pilou_DR" }, rows.Select(r => r.description.text));
 		Assert.Equal(new[] { "30", "2", "15", "0 / 2" }, new[] { rows[0].softText, rows[0].hardText, rows[0].expText, rows[0].completedAmount }.Select(t => t.text));
 		Assert.Equal("Gigi", rows[0].iconMesh.sharedMaterial.name);
 		Assert.Equal("Todysi", rows[0].ojbMat01.material.mainTexture.name);
 		Assert.False(rows[0].hardMButton.gameObject.activeSelf);
 		Assert.StartsWith("1H 1M", rows[1].completedAmount.text);
 		Assert.Equal("13", rows[1].hardToSkipText.text);
+		Assert.Equal(new[] { "1 / 3", "object1" }, new[] { rows[2].completedAmount.text, rows[2].ojbMat01.material.mainTexture.name });
 		Assert.Contains("Level 1", Host.TextsShown());
 
+		Host.ClickOn(rows[1].hardMButton.gameObject, mm.GetComponent<Camera>());
+		Host.Run(0.2f);
+		Assert.Equal(12, progress.hard_money);
+		Assert.True(mm.questList.activeSelf && send.currentTimeToWait < 3725);
+		progress.hard_money = 20;
 		Host.ClickOn(rows[1].hardMButton.gameObject, mm.GetComponent<Camera>());
 		Host.Run(0.2f);
 		Assert.Equal(7, progress.hard_money);
@@ -282,7 +315,7 @@ public class MissionsTests : Game
 		Assert.True(Host.RunUntil(() => mm.questList.activeSelf, 3));
 		Host.Run(2);
 		rows = UnityEngine.Object.FindObjectsOfType(typeof(showMissionInfo)).Cast<showMissionInfo>().Where(r => r.gameObject.activeInHierarchy).ToList();
-		Assert.Single(rows);
+		Assert.Equal(2, rows.Count);
 		Host.ClickOn(mm.questList.GetComponent<QuestListGUI>().backButton.gameObject, mm.GetComponent<Camera>());
 		Assert.True(Host.RunUntil(() => !mm.questList.activeSelf, 3));
 		Assert.Equal(1, progress.currentPopUpLevel);
