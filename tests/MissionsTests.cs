@@ -170,14 +170,23 @@ public class MissionsTests : Game
 		return go;
 	}
 
+	/// <summary>A building of the village, built and ready (tagged with its prefab's name).</summary>
+	static void Built(string name)
+	{
+		var b = new GameObject(name + "(Clone)") { tag = name }.AddComponent<Building>();
+		b.enabled = false;
+		b.state = BuildingState.Ready;
+	}
+
 	[Fact]
 	public void EachKindOfMissionGoesOnWithItsRelay()
 	{
-		SimpleMission build = null, plant = null, collect = null, gallatec = null, hardMoney = null, objects = null, find = null, send = null;
+		SimpleMission build = null, rebuild = null, plant = null, collect = null, gallatec = null, hardMoney = null, objects = null, find = null, send = null;
 		Transform tree = null;
 		int levelUps = 0;
 		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
 		Host.Prefab("GallatecHouse", () => BuildingPrefab("GallatecHouse"));
+		Host.Prefab("Granja", () => BuildingPrefab("Granja"));
 		Host.Prefab("Plantation", () =>
 		{
 			var go = new GameObject("Plantation");
@@ -188,6 +197,10 @@ public class MissionsTests : Game
 		{
 			build = Scenes.Mission(mm, "Abrogio", 0, SimpleMissionKind.putBuilding);
 			build.buildings = new[] { "Todysi" };
+			rebuild = Scenes.Mission(mm, "Giovanni", 0, SimpleMissionKind.putBuilding);
+			rebuild.buildings = new[] { "Granja" };
+			rebuild.resetBuildCount = true;
+			Built("Granja");
 			plant = Scenes.Mission(mm, "Alfredo", 0, SimpleMissionKind.plantVegetable);
 			plant.vegetableName = "Carrot";
 			collect = Scenes.Mission(mm, "Camila", 0, SimpleMissionKind.collectVegetable);
@@ -212,17 +225,16 @@ public class MissionsTests : Game
 			var sm = new GameObject("SceneManager").AddComponent<SceneManager>();
 			sm.enabled = false;
 			sm.levelUpDelegate = () => levelUps++;
-		}, "Abrogio", "Alfredo", "Camila", "Cesira", "Gigi", "Lila", "Jojo", "Kinos");
-		foreach (SimpleMission m in new[] { build, plant, collect, gallatec, hardMoney, find, objects }) Accept(m);
+		}, "Abrogio", "Alfredo", "Camila", "Cesira", "Gigi", "Lila", "Jojo", "Kinos", "Giovanni");
+		foreach (SimpleMission m in new[] { build, rebuild, plant, collect, gallatec, hardMoney, find, objects }) Accept(m);
 		Assert.True(progress.canGallatec);
 		Assert.True(levelUps > 0);
 		Assert.True(progress.canGallatecHM);
 		Assert.Equal("object2", mm.ojbMat01.material.mainTexture.name);
 
-		var house = new GameObject("Todysi(Clone)") { tag = "Todysi" }.AddComponent<Building>();
-		house.enabled = false;
-		house.state = BuildingState.Ready;
+		Built("Todysi");
 		mm.ConstructedBuilding("Todysi");
+		mm.ConstructedBuilding("Granja");
 		mm.NewVegetable("Carrot");
 		mm.CollectedVegetable("Carrot");
 		mm.NewEvento("plantGallatecHouse");
@@ -234,15 +246,17 @@ public class MissionsTests : Game
 		Host.Run(3);
 		mm.NewObject(3);
 		Host.Run(3);
-		Assert.Equal(new[] { 10, 10, 2, 10, 2, 2, 10 }, new[] { build, plant, collect, gallatec, hardMoney, objects, find }.Select(m => m.state));
+		Assert.Equal(new[] { 10, 2, 10, 2, 10, 2, 2, 10 }, new[] { build, rebuild, plant, collect, gallatec, hardMoney, objects, find }.Select(m => m.state));
 		Assert.Equal(1, build.numBuildingsConstructed);
 		Assert.Equal(1, collect.numCollectedVegetable);
 		Assert.Equal(1, objects.numCollectedObject);
 		mm.CollectedVegetable("Carrot");
 		mm.NewObject(2);
 		mm.NewEvento("hardMoneyGallatecHouse");
+		Built("Granja");
+		mm.ConstructedBuilding("Granja");
 		Host.Run(3);
-		Assert.All(new[] { collect, hardMoney, objects }, m => Assert.Equal(10, m.state));
+		Assert.All(new[] { collect, hardMoney, objects, rebuild }, m => Assert.Equal(10, m.state));
 
 		Read(() => progress.currentPopUpLevel <= 1 && send.state == 1);
 		Accept(send);
