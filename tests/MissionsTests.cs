@@ -10,17 +10,20 @@ public class MissionsTests : Game
 	Camera villageCam;
 	GameProgress progress;
 
-	/// <summary>The village's mission objects: the manager, the icon tap handler, and the given characters.</summary>
+	/// <summary>The village level's mission objects: the manager, the icon tap handler, and the given characters (which a
+	/// loaded game brings back from its save).</summary>
 	void Village(Action<MissionManager> missions, params string[] characters)
 	{
-		Host.Scene(() =>
+		foreach (string pj in characters) Host.Prefab("Inhabitant" + pj, () => Scenes.Character(pj, Vector3.zero).gameObject);
+		Host.Level("missionVillage", () =>
 		{
 			mm = Scenes.MissionManagerObject();
 			villageCam = Scenes.MissionTapper();
 			Scenes.Fade().autoPlay = false;
-			for (int i = 0; i < characters.Length; i++) Scenes.Character(characters[i], new Vector3(i * 4, 0, 0));
+			for (int i = 0; i < characters.Length && !LevelSerializer.IsDeserializing; i++) Scenes.Character(characters[i], new Vector3(i * 4, 0, 0));
 			missions(mm);
 		});
+		Host.LoadLevel("missionVillage");
 		progress = GameGlobal.GetInstance().gameProgress;
 	}
 
@@ -139,6 +142,27 @@ public class MissionsTests : Game
 		Assert.Empty(Host.errors);
 	}
 
+	[Fact]
+	public void OnlyAQuickTapWithNothingElseOpenReadsTheMission()
+	{
+		SimpleMission m = null;
+		Village(mm => m = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.evento), "Gigi");
+		Assert.True(Host.RunUntil(() => Icon(m), 10));
+		Host.Run(0.5f);
+		Host.PressOn(Icon(m), villageCam);
+		Host.Run(0.4f);
+		Host.Release();
+		Host.Run(1);
+		progress.currentPopUpLevel = 3;
+		Host.ClickOn(Icon(m), villageCam);
+		Host.Run(1);
+		Assert.False(mm.popUp.activeSelf);
+		Assert.Equal(3, progress.currentPopUpLevel);
+		progress.currentPopUpLevel = 1;
+		Host.ClickOn(Icon(m), villageCam);
+		Assert.True(Host.RunUntil(() => mm.popUp.activeSelf, 2));
+	}
+
 	static GameObject BuildingPrefab(string name)
 	{
 		var go = new GameObject(name);
@@ -146,13 +170,23 @@ public class MissionsTests : Game
 		return go;
 	}
 
+	/// <summary>A building of the village, built and ready (tagged with its prefab's name).</summary>
+	static void Built(string name)
+	{
+		var b = new GameObject(name + "(Clone)") { tag = name }.AddComponent<Building>();
+		b.enabled = false;
+		b.state = BuildingState.Ready;
+	}
+
 	[Fact]
 	public void EachKindOfMissionGoesOnWithItsRelay()
 	{
-		SimpleMission build = null, plant = null, collect = null, gallatec = null, hardMoney = null, objects = null, send = null;
+		SimpleMission build = null, rebuild = null, plant = null, collect = null, gallatec = null, hardMoney = null, objects = null, find = null, send = null;
+		Transform tree = null;
 		int levelUps = 0;
 		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
 		Host.Prefab("GallatecHouse", () => BuildingPrefab("GallatecHouse"));
+		Host.Prefab("Granja", () => BuildingPrefab("Granja"));
 		Host.Prefab("Plantation", () =>
 		{
 			var go = new GameObject("Plantation");
@@ -163,6 +197,10 @@ public class MissionsTests : Game
 		{
 			build = Scenes.Mission(mm, "Abrogio", 0, SimpleMissionKind.putBuilding);
 			build.buildings = new[] { "Todysi" };
+			rebuild = Scenes.Mission(mm, "Giovanni", 0, SimpleMissionKind.putBuilding);
+			rebuild.buildings = new[] { "Granja" };
+			rebuild.resetBuildCount = true;
+			Built("Granja");
 			plant = Scenes.Mission(mm, "Alfredo", 0, SimpleMissionKind.plantVegetable);
 			plant.vegetableName = "Carrot";
 			collect = Scenes.Mission(mm, "Camila", 0, SimpleMissionKind.collectVegetable);
@@ -175,37 +213,50 @@ public class MissionsTests : Game
 			objects = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.getObjects);
 			objects.codeName = 2;
 			objects.numObjects = 2;
+			find = Scenes.Mission(mm, "Jojo", 0, SimpleMissionKind.findObject);
+			find.codeName = 3;
+			var hidden = new GameObject("decorNoEdit") { tag = "Dec_noEdit" };
+			hidden.AddComponent<searchOnNoEdit>();
+			tree = new GameObject("tree").transform;
+			tree.parent = hidden.transform;
+			tree.position = new Vector3(20, 0, 5);
 			send = Scenes.Mission(mm, "Kinos", 0, SimpleMissionKind.sendCharacter);
 			send.waitTime = 3;
 			var sm = new GameObject("SceneManager").AddComponent<SceneManager>();
 			sm.enabled = false;
 			sm.levelUpDelegate = () => levelUps++;
-		}, "Abrogio", "Alfredo", "Camila", "Cesira", "Gigi", "Lila", "Kinos");
-		foreach (SimpleMission m in new[] { build, plant, collect, gallatec, hardMoney, objects }) Accept(m);
+		}, "Abrogio", "Alfredo", "Camila", "Cesira", "Gigi", "Lila", "Jojo", "Kinos", "Giovanni");
+		foreach (SimpleMission m in new[] { build, rebuild, plant, collect, gallatec, hardMoney, find, objects }) Accept(m);
 		Assert.True(progress.canGallatec);
 		Assert.True(levelUps > 0);
 		Assert.True(progress.canGallatecHM);
 		Assert.Equal("object2", mm.ojbMat01.material.mainTexture.name);
 
-		var house = new GameObject("Todysi(Clone)") { tag = "Todysi" }.AddComponent<Building>();
-		house.enabled = false;
-		house.state = BuildingState.Ready;
+		Built("Todysi");
 		mm.ConstructedBuilding("Todysi");
+		mm.ConstructedBuilding("Granja");
 		mm.NewVegetable("Carrot");
 		mm.CollectedVegetable("Carrot");
 		mm.NewEvento("plantGallatecHouse");
+		mm.NewEvento("clickFindObject");
+		var found = (Obj_Reward)UnityEngine.Object.FindObjectOfType(typeof(Obj_Reward));
+		Assert.Equal(3, found.codeName);
+		Assert.Equal(tree.position, found.transform.position);
 		mm.NewObject(2);
+		Host.Run(3);
 		mm.NewObject(3);
 		Host.Run(3);
-		Assert.Equal(new[] { 10, 10, 2, 10, 2, 2 }, new[] { build, plant, collect, gallatec, hardMoney, objects }.Select(m => m.state));
+		Assert.Equal(new[] { 10, 2, 10, 2, 10, 2, 2, 10 }, new[] { build, rebuild, plant, collect, gallatec, hardMoney, objects, find }.Select(m => m.state));
 		Assert.Equal(1, build.numBuildingsConstructed);
 		Assert.Equal(1, collect.numCollectedVegetable);
 		Assert.Equal(1, objects.numCollectedObject);
 		mm.CollectedVegetable("Carrot");
 		mm.NewObject(2);
 		mm.NewEvento("hardMoneyGallatecHouse");
+		Built("Granja");
+		mm.ConstructedBuilding("Granja");
 		Host.Run(3);
-		Assert.All(new[] { collect, hardMoney, objects }, m => Assert.Equal(10, m.state));
+		Assert.All(new[] { collect, hardMoney, objects, rebuild }, m => Assert.Equal(10, m.state));
 
 		Read(() => progress.currentPopUpLevel <= 1 && send.state == 1);
 		Accept(send);
@@ -220,7 +271,7 @@ public class MissionsTests : Game
 	[Fact]
 	public void QuestListShowsTheActiveMissionsAndHardMoneyFinishesASentCharacter()
 	{
-		SimpleMission build = null, send = null, offered = null;
+		SimpleMission build = null, send = null, offered = null, objects = null;
 		InGameGUI gui = null;
 		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
 		Village(mm =>
@@ -232,27 +283,39 @@ public class MissionsTests : Game
 			send = Scenes.Mission(mm, "Kinos", 0, SimpleMissionKind.sendCharacter);
 			send.waitTime = 3725;
 			offered = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.evento);
+			objects = Scenes.Mission(mm, "Pilou", 0, SimpleMissionKind.getObjects);
+			objects.codeName = 1;
+			objects.numObjects = 3;
 			gui = Scenes.GameGui();
 			new GameObject("SceneManager").AddComponent<SceneManager>().enabled = false;
-		}, "Gigi", "Kinos", "Lila");
+		}, "Gigi", "Kinos", "Lila", "Pilou");
 		GameObject.FindGameObjectWithTag("SM").GetComponent<SceneManager>().levelUpDelegate = () => { };
 		Accept(build);
 		Accept(send);
-		progress.hard_money = 20;
+		Accept(objects);
+		mm.NewObject(1);
+		Assert.True(Host.RunUntil(() => objects.numCollectedObject == 1, 3));
+		progress.hard_money = 12;
 		Host.ClickOn(gui.questButton.gameObject, gui.imGameGUICam);
 		Assert.True(Host.RunUntil(() => mm.questList.activeSelf && mm.GetComponent<Camera>().enabled, 3));
 		Host.Run(2);
 		Assert.False(gui.imGameGUICam.enabled);
 		var rows = UnityEngine.Object.FindObjectsOfType(typeof(showMissionInfo)).Cast<showMissionInfo>().Where(r => r.gameObject.activeInHierarchy).ToList();
-		Assert.Equal(new[] { "0Gigi_DR", "0Kinos_DR" }, rows.Select(r => r.description.text));
+		Assert.Equal(new[] { "0Gigi_DR", "0Kinos_DR", "0Pilou_DR" }, rows.Select(r => r.description.text));
 		Assert.Equal(new[] { "30", "2", "15", "0 / 2" }, new[] { rows[0].softText, rows[0].hardText, rows[0].expText, rows[0].completedAmount }.Select(t => t.text));
 		Assert.Equal("Gigi", rows[0].iconMesh.sharedMaterial.name);
 		Assert.Equal("Todysi", rows[0].ojbMat01.material.mainTexture.name);
 		Assert.False(rows[0].hardMButton.gameObject.activeSelf);
 		Assert.StartsWith("1H 1M", rows[1].completedAmount.text);
 		Assert.Equal("13", rows[1].hardToSkipText.text);
+		Assert.Equal(new[] { "1 / 3", "object1" }, new[] { rows[2].completedAmount.text, rows[2].ojbMat01.material.mainTexture.name });
 		Assert.Contains("Level 1", Host.TextsShown());
 
+		Host.ClickOn(rows[1].hardMButton.gameObject, mm.GetComponent<Camera>());
+		Host.Run(0.2f);
+		Assert.Equal(12, progress.hard_money);
+		Assert.True(mm.questList.activeSelf && send.currentTimeToWait < 3725);
+		progress.hard_money = 20;
 		Host.ClickOn(rows[1].hardMButton.gameObject, mm.GetComponent<Camera>());
 		Host.Run(0.2f);
 		Assert.Equal(7, progress.hard_money);
@@ -266,7 +329,7 @@ public class MissionsTests : Game
 		Assert.True(Host.RunUntil(() => mm.questList.activeSelf, 3));
 		Host.Run(2);
 		rows = UnityEngine.Object.FindObjectsOfType(typeof(showMissionInfo)).Cast<showMissionInfo>().Where(r => r.gameObject.activeInHierarchy).ToList();
-		Assert.Single(rows);
+		Assert.Equal(2, rows.Count);
 		Host.ClickOn(mm.questList.GetComponent<QuestListGUI>().backButton.gameObject, mm.GetComponent<Camera>());
 		Assert.True(Host.RunUntil(() => !mm.questList.activeSelf, 3));
 		Assert.Equal(1, progress.currentPopUpLevel);
@@ -289,5 +352,40 @@ public class MissionsTests : Game
 		Host.Pause(false);
 		Assert.True(Host.RunUntil(() => send.state == 10, 1));
 		Assert.True(send.currentTimeToWait >= 7200);
+	}
+
+	[Fact]
+	public void MissionsGoOnAfterTheSavedVillageIsLoaded()
+	{
+		SimpleMission rewarded = null, offered = null, active = null;
+		Village(mm =>
+		{
+			rewarded = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.evento);
+			rewarded.eventoName = "party";
+			offered = Scenes.Mission(mm, "Gigi", 1, SimpleMissionKind.evento);
+			active = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.getObjects);
+			active.codeName = 2;
+			active.numObjects = 2;
+			new GameObject("SceneManager").AddComponent<SceneManager>().enabled = false;
+		}, "Gigi", "Lila");
+		Accept(rewarded);
+		mm.NewEvento("party");
+		Read(() => rewarded.state == 10 && progress.currentPopUpLevel == 1);
+		Host.Run(0.5f);
+		Host.ClickOn(Icon(rewarded, true), villageCam);
+		Accept(active);
+		mm.NewObject(2);
+		Assert.True(Host.RunUntil(() => active.numCollectedObject == 1 && Icon(offered), 10));
+		Host.Pause(true);
+
+		progress.LoadScene();
+		Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing && Icon(offered), 10));
+		Host.Frame();
+		Assert.Equal(new Vector3(0, 2.5f, 0), Icon(offered).transform.position);
+		Assert.Equal(new[] { -1, 1, 2, 1 }, new[] { rewarded.state, offered.state, active.state, active.numCollectedObject });
+		Assert.Equal(new[] { active }, mm.mActiveMissions.Cast<SimpleMission>());
+		mm.NewObject(2);
+		Assert.True(Host.RunUntil(() => active.state == 10, 3));
+		Assert.Empty(Host.errors);
 	}
 }
