@@ -181,25 +181,30 @@ public class MinigamesBTests : Game
 		Transform bird = GameObject.FindGameObjectWithTag("GameController").transform;
 		Key(KeyCode.Space);
 		Host.Run(0.5f);
+		PauseHoldsResumeGoesOnRestartReplaysAndHomeLoads(bird, 1, 2, "flappyGame", "flappySelectLevel");
+	}
+
+	void PauseHoldsResumeGoesOnRestartReplaysAndHomeLoads(Transform runner, float gained, int precision, string game, string select)
+	{
 		Click("pauseButton");
 		Assert.True(Find("GUI_pauseMenu").activeSelf);
 		Assert.Equal(2, progress.currentPopUpLevel);
-		float x = bird.position.x;
+		float x = runner.position.x;
 		Host.Run(1);
-		Assert.Equal(x, bird.position.x, 2);
+		Assert.Equal(x, runner.position.x, precision);
 		Click("resumePauseButton");
 		Assert.Null(Find("GUI_pauseMenu"));
 		Host.Run(0.5f);
-		Assert.True(bird.position.x > x + 1);
+		Assert.True(runner.position.x > x + gained);
 
 		Click("pauseButton");
 		Click("resartPauseButton");
-		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "flappyGame" && Host.levelsLoaded.Count(l => l == "flappyGame") == 2, 3));
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == game && Host.levelsLoaded.Count(l => l == game) == 2, 3));
 		Assert.Equal(1, Time.timeScale);
 		Host.Frame();
 		Click("pauseButton");
 		Click("homePauseButton");
-		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "flappySelectLevel", 3));
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == select, 3));
 		Assert.Empty(Host.errors);
 	}
 
@@ -351,26 +356,7 @@ public class MinigamesBTests : Game
 	public void MineCartPauseStopsTheRideResumeGoesOnRestartReplaysAndHomeGoesToTheSelectScreen()
 	{
 		CarretaController cart = Launch(1);
-		Click("pauseButton");
-		Assert.True(Find("GUI_pauseMenu").activeSelf);
-		Assert.Equal(2, progress.currentPopUpLevel);
-		float x = cart.transform.position.x;
-		Host.Run(1);
-		Assert.Equal(x, cart.transform.position.x, 1);
-		Click("resumePauseButton");
-		Assert.Null(Find("GUI_pauseMenu"));
-		Host.Run(0.5f);
-		Assert.True(cart.transform.position.x > x + 10);
-
-		Click("pauseButton");
-		Click("resartPauseButton");
-		Assert.True(Host.RunUntil(() => Host.levelsLoaded.Count(l => l == "carretaGame02") == 2, 3));
-		Assert.Equal(1, Time.timeScale);
-		Host.Frame();
-		Click("pauseButton");
-		Click("homePauseButton");
-		Assert.True(Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == "carretaSelectLevel", 3));
-		Assert.Empty(Host.errors);
+		PauseHoldsResumeGoesOnRestartReplaysAndHomeLoads(cart.transform, 10, 1, "carretaGame02", "carretaSelectLevel");
 	}
 
 	[Fact]
