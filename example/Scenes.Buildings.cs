@@ -110,6 +110,7 @@ public static partial class Scenes
 		shopCam.transform.position = new Vector3(100, 0, -10);
 
 		var ig = Add<InGameGUI>(gui.gameObject);
+		Add<unShowGUI>(gui.gameObject);
 		Transform g = gui.transform;
 		ig.constructCam = shopCam; ig.inGameCam = inGameCam; ig.imGameGUICam = gui;
 		ig.playModeObj = Obj("playMode", g);
@@ -220,6 +221,7 @@ public static partial class Scenes
 		cg.levelText = top.transform.Find("levelText").GetComponent<TextMesh>();
 		cg.mDialog = Obj("dialog", top.transform, new Vector3(0, 0, -2));
 		cg.mDialogText = Text("dialogText", cg.mDialog.transform, Vector3.zero);
+		cg.mDialog.SetActive(false);
 		var sections = Add<ConstructGUI_sections>(shopCam.gameObject);
 		sections.section01Button = Button("section01", shopCam, top.transform, new Vector3(-6, 2, 0), 2);
 		sections.section02Button = Button("section02", shopCam, top.transform, new Vector3(-6, 1, 0), 2);
@@ -235,13 +237,14 @@ public static partial class Scenes
 		GameObject scrollGo = scroll.gameObject;
 		scrollGo.transform.localScale = new Vector3(8, 8, 1);
 		scroll.sizeOfTier = 0.25f;
+		scroll.GetComponent<TouchInput_ScrollView>().popUpLevel = 2;
 		var shop = Add<ScrollView_shop>(scrollGo);
 		shop.mScroll = scroll;
 		sections.scrollShop = shop;
 		System.Func<string[], GameObject[]> tiles = names => System.Array.ConvertAll(names, n => ShopTile(n, shopCam, top.transform));
 		shop.tiersS1 = tiles(section1);
-		shop.tiersS2 = tiles(new string[0]);
-		shop.tiersS3 = tiles(new string[0]);
+		shop.tiersS2 = tiles(new[] { "CalimeroHouse" });
+		shop.tiersS3 = tiles(new[] { "PoliceDep" });
 		shop.tiersS4 = tiles(section4);
 	}
 
@@ -250,6 +253,7 @@ public static partial class Scenes
 	public static GameObject ShopTile(string prefabName, Camera cam, Transform parent)
 	{
 		var b = Button<GenericButton_Building>("tile_" + prefabName, cam, parent, Vector3.zero, 2);
+		b.GetComponent<BoxCollider>().size = new Vector3(0.25f, 0.1f, 1); // 2 x 0.8 in the list scaled 8
 		b.isScrollButton = true;
 		b.mPrefabName = prefabName;
 		Transform t = b.transform;

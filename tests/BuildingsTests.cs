@@ -76,6 +76,87 @@ public class BuildingsTests : Game
 		Assert.Empty(Host.errors);
 	}
 
+	[Fact]
+	public void TheShopsTabsFillTheListTheFourthOpensOnlyAfterAHoldAndTheListSnapsBack()
+	{
+		Village("Workshop", "School");
+		OpenShop();
+		var sections = Of<ConstructGUI_sections>("guiConstruct");
+		ScrollView_shop list = sections.scrollShop;
+		Click("section02", shop);
+		Assert.True(list.tiersS2[0].activeSelf && !list.tiersS1[0].activeSelf);
+		Click("section03", shop);
+		Assert.True(list.tiersS3[0].activeSelf && !list.tiersS2[0].activeSelf);
+		Click("section04", shop);
+		Host.Run(1.5f);
+		Assert.False(list.tiersS4[0].activeSelf);
+		Host.PressOn(Find("section04"), shop);
+		Host.Run(1);
+		Assert.InRange(sections.barraDialog.localScale.x, 0.4f, 0.6f);
+		Assert.False(list.tiersS4[0].activeSelf);
+		Host.Run(1.2f);
+		Host.Release();
+		Host.Run(0.3f);
+		Assert.True(list.tiersS4[0].activeSelf && !list.tiersS3[0].activeSelf);
+		Click("section01", shop);
+		Host.Run(1);
+		Transform top = list.mScroll.childrenTopPos;
+		float y0 = top.position.y;
+		Vector3 at = Host.ScreenPointOf(list.tiersS1[1], shop);
+		Host.Press(at);
+		Host.Run(0.2f);
+		Host.MoveMouse(at + new Vector3(0, 10, 0));
+		Host.Frame();
+		Assert.True(top.position.y > y0 + 0.1f);
+		Host.Release();
+		Host.Run(2);
+		Assert.Equal(y0, top.position.y, 2);
+		Assert.Null(gp.lastBuilding);
+		Assert.Empty(Host.errors);
+	}
+
+	void Refused(string prefab, string text, int left = 0)
+	{
+		Assert.Null(Buy(prefab));
+		Assert.Equal(text, Of<ConstructGUI>("guiConstruct").mDialogText.text.Replace("\n", " "));
+		Assert.Equal(left, GameObject.FindGameObjectsWithTag(prefab).Length);
+		Host.KeyDown(KeyCode.Space);
+		Host.Frame();
+		Host.KeyUp(KeyCode.Space);
+		Host.Run(0.2f);
+	}
+
+	[Fact]
+	public void TheShopRefusesWhatCannotBeBuiltAndUnlocksATileOnLevelUp()
+	{
+		Village("Workshop", "School", "GallatecHouse");
+		Of<SceneManager>("SM").createInhabitant();
+		gp.soft_money = gp.hard_money = 0;
+		gp.canGallatec = true;
+		OpenShop();
+		var school = Find("tile_School").GetComponent<GenericButton_Building>();
+		Assert.Equal("Level 2", school.priceText.text);
+		Assert.True(school.lockObject.activeSelf);
+		Assert.Null(Buy("School"));
+		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
+		gp.experience = 50;
+		Of<SceneManager>("SM").levelUpDelegate(); // as InGameGUI.updateLevelStats does once the shop is closed
+		Assert.Equal("5", school.priceText.text);
+		Assert.False(school.lockObject.activeSelf);
+		Refused("Workshop", "Not enough coins to build this.");
+		Refused("School", "Not enough gems to build this.");
+		gp.hard_money = 5;
+		Put<BuildingSchool>("School", new Vector3(-6, 0, 0));
+		Refused("School", "This building can only be built once", 1);
+		// a new game turns Gallatec's house off again while its tile stays open
+		gp.canGallatec = false;
+		gp.soft_money = 5;
+		Assert.Null(Buy("GallatecHouse"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("GallatecHouse"));
+		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
+		Assert.Empty(Host.errors);
+	}
+
 	Building Put<T>(string name, Vector3 at, System.Action<T> set = null) where T : Building
 	{
 		GameObject go = null;

@@ -310,6 +310,7 @@ public class GenericButton_Building : GenericButton
 		}
 		if (prefabName.Equals("GallatecHouse") && !gProgress.canGallatec)
 		{
+			UnityEngine.Object.Destroy(house);
 			gProgress.lastBuilding = null;
 			gProgress.minNumLastBuilding = -1;
 			yield break;
