@@ -11,6 +11,9 @@ public static partial class Scenes
 		Host.Prefab("Workshop", () => BuildingPrefab<BuildingWorkshop>("Workshop", 2, 30, b => { b.softMoneyNeeded = 5; b.expReward = 0; b.HMoneyToSkip = 3; b.softMoneyToRemove = 3; }));
 		Host.Prefab("School", () => BuildingPrefab<BuildingSchool>("School", 1, 10, b => { b.hardMoneyNeeded = 5; b.requestedLevel = 2; b.waitTime = 60; b.once = true; }));
 		Host.Prefab("CalimeroHouse", () => BuildingPrefab<BuildingCalimero>("CalimeroHouse", 1, 10, b => b.waitTime = 60));
+		Host.Prefab("Prision", () => BuildingPrefab<BuildingPrision>("Prision", 1, 10, b => b.waitTime = 60));
+		Host.Prefab("MovingCompany", () => BuildingPrefab<BuildingMoving>("MovingCompany", 1, 10, b => b.waitTime = 60));
+		Host.Prefab("SpringBoardHill", () => BuildingPrefab<BuildingSpringBoard>("SpringBoardHill", 1, 10, b => b.waitTime = 60));
 		Host.Prefab("PoliceDep", () => BuildingPrefab<BuildingPoliceDep>("PoliceDep", 1, 10, b => b.waitTime = 60));
 		Host.Prefab("DoVinci", () => BuildingPrefab<BuildingDoVinci>("DoVinci", 1, 10, b => b.mObjectInfo = Objects("Brush", 5, 0, 1, "Easel", 0, 2, 1, "Paper", 0, 0, 1, "Statue", 1, 0, 5)));
 		Host.Prefab("colliderPotCotMot", PoliceSpot);

@@ -189,6 +189,30 @@ public class BuildingsTests : Game
 	}
 
 	[Fact]
+	public void PrisonMovingCompanyAndSpringboardCountDownThenLoadTheirOwnGame()
+	{
+		foreach (var (prefab, title, level) in new[] { ("Prision", "Prison", "moleSelectLevel"), ("MovingCompany", "Moving Company", "gioSelectLevel"), ("SpringBoardHill", "Springboard Hill", "flappySelectLevel") })
+		{
+			Restart();
+			Village();
+			Building house = PutPrefab(prefab, new Vector3(6, 0, 0));
+			house.state = BuildingState.Waiting;
+			house.currentTimeToWait = 50;
+			gp.experience = 10;
+			Tap(house);
+			Assert.Contains(title, Host.TextsShown());
+			Assert.Contains("Remaining 0H 0M 9S", Host.TextsShown());
+			Assert.False(Find("specialButton"));
+			Assert.True(Host.RunUntil(() => house.state == BuildingState.Ready, 10));
+			Host.Run(1);
+			Tap(house);
+			Click("specialButton", gui);
+			Assert.Equal(new[] { level }, Host.levelsLoaded);
+			Assert.Empty(Host.errors);
+		}
+	}
+
+	[Fact]
 	public void TappingTheHiddenTreeSendsTheFindEvent()
 	{
 		SimpleMission find = null;
@@ -292,11 +316,22 @@ public class BuildingsTests : Game
 		Assert.Contains("Remaining 0H 0M 19S", Host.TextsShown());
 		Assert.Equal("Brush", cb.mTextureRenderer.material.mainTexture.name);
 		Click("closeInfoButton", gui);
-		Assert.True(Host.RunUntil(() => v.state == BuildingState.RewardObject, 20));
+		Tap(v);
+		Click("hardMoneyButton", gui);
+		Assert.Equal(0, gp.hard_money);
 		Host.Run(0.5f);
+		Assert.Equal(BuildingState.RewardObject, v.state);
 		Tap(v);
 		Assert.Equal(BuildingState.Ready, v.state);
-		Assert.Single(GameObject.FindObjectsOfType(typeof(XP_Reward)));
+		Assert.Equal(4, Assert.Single(GameObject.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>()).amount_xp);
+		// a building that earns while it waits pays when tapped, then counts down
+		Building house = Put<Building>("GallatecHouse", new Vector3(-6, 0, 0), b => b.WT_softReward = 4);
+		Tap(house);
+		Assert.Equal(BuildingState.Waiting, house.state);
+		Assert.Contains(GameObject.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>(), r => r.amount_soft == 4);
+		Tap(house);
+		Assert.Contains("Remaining 0H 0M 58S", Host.TextsShown());
+		Assert.Equal(2, GameObject.FindObjectsOfType(typeof(XP_Reward)).Length);
 		Assert.Empty(Host.errors);
 	}
 
