@@ -33,7 +33,8 @@ public class BuildingsTests : Game
 	[Fact]
 	public void ShopBuyPlaceAndConstructAWorkshop()
 	{
-		Village("Workshop", "School");
+		SimpleMission planted = null;
+		Village(mm => planted = Evento(mm, "Alfredo", "plantWorkshop"), "Workshop", "School");
 		gp.soft_money = 20;
 		OpenShop();
 		Assert.Contains("Workshop", Host.TextsShown());
@@ -68,11 +69,17 @@ public class BuildingsTests : Game
 		Assert.True(w.inConstrcutObject.transform.GetChild(1).gameObject.activeSelf);
 		Host.Run(12);
 		Assert.True(w.inConstrcutObject.transform.GetChild(2).gameObject.activeSelf);
+		Assert.Equal(10, planted.state);
+		string constructed = null;
+		w.ConstructedDelegate += n => constructed = n;
+		Host.Run(10);
+		Assert.True(w.inConstrcutObject.transform.GetChild(3).gameObject.activeSelf);
 		Assert.True(Host.RunUntil(() => w.state == BuildingState.Ready, 25));
 		Assert.True(w.constructedObject.activeSelf);
 		Assert.False(w.inConstrcutObject.activeSelf);
 		Assert.Equal(2, gp.freeInhabitants);
 		Assert.Contains(GameObject.FindObjectsOfType(typeof(Inhabitant)), i => i.name.StartsWith("InhabitantGalletoni"));
+		Assert.Equal("Workshop", constructed);
 		Assert.Empty(Host.errors);
 	}
 
