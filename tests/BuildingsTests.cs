@@ -86,12 +86,14 @@ public class BuildingsTests : Game
 	[Fact]
 	public void TheShopsTabsFillTheListTheFourthOpensOnlyAfterAHoldAndTheListSnapsBack()
 	{
-		Village("Workshop", "School");
+		Village("Workshop", "DoVinci");
 		OpenShop();
+		Assert.Equal("Easel", Find("tile_DoVinci").GetComponent<GenericButton_Building>().ojbMat02.material.mainTexture.name);
 		var sections = Of<ConstructGUI_sections>("guiConstruct");
 		ScrollView_shop list = sections.scrollShop;
 		Click("section02", shop);
 		Assert.True(list.tiersS2[0].activeSelf && !list.tiersS1[0].activeSelf);
+		Assert.Equal("0H 1M 0S", list.tiersS2[0].GetComponent<GenericButton_Building>().timeToPlay.text);
 		Click("section03", shop);
 		Assert.True(list.tiersS3[0].activeSelf && !list.tiersS2[0].activeSelf);
 		Click("section04", shop);
@@ -119,6 +121,8 @@ public class BuildingsTests : Game
 		Host.Run(2);
 		Assert.Equal(y0, top.position.y, 2);
 		Assert.Null(gp.lastBuilding);
+		Click("backButton", shop);
+		Assert.True(Host.RunUntil(() => world.enabled && !shop.enabled && gp.currentPopUpLevel == 1, 3));
 		Assert.Empty(Host.errors);
 	}
 
@@ -178,7 +182,11 @@ public class BuildingsTests : Game
 		Village();
 		Building school = Put<BuildingSchool>("School", new Vector3(-6, 0, 0));
 		Building house = Put<BuildingCalimero>("CalimeroHouse", new Vector3(6, 0, 0));
-		gp.experience = 10;
+		Host.PressOn(school.transform.Find("click").gameObject, world);
+		Host.Run(0.4f);
+		Host.Release();
+		Host.Run(1);
+		Assert.False(Find("specialButton"));
 		Host.ClickOn(school.transform.Find("click").gameObject, world);
 		Host.Run(1);
 		Assert.Contains("School", Host.TextsShown());
@@ -188,6 +196,9 @@ public class BuildingsTests : Game
 		Host.ClickOn(house.transform.Find("click").gameObject, world);
 		Host.Run(1);
 		Assert.Contains("Calimero's House", Host.TextsShown());
+		Click("specialButton", gui);
+		Assert.Empty(Host.levelsLoaded);
+		gp.experience = 10;
 		Click("specialButton", gui);
 		Assert.Equal(new[] { "carretaSelectLevel" }, Host.levelsLoaded);
 		Assert.Equal(BuildingState.Waiting, house.state);
