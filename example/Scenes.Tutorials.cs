@@ -33,8 +33,9 @@ public static partial class Scenes
 		var cb = GameObject.FindGameObjectWithTag("CamMove").GetComponent<ClickBuilding>();
 		ScrollView_shop scrollShop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<ConstructGUI_sections>().scrollShop;
 		GameObject[] tiles = scrollShop.tiersS1;
-		// one tile a tier: tiers 1 unit apart
+		// one tile a tier: tiers 1 unit apart, tiles 2 x 0.8 in the scaled list
 		scrollShop.mScroll.sizeOfTier = 1;
+		foreach (GameObject tile in tiles) tile.GetComponent<BoxCollider>().size = new Vector3(0.25f, 0.1f, 1);
 		GenericButton calimeroTile = tiles[0].GetComponent<GenericButton>(), gallatecTile = tiles[1].GetComponent<GenericButton>();
 		var tutos = Obj("tutos");
 		tutos.tag = "tutos";
