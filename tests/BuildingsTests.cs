@@ -33,7 +33,8 @@ public class BuildingsTests : Game
 	[Fact]
 	public void ShopBuyPlaceAndConstructAWorkshop()
 	{
-		Village("Workshop", "School");
+		SimpleMission planted = null;
+		Village(mm => planted = Evento(mm, "Alfredo", "plantWorkshop"), "Workshop", "School");
 		gp.soft_money = 20;
 		OpenShop();
 		Assert.Contains("Workshop", Host.TextsShown());
@@ -68,11 +69,102 @@ public class BuildingsTests : Game
 		Assert.True(w.inConstrcutObject.transform.GetChild(1).gameObject.activeSelf);
 		Host.Run(12);
 		Assert.True(w.inConstrcutObject.transform.GetChild(2).gameObject.activeSelf);
+		Assert.Equal(10, planted.state);
+		string constructed = null;
+		w.ConstructedDelegate += n => constructed = n;
+		Host.Run(10);
+		Assert.True(w.inConstrcutObject.transform.GetChild(3).gameObject.activeSelf);
 		Assert.True(Host.RunUntil(() => w.state == BuildingState.Ready, 25));
 		Assert.True(w.constructedObject.activeSelf);
 		Assert.False(w.inConstrcutObject.activeSelf);
 		Assert.Equal(2, gp.freeInhabitants);
 		Assert.Contains(GameObject.FindObjectsOfType(typeof(Inhabitant)), i => i.name.StartsWith("InhabitantGalletoni"));
+		Assert.Equal("Workshop", constructed);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TheShopsTabsFillTheListTheFourthOpensOnlyAfterAHoldAndTheListSnapsBack()
+	{
+		Village("Workshop", "DoVinci");
+		OpenShop();
+		Assert.Equal("Easel", Find("tile_DoVinci").GetComponent<GenericButton_Building>().ojbMat02.material.mainTexture.name);
+		var sections = Of<ConstructGUI_sections>("guiConstruct");
+		ScrollView_shop list = sections.scrollShop;
+		Click("section02", shop);
+		Assert.True(list.tiersS2[0].activeSelf && !list.tiersS1[0].activeSelf);
+		Assert.Equal("0H 1M 0S", list.tiersS2[0].GetComponent<GenericButton_Building>().timeToPlay.text);
+		Click("section03", shop);
+		Assert.True(list.tiersS3[0].activeSelf && !list.tiersS2[0].activeSelf);
+		Click("section04", shop);
+		Host.Run(1.5f);
+		Assert.False(list.tiersS4[0].activeSelf);
+		Host.PressOn(Find("section04"), shop);
+		Host.Run(1);
+		Assert.InRange(sections.barraDialog.localScale.x, 0.4f, 0.6f);
+		Assert.False(list.tiersS4[0].activeSelf);
+		Host.Run(1.2f);
+		Host.Release();
+		Host.Run(0.3f);
+		Assert.True(list.tiersS4[0].activeSelf && !list.tiersS3[0].activeSelf);
+		Click("section01", shop);
+		Host.Run(1);
+		Transform top = list.mScroll.childrenTopPos;
+		float y0 = top.position.y;
+		Vector3 at = Host.ScreenPointOf(list.tiersS1[1], shop);
+		Host.Press(at);
+		Host.Run(0.2f);
+		Host.MoveMouse(at + new Vector3(0, 10, 0));
+		Host.Frame();
+		Assert.True(top.position.y > y0 + 0.1f);
+		Host.Release();
+		Host.Run(2);
+		Assert.Equal(y0, top.position.y, 2);
+		Assert.Null(gp.lastBuilding);
+		Click("backButton", shop);
+		Assert.True(Host.RunUntil(() => world.enabled && !shop.enabled && gp.currentPopUpLevel == 1, 3));
+		Assert.Empty(Host.errors);
+	}
+
+	void Refused(string prefab, string text, int left = 0)
+	{
+		Assert.Null(Buy(prefab));
+		Assert.Equal(text, Of<ConstructGUI>("guiConstruct").mDialogText.text.Replace("\n", " "));
+		Assert.Equal(left, GameObject.FindGameObjectsWithTag(prefab).Length);
+		Host.KeyDown(KeyCode.Space);
+		Host.Frame();
+		Host.KeyUp(KeyCode.Space);
+		Host.Run(0.2f);
+	}
+
+	[Fact]
+	public void TheShopRefusesWhatCannotBeBuiltAndUnlocksATileOnLevelUp()
+	{
+		Village("Workshop", "School", "GallatecHouse");
+		Of<SceneManager>("SM").createInhabitant();
+		gp.soft_money = gp.hard_money = 0;
+		gp.canGallatec = true;
+		OpenShop();
+		var school = Find("tile_School").GetComponent<GenericButton_Building>();
+		Assert.Equal("Level 2", school.priceText.text);
+		Assert.True(school.lockObject.activeSelf);
+		Assert.Null(Buy("School"));
+		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
+		gp.experience = 50;
+		Of<SceneManager>("SM").levelUpDelegate(); // as InGameGUI.updateLevelStats does once the shop is closed
+		Assert.Equal("5", school.priceText.text);
+		Assert.False(school.lockObject.activeSelf);
+		Refused("Workshop", "Not enough coins to build this.");
+		Refused("School", "Not enough gems to build this.");
+		gp.hard_money = 5;
+		Put<BuildingSchool>("School", new Vector3(-6, 0, 0));
+		Refused("School", "This building can only be built once", 1);
+		// a new game turns Gallatec's house off again while its tile stays open
+		gp.canGallatec = false;
+		gp.soft_money = 5;
+		Assert.Null(Buy("GallatecHouse"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("GallatecHouse"));
+		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
 		Assert.Empty(Host.errors);
 	}
 
@@ -90,7 +182,11 @@ public class BuildingsTests : Game
 		Village();
 		Building school = Put<BuildingSchool>("School", new Vector3(-6, 0, 0));
 		Building house = Put<BuildingCalimero>("CalimeroHouse", new Vector3(6, 0, 0));
-		gp.experience = 10;
+		Host.PressOn(school.transform.Find("click").gameObject, world);
+		Host.Run(0.4f);
+		Host.Release();
+		Host.Run(1);
+		Assert.False(Find("specialButton"));
 		Host.ClickOn(school.transform.Find("click").gameObject, world);
 		Host.Run(1);
 		Assert.Contains("School", Host.TextsShown());
@@ -101,10 +197,37 @@ public class BuildingsTests : Game
 		Host.Run(1);
 		Assert.Contains("Calimero's House", Host.TextsShown());
 		Click("specialButton", gui);
+		Assert.Empty(Host.levelsLoaded);
+		gp.experience = 10;
+		Click("specialButton", gui);
 		Assert.Equal(new[] { "carretaSelectLevel" }, Host.levelsLoaded);
 		Assert.Equal(BuildingState.Waiting, house.state);
 		Assert.Equal(BuildingState.Ready, school.state);
 		Assert.False(gp.miniGameFromMainGUI);
+	}
+
+	[Fact]
+	public void PrisonMovingCompanyAndSpringboardCountDownThenLoadTheirOwnGame()
+	{
+		foreach (var (prefab, title, level) in new[] { ("Prision", "Prison", "moleSelectLevel"), ("MovingCompany", "Moving Company", "gioSelectLevel"), ("SpringBoardHill", "Springboard Hill", "flappySelectLevel") })
+		{
+			Restart();
+			Village();
+			Building house = PutPrefab(prefab, new Vector3(6, 0, 0));
+			house.state = BuildingState.Waiting;
+			house.currentTimeToWait = 50;
+			gp.experience = 10;
+			Tap(house);
+			Assert.Contains(title, Host.TextsShown());
+			Assert.Contains("Remaining 0H 0M 9S", Host.TextsShown());
+			Assert.False(Find("specialButton"));
+			Assert.True(Host.RunUntil(() => house.state == BuildingState.Ready, 10));
+			Host.Run(1);
+			Tap(house);
+			Click("specialButton", gui);
+			Assert.Equal(new[] { level }, Host.levelsLoaded);
+			Assert.Empty(Host.errors);
+		}
 	}
 
 	[Fact]
@@ -211,11 +334,22 @@ public class BuildingsTests : Game
 		Assert.Contains("Remaining 0H 0M 19S", Host.TextsShown());
 		Assert.Equal("Brush", cb.mTextureRenderer.material.mainTexture.name);
 		Click("closeInfoButton", gui);
-		Assert.True(Host.RunUntil(() => v.state == BuildingState.RewardObject, 20));
+		Tap(v);
+		Click("hardMoneyButton", gui);
+		Assert.Equal(0, gp.hard_money);
 		Host.Run(0.5f);
+		Assert.Equal(BuildingState.RewardObject, v.state);
 		Tap(v);
 		Assert.Equal(BuildingState.Ready, v.state);
-		Assert.Single(GameObject.FindObjectsOfType(typeof(XP_Reward)));
+		Assert.Equal(4, Assert.Single(GameObject.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>()).amount_xp);
+		// a building that earns while it waits pays when tapped, then counts down
+		Building house = Put<Building>("GallatecHouse", new Vector3(-6, 0, 0), b => b.WT_softReward = 4);
+		Tap(house);
+		Assert.Equal(BuildingState.Waiting, house.state);
+		Assert.Contains(GameObject.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>(), r => r.amount_soft == 4);
+		Tap(house);
+		Assert.Contains("Remaining 0H 0M 58S", Host.TextsShown());
+		Assert.Equal(2, GameObject.FindObjectsOfType(typeof(XP_Reward)).Length);
 		Assert.Empty(Host.errors);
 	}
 
