@@ -36,9 +36,8 @@ public static partial class Scenes
 		var cb = GameObject.FindGameObjectWithTag("CamMove").GetComponent<ClickBuilding>();
 		ScrollView_shop scrollShop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<ConstructGUI_sections>().scrollShop;
 		GameObject[] tiles = scrollShop.tiersS1;
-		// one tile a tier: tiers 1 unit apart, tiles 2 x 0.8 in the scaled list
+		// one tile a tier: tiers 1 unit apart (tiles are 2 x 0.8 in the scaled list)
 		scrollShop.mScroll.sizeOfTier = 1;
-		foreach (GameObject tile in tiles) tile.GetComponent<BoxCollider>().size = new Vector3(0.25f, 0.1f, 1);
 		GenericButton calimeroTile = Tile(tiles, "CalimeroHouse"), gallatecTile = Tile(tiles, "GallatecHouse");
 		var tutos = Obj("tutos");
 		tutos.tag = "tutos";
