@@ -28,8 +28,8 @@ public class VillageTests : Game
 		Assert.False(GameGlobal.GetInstance().mMusic.running);
 		Host.Run(0.5f);
 		Assert.True(GameGlobal.GetInstance().mMusic.running);
-		Assert.Equal(1, sm.freeInhabitants.Count);
-		Assert.Equal(0, sm.busyInhabitants.Count);
+		Assert.Single(sm.freeInhabitants);
+		Assert.Empty(sm.busyInhabitants);
 		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		var villagers = Object.FindObjectsOfType(typeof(Inhabitant)).Cast<Inhabitant>().ToList();
 		Assert.Equal(2, villagers.Count);
