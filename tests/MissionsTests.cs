@@ -170,6 +170,13 @@ public class MissionsTests : Game
 		return go;
 	}
 
+	static GameObject PlantationPrefab()
+	{
+		var go = new GameObject("Plantation");
+		go.AddComponent<BuildingPlantation>().mPlantInfo = new[] { new plantationInfo { name = "Carrot", mGuiTexture = new Texture2D(8, 8) { name = "Carrot" } } };
+		return go;
+	}
+
 	/// <summary>A building of the village, built and ready (tagged with its prefab's name).</summary>
 	static void Built(string name)
 	{
@@ -187,12 +194,7 @@ public class MissionsTests : Game
 		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
 		Host.Prefab("GallatecHouse", () => BuildingPrefab("GallatecHouse"));
 		Host.Prefab("Granja", () => BuildingPrefab("Granja"));
-		Host.Prefab("Plantation", () =>
-		{
-			var go = new GameObject("Plantation");
-			go.AddComponent<BuildingPlantation>().mPlantInfo = new[] { new plantationInfo { name = "Carrot", mGuiTexture = new Texture2D(8, 8) { name = "Carrot" } } };
-			return go;
-		});
+		Host.Prefab("Plantation", PlantationPrefab);
 		Village(mm =>
 		{
 			build = Scenes.Mission(mm, "Abrogio", 0, SimpleMissionKind.putBuilding);
@@ -271,9 +273,10 @@ public class MissionsTests : Game
 	[Fact]
 	public void QuestListShowsTheActiveMissionsAndHardMoneyFinishesASentCharacter()
 	{
-		SimpleMission build = null, send = null, offered = null, objects = null;
+		SimpleMission build = null, send = null, offered = null, objects = null, collect = null;
 		InGameGUI gui = null;
 		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
+		Host.Prefab("Plantation", PlantationPrefab);
 		Village(mm =>
 		{
 			build = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.putBuilding);
@@ -286,22 +289,27 @@ public class MissionsTests : Game
 			objects = Scenes.Mission(mm, "Pilou", 0, SimpleMissionKind.getObjects);
 			objects.codeName = 1;
 			objects.numObjects = 3;
+			collect = Scenes.Mission(mm, "Camila", 0, SimpleMissionKind.collectVegetable);
+			collect.vegetableName = "Carrot";
+			collect.numVegetables = 3;
 			gui = Scenes.GameGui();
 			new GameObject("SceneManager").AddComponent<SceneManager>().enabled = false;
-		}, "Gigi", "Kinos", "Lila", "Pilou");
+		}, "Gigi", "Kinos", "Lila", "Pilou", "Camila");
 		GameObject.FindGameObjectWithTag("SM").GetComponent<SceneManager>().levelUpDelegate = () => { };
 		Accept(build);
 		Accept(send);
 		Accept(objects);
+		Accept(collect);
 		mm.NewObject(1);
-		Assert.True(Host.RunUntil(() => objects.numCollectedObject == 1, 3));
+		mm.CollectedVegetable("Carrot");
+		Assert.True(Host.RunUntil(() => objects.numCollectedObject == 1 && collect.numCollectedVegetable == 1, 3));
 		progress.hard_money = 12;
 		Host.ClickOn(gui.questButton.gameObject, gui.imGameGUICam);
 		Assert.True(Host.RunUntil(() => mm.questList.activeSelf && mm.GetComponent<Camera>().enabled, 3));
 		Host.Run(2);
 		Assert.False(gui.imGameGUICam.enabled);
 		var rows = UnityEngine.Object.FindObjectsOfType(typeof(showMissionInfo)).Cast<showMissionInfo>().Where(r => r.gameObject.activeInHierarchy).ToList();
-		Assert.Equal(new[] { "0Gigi_DR", "0Kinos_DR", "0Pilou_DR" }, rows.Select(r => r.description.text));
+		Assert.Equal(new[] { "0Gigi_DR", "0Kinos_DR", "0Pilou_DR", "0Camila_DR" }, rows.Select(r => r.description.text));
 		Assert.Equal(new[] { "30", "2", "15", "0 / 2" }, new[] { rows[0].softText, rows[0].hardText, rows[0].expText, rows[0].completedAmount }.Select(t => t.text));
 		Assert.Equal("Gigi", rows[0].iconMesh.sharedMaterial.name);
 		Assert.Equal("Todysi", rows[0].ojbMat01.material.mainTexture.name);
@@ -309,6 +317,7 @@ public class MissionsTests : Game
 		Assert.StartsWith("1H 1M", rows[1].completedAmount.text);
 		Assert.Equal("13", rows[1].hardToSkipText.text);
 		Assert.Equal(new[] { "1 / 3", "object1" }, new[] { rows[2].completedAmount.text, rows[2].ojbMat01.material.mainTexture.name });
+		Assert.Equal(new[] { "1 / 3", "Carrot" }, new[] { rows[3].completedAmount.text, rows[3].ojbMat01.material.mainTexture.name });
 		Assert.Contains("Level 1", Host.TextsShown());
 
 		Host.ClickOn(rows[1].hardMButton.gameObject, mm.GetComponent<Camera>());
@@ -325,11 +334,13 @@ public class MissionsTests : Game
 		Assert.True(Host.RunUntil(() => send.state == 10, 1));
 
 		Read(() => progress.currentPopUpLevel == 1);
+		mm.CollectedVegetable("Carrot");
+		Assert.True(Host.RunUntil(() => collect.numCollectedVegetable == 2, 3));
 		Host.ClickOn(gui.questButton.gameObject, gui.imGameGUICam);
 		Assert.True(Host.RunUntil(() => mm.questList.activeSelf, 3));
 		Host.Run(2);
 		rows = UnityEngine.Object.FindObjectsOfType(typeof(showMissionInfo)).Cast<showMissionInfo>().Where(r => r.gameObject.activeInHierarchy).ToList();
-		Assert.Equal(2, rows.Count);
+		Assert.Equal(new[] { "0 / 2", "1 / 3", "2 / 3" }, rows.Select(r => r.completedAmount.text));
 		Host.ClickOn(mm.questList.GetComponent<QuestListGUI>().backButton.gameObject, mm.GetComponent<Camera>());
 		Assert.True(Host.RunUntil(() => !mm.questList.activeSelf, 3));
 		Assert.Equal(1, progress.currentPopUpLevel);
