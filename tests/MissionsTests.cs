@@ -368,7 +368,7 @@ public class MissionsTests : Game
 	[Fact]
 	public void MissionsGoOnAfterTheSavedVillageIsLoaded()
 	{
-		SimpleMission rewarded = null, offered = null, active = null;
+		SimpleMission rewarded = null, offered = null, active = null, met = null, afterMet = null;
 		Village(mm =>
 		{
 			rewarded = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.evento);
@@ -377,8 +377,12 @@ public class MissionsTests : Game
 			active = Scenes.Mission(mm, "Lila", 0, SimpleMissionKind.getObjects);
 			active.codeName = 2;
 			active.numObjects = 2;
+			met = Scenes.Mission(mm, "Pilou", 0, SimpleMissionKind.evento);
+			met.eventoName = "fair";
+			met.softReward = 40;
+			afterMet = Scenes.Mission(mm, "Pilou", 1, SimpleMissionKind.evento);
 			new GameObject("SceneManager").AddComponent<SceneManager>().enabled = false;
-		}, "Gigi", "Lila");
+		}, "Gigi", "Lila", "Pilou");
 		Accept(rewarded);
 		mm.NewEvento("party");
 		Read(() => rewarded.state == 10 && progress.currentPopUpLevel == 1);
@@ -387,14 +391,26 @@ public class MissionsTests : Game
 		Accept(active);
 		mm.NewObject(2);
 		Assert.True(Host.RunUntil(() => active.numCollectedObject == 1 && Icon(offered), 10));
+		Accept(met);
+		mm.NewEvento("fair");
+		Read(() => met.state == 10 && progress.currentPopUpLevel == 1);
 		Host.Pause(true);
 
 		progress.LoadScene();
 		Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing && Icon(offered), 10));
 		Host.Frame();
 		Assert.Equal(new Vector3(0, 2.5f, 0), Icon(offered).transform.position);
-		Assert.Equal(new[] { -1, 1, 2, 1 }, new[] { rewarded.state, offered.state, active.state, active.numCollectedObject });
+		Assert.Equal(new[] { -1, 1, 2, 1, 10 }, new[] { rewarded.state, offered.state, active.state, active.numCollectedObject, met.state });
 		Assert.Equal(new[] { active }, mm.mActiveMissions.Cast<SimpleMission>());
+		GameObject done = Icon(met, true);
+		Assert.Equal(new Vector3(8, 2.5f, 0), done.transform.position);
+		Func<float> soft = () => UnityEngine.Object.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>().Sum(d => d.amount_soft);
+		float paid = soft();
+		Host.ClickOn(done, villageCam);
+		Host.Frame();
+		Assert.Equal(11, met.state);
+		Assert.Equal(paid + 40, soft());
+		Assert.True(Host.RunUntil(() => Icon(afterMet), 10));
 		mm.NewObject(2);
 		Assert.True(Host.RunUntil(() => active.state == 10, 3));
 		Assert.Empty(Host.errors);
