@@ -314,6 +314,15 @@ public class MinigamesBTests : Game
 		Key(KeyCode.Space); // over the next rock, to the next star
 		Assert.True(Host.RunUntil(() => sm.startsCount > stars, 2));
 		Assert.False(cart.caerObstacle);
+		float wall = cart.transform.position.x + 4;
+		Host.Scene(() => Scenes.Box("wall", null, new Vector3(wall, 0.5f, 0), new Vector3(1, 1, 4), 8)); // a raised rail (layer 8) ahead
+		Assert.True(Host.RunUntil(() => cart.caerObstacle, 1)); // hit head-on
+		Assert.Equal(2, cart.speed, 0);
+		Assert.False(cart.canPickStars);
+		Assert.True(Host.RunUntil(() => cart.speed == 25, 3.1f));
+		Assert.InRange(cart.transform.position.x, wall - 1.1f, wall - 0.9f); // unlike a rock, the wall holds the cart
+		Key(KeyCode.Space); // until it jumps over
+		Assert.True(Host.RunUntil(() => cart.transform.position.x > wall + 5 && cart.isGrounded, 2));
 
 		cart = Launch(3);
 		Assert.True(Host.RunUntil(() => cart.caerObstacle, 3));
