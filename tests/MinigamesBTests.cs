@@ -387,10 +387,13 @@ public class MinigamesBTests : Game
 		Assert.True(Host.RunUntil(() => cart.speed == 40 && follow.distance == 40, 2));
 
 		cart = Launch(4); // at 25: set to 30 in the loop, it runs out of speed on the way up
+		Transform floor = Object.FindObjectsOfType(typeof(activeCollider)).Cast<Component>().Select(c => c.transform.parent).Single(f => f.position.x == 30);
 		Assert.True(Host.RunUntil(() => cart.dontMove, 3));
 		Assert.InRange(cart.transform.position.y, 5, 20);
+		Assert.True(Host.RunUntil(() => floor.localPosition.y < -1, 1)); // the floor collapses
 		Assert.True(Host.RunUntil(() => cart.speed == 25 && cart.isGrounded, 5));
 		Assert.InRange(cart.transform.position.y, 0.4f, 0.7f);
+		Assert.True(Host.RunUntil(() => floor.localPosition == Vector3.zero && floor.localRotation == Quaternion.identity, 1)); // and comes back
 		Assert.Empty(Host.errors);
 	}
 
