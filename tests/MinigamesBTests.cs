@@ -151,7 +151,7 @@ public class MinigamesBTests : Game
 	}
 
 	/// <summary>The reward screen comes within the given time; its texts, the best score and level saved, and the winnings for the village.</summary>
-	void RewardShownAndSaved(int stars, float within, int miniGame, int level, string difficulty, string game)
+	void RewardShownAndSaved(int stars, float within, int miniGame, int level, string difficulty, string game, int best = 0)
 	{
 		Assert.Null(Find("rewardScreen"));
 		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, within));
@@ -159,7 +159,7 @@ public class MinigamesBTests : Game
 		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == miniGame, 8));
 		Assert.True(stars > 10);
 		Assert.Equal(new[] { "" + stars, "+" + stars * level, difficulty, "" + level }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
-		Assert.Equal(new[] { stars, level }, new[] { PlayerPrefs.GetInt(game + "Score0" + level), PlayerPrefs.GetInt(game + "Level") });
+		Assert.Equal(new[] { System.Math.Max(stars, best), level }, new[] { PlayerPrefs.GetInt(game + "Score0" + level), PlayerPrefs.GetInt(game + "Level") });
 		Assert.Equal(new[] { stars * level, 0, 0, level }, new[] { progress.accumulatedSoftMoney, progress.accumulatedHardMoney, progress.accumulatedExperience, progress.accumulatedLevelMiniGame });
 	}
 
@@ -357,7 +357,8 @@ public class MinigamesBTests : Game
 		float x = cart.transform.position.x;
 		Host.Run(0.5f);
 		Assert.Equal(x, cart.transform.position.x, 0);
-		RewardShownAndSaved(sm.startsCount, 1.5f, 1, 1, "Easy", "mineCart");
+		progress.mineCartScore01 = sm.startsCount + 1; // the best of an earlier run, above this one's score
+		RewardShownAndSaved(sm.startsCount, 1.5f, 1, 1, "Easy", "mineCart", sm.startsCount + 1);
 		ContinueGoesToTheVillage();
 	}
 
