@@ -151,7 +151,7 @@ public class MinigamesBTests : Game
 	}
 
 	/// <summary>The reward screen comes within the given time; its texts, the best score and level saved, and the winnings for the village.</summary>
-	void RewardShownAndSaved(int stars, float within, int miniGame, int level, string difficulty, string game)
+	void RewardShownAndSaved(int stars, float within, int miniGame, int level, string difficulty, string game, int best = 0)
 	{
 		Assert.Null(Find("rewardScreen"));
 		Assert.True(Host.RunUntil(() => Find("rewardScreen") != null, within));
@@ -159,7 +159,7 @@ public class MinigamesBTests : Game
 		Assert.True(Host.RunUntil(() => progress.accumulatedMiniGame == miniGame, 8));
 		Assert.True(stars > 10);
 		Assert.Equal(new[] { "" + stars, "+" + stars * level, difficulty, "" + level }, new[] { "stars_count_Text", "total_num_Text", "easy_text", "level_X_numText" }.Select(TextOf));
-		Assert.Equal(new[] { stars, level }, new[] { PlayerPrefs.GetInt(game + "Score0" + level), PlayerPrefs.GetInt(game + "Level") });
+		Assert.Equal(new[] { System.Math.Max(stars, best), level }, new[] { PlayerPrefs.GetInt(game + "Score0" + level), PlayerPrefs.GetInt(game + "Level") });
 		Assert.Equal(new[] { stars * level, 0, 0, level }, new[] { progress.accumulatedSoftMoney, progress.accumulatedHardMoney, progress.accumulatedExperience, progress.accumulatedLevelMiniGame });
 	}
 
@@ -314,6 +314,15 @@ public class MinigamesBTests : Game
 		Key(KeyCode.Space); // over the next rock, to the next star
 		Assert.True(Host.RunUntil(() => sm.startsCount > stars, 2));
 		Assert.False(cart.caerObstacle);
+		float wall = cart.transform.position.x + 4;
+		Host.Scene(() => Scenes.Box("wall", null, new Vector3(wall, 0.5f, 0), new Vector3(1, 1, 4), 8)); // a raised rail (layer 8) ahead
+		Assert.True(Host.RunUntil(() => cart.caerObstacle, 1)); // hit head-on
+		Assert.Equal(2, cart.speed, 0);
+		Assert.False(cart.canPickStars);
+		Assert.True(Host.RunUntil(() => cart.speed == 25, 3.1f));
+		Assert.InRange(cart.transform.position.x, wall - 1.1f, wall - 0.9f); // unlike a rock, the wall holds the cart
+		Key(KeyCode.Space); // until it jumps over
+		Assert.True(Host.RunUntil(() => cart.transform.position.x > wall + 5 && cart.isGrounded, 2));
 
 		cart = Launch(3);
 		Assert.True(Host.RunUntil(() => cart.caerObstacle, 3));
@@ -348,7 +357,8 @@ public class MinigamesBTests : Game
 		float x = cart.transform.position.x;
 		Host.Run(0.5f);
 		Assert.Equal(x, cart.transform.position.x, 0);
-		RewardShownAndSaved(sm.startsCount, 1.5f, 1, 1, "Easy", "mineCart");
+		progress.mineCartScore01 = sm.startsCount + 1; // the best of an earlier run, above this one's score
+		RewardShownAndSaved(sm.startsCount, 1.5f, 1, 1, "Easy", "mineCart", sm.startsCount + 1);
 		ContinueGoesToTheVillage();
 	}
 
@@ -378,10 +388,13 @@ public class MinigamesBTests : Game
 		Assert.True(Host.RunUntil(() => cart.speed == 40 && follow.distance == 40, 2));
 
 		cart = Launch(4); // at 25: set to 30 in the loop, it runs out of speed on the way up
+		Transform floor = Object.FindObjectsOfType(typeof(activeCollider)).Cast<Component>().Select(c => c.transform.parent).Single(f => f.position.x == 30);
 		Assert.True(Host.RunUntil(() => cart.dontMove, 3));
 		Assert.InRange(cart.transform.position.y, 5, 20);
+		Assert.True(Host.RunUntil(() => floor.localPosition.y < -1, 1)); // the floor collapses
 		Assert.True(Host.RunUntil(() => cart.speed == 25 && cart.isGrounded, 5));
 		Assert.InRange(cart.transform.position.y, 0.4f, 0.7f);
+		Assert.True(Host.RunUntil(() => floor.localPosition == Vector3.zero && floor.localRotation == Quaternion.identity, 1)); // and comes back
 		Assert.Empty(Host.errors);
 	}
 
