@@ -146,7 +146,8 @@ public class MinigamesBTests : Game
 		Assert.Equal(x, bird.transform.position.x, 0);
 		Assert.InRange(bird.transform.position.y, -1.2f, -0.8f);
 		Assert.Equal("HayEnd", Find("hayEnd").GetComponent<Animator>().currentState);
-		RewardShownAndSaved(sm.startsCount, 2.5f, 5, 3, "Hard", "flappy");
+		progress.flappyScore03 = sm.startsCount + 1; // the best of an earlier run, above this one's score
+		RewardShownAndSaved(sm.startsCount, 2.5f, 5, 3, "Hard", "flappy", sm.startsCount + 1);
 		ContinueGoesToTheVillage();
 	}
 
@@ -357,8 +358,7 @@ public class MinigamesBTests : Game
 		float x = cart.transform.position.x;
 		Host.Run(0.5f);
 		Assert.Equal(x, cart.transform.position.x, 0);
-		progress.mineCartScore01 = sm.startsCount + 1; // the best of an earlier run, above this one's score
-		RewardShownAndSaved(sm.startsCount, 1.5f, 1, 1, "Easy", "mineCart", sm.startsCount + 1);
+		RewardShownAndSaved(sm.startsCount, 1.5f, 1, 1, "Easy", "mineCart");
 		ContinueGoesToTheVillage();
 	}
 
