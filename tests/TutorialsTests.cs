@@ -84,6 +84,20 @@ public class TutorialsTests : Game
 		return p ? p.transform.parent : null;
 	}
 
+	/// <summary>The mission moved on while the pointer waits (its chest opened through the relay): the pointer is gone and
+	/// input is no longer held off.</summary>
+	bool MovedOn(SimpleMission m, bool now)
+	{
+		if (!now) return false;
+		GameObject.FindGameObjectWithTag("MissionManager").GetComponent<MissionManager>().NewEvento("chestOpened");
+		Host.Run(3);
+		Assert.Equal(10, m.state);
+		Assert.Null(Pointer());
+		Assert.True(gp.currentPopUpLevel < 100000);
+		Assert.Empty(Host.errors);
+		return true;
+	}
+
 	[Fact]
 	public void ChainABuildsBothHousesAndEndsInTheMineCart()
 	{
@@ -165,21 +179,28 @@ public class TutorialsTests : Game
 		Assert.Empty(Host.errors);
 	}
 
-	[Fact]
-	public void CalimerosMillMissionPointsAtTheMillItsButtonAndTheFirstChest()
+	[Theory]
+	[InlineData(-1)]
+	[InlineData(0)]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void CalimerosMillMissionPointsAtTheMillItsButtonAndTheFirstChest(int movedOnAt)
 	{
-		Accept(3, SimpleMissionKind.evento, m => m.eventoName = "chestOpened");
+		SimpleMission mission = Accept(3, SimpleMissionKind.evento, m => m.eventoName = "chestOpened");
 		Assert.True(Host.RunUntil(() => Pointer(), 3));
 		Assert.Equal("Mill", Pointer().parent.name);
+		if (MovedOn(mission, movedOnAt == 0)) return;
 		Host.ClickOn(Pointer().parent.Find("click").gameObject, world);
 		Host.Run(1);
 		Assert.Equal("specialButton", Pointer().name);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)), p => p.name == "tutorialParticle(Clone)");
+		if (MovedOn(mission, movedOnAt == 1)) return;
 		Click("specialButton", gui);
 		Assert.True(Host.RunUntil(() => Pointer() && Pointer().name == "chest(Clone)", 5));
 		Camera millCam = GameObject.FindGameObjectWithTag("guiMill").GetComponent<Camera>();
 		Assert.Equal(100000, gp.currentPopUpLevel);
 		Host.Run(2);
+		if (MovedOn(mission, movedOnAt == 2)) return;
 		Host.ClickOn(millCam.GetComponent<MillGUI>().backButton.gameObject, millCam);
 		Host.Run(2);
 		Assert.True(millCam.enabled);

@@ -185,6 +185,7 @@ public class TutorialParticle : MonoBehaviour
 			yield return null;
 			if (this.currentMission.state > 3)
 			{
+				this.gProgress.currentPopUpLevel = savedPopUpLevel;
 				break;
 			}
 		}
