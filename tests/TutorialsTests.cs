@@ -179,6 +179,15 @@ public class TutorialsTests : Game
 		Assert.Empty(Host.errors);
 	}
 
+	[Fact]
+	public void CalimerosMissionForTheMillPointsAtNothingWhenTheMillStands()
+	{
+		Accept(1, SimpleMissionKind.evento, m => m.eventoName = "none");
+		Host.Run(3);
+		Assert.Null(Pointer());
+		Assert.Empty(Host.errors);
+	}
+
 	[Theory]
 	[InlineData(-1)]
 	[InlineData(0)]
