@@ -17,20 +17,21 @@ namespace UnityEngine
 		{
 			get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r) return r; } return null; }
 		}
-		public Bounds bounds
+		public Bounds bounds { get { return BoundsIn(null); } }
+
+		/// <summary>The box around this collider's corners, in the world or, given a frame, in that frame's local space.</summary>
+		internal Bounds BoundsIn(Transform frame)
 		{
-			get
+			Vector3 h = LocalSize * 0.5f;
+			Vector3 min = Vector3.one * float.MaxValue, max = Vector3.one * float.MinValue;
+			for (int i = 0; i < 8; i++)
 			{
-				Vector3 h = LocalSize * 0.5f;
-				Vector3 min = Vector3.one * float.MaxValue, max = Vector3.one * float.MinValue;
-				for (int i = 0; i < 8; i++)
-				{
-					Vector3 p = transform.TransformPoint(center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z));
-					min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
-					max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
-				}
-				return new Bounds((min + max) * 0.5f, max - min);
+				Vector3 p = transform.TransformPoint(center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z));
+				if (frame) p = frame.InverseTransformPoint(p);
+				min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+				max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
 			}
+			return new Bounds((min + max) * 0.5f, max - min);
 		}
 		internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
 
@@ -252,15 +253,8 @@ namespace UnityEngine
 		/// tilted floor is): a's box is taken in b's frame.</summary>
 		static bool Separation(Collider a, Collider b, out Vector3 push)
 		{
-			Vector3 h = a.LocalSize * 0.5f, min = Vector3.one * float.MaxValue, max = Vector3.one * float.MinValue;
-			for (int i = 0; i < 8; i++)
-			{
-				Vector3 p = b.transform.InverseTransformPoint(a.transform.TransformPoint(a.center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z))) - b.center;
-				min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
-				max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
-			}
 			Vector3 local;
-			bool apart = !Separation(new Bounds((min + max) * 0.5f, max - min), new Bounds(Vector3.zero, b.LocalSize), out local);
+			bool apart = !Separation(a.BoundsIn(b.transform), new Bounds(b.center, b.LocalSize), out local);
 			push = b.transform.TransformPoint(b.center + local) - b.transform.TransformPoint(b.center);
 			return !apart;
 		}
