@@ -353,16 +353,6 @@ public class BuildingsTests : Game
 		Assert.Empty(Host.errors);
 	}
 
-	void Drag(Building b, Vector3 to)
-	{
-		Host.PressOn(b.transform.Find("click").gameObject, world);
-		Host.Run(0.3f);
-		Host.MoveMouse(world.WorldToScreenPoint(to));
-		Host.Run(0.5f);
-		Host.Release();
-		Host.Run(1.5f);
-	}
-
 	[Fact]
 	public void EditModeMovesABuildingWhereItFitsAndRemovesItForItsPrice()
 	{
@@ -380,13 +370,13 @@ public class BuildingsTests : Game
 		Assert.Equal(a.gameObject, gp.lastBuilding);
 		Assert.Equal("Remove Cost : 3", mo.costText.text);
 		Assert.True(a.placingObject.gameObject.activeSelf);
-		Drag(a, new Vector3(-6, 0, 0));
+		Drag(a, new Vector3(-6, 0, 0), world);
 		Assert.Equal(new Vector3(-6, 0, 0), a.transform.position);
 		Assert.Equal(Color.red.r, a.placingObject.GetComponent<Renderer>().material.color.r);
 		Click("okEditButton", gui);
 		Click("closeEditRemoveButton", gui);
 		Assert.True(mo.inEditMode);
-		Drag(a, new Vector3(2, 0, 8));
+		Drag(a, new Vector3(2, 0, 8), world);
 		Assert.Equal(new Vector3(2, 0, 8), a.transform.position);
 		Assert.Equal(Color.green.g, a.placingObject.GetComponent<Renderer>().material.color.g);
 		Click("okEditButton", gui);

@@ -23,6 +23,17 @@ public abstract class Game : IDisposable
 		Scenes.Register();
 	}
 
+	/// <summary>Drags a building by its "click" collider to a point on the ground, as a finger does.</summary>
+	protected static void Drag(Building b, Vector3 to, Camera world)
+	{
+		Host.PressOn(b.transform.Find("click").gameObject, world);
+		Host.Run(0.3f);
+		Host.MoveMouse(world.WorldToScreenPoint(to));
+		Host.Run(0.5f);
+		Host.Release();
+		Host.Run(1.5f);
+	}
+
 	public void Dispose()
 	{
 		Host.Reset(dataPath);

@@ -25,16 +25,6 @@ public class TutorialsTests : Game
 	}
 	void Click(string name, Camera cam) { Host.ClickOn(GameObject.Find(name), cam); Host.Run(0.2f); }
 	void Tap() { Host.Click(Vector3.zero); Host.Run(1.5f); }
-	void Drag(Vector3 to)
-	{
-		Building b = gp.lastBuilding.GetComponent<Building>();
-		Host.PressOn(b.transform.Find("click").gameObject, world);
-		Host.Run(0.3f);
-		Host.MoveMouse(world.WorldToScreenPoint(to));
-		Host.Run(0.5f);
-		Host.Release();
-		Host.Run(1.5f);
-	}
 
 	void Pages(string step, int popUpLevel = 100)
 	{
@@ -117,7 +107,7 @@ public class TutorialsTests : Game
 		Host.Run(3);
 		Click("okEditButton", gui);
 		Assert.Equal(BuildingState.placing, gallatec.state);
-		Drag(new Vector3(22, 0, 6));
+		Drag(gp.lastBuilding.GetComponent<Building>(), new Vector3(22, 0, 6), world);
 		Assert.Equal(new Vector3(22, 0, 6), gallatec.transform.position);
 		Click("okEditButton", gui);
 		Assert.False(tutos.GetComponent<tutorial04>().sueloGallatec.activeSelf);
