@@ -163,19 +163,7 @@ public class MissionsTests : Game
 		Assert.True(Host.RunUntil(() => mm.popUp.activeSelf, 2));
 	}
 
-	static GameObject BuildingPrefab(string name)
-	{
-		var go = new GameObject(name);
-		go.AddComponent<Building>().mGuiTexture = new Texture2D(8, 8) { name = name };
-		return go;
-	}
-
-	static GameObject PlantationPrefab()
-	{
-		var go = new GameObject("Plantation");
-		go.AddComponent<BuildingPlantation>().mPlantInfo = new[] { new plantationInfo { name = "Carrot", mGuiTexture = new Texture2D(8, 8) { name = "Carrot" } } };
-		return go;
-	}
+	static GameObject BuildingPrefab(string name) { return Scenes.BuildingPrefab<Building>(name, 1, 10, b => { }); }
 
 	/// <summary>A building of the village, built and ready (tagged with its prefab's name).</summary>
 	static void Built(string name)
@@ -192,9 +180,7 @@ public class MissionsTests : Game
 		Transform tree = null;
 		int levelUps = 0;
 		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
-		Host.Prefab("GallatecHouse", () => BuildingPrefab("GallatecHouse"));
 		Host.Prefab("Granja", () => BuildingPrefab("Granja"));
-		Host.Prefab("Plantation", PlantationPrefab);
 		Village(mm =>
 		{
 			build = Scenes.Mission(mm, "Abrogio", 0, SimpleMissionKind.putBuilding);
@@ -276,7 +262,6 @@ public class MissionsTests : Game
 		SimpleMission build = null, send = null, offered = null, objects = null, collect = null;
 		InGameGUI gui = null;
 		Host.Prefab("Todysi", () => BuildingPrefab("Todysi"));
-		Host.Prefab("Plantation", PlantationPrefab);
 		Village(mm =>
 		{
 			build = Scenes.Mission(mm, "Gigi", 0, SimpleMissionKind.putBuilding);
