@@ -1,5 +1,5 @@
-// The host's part for the village's buildings: the objects the shop, placing and building menus look up
-// (SceneManager, the in-game GUI, CamMove, the shop camera, MissionManager) and building prefabs.
+// The host's part for the village's buildings: the building prefabs with their prices, workers and times, and the
+// village's parts that the shop, placing and building menus look up (building menus, trees, the shop and its tiles).
 using UnityEngine;
 
 public static partial class Scenes
@@ -8,16 +8,16 @@ public static partial class Scenes
 	{
 		Host.Prefab("InhabitantGalletoni", () => Villager<Inhabitant>("InhabitantGalletoni"));
 		Host.Prefab("Road", () => BuildingPrefab<BuildingDecor01>("Road", 1, 0, b => { b.isDecoration = true; b.softMoneyNeeded = 2; b.softMoneyToRemove = 1; }));
-		Host.Prefab("Workshop", () => BuildingPrefab<BuildingWorkshop>("Workshop", 2, 30, b => { b.softMoneyNeeded = 5; b.expReward = 0; b.HMoneyToSkip = 3; b.softMoneyToRemove = 3; }));
+		Host.Prefab("Workshop", () => BuildingPrefab<BuildingWorkshop>("Workshop", 1, 30, b => { b.softMoneyNeeded = 5; b.expReward = 0; b.HMoneyToSkip = 3; b.softMoneyToRemove = 3; }));
 		Host.Prefab("School", () => BuildingPrefab<BuildingSchool>("School", 1, 10, b => { b.hardMoneyNeeded = 5; b.requestedLevel = 2; b.waitTime = 60; b.once = true; }));
-		Host.Prefab("CalimeroHouse", () => BuildingPrefab<BuildingCalimero>("CalimeroHouse", 1, 10, b => b.waitTime = 60));
-		Host.Prefab("Prision", () => BuildingPrefab<BuildingPrision>("Prision", 1, 10, b => b.waitTime = 60));
-		Host.Prefab("MovingCompany", () => BuildingPrefab<BuildingMoving>("MovingCompany", 1, 10, b => b.waitTime = 60));
-		Host.Prefab("SpringBoardHill", () => BuildingPrefab<BuildingSpringBoard>("SpringBoardHill", 1, 10, b => b.waitTime = 60));
-		Host.Prefab("PoliceDep", () => BuildingPrefab<BuildingPoliceDep>("PoliceDep", 1, 10, b => b.waitTime = 60));
-		Host.Prefab("DoVinci", () => BuildingPrefab<BuildingDoVinci>("DoVinci", 1, 10, b => b.mObjectInfo = Objects("Brush", 5, 0, 1, "Easel", 0, 2, 1, "Paper", 0, 0, 1, "Statue", 1, 0, 5)));
+		Host.Prefab("CalimeroHouse", () => BuildingPrefab<BuildingCalimero>("CalimeroHouse", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 5; }));
+		Host.Prefab("Prision", () => BuildingPrefab<BuildingPrision>("Prision", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 10; }));
+		Host.Prefab("MovingCompany", () => BuildingPrefab<BuildingMoving>("MovingCompany", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 10; }));
+		Host.Prefab("SpringBoardHill", () => BuildingPrefab<BuildingSpringBoard>("SpringBoardHill", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 10; }));
+		Host.Prefab("PoliceDep", () => BuildingPrefab<BuildingPoliceDep>("PoliceDep", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 10; }));
+		Host.Prefab("DoVinci", () => BuildingPrefab<BuildingDoVinci>("DoVinci", 1, 10, b => { b.softMoneyNeeded = 10; b.mObjectInfo = Objects("Brush", 5, 0, 1, "Easel", 0, 2, 1, "Paper", 0, 0, 1, "Statue", 1, 0, 5); }));
 		Host.Prefab("colliderPotCotMot", PoliceSpot);
-		Host.Prefab("Arbol", () => BuildingPrefab<BuildingDecor_arbol01>("Arbol", 0, 0, b => b.isDecoration = true));
+		Host.Prefab("Arbol", () => BuildingPrefab<BuildingDecor_arbol01>("Arbol", 0, 0, b => { b.isDecoration = true; b.softMoneyNeeded = 1; }));
 	}
 
 	/// <summary>A 2x2 building: the Building, "center", "SueloCollider" (trigger with CheckPlacing) with its
@@ -83,86 +83,23 @@ public static partial class Scenes
 		return objects;
 	}
 
-	/// <summary>The village's building part: SceneManager, fade and sounds, the ground (layer 8), CamMove with
-	/// its camera looking down on (0, 0, 0) and MoveObject/MoveCamera/ClickBuilding, the in-game GUI camera
-	/// (guiCam, InGameGUI), the shop camera (guiConstruct, ConstructGUI/ConstructGUI_sections and a scroll list
-	/// of tiles per section), MissionManager and the hidden-object group (Dec_noEdit).</summary>
-	public static void BuildingsVillage(string[] section1, string[] section4)
+	/// <summary>The buildings the shop sells: section 1 the village's houses and fields, 2 the minigame houses, 3 the
+	/// services, decorations and roads. Section 4 is the store.</summary>
+	public static readonly string[][] ShopSections = {
+		new[] { "CalimeroHouse", "GallatecHouse", "Mill", "Workshop", "Plantation", "DoVinci" },
+		new[] { "Prision", "MovingCompany", "School", "SpringBoardHill" },
+		new[] { "PoliceDep", "Road", "Arbol" } };
+	public static System.Collections.Generic.IEnumerable<string> ShopBuildings { get { return System.Linq.Enumerable.SelectMany(ShopSections, s => s); } }
+
+	/// <summary>ClickBuilding on the rig and its panels on the HUD: the building menu (title, description, picture, special
+	/// button, the wait bar and the four object buttons) and the under-construction info in the info panel.</summary>
+	static ClickBuilding BuildingMenus(GameObject rig, Camera gui, MoveObject mo)
 	{
-		Add<SceneManager>(Obj("SceneManager")).tag = "SM";
-		Fade();
-		foreach (string tag in new[] { "rotateS", "accSound", "caerSound" }) Sound(tag, null, tag);
-		var caer = Obj("caerParticle");
-		caer.tag = "caerParticle";
-		Add<ParticleSystem>(caer);
-		var ground = Obj("suelo", null, new Vector3(0, -0.5f, 0));
-		ground.layer = 8;
-		var groundBox = Add<BoxCollider>(ground);
-		groundBox.size = new Vector3(400, 1, 400);
-
-		// in-game GUI
-		Camera gui = GuiCamera("guiCam", "guiCam");
-		var camMove = Obj("CamMove", null, new Vector3(-30, 0, -30));
-		camMove.tag = "CamMove";
-		var inGameCam = Add<Camera>(Obj("Camera", camMove.transform, new Vector3(30, 40, 30)));
-		inGameCam.tag = "MainCamera";
-		inGameCam.transform.rotation = Quaternion.Euler(90, 0, 0);
-		inGameCam.orthographic = true;
-		inGameCam.orthographicSize = 20;
-		var shopCam = GuiCamera("constructCam", "guiConstruct", false);
-		shopCam.transform.position = new Vector3(100, 0, -10);
-
-		var ig = Add<InGameGUI>(gui.gameObject);
-		Add<unShowGUI>(gui.gameObject);
 		Transform g = gui.transform;
-		ig.constructCam = shopCam; ig.inGameCam = inGameCam; ig.imGameGUICam = gui;
-		ig.playModeObj = Obj("playMode", g);
-		ig.LevelUpModeObj = Obj("levelUpMode", g);
-		ig.pauseMenu = Obj("pauseMenu", g);
-		ig.pauseMenu.SetActive(false);
-		ig.constructButton = Button("constructButton", gui, ig.playModeObj.transform, new Vector3(6, -4, 0), 1);
-		ig.constructEditButton = Button("constructEditButton", gui, ig.playModeObj.transform, new Vector3(3, -4, 0), 1);
-		ig.questButton = Button("questButton", gui, ig.playModeObj.transform, new Vector3(0, -4, 0), 1);
-		ig.pauseButton = Button("pauseButton", gui, ig.playModeObj.transform, new Vector3(-3, -4, 0), 1);
-		ig.closeLevelButton = Button("closeLevelButton", gui, ig.LevelUpModeObj.transform, new Vector3(0, 0, 0), 10000);
-		ig.inhabitantsText = HudText("inhabitants", g, new Vector3(-6, 4, 1));
-		ig.softMoneyText = HudText("soft", g, new Vector3(-3, 4, 1));
-		ig.hardMoneyText = HudText("hard", g, new Vector3(0, 4, 1));
-		ig.levelText = HudText("level", g, new Vector3(3, 4, 1));
-		ig.mTextLevel = HudText("levelPercent", g, new Vector3(5, 4, 1));
-		ig.barraLevel = Obj("barraLevel", g, new Vector3(5, 3.5f, 1)).transform;
-
-		var mo = Add<MoveObject>(camMove);
-		mo.playModeObj = ig.playModeObj;
-		mo.editModeObj = Obj("editMode", g);
-		ig.okEditButton = Button("okEditButton", gui, mo.editModeObj.transform, new Vector3(4, -4, 0), 1);
-		ig.cancelEditButton = Button("cancelEditButton", gui, mo.editModeObj.transform, new Vector3(-4, -4, 0), 1);
-		ig.rotateButton = Button("rotateButton", gui, mo.editModeObj.transform, new Vector3(0, -4, 0), 1);
-		mo.nopRotate = Add<MeshRenderer>(Obj("nopRotate", ig.rotateButton.transform));
-		mo.infoModeObj = Obj("infoMode", g);
-		mo.closeInfoButton = Button("closeInfoButton", gui, mo.infoModeObj.transform, new Vector3(6, 3, 0), 2);
-		mo.editRemoveModeObj00 = Obj("editRemove00", g);
-		mo.editRemoveModeObj01 = Obj("editRemove01", g);
-		mo.closeEditRemoveButton = Button("closeEditRemoveButton", gui, mo.editRemoveModeObj01.transform, new Vector3(6, 3, 0), 1);
-		mo.editRemoveModeObj02 = Obj("editRemove02", g);
-		mo.costText = Text("costText", mo.editRemoveModeObj02.transform, new Vector3(0, 3, 0));
-		Text("shadow", mo.costText.transform, Vector3.zero);
-		mo.editRemoveModeObj03 = Obj("editRemove03", g);
-		mo.dialogER_okButton = Button("removeOk", gui, mo.editRemoveModeObj03.transform, new Vector3(2, 0, 0), 1);
-		mo.dialogER_cancelButton = Button("removeCancel", gui, mo.editRemoveModeObj03.transform, new Vector3(-2, 0, 0), 1);
-
-		var mc = Add<MoveCamera>(camMove);
-		Add<touchGesture>(camMove);
-		mc.myCam = inGameCam;
-		mc.groundCollider = groundBox;
-		mc.target = Obj("target", camMove.transform).transform;
-		mc.zoomChild = inGameCam.transform;
-
-		// building menus
-		var cb = Add<ClickBuilding>(camMove);
+		var cb = Add<ClickBuilding>(rig);
 		cb.buildingModeObj = Obj("buildingMode", g);
 		Transform bm = cb.buildingModeObj.transform;
-		cb.playModeObj = ig.playModeObj;
+		cb.playModeObj = mo.playModeObj;
 		cb.titleText = Text("title", bm, new Vector3(0, 3, 0));
 		cb.descriptionText = Text("description", bm, new Vector3(0, 2, 0));
 		Text("shadow", cb.descriptionText.transform, Vector3.zero);
@@ -179,16 +116,7 @@ public static partial class Scenes
 		for (int i = 0; i < 4; i++)
 		{
 			kinds[i] = Button("kind0" + (i + 1), gui, cb.objectInfoMode.transform, new Vector3(-4.5f + 3 * i, 0, 0), 2);
-			var info = cb.plantButtons[i] = Add<plantButtonInfo>(kinds[i].gameObject);
-			Transform k = kinds[i].transform;
-			info.nameText = Text("name", k, new Vector3(0, 1, 0));
-			info.costText = Text("cost", k, new Vector3(0, -1, 0));
-			info.timeText = Text("time", k, new Vector3(0, -1.5f, 0));
-			info.expText = Text("exp", k, new Vector3(0, -2, 0));
-			info.levelText = Text("levelNeeded", k, new Vector3(0, -2.5f, 0));
-			info.softRewardText = Text("softReward", k, new Vector3(0, -3, 0));
-			info.softRender = Obj("soft", k); info.hardRender = Obj("hard", k); info.lockedRender = Obj("locked", k);
-			info.mTextureRenderer = Add<MeshRenderer>(Obj("picture", k));
+			cb.plantButtons[i] = PlantButton(kinds[i]);
 		}
 		cb.kind01Button = kinds[0]; cb.kind02Button = kinds[1]; cb.kind03Button = kinds[2]; cb.kind04Button = kinds[3];
 		Transform im = mo.infoModeObj.transform;
@@ -198,6 +126,28 @@ public static partial class Scenes
 		cb.mTextureRenderer = Add<MeshRenderer>(Obj("picture", im));
 		cb.hardMoneyButton = Button("hardMoneyButton", gui, im, new Vector3(0, -3, 0), 2);
 		cb.arbolTocarParticle = Add<ParticleSystem>(Obj("arbolTocarParticle"));
+		return cb;
+	}
+
+	/// <summary>An object or plant button's parts: name, cost, time, experience, level, reward, the money and lock marks, the picture.</summary>
+	static plantButtonInfo PlantButton(GenericButton b)
+	{
+		var info = Add<plantButtonInfo>(b.gameObject);
+		Transform k = b.transform;
+		info.nameText = Text("name", k, new Vector3(0, 1, 0));
+		info.costText = Text("cost", k, new Vector3(0, -1, 0));
+		info.timeText = Text("time", k, new Vector3(0, -1.5f, 0));
+		info.expText = Text("exp", k, new Vector3(0, -2, 0));
+		info.levelText = Text("levelNeeded", k, new Vector3(0, -2.5f, 0));
+		info.softRewardText = Text("softReward", k, new Vector3(0, -3, 0));
+		info.softRender = Obj("soft", k); info.hardRender = Obj("hard", k); info.lockedRender = Obj("locked", k);
+		info.mTextureRenderer = Add<MeshRenderer>(Obj("picture", k));
+		return info;
+	}
+
+	/// <summary>The trees that hide the objects to find (under "Dec_noEdit"), standing and not editable.</summary>
+	static void Trees()
+	{
 		var noEdit = Obj("decorNoEdit");
 		noEdit.tag = "Dec_noEdit";
 		Add<searchOnNoEdit>(noEdit);
@@ -207,13 +157,15 @@ public static partial class Scenes
 			tree.transform.parent = noEdit.transform;
 			tree.transform.position = new Vector3(-10 + 4 * i, 0, 10);
 		}
+	}
 
-		MissionManagerObject();
-
-		// the shop
+	/// <summary>The shop on its camera: ConstructGUI (back, figures, dialog), the five tabs with the parental hold's dialog,
+	/// and the scroll list of tiles, a tile for each building of ShopSections and the store's buttons in section 4.</summary>
+	static ScrollView_shop Shop(Camera shopCam, Camera world, Camera gui)
+	{
 		var cg = Add<ConstructGUI>(shopCam.gameObject);
 		Transform s = shopCam.transform;
-		cg.constructCam = shopCam; cg.inGameCam = inGameCam; cg.imGameGUICam = gui;
+		cg.constructCam = shopCam; cg.inGameCam = world; cg.imGameGUICam = gui;
 		var top = Obj("top", s, new Vector3(0, 0, 10));
 		cg.backButton = Button("backButton", shopCam, top.transform, new Vector3(-6, 4, 0), 2, "Back");
 		foreach (string n in new[] { "inhabitantsText", "softMoneyText", "hardMoneyText", "levelText" })
@@ -245,10 +197,11 @@ public static partial class Scenes
 		shop.mScroll = scroll;
 		sections.scrollShop = shop;
 		System.Func<string[], GameObject[]> tiles = names => System.Array.ConvertAll(names, n => ShopTile(n, shopCam, top.transform));
-		shop.tiersS1 = tiles(section1);
-		shop.tiersS2 = tiles(new[] { "CalimeroHouse" });
-		shop.tiersS3 = tiles(new[] { "PoliceDep" });
-		shop.tiersS4 = tiles(section4);
+		shop.tiersS1 = tiles(ShopSections[0]);
+		shop.tiersS2 = tiles(ShopSections[1]);
+		shop.tiersS3 = tiles(ShopSections[2]);
+		shop.tiersS4 = StoreButtons(shopCam, top.transform);
+		return shop;
 	}
 
 	/// <summary>A shop tile for a building prefab: title (with the back title and shadows), price, lock, picture,

@@ -41,16 +41,39 @@ public static partial class Scenes
 		friends.tier = row.gameObject;
 	}
 
-	/// <summary>A store button (GenericButton_InApp or _fake) with its title, prices and hard/soft money icons, in
-	/// the shop (its Start takes the camera tagged guiConstruct).</summary>
-	public static T StoreButton<T>(string name, Camera cam, Vector3 position) where T : GenericButton
+	/// <summary>A store button (GenericButton_InApp or _fake) with its title, prices and hard/soft money icons, a tile of
+	/// the shop's list (its Start takes the camera tagged guiConstruct).</summary>
+	static T StoreButton<T>(string name, Camera cam, Transform parent) where T : GenericButton
 	{
-		T b = Button<T>(name, cam, null, position, 2);
+		T b = Button<T>(name, cam, parent, Vector3.zero, 2);
+		b.GetComponent<BoxCollider>().size = new Vector3(0.25f, 0.1f, 1); // 2 x 0.8 in the list scaled 8
+		b.isScrollButton = true;
 		foreach (string part in new[] { "titleText", "priceText", "realPriceText" })
 			typeof(T).GetField(part).SetValue(b, Text(part, b.transform, Vector3.zero));
 		foreach (string part in new[] { "hardMRender", "softMRender" })
 			typeof(T).GetField(part).SetValue(b, Add<MeshRenderer>(Obj(part, b.transform)));
+		b.gameObject.SetActive(false);
 		return b;
+	}
+
+	/// <summary>The store, the shop's fourth section: the eight products (tiers 001-004 gems, 005-008 coins) and the free
+	/// coins.</summary>
+	static GameObject[] StoreButtons(Camera cam, Transform parent)
+	{
+		var buttons = new GameObject[9];
+		for (int i = 0; i < 8; i++)
+		{
+			var b = StoreButton<GenericButton_InApp>("inapp00" + (i + 1), cam, parent);
+			b.tieriOS = "calimero.tier00" + (i + 1);
+			b.tierAndroid = "com.calimero.tier00" + (i + 1);
+			b.isHardOrSoft = i < 4;
+			b.amountRM_SM = "" + (i < 4 ? new[] { 10, 25, 60, 150 }[i] : new[] { 100, 250, 600, 1500 }[i - 4]);
+			buttons[i] = b.gameObject;
+		}
+		var free = StoreButton<GenericButton_InApp_fake>("free", cam, parent);
+		free.isHardOrSoft = false;
+		buttons[8] = free.gameObject;
+		return buttons;
 	}
 
 	/// <summary>The first level when the expansion file comes from the game's own server: the download

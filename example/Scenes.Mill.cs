@@ -1,13 +1,13 @@
-// The host's part for the mill: the Mill building prefab, the mill screen (camera "guiMill" with MillGUI, the scroll
-// of chests and the chest info panel) and the 20 super missions under the MissionManager, as the village scene holds
-// them. Nothing here is game logic.
+// The host's part for the mill: the Mill building prefab, and the village's mill screen (camera "guiMill" with MillGUI,
+// the scroll of chests and the chest info panel) and 20 super missions under the MissionManager. Nothing here is game
+// logic.
 using UnityEngine;
 
 public static partial class Scenes
 {
 	public static void RegisterMill()
 	{
-		Host.Prefab("Mill", () => BuildingPrefab<BuildingMill>("Mill", 1, 10, b => b.waitTime = 60));
+		Host.Prefab("Mill", () => BuildingPrefab<BuildingMill>("Mill", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 10; }));
 	}
 
 	/// <summary>The mill screen: its camera (tag "guiMill", off) with MillGUI and the back button, the chest info panel
@@ -80,9 +80,11 @@ public static partial class Scenes
 		picture = Add<MeshRenderer>(Obj("picture", row.transform));
 	}
 
-	/// <summary>The 20 super missions, children of "00SUPER_Missions" in order, numbered 1-20, each with its chest
-	/// pictures (the data each job needs is set by the caller).</summary>
-	public static SuperMission[] SuperMissions(MissionManager mm)
+	/// <summary>The 20 super missions, children of "00SUPER_Missions" in order, numbered 1-20 and stored in the save: each
+	/// with its chest pictures, a two-speaker dialog, a building and two objects to bring, its final dialog and rewards.</summary>
+	static readonly string[] ChestBuildings = { "Workshop", "Road", "Plantation", "DoVinci" };
+
+	static SuperMission[] SuperMissions(MissionManager mm)
 	{
 		Transform group = mm.transform.Find("00SUPER_Missions");
 		var all = new SuperMission[20];
@@ -95,22 +97,15 @@ public static partial class Scenes
 			m.description = "SM" + (i + 1) + "_description";
 			m.objectMatFixed = new Material((Shader)null) { name = "fixed" + (i + 1) };
 			m.objectMatBroken = new Material((Shader)null) { name = "broken" + (i + 1) };
+			Add<StoreInformation>(m.gameObject);
+			m.mDialogPages = new[] { new DialogPage { character = "Calimero", text = "SM" + (i + 1) + "_D0" }, new DialogPage { character = "Gigi", text = "SM" + (i + 1) + "_D1" } };
+			m.description_final = new[] { "SM" + (i + 1) + "_DF0" };
+			m.df_character = "Calimero";
+			m.softReward = 40; m.hardReward = 2; m.expReward = 20;
+			m.numBuildings = 1; m.buildings = new[] { ChestBuildings[i % ChestBuildings.Length] };
+			m.numObjects = 1; m.codeName = 2 * i % 20;
+			m.numObjects02 = 1; m.codeName02 = (2 * i + 1) % 20;
 		}
 		return all;
-	}
-
-	/// <summary>The village's building part with the full MissionManager (its 20 super missions), the mill screen and
-	/// a finished Mill at (6, 0, 0); the shop's first section sells the given buildings (a road if none).</summary>
-	public static void MillVillage(string[] section1 = null)
-	{
-		BuildingsVillage(section1 ?? new[] { "Road" }, new[] { "Road" });
-		Object.DestroyImmediate(GameObject.FindGameObjectWithTag("MissionManager"));
-		MissionManager mm = MissionManagerObject();
-		SuperMissions(mm);
-		var gui = GameObject.FindGameObjectWithTag("guiCam").GetComponent<Camera>();
-		MillGUI screen = MillScreen(Camera.main, gui);
-		mm.infoMill = screen.infoMode.transform.parent.gameObject;
-		GameObject mill = BuildingPrefab<BuildingMill>("Mill", 1, 10, b => { b.state = BuildingState.Ready; b.waitTime = 60; });
-		mill.transform.position = new Vector3(6, 0, 0);
 	}
 }

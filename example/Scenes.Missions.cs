@@ -1,6 +1,6 @@
-// The host's part for the missions: the mission icons (Resources), the MissionManager with its popup, dialogs,
-// quest list and one group of missions per character, the characters, the tap handler for the icons, the mill
-// screen and the tutorial steps, each as the village scene holds them. Nothing here is game logic.
+// The host's part for the missions: the mission icons and the characters (Resources), and the village's MissionManager
+// with its popup, dialogs, quest list and one group of missions per character, the missions and the characters standing
+// in the village, as the village scene holds them. Nothing here is game logic.
 using UnityEngine;
 
 public static partial class Scenes
@@ -9,10 +9,17 @@ public static partial class Scenes
 		"Galletoni", "Gigi", "Giobatta", "Giovanni", "Gustavo", "Jojo", "Kinos", "Lila", "Mayor", "Mot", "Papi", "Papo", "Paulo",
 		"Pierrot", "Pilou", "Pot", "Gallatec", "Sarah", "Valeriano", "Vielo", "zPepe" };
 
+	/// <summary>The characters standing in the village (Calimero comes with a new village, Galletoni with the Workshop).</summary>
+	public static readonly string[] VillageCharacters = { "Gallatec", "Gigi", "Abrogio", "Alfredo", "Camila", "Lila", "Jojo", "Kinos", "Giovanni", "Pot", "Cot", "Mot" };
+
 	public static void RegisterMissions()
 	{
 		Host.Prefab("readyMission", () => MissionIcon("readyMission", false));
 		Host.Prefab("completeMission", () => MissionIcon("completeMission", true));
+		Host.Prefab("readyTime", () => { GameObject go = Obj("readyTime"); Add<readyTime>(go); return go; });
+		Host.Prefab("InhabitantGallatec", () => Villager<InhabitantGallatec>("InhabitantGallatec"));
+		foreach (string pj in VillageCharacters)
+			if (pj != "Gallatec") Host.Prefab("Inhabitant" + pj, () => { GameObject go = Villager<InhabitantSpecial>("Inhabitant" + pj); go.GetComponent<InhabitantSpecial>().prefabName = go.name; return go; });
 	}
 
 	/// <summary>The icon over a character: a readyMission with a collider on layer 4 (the tap handler's mask 16).</summary>
@@ -25,21 +32,17 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>The MissionManager (tag "MissionManager") with its camera, popup, the two-speaker dialog, the mill info,
-	/// the quest list, the sounds it looks up, and one empty mission group per character plus "00SUPER_Missions".</summary>
-	public static MissionManager MissionManagerObject()
+	/// <summary>The MissionManager (tag "MissionManager") with its camera, popup, the two-speaker dialog, the pictures of
+	/// the 20 objects, the quest list, and one mission group per character plus "00SUPER_Missions".</summary>
+	static MissionManager MissionManagerObject()
 	{
-		var go = Obj("MissionManager", null, new Vector3(100, 0, -10));
+		var go = Obj("MissionManager", null, new Vector3(200, 0, -10));
 		go.tag = "MissionManager";
 		var cam = Add<Camera>(go);
 		cam.orthographic = true;
 		cam.orthographicSize = 5;
 		cam.enabled = false;
 		var mm = Add<MissionManager>(go);
-		Sound("typeSound", null, "typeSound");
-		Sound("readyS", null, "readyS");
-		Sound("xp_sound", null, "xp_sound");
-		Sound("g_click", null, "g_click");
 		mm.widthToFit = 10;
 		mm.popUp = Obj("popUp", go.transform, new Vector3(0, 0, 10));
 		mm.popUpText = Text("popUpText", mm.popUp.transform, new Vector3(0, 1, 0));
@@ -53,16 +56,16 @@ public static partial class Scenes
 		mm.dialogSquare02 = Obj("dialogSquare02", go.transform, new Vector3(0, 0, 10));
 		mm.popUpText02 = Text("popUpText02", mm.dialogSquare02.transform, Vector3.zero);
 		mm.iconMesh02 = Add<MeshRenderer>(Obj("iconMesh02", mm.dialogSquare02.transform));
-		mm.objectArray = new ObjectInfo_min[4];
-		for (int i = 0; i < 4; i++)
+		mm.objectArray = new ObjectInfo_min[20];
+		for (int i = 0; i < 20; i++)
 			mm.objectArray[i] = new ObjectInfo_min { name = "object" + i, mMaterial = new Material((Shader)null) { mainTexture = new Texture2D(8, 8) { name = "object" + i } } };
 		mm.questList = QuestList(go.transform, cam);
 		MissionGroups(go.transform);
 		return mm;
 	}
 
-	/// <summary>The MissionManager's empty groups: "00SUPER_Missions" and one "SimpleMissions_" per character.</summary>
-	public static void MissionGroups(Transform manager)
+	/// <summary>The MissionManager's groups: "00SUPER_Missions" and one "SimpleMissions_" per character.</summary>
+	static void MissionGroups(Transform manager)
 	{
 		Obj("00SUPER_Missions", manager);
 		foreach (string pj in MissionCharacters) Obj("SimpleMissions_" + pj, manager);
@@ -107,78 +110,55 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>A mission of a character, as a child of its group (the fields each job needs are set by the caller).</summary>
-	public static SimpleMission Mission(MissionManager mm, string pj, int numMission, SimpleMissionKind kind, int minLevel = 1)
+	/// <summary>A mission of a character, as a child of its group.</summary>
+	static SimpleMission Mission(MissionManager mm, string pj, int numMission, SimpleMissionKind kind, int minLevel = 1)
 	{
 		Transform group = mm.transform.Find("SimpleMissions_" + pj);
 		var m = Add<SimpleMission>(Obj("Mission" + numMission, group));
 		m.numMission = numMission;
 		m.mKind = kind;
 		m.minLevel = minLevel;
+		m.softReward = 10 * (numMission + 1);
+		m.expReward = 5 * (numMission + 1);
 		return m;
 	}
 
-	/// <summary>A villager with missions: tagged "Inhabitant&lt;pj&gt;", stored in the save, with its mesh "specialChar" (animation, renderer).</summary>
-	public static Inhabitant Character(string pj, Vector3 position)
+	/// <summary>The village's missions: Calimero's four (his house, the Mill, his game, the first chest), Gallatec's (his
+	/// house, the hard-money skips), and one of each kind for the other characters.</summary>
+	static void VillageMissions(MissionManager mm)
 	{
-		var go = Obj("Inhabitant" + pj, null, position);
-		go.tag = "Inhabitant" + pj;
-		Add<StoreInformation>(go);
-		var mesh = Obj("specialChar", go.transform);
-		var anim = Add<Animation>(mesh);
-		foreach (string clip in new[] { "Idle", "Walk", "Work" }) anim.AddClip(new AnimationClip { name = clip, length = 1 }, clip);
-		var inh = Add<Inhabitant>(go);
-		inh.skinedRender = Add<SkinnedMeshRenderer>(mesh);
-		inh.speed = 0;
-		return inh;
+		Mission(mm, "Calimero", 0, SimpleMissionKind.putBuilding).buildings = new[] { "CalimeroHouse" };
+		Mission(mm, "Calimero", 1, SimpleMissionKind.putBuilding).buildings = new[] { "Mill" };
+		Mission(mm, "Calimero", 2, SimpleMissionKind.evento).eventoName = "calimeroGame01";
+		Mission(mm, "Calimero", 3, SimpleMissionKind.evento).eventoName = "chestOpened";
+		Mission(mm, "Gallatec", 0, SimpleMissionKind.evento).eventoName = "plantGallatecHouse";
+		Mission(mm, "Gallatec", 1, SimpleMissionKind.evento).eventoName = "hardMoneyGallatecHouse";
+		Mission(mm, "Gigi", 0, SimpleMissionKind.evento).eventoName = "plantRoad";
+		Mission(mm, "Gigi", 1, SimpleMissionKind.evento).eventoName = "plantPlantation";
+		Mission(mm, "Abrogio", 0, SimpleMissionKind.putBuilding).buildings = new[] { "Workshop" };
+		SimpleMission roads = Mission(mm, "Giovanni", 0, SimpleMissionKind.putBuilding);
+		roads.buildings = new[] { "Road" };
+		roads.numBuildings = 2;
+		roads.resetBuildCount = true;
+		Mission(mm, "Alfredo", 0, SimpleMissionKind.plantVegetable).vegetableName = "Carrot";
+		SimpleMission harvest = Mission(mm, "Camila", 0, SimpleMissionKind.collectVegetable);
+		harvest.vegetableName = "Carrot";
+		harvest.numVegetables = 2;
+		SimpleMission objects = Mission(mm, "Lila", 0, SimpleMissionKind.getObjects, 2);
+		objects.codeName = 2;
+		objects.numObjects = 2;
+		Mission(mm, "Jojo", 0, SimpleMissionKind.findObject).codeName = 3;
+		Mission(mm, "Kinos", 0, SimpleMissionKind.sendCharacter).waitTime = 3600;
 	}
 
-	/// <summary>The village camera's tap handler for mission icons (its child camera) and the "CamMove" object.</summary>
-	public static Camera MissionTapper()
+	/// <summary>The characters standing in the village, a row across it.</summary>
+	static void Characters()
 	{
-		var go = Obj("ClickReadyMission");
-		Add<ClickReadyMission>(go);
-		var cam = Add<Camera>(Obj("villageCam", go.transform, new Vector3(0, 0, -10)));
-		cam.orthographic = true;
-		cam.orthographicSize = 10;
-		var move = Obj("CamMove");
-		move.tag = "CamMove";
-		Add<MoveObject>(move).enabled = false;
-		return cam;
-	}
-
-	/// <summary>The village's GUI camera (tag "guiCam") with InGameGUI: its buttons, figures and level bar, the
-	/// construct and village cameras, and the sounds and SceneManager object it looks up.</summary>
-	public static InGameGUI GameGui()
-	{
-		Camera cam = GuiCamera("guiCam", "guiCam");
-		cam.transform.position = new Vector3(-100, 0, -10);
-		var gui = Add<InGameGUI>(cam.gameObject);
-		Transform p = cam.transform;
-		gui.imGameGUICam = cam;
-		gui.inGameCam = GuiCamera("inGameCam");
-		gui.constructCam = GuiCamera("constructCam", "Untagged", false);
-		gui.questButton = Button("questButton", cam, p, new Vector3(6, 4, 10), 1, "Quests");
-		gui.constructButton = Button("constructButton", cam, p, new Vector3(6, -4, 10), 1, "Construct");
-		gui.constructEditButton = Button("constructEditButton", cam, p, new Vector3(3, -4, 10), 1);
-		gui.okEditButton = Button("okEditButton", cam, p, new Vector3(0, -4, 10), 1);
-		gui.cancelEditButton = Button("cancelEditButton", cam, p, new Vector3(-3, -4, 10), 1);
-		gui.rotateButton = Button("rotateButton", cam, p, new Vector3(-6, -4, 10), 1);
-		gui.pauseButton = Button("pauseButton", cam, p, new Vector3(-6, 4, 10), 1);
-		gui.closeLevelButton = Button("closeLevelButton", cam, p, new Vector3(-3, 4, 10), 1);
-		gui.inhabitantsText = Text("inhabitantsText", p, new Vector3(-4, 3, 10));
-		gui.softMoneyText = Text("softMoneyText", p, new Vector3(-2, 3, 10));
-		gui.hardMoneyText = Text("hardMoneyText", p, new Vector3(0, 3, 10));
-		gui.levelText = Text("levelText", p, new Vector3(2, 3, 10));
-		gui.mTextLevel = Text("mTextLevel", p, new Vector3(3, 3, 10));
-		gui.barraLevel = Obj("barraLevel", p, new Vector3(3, 2, 10)).transform;
-		gui.playModeObj = Obj("playModeObj", p);
-		gui.LevelUpModeObj = Obj("LevelUpModeObj", p);
-		gui.pauseMenu = Obj("pauseMenu", p);
-		var quests = (QuestListGUI)Object.FindObjectOfType(typeof(QuestListGUI));
-		if (quests) { quests.inGameCam = gui.inGameCam; quests.imGameGUICam = cam; }
-		Sound("rotateS", null, "rotateS");
-		Sound("accSound", null, "accSound");
-		return gui;
+		for (int i = 0; i < VillageCharacters.Length; i++)
+		{
+			var go = (GameObject)Object.Instantiate(Resources.Load("Inhabitant" + VillageCharacters[i], typeof(GameObject)));
+			go.name = "Inhabitant" + VillageCharacters[i];
+			go.transform.position = new Vector3(-22 + 4 * i, 0, -12);
+		}
 	}
 }

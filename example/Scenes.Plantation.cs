@@ -1,5 +1,5 @@
-// The host's part for the plantations: the "Plantation" prefab (20 kinds of plant, 4 stage objects each), the
-// villagers SceneManager sends, the reward drops, and the village objects the plantation scripts look up.
+// The host's part for the plantations: the "Plantation" prefab (20 kinds of plant, 4 stage objects each) and the
+// village's plant menu that the plantation scripts look up.
 using UnityEngine;
 
 public static partial class Scenes
@@ -17,14 +17,23 @@ public static partial class Scenes
 	public static GameObject PlantationPrefab()
 	{
 		var go = Obj("Plantation");
+		go.tag = "Plantation";
 		Add<StoreInformation>(go);
 		var bp = Add<BuildingPlantation>(go);
 		bp.prefabName = "Plantation";
-		var click = Obj("click", go.transform);
+		bp.softMoneyNeeded = 5;
+		bp.minNumToConstruct = 1;
+		bp.secondsToConstruct = 10;
+		bp.mGuiTexture = new Texture2D(64, 64) { name = "Plantation" };
+		var click = Obj("click", go.transform, new Vector3(0, 1, 0));
 		click.layer = 9;
-		Add<BoxCollider>(click).size = new Vector3(3, 3, 1);
-		Add<BoxCollider>(Obj("SueloCollider", go.transform));
-		Obj("Placing", go.transform.Find("SueloCollider"));
+		Add<BoxCollider>(click).size = new Vector3(2, 2, 2);
+		var suelo = Obj("SueloCollider", go.transform, new Vector3(0, 5.5f, 0));
+		var trigger = Add<BoxCollider>(suelo);
+		trigger.isTrigger = true;
+		trigger.size = new Vector3(2, 1, 2);
+		Add<CheckPlacing>(suelo);
+		Add<MeshRenderer>(Obj("Placing", suelo.transform));
 		Obj("center", go.transform, new Vector3(0, 1, 0));
 		bp.constructedObject = Obj("field", go.transform);
 		bp.inConstrcutObject = Obj("inConstruct", go.transform);
@@ -46,83 +55,32 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>What the village level holds for the plantations: the scene manager, the mission manager, the sounds,
-	/// and "CamMove" with its camera, the plant menu (20 plant buttons in the "ScrollPlants" list with PlantationGUIInfo)
-	/// and the info panel (remaining time, bar, hard-money skip).</summary>
-	public static ClickPantation PlantationVillage()
+	/// <summary>ClickPantation on the rig, its plant menu on the HUD (the 20 plant buttons, filled by PlantationGUIInfo on the
+	/// GUI camera, over the "ScrollPlants" list) and its part of the info panel (remaining time, bar, hard-money skip).</summary>
+	static void PlantMenu(GameObject rig, Camera gui, MoveObject mo)
 	{
-		Fade();
-		Add<SceneManager>(Obj("SceneManager"));
-		var missions = Obj("MissionManager");
-		missions.tag = "MissionManager";
-		var mm = Add<MissionManager>(missions);
-		mm.enabled = false;
-		foreach (var f in typeof(MissionManager).GetFields())
-			if (f.FieldType.IsArray && f.GetValue(mm) == null) f.SetValue(mm, System.Array.CreateInstance(f.FieldType.GetElementType(), 0));
-		foreach (string s in new[] { "g_click", "xp_sound", "caerSound", "pln_clean", "pln_collect", "pln_done", "pln_lose", "pln_grow" }) Sound(s, null, s);
-		var caer = Obj("caerParticle");
-		caer.tag = "caerParticle";
-		Add<ParticleSystem>(caer);
-
-		var camMove = Obj("CamMove", null, new Vector3(0, 0, -10));
-		camMove.tag = "CamMove";
-		var camGo = Obj("Camera", camMove.transform);
-		var cam = Add<Camera>(camGo);
-		cam.orthographic = true;
-		cam.orthographicSize = 5;
-		var move = Add<MoveCamera>(camMove);
-		move.myCam = cam;
-		move.enabled = false;
-		var mo = Add<MoveObject>(camMove);
-		var cp = Add<ClickPantation>(camMove);
-		Transform ui = camGo.transform;
-		mo.playModeObj = cp.playModeObj = Obj("playMode", ui, new Vector3(0, 0, 1));
-		mo.editModeObj = Obj("editMode", ui, new Vector3(0, 0, 1));
-		mo.infoModeObj = Obj("infoMode", ui, new Vector3(0, 0, 1));
-		mo.editRemoveModeObj00 = Obj("editRemove00", mo.editModeObj.transform);
-		mo.editRemoveModeObj01 = Obj("editRemove01", mo.editModeObj.transform);
-		mo.editRemoveModeObj02 = Obj("editRemove02", mo.editModeObj.transform);
-		mo.editRemoveModeObj03 = Obj("editRemove03", mo.editModeObj.transform);
-		mo.dialogER_okButton = Button("okButton", cam, mo.editRemoveModeObj03.transform, new Vector3(-2, 0, 0), 2);
-		mo.dialogER_cancelButton = Button("cancelButton", cam, mo.editRemoveModeObj03.transform, new Vector3(2, 0, 0), 2);
-		mo.closeEditRemoveButton = Button("closeEditRemove", cam, mo.editModeObj.transform, new Vector3(6, 4, 0), 1);
-		mo.nopRotate = Add<MeshRenderer>(Obj("nopRotate", mo.editModeObj.transform));
-		mo.costText = Text("costText", mo.editModeObj.transform, new Vector3(0, -4, 0));
-		Text("shadow", mo.costText.transform, Vector3.zero);
-
+		var cp = Add<ClickPantation>(rig);
+		cp.playModeObj = mo.playModeObj;
 		Transform info = mo.infoModeObj.transform;
-		mo.closeInfoButton = Button("closeInfo", cam, info, new Vector3(6, 4, 0), 2, "X");
-		cp.hardMoneyButton = Button("hardMoneyButton", cam, info, new Vector3(0, -3, 0), 2);
-		cp.timeText = Text("timeText", info, new Vector3(0, 1, 0));
+		cp.hardMoneyButton = Button("hardMoneyPlantButton", gui, info, new Vector3(3, -3, 0), 2);
+		cp.timeText = Text("timeText", info, new Vector3(0, 2, 0));
 		cp.hardText = Text("hardText", cp.hardMoneyButton.transform, Vector3.zero);
-		cp.barraTime = Obj("barraTime", info, new Vector3(0, 0, 0)).transform;
-		cp.mTextureRenderer = Add<MeshRenderer>(Obj("plantPicture", info, new Vector3(0, 3, 0)));
+		cp.barraTime = Obj("barraTime", info).transform;
+		cp.mTextureRenderer = Add<MeshRenderer>(Obj("plantPicture", info, new Vector3(-3, 0, 0)));
 
-		cp.plantModeObj = Obj("plantMode", ui, new Vector3(0, 0, 1));
+		cp.plantModeObj = Obj("plantMode", gui.transform);
 		Transform menu = cp.plantModeObj.transform;
-		cp.closeButton = Button("closeButton", cam, menu, new Vector3(6.5f, 4.5f, 0), 2, "X");
-		var sv = Scroll("ScrollPlants", menu, Vector3.zero, cam, new Vector3(15, 8, 0.1f));
-		GameObject scroll = sv.gameObject;
-		scroll.tag = "ScrollPlants";
-		scroll.GetComponent<TouchInput_ScrollView>().popUpLevel = 2;
-		var list = Add<PlantationGUIInfo>(scroll);
+		cp.closeButton = Button("closePlantButton", gui, menu, new Vector3(6.5f, 4.5f, 0), 2, "X");
+		var sv = Scroll("ScrollPlants", menu, new Vector3(0, 0, 0.5f), gui, new Vector3(15, 8, 0.1f));
+		sv.gameObject.tag = "ScrollPlants";
+		sv.GetComponent<TouchInput_ScrollView>().popUpLevel = 2;
+		var list = Add<PlantationGUIInfo>(gui.gameObject);
 		list.plantButtons = new plantButtonInfo[plantNames.Length];
 		for (int i = 0; i < plantNames.Length; i++)
 		{
-			var b = Button("kind" + (i + 1).ToString("00") + "Button", cam, menu, new Vector3(-6 + 3 * (i % 5), 3 - 2 * (i / 5), -0.5f), 2);
+			var b = Button("kind" + (i + 1).ToString("00") + "Button", gui, menu, new Vector3(-6 + 3 * (i % 5), 3 - 2 * (i / 5), 0), 2);
 			typeof(ClickPantation).GetField(b.name).SetValue(cp, b);
-			var p = list.plantButtons[i] = Add<plantButtonInfo>(b.gameObject);
-			p.mTextureRenderer = Add<MeshRenderer>(b.gameObject);
-			p.nameText = Text("name", b.transform, new Vector3(0, 0.3f, 0));
-			p.costText = Text("cost", b.transform, new Vector3(0.5f, -0.3f, 0));
-			p.softRender = Obj("soft", b.transform);
-			p.hardRender = Obj("hard", b.transform);
-			p.lockedRender = Obj("locked", b.transform);
-			p.timeText = Text("time", b.transform, new Vector3(-0.5f, 0, 0));
-			p.expText = Text("exp", b.transform, new Vector3(0.5f, 0, 0));
-			p.softRewardText = Text("softReward", b.transform, new Vector3(0.5f, 0.2f, 0));
-			p.levelText = Text("level", b.transform, new Vector3(0, -0.4f, 0));
+			list.plantButtons[i] = PlantButton(b);
 		}
-		return cp;
 	}
 }

@@ -1,5 +1,5 @@
-// The host's part for the tutorials: the object tagged "tutos" with the steps of one chain and the pointer particles,
-// on the village's building part, each step's popup on its own camera, the plates, and Gallatec's house prefab.
+// The host's part for the tutorials: Gallatec's house prefab, the pointer particle, and the village's object tagged
+// "tutos" with the steps of both chains and the pointer particles, each step's popup on its camera, and the plates.
 using UnityEngine;
 
 public static partial class Scenes
@@ -23,74 +23,55 @@ public static partial class Scenes
 		return t;
 	}
 
-	/// <summary>The village's building part with the Calimero and Gallatec houses in the shop, and "tutos" holding chain A
-	/// (tutorial01..04a) or chain B (tutorial05..07) and TutorialParticle; with no chain, the Calimero house is the shop's
-	/// last tile, the village has the mill screen and a finished Mill at (6, 0, 0), and its camera rig taps mission icons.</summary>
-	public static GameObject TutorialVillage(bool? chainB)
+	/// <summary>"tutos": chain A (tutorial01..04a) and chain B (tutorial05..07), each step's popup on the tutorial camera, the
+	/// plates where the houses go, and TutorialParticle with the buttons and shop entries its pointers stand on.</summary>
+	static void Tutorials(InGameGUI gui, ClickBuilding cb, ScrollView_shop scrollShop)
 	{
-		// a shop tile sells only what has a price
-		((GameObject)Resources.Load("CalimeroHouse", typeof(GameObject))).GetComponent<Building>().softMoneyNeeded = 5;
-		if (chainB == null) MillVillage(new[] { "Workshop", "PoliceDep", "DoVinci", "Road", "GallatecHouse", "Mill", "CalimeroHouse" });
-		else BuildingsVillage(new[] { "CalimeroHouse", "GallatecHouse" }, new[] { "Road" });
-		var gui = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
-		var cb = GameObject.FindGameObjectWithTag("CamMove").GetComponent<ClickBuilding>();
-		ScrollView_shop scrollShop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<ConstructGUI_sections>().scrollShop;
 		GameObject[] tiles = scrollShop.tiersS1;
-		// one tile a tier: tiers 1 unit apart (tiles are 2 x 0.8 in the scaled list)
-		scrollShop.mScroll.sizeOfTier = 1;
 		GenericButton calimeroTile = Tile(tiles, "CalimeroHouse"), gallatecTile = Tile(tiles, "GallatecHouse");
 		var tutos = Obj("tutos");
 		tutos.tag = "tutos";
 		Camera cam = GuiCamera("tutoCam", "Untagged", false);
 		cam.transform.position = new Vector3(0, 100, -10);
 		var sueloCalimero = Obj("sueloCalimero", null, new Vector3(30, 0.1f, 6));
-		var sueloGallatec = Obj("sueloGallatec", null, new Vector3(chainB == true ? 26 : 30, 0.1f, chainB == true ? 16 : 6));
+		var sueloGallatecA = Obj("sueloGallatec", null, new Vector3(30, 0.1f, 6));
+		var sueloGallatecB = Obj("sueloGallatecB", null, new Vector3(26, 0.1f, 16));
 		var pointers = Add<TutorialParticle>(tutos);
 		pointers.particle01 = ((GameObject)Resources.Load("tutorialParticle", typeof(GameObject))).transform;
 		pointers.scrollTouch = scrollShop.mScroll;
 		pointers.constructButton = gui.constructButton.transform;
 		pointers.caliHouseScrollButton = calimeroTile.transform;
 		pointers.minecartButton = cb.specialButton.transform;
-		if (chainB == null)
-		{
-			pointers.millScrollButton = Tile(tiles, "Mill").transform;
-			pointers.scrollTouchMill = GameObject.FindGameObjectWithTag("guiMill").GetComponentInChildren<ScrollView>();
-			Add<ClickReadyMission>(cb.gameObject);
-		}
-		else if (chainB == false)
-		{
-			var t01 = Step<tutorial01>(tutos, cam);
-			t01.constructButton = gui.constructButton;
-			t01.calimeroHouseButton = calimeroTile;
-			var t02 = Step<tutorial02>(tutos, cam);
-			t02.sueloCalimero = sueloCalimero;
-			t02.okButton = gui.okEditButton;
-			t02.cancelButton = gui.cancelEditButton;
-			var t03 = Step<tutorial03>(tutos, cam);
-			t03.constructButton = gui.constructButton;
-			t03.gallatecHouseButton = gallatecTile;
-			var t04 = Step<tutorial04>(tutos, cam);
-			t04.sueloGallatec = sueloGallatec;
-			t04.okButton = gui.okEditButton;
-			t04.cancelButton = gui.cancelEditButton;
-			Step<tutorial04a>(tutos, cam).minecartButton = cb.specialButton;
-		}
-		else
-		{
-			var t05 = Step<tutorial05>(tutos, cam);
-			t05.constructButton = gui.constructButton;
-			t05.gallatecHouseButton = gallatecTile;
-			var t06 = Step<tutorial06>(tutos, cam);
-			t06.sueloGallatec = sueloGallatec;
-			t06.okButton = gui.okEditButton;
-			t06.cancelButton = gui.cancelEditButton;
-			var t06a = Step<tutorial06a>(tutos, cam);
-			t06a.sueloGallatec = sueloGallatec;
-			t06a.okButton = gui.okEditButton;
-			t06a.cancelButton = gui.cancelEditButton;
-			Step<tutorial07>(tutos, cam);
-		}
-		return tutos;
+		pointers.millScrollButton = Tile(tiles, "Mill").transform;
+		pointers.scrollTouchMill = GameObject.FindGameObjectWithTag("guiMill").GetComponentInChildren<ScrollView>();
+
+		var t01 = Step<tutorial01>(tutos, cam);
+		t01.constructButton = gui.constructButton;
+		t01.calimeroHouseButton = calimeroTile;
+		var t02 = Step<tutorial02>(tutos, cam);
+		t02.sueloCalimero = sueloCalimero;
+		t02.okButton = gui.okEditButton;
+		t02.cancelButton = gui.cancelEditButton;
+		var t03 = Step<tutorial03>(tutos, cam);
+		t03.constructButton = gui.constructButton;
+		t03.gallatecHouseButton = gallatecTile;
+		var t04 = Step<tutorial04>(tutos, cam);
+		t04.sueloGallatec = sueloGallatecA;
+		t04.okButton = gui.okEditButton;
+		t04.cancelButton = gui.cancelEditButton;
+		Step<tutorial04a>(tutos, cam).minecartButton = cb.specialButton;
+		var t05 = Step<tutorial05>(tutos, cam);
+		t05.constructButton = gui.constructButton;
+		t05.gallatecHouseButton = gallatecTile;
+		var t06 = Step<tutorial06>(tutos, cam);
+		t06.sueloGallatec = sueloGallatecB;
+		t06.okButton = gui.okEditButton;
+		t06.cancelButton = gui.cancelEditButton;
+		var t06a = Step<tutorial06a>(tutos, cam);
+		t06a.sueloGallatec = sueloGallatecB;
+		t06a.okButton = gui.okEditButton;
+		t06a.cancelButton = gui.cancelEditButton;
+		Step<tutorial07>(tutos, cam);
 	}
 
 	static GenericButton Tile(GameObject[] tiles, string prefabName) { return System.Array.Find(tiles, t => t.name == "tile_" + prefabName).GetComponent<GenericButton>(); }

@@ -1,5 +1,5 @@
-// The host's part for the village (level "test_cam04") and the prefabs it makes at run time: villagers and reward
-// drops. Art is a blank placeholder; names, tags and layers are those the scripts look up. No game data is set.
+// The host's part for the village (level "test_cam04"), the one level Play loads, and the prefabs it makes at run time:
+// villagers and reward drops. Art is a blank placeholder; names, tags and layers are those the scripts look up.
 using UnityEngine;
 
 public static partial class Scenes
@@ -26,10 +26,11 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>A villager: the script on the root, the model "specialChar" with Idle/Walk/Work clips.</summary>
+	/// <summary>A villager, tagged with its name: the script on the root, the model "specialChar" with Idle/Walk/Work clips.</summary>
 	public static GameObject Villager<T>(string name) where T : Inhabitant
 	{
 		GameObject go = Obj(name);
+		go.tag = name;
 		Add<StoreInformation>(go);
 		T villager = Add<T>(go);
 		GameObject model = Obj("specialChar", go.transform);
@@ -78,71 +79,91 @@ public static partial class Scenes
 		return cam;
 	}
 
-	/// <summary>The village: scene manager, world camera rig on the ground, the HUD with its panels, the shop, mill
-	/// and mission cameras, and the sounds the scripts find by tag.</summary>
+	/// <summary>The village ("test_cam04"), as its scene holds it: the scene manager, sounds and fade, the ground (layer 8),
+	/// the camera rig CamMove (the world camera looking down on (0, 0, 0), MoveObject, MoveCamera, the building, plantation,
+	/// reward and mission-icon tap handlers), the HUD (guiCam: play, edit, info, level-up and pause panels, the plant
+	/// list), the hidden-object trees, the MissionManager with its missions, super missions and characters, the shop
+	/// (guiConstruct) with a tile for every building prefab and the store, the mill screen (guiMill) and "tutos".</summary>
 	public static void Village()
 	{
 		Fade();
-		Sound("g_click", null, "g_click");
-		foreach (string tag in new[] { "rotateS", "accSound", "xp_sound", "typeSound", "caerSound", "readyS", "pln_clean", "pln_collect", "pln_done", "pln_lose", "pln_grow" })
+		foreach (string tag in new[] { "g_click", "rotateS", "accSound", "caerSound", "xp_sound", "typeSound", "readyS", "pln_clean", "pln_collect", "pln_done", "pln_lose", "pln_grow" })
 			Sound(tag, null, tag);
-		Obj("caerParticle").tag = "caerParticle";
+		Add<ParticleSystem>(Obj("caerParticle")).tag = "caerParticle";
 		Sound("ReadySound", Obj("00Music2D").transform);
 		GameObject sm = Obj("SceneManager");
+		sm.tag = "SM";
 		Add<SceneManager>(sm);
 		Add<StoreInformation>(sm);
-
-		GameObject ground = Obj("suelo", null, Vector3.zero);
+		GameObject ground = Obj("suelo", null, new Vector3(0, -0.5f, 0));
 		ground.layer = 8;
-		ground.transform.localScale = new Vector3(100, 1, 100);
-		Add<BoxCollider>(ground).size = new Vector3(4, 0.01f, 4);
+		BoxCollider groundBox = Add<BoxCollider>(ground);
+		groundBox.size = new Vector3(400, 1, 400);
 
-		// The world camera rig: CamMove (panned through its target) with the camera as child 0.
-		GameObject rig = Obj("CamMove", null, new Vector3(-20, 0, -40));
+		// The camera rig: CamMove (panned through its target) with the world camera as child 0, looking down on (0, 0, 0).
+		GameObject rig = Obj("CamMove", null, new Vector3(-30, 0, -30));
 		rig.tag = "CamMove";
-		rig.transform.eulerAngles = new Vector3(0, 45, 0);
-		GameObject camGo = Obj("Main Camera", rig.transform, new Vector3(0, 40, -40));
-		camGo.tag = "MainCamera";
-		camGo.transform.localEulerAngles = new Vector3(45, 0, 0);
-		Camera world = Add<Camera>(camGo);
-		world.fieldOfView = 30;
-		GameObject target = Obj("target", rig.transform);
+		Camera world = Add<Camera>(Obj("Camera", rig.transform, new Vector3(30, 40, 30)));
+		world.tag = "MainCamera";
+		world.transform.rotation = Quaternion.Euler(90, 0, 0);
+		world.orthographic = true;
+		world.orthographicSize = 20;
+		var mc = Add<MoveCamera>(rig);
+		Add<touchGesture>(rig);
+		mc.myCam = world;
+		mc.groundCollider = groundBox;
+		mc.target = Obj("target", rig.transform).transform;
+		mc.zoomChild = world.transform;
 
-		// The HUD (GUI camera tagged guiCam), its play/edit/info/level-up panels and the pause menu.
-		Camera gui = OffsetCamera("GUICamera", "guiCam", 1000, true);
-		Transform g = gui.transform;
-		Camera construct = OffsetCamera("ConstructCamera", "guiConstruct", 2000, false);
-		Camera mill = OffsetCamera("MillCamera", "guiMill", 3000, false);
-		Camera quest = OffsetCamera("MissionManager", "MissionManager", 4000, false);
+		// The HUD (guiCam), the shop, mission and mill cameras (off until opened).
+		Camera gui = GuiCamera("guiCam", "guiCam");
+		Camera shop = OffsetCamera("constructCam", "guiConstruct", 100, false);
+		InGameGUI hud = Hud(gui, world, shop);
+		MoveObject mo = EditPanels(rig, hud);
+		ClickBuilding cb = BuildingMenus(rig, gui, mo);
+		PlantMenu(rig, gui, mo);
+		Add<ClickXP>(rig);
+		Add<ClickReadyMission>(rig);
+		Trees();
 
+		MissionManager mm = MissionManagerObject();
+		QuestListGUI quests = mm.questList.GetComponent<QuestListGUI>();
+		quests.inGameCam = world;
+		quests.imGameGUICam = gui;
+		VillageMissions(mm);
+		SuperMissions(mm);
+		mm.infoMill = MillScreen(world, gui).infoMode.transform.parent.gameObject;
+		Characters();
+
+		ScrollView_shop tiles = Shop(shop, world, gui);
+		Tutorials(hud, cb, tiles);
+	}
+
+	/// <summary>The HUD on the GUI camera: the figures, the play panel's buttons, the edit buttons, the level-up panel
+	/// and the pause menu.</summary>
+	static InGameGUI Hud(Camera gui, Camera world, Camera shop)
+	{
 		var hud = Add<InGameGUI>(gui.gameObject);
 		Add<unShowGUI>(gui.gameObject);
-		Add<PlantationGUIInfo>(gui.gameObject).plantButtons = new plantButtonInfo[0];
-		hud.constructCam = construct;
+		Transform g = gui.transform;
+		hud.constructCam = shop;
 		hud.inGameCam = world;
 		hud.imGameGUICam = gui;
-		GameObject play = Panel("playMode", g);
-		play.transform.localPosition = new Vector3(0, 0, 10);
-		Transform p = play.transform;
-		hud.playModeObj = play;
-		hud.inhabitantsText = HudText("inhabitantsText", p, new Vector3(-6, 4.5f, 0));
-		hud.softMoneyText = HudText("softMoneyText", p, new Vector3(-3, 4.5f, 0));
-		hud.hardMoneyText = HudText("hardMoneyText", p, new Vector3(0, 4.5f, 0));
-		hud.levelText = HudText("levelText", p, new Vector3(3, 4.5f, 0));
-		hud.mTextLevel = HudText("mTextLevel", p, new Vector3(5, 4.5f, 0));
-		hud.barraLevel = Obj("barraLevel", p, new Vector3(4, 4, 0)).transform;
+		hud.playModeObj = Obj("playMode", g);
+		Transform p = hud.playModeObj.transform;
 		hud.constructButton = Button("constructButton", gui, p, new Vector3(6, -4, 0), 1, "Build");
-		hud.questButton = Button("questButton", gui, p, new Vector3(-6, -4, 0), 1, "Quests");
 		hud.constructEditButton = Button("constructEditButton", gui, p, new Vector3(3, -4, 0), 1, "Edit");
-		hud.pauseButton = Button("pauseButton", gui, p, new Vector3(6.5f, 3, 0), 1, "II");
-		GameObject edit = Panel("editMode", g);
-		edit.transform.localPosition = new Vector3(0, 0, 10);
-		hud.okEditButton = Button("okEditButton", gui, edit.transform, new Vector3(4, -4, 0), 1, "OK");
-		hud.cancelEditButton = Button("cancelEditButton", gui, edit.transform, new Vector3(-4, -4, 0), 1, "X");
-		hud.rotateButton = Button("rotateButton", gui, edit.transform, new Vector3(0, -4, 0), 1, "Rotate");
+		hud.questButton = Button("questButton", gui, p, new Vector3(0, -4, 0), 1, "Quests");
+		hud.pauseButton = Button("pauseButton", gui, p, new Vector3(-3, -4, 0), 1, "II");
+		hud.inhabitantsText = HudText("inhabitants", g, new Vector3(-6, 4, 1));
+		hud.softMoneyText = HudText("soft", g, new Vector3(-3, 4, 1));
+		hud.hardMoneyText = HudText("hard", g, new Vector3(0, 4, 1));
+		hud.levelText = HudText("level", g, new Vector3(3, 4, 1));
+		hud.mTextLevel = HudText("levelPercent", g, new Vector3(5, 4, 1));
+		hud.barraLevel = Obj("barraLevel", g, new Vector3(5, 3.5f, 1)).transform;
 
 		GameObject levelUp = Panel("levelUpMode", g, false);
-		levelUp.transform.localPosition = new Vector3(0, 0, 9);
+		levelUp.transform.localPosition = new Vector3(0, 0, 0.5f);
 		hud.LevelUpModeObj = levelUp;
 		hud.closeLevelButton = Button("closeLevelButton", gui, levelUp.transform, new Vector3(0, -3, 0), 10000, "OK");
 		var lvl = Add<LevelUpGUI>(levelUp);
@@ -158,78 +179,55 @@ public static partial class Scenes
 		lvl.mAnimation = Add<Animation>(Obj("levelUpAnim", levelUp.transform));
 		lvl.mAnimation.AddClip(new AnimationClip { name = "Level_Up_Main", length = 1 }, "Level_Up_Main");
 		lvl.mAnimation.playAutomatically = false;
-		lvl.mUnlockLevels = new mLevel[MaxLevel + 2];
-		for (int i = 0; i < lvl.mUnlockLevels.Length; i++) lvl.mUnlockLevels[i] = new mLevel { info = new plantationInfo[0] };
+		lvl.mUnlockLevels = UnlockLevels();
 
-		GameObject pause = Panel("pauseMenu", g);
-		pause.transform.localPosition = new Vector3(0, 0, 8);
+		GameObject pause = Panel("pauseMenu", g, false);
+		pause.transform.localPosition = new Vector3(0, 0, 0.3f);
 		hud.pauseMenu = pause;
 		var pm = Add<pausemenu_mainGame>(pause);
 		pm.closeButton = Button("closeButton", gui, pause.transform, new Vector3(0, 2, 0), 5, "Continue");
 		pm.resetButton = Button("resetButton", gui, pause.transform, new Vector3(0, 0, 0), 5, "Reset");
 		pm.saveButton = Button("saveButton", gui, pause.transform, new Vector3(0, -2, 0), 5, "Save");
+		return hud;
+	}
 
-		GameObject info = Panel("infoMode", g);
-		GameObject plant = Panel("plantMode", g);
+	/// <summary>The buildings that each level unlocks (those the shop sells with that requestedLevel), with their pictures.</summary>
+	static mLevel[] UnlockLevels()
+	{
+		var levels = new mLevel[MaxLevel + 2];
+		for (int i = 0; i < levels.Length; i++) levels[i] = new mLevel { info = new plantationInfo[0] };
+		foreach (string name in ShopBuildings)
+		{
+			Building b = ((GameObject)Resources.Load(name, typeof(GameObject))).GetComponent<Building>();
+			if (b.requestedLevel > 1)
+				levels[b.requestedLevel].info = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Append(levels[b.requestedLevel].info, new plantationInfo { name = name, mGuiTexture = b.mGuiTexture }));
+		}
+		return levels;
+	}
+
+	/// <summary>MoveObject on the rig and the edit, info and edit/remove panels of the HUD.</summary>
+	static MoveObject EditPanels(GameObject rig, InGameGUI hud)
+	{
+		Camera gui = hud.imGameGUICam;
+		Transform g = gui.transform;
 		var mo = Add<MoveObject>(rig);
-		mo.playModeObj = play;
-		mo.editModeObj = edit;
-		mo.infoModeObj = info;
-		mo.editRemoveModeObj00 = Panel("editRemove00", g);
-		mo.editRemoveModeObj01 = Panel("editRemove01", g);
-		mo.editRemoveModeObj02 = Panel("editRemove02", g);
-		mo.editRemoveModeObj03 = Panel("editRemove03", g);
-		mo.dialogER_okButton = Button("dialogER_okButton", gui, mo.editRemoveModeObj03.transform, new Vector3(2, 0, 10), 1, "OK");
-		mo.dialogER_cancelButton = Button("dialogER_cancelButton", gui, mo.editRemoveModeObj03.transform, new Vector3(-2, 0, 10), 1, "X");
-		mo.closeInfoButton = Button("closeInfoButton", gui, info.transform, new Vector3(6, 4, 10), 2, "X");
-		mo.closeEditRemoveButton = Button("closeEditRemoveButton", gui, mo.editRemoveModeObj00.transform, new Vector3(6, 4, 10), 1, "X");
-		mo.nopRotate = Add<MeshRenderer>(Obj("nopRotate", edit.transform));
-		mo.costText = Text("costText", mo.editRemoveModeObj01.transform, new Vector3(0, 3, 10));
-
-		var cp = Add<ClickPantation>(rig);
-		cp.playModeObj = play;
-		cp.plantModeObj = plant;
-		cp.closeButton = Button("closePlantButton", gui, plant.transform, new Vector3(6, 4, 10), 2, "X");
-		cp.hardMoneyButton = Button("hardMoneyPlantButton", gui, info.transform, new Vector3(0, -2, 10), 2, "H");
-		for (int i = 1; i <= 20; i++)
-			typeof(ClickPantation).GetField("kind" + i.ToString("00") + "Button")
-				.SetValue(cp, Button("kind" + i.ToString("00"), gui, plant.transform, new Vector3(-6 + (i - 1) % 5 * 3, 3 - (i - 1) / 5 * 2, 10), 2));
-		cp.timeText = Text("timeText", info.transform, new Vector3(0, 2, 10));
-		cp.hardText = Text("hardText", info.transform, new Vector3(0, 1, 10));
-		cp.barraTime = Obj("barraTime", info.transform, new Vector3(0, 0, 10)).transform;
-		cp.mTextureRenderer = Add<MeshRenderer>(Obj("plantTexture", info.transform, new Vector3(-3, 0, 10)));
-
-		var mc = Add<MoveCamera>(rig);
-		mc.zoomChild = camGo.transform;
-		mc.myCam = world;
-		mc.groundCollider = ground.GetComponent<Collider>();
-		mc.target = target.transform;
-		Add<touchGesture>(rig);
-		Add<ClickXP>(rig);
-
-		// The shop, the mill and the missions: each its own camera, off until opened.
-		var shop = Add<ConstructGUI>(construct.gameObject);
-		shop.constructCam = construct;
-		shop.inGameCam = world;
-		shop.imGameGUICam = gui;
-		shop.backButton = Button("backButton", construct, construct.transform, new Vector3(-6, 4, 10), 2, "Back");
-		shop.inhabitantsText = HudText("inhabitantsText", construct.transform, new Vector3(-6, 3, 10));
-		shop.softMoneyText = HudText("softMoneyText", construct.transform, new Vector3(-3, 3, 10));
-		shop.hardMoneyText = HudText("hardMoneyText", construct.transform, new Vector3(0, 3, 10));
-		shop.levelText = HudText("levelText", construct.transform, new Vector3(3, 3, 10));
-		shop.mDialog = Panel("dialog", construct.transform);
-		shop.mDialogText = Text("dialogText", shop.mDialog.transform, new Vector3(0, 0, 9));
-
-		var millGui = Add<MillGUI>(mill.gameObject);
-		millGui.millCam = mill;
-		millGui.inGameCam = world;
-		millGui.imGameGUICam = gui;
-		millGui.backButton = Button("backButton", mill, mill.transform, new Vector3(-6, 4, 10), 3, "Back");
-		millGui.infoMode = Obj("infoMode", Obj("infoModeParent", mill.transform, new Vector3(0, 0, 10)).transform);
-
-		var missions = Add<MissionManager>(quest.gameObject);
-		MissionGroups(quest.transform);
-		missions.popUp = Panel("popUp", quest.transform);
-		missions.questList = Panel("questList", quest.transform);
+		mo.playModeObj = hud.playModeObj;
+		mo.editModeObj = Obj("editMode", g);
+		hud.okEditButton = Button("okEditButton", gui, mo.editModeObj.transform, new Vector3(4, -4, 0), 1, "OK");
+		hud.cancelEditButton = Button("cancelEditButton", gui, mo.editModeObj.transform, new Vector3(-4, -4, 0), 1, "X");
+		hud.rotateButton = Button("rotateButton", gui, mo.editModeObj.transform, new Vector3(0, -4, 0), 1, "Rotate");
+		mo.nopRotate = Add<MeshRenderer>(Obj("nopRotate", hud.rotateButton.transform));
+		mo.infoModeObj = Obj("infoMode", g);
+		mo.closeInfoButton = Button("closeInfoButton", gui, mo.infoModeObj.transform, new Vector3(6, 3, 0), 2, "X");
+		mo.editRemoveModeObj00 = Obj("editRemove00", g);
+		mo.editRemoveModeObj01 = Obj("editRemove01", g);
+		mo.closeEditRemoveButton = Button("closeEditRemoveButton", gui, mo.editRemoveModeObj01.transform, new Vector3(6, 3, 0), 1, "X");
+		mo.editRemoveModeObj02 = Obj("editRemove02", g);
+		mo.costText = Text("costText", mo.editRemoveModeObj02.transform, new Vector3(0, 3, 0));
+		Text("shadow", mo.costText.transform, Vector3.zero);
+		mo.editRemoveModeObj03 = Obj("editRemove03", g);
+		mo.dialogER_okButton = Button("removeOk", gui, mo.editRemoveModeObj03.transform, new Vector3(2, 0, 0), 1, "OK");
+		mo.dialogER_cancelButton = Button("removeCancel", gui, mo.editRemoveModeObj03.transform, new Vector3(-2, 0, 0), 1, "X");
+		return mo;
 	}
 }

@@ -45,12 +45,12 @@ public static partial class Scenes
 		return cam;
 	}
 
-	public static AudioSource Sound(string name, Transform parent = null, string tag = "Untagged")
+	public static AudioSource Sound(string name, Transform parent = null, string tag = "Untagged", int seconds = 1)
 	{
 		var go = Obj(name, parent);
 		go.tag = tag;
 		var source = Add<AudioSource>(go);
-		source.clip = AudioClip.Create(name, 44100, 1, 44100, false);
+		source.clip = AudioClip.Create(name, 44100 * seconds, 1, 44100, false);
 		source.playOnAwake = false;
 		return source;
 	}
@@ -108,8 +108,8 @@ public static partial class Scenes
 	}
 
 	// ---- prefabs ----
-	/// <summary>The singleton that GameGlobal keeps: GameProgress (stored in a save; level-up rewards sized past the top
-	/// level, with no data), Translate and loopMusic with its 4 loops.</summary>
+	/// <summary>The singleton that GameGlobal keeps: GameProgress (stored in a save; the level-up rewards of each level),
+	/// Translate and loopMusic with its 4 loops of 8 s.</summary>
 	public static GameObject GameGlobalPrefab()
 	{
 		var go = new GameObject("00_GameGlobal");
@@ -118,14 +118,15 @@ public static partial class Scenes
 		var progress = Add<GameProgress>(go);
 		progress.hardMoneReward = new int[MaxLevel + 2];
 		progress.softMoneReward = new int[MaxLevel + 2];
+		for (int i = 2; i < MaxLevel + 2; i++) { progress.hardMoneReward[i] = 2; progress.softMoneReward[i] = 20 * i; }
 		progress.loadingCam = Add<Camera>(Obj("loadingCam", go.transform));
 		progress.loadingCam.enabled = false;
 		Add<Translate>(go);
 		var music = Add<loopMusic>(go);
-		music.baseA = Sound("baseA", go.transform);
-		music.baseB = Sound("baseB", go.transform);
-		music.base01 = Sound("base01", go.transform);
-		music.base02 = Sound("base02", go.transform);
+		music.baseA = Sound("baseA", go.transform, "Untagged", 8);
+		music.baseB = Sound("baseB", go.transform, "Untagged", 8);
+		music.base01 = Sound("base01", go.transform, "Untagged", 8);
+		music.base02 = Sound("base02", go.transform, "Untagged", 8);
 		return go;
 	}
 

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -21,6 +22,40 @@ public abstract class Game : IDisposable
 		FacebookCombo.FakeReset();
 		ElverixIAPMAnager.FakeReset();
 		Scenes.Register();
+	}
+
+	/// <summary>A new game's Play: the main menu, then Play, until the village that Play loads stands.</summary>
+	protected static void Play()
+	{
+		Host.LoadLevel("00Main_Calimero");
+		Host.Run(1.2f);
+		var menu = (mainScreenManager)Object.FindObjectOfType(typeof(mainScreenManager));
+		Host.ClickOn(menu.playButton.gameObject, Camera.main);
+		Xunit.Assert.True(Host.RunUntil(() => Application.loadedLevelName == "test_cam04", 5));
+	}
+
+	/// <summary>A building of the village as a save holds it: the prefab standing ready at a point.</summary>
+	protected static Building Stand(string prefab, Vector3 at)
+	{
+		Building b = null;
+		Host.Scene(() =>
+		{
+			b = ((GameObject)Object.Instantiate(Resources.Load(prefab))).GetComponent<Building>();
+			b.transform.position = at;
+			b.state = BuildingState.Ready;
+		});
+		return b;
+	}
+
+	/// <summary>The village that Play loads, as a save holds it once the tutorial is done: Calimero's and Gallatec's houses
+	/// stand (at the tutorial's plates), so no tutorial chain starts.</summary>
+	protected static void VillageAfterTutorial(float seconds = 2.5f)
+	{
+		LevelSerializer.IsDeserializing = false;
+		Host.LoadLevel("test_cam04");
+		Stand("CalimeroHouse", new Vector3(30, 0, 6));
+		Stand("GallatecHouse", new Vector3(26, 0, 16));
+		Host.Run(seconds);
 	}
 
 	/// <summary>Drags a building by its "click" collider to a point on the ground, as a finger does.</summary>

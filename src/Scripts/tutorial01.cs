@@ -12,7 +12,7 @@ public class tutorial01 : tutorialbase {
 		base.Start();
 		constructButton.clickDelegate += constructButton_click;
 		calimeroHouseButton.clickDelegate += calimeroHouseButton_click;
-		StartCoroutine(initTutorial());
+		StartCoroutine(startChain(null, "CalimeroHouse", initTutorial()));
 	}
 	
 	public virtual IEnumerator initTutorial (){

@@ -16,7 +16,7 @@ public class tutorial05 : tutorialbase
 		
 		constructButton.clickDelegate += constructButton_click;
 		gallatecHouseButton.clickDelegate += gallatecHouseButton_click;
-		StartCoroutine(initTutorial());
+		StartCoroutine(startChain("CalimeroHouse", "GallatecHouse", initTutorial()));
 	}
 	
 	public override IEnumerator initTutorial()

@@ -25,6 +25,18 @@ public class tutorialbase : MonoBehaviour
 		yield break;
 	}
 
+	// Starts the chain once a loaded village is back and its shop tiles have shown their buildings (a tile makes one
+	// for a frame), unless the house the chain builds stands already; a chain that goes on from another (before)
+	// starts only where that house stands.
+	protected IEnumerator startChain(string before, string house, IEnumerator chain)
+	{
+		while (LevelSerializer.IsDeserializing)
+			yield return null;
+		yield return new WaitForSeconds(0.5f);
+		if ((before == null || GameObject.FindGameObjectWithTag(before)) && !GameObject.FindGameObjectWithTag(house))
+			StartCoroutine(chain);
+	}
+
 	// One page of dialog per tap; a tap counts once the page has been shown for more than 1 s (as MissionManager.processDialog).
 	public virtual IEnumerator processDialog(TextMesh mPopUpTextMesh)
 	{
