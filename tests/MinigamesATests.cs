@@ -64,15 +64,8 @@ public class MinigamesATests : Game
 	}
 
 	static TutorialMiniGames Tuto() { return Find("tutorial").GetComponent<TutorialMiniGames>(); }
-	static void Swipe(float fromX, float toX)
-	{
-		Host.Touches(new Touch { position = new Vector2(fromX, 320), phase = TouchPhase.Began });
-		Host.Frame();
-		Host.Touches(new Touch { position = new Vector2(toX, 320), phase = TouchPhase.Moved });
-		Host.Frame();
-		Host.Touches(new Touch { position = new Vector2(toX, 320), phase = TouchPhase.Ended });
-		Host.Frame();
-	}
+	static void Finger(float x, TouchPhase phase) { Host.Touches(new Touch { position = new Vector2(x, 320), phase = phase }); Host.Frame(); }
+	static void Swipe(float fromX, float toX) { Finger(fromX, TouchPhase.Began); Finger(toX, TouchPhase.Moved); Finger(toX, TouchPhase.Ended); }
 	static int Key(KeyCode key) { Host.KeyDown(key); Host.Frame(); Host.KeyUp(key); return Tuto().currentScreen; }
 	static bool Asked(string level, float seconds = 3) { return Host.RunUntil(() => Host.levelsLoaded.LastOrDefault() == level, seconds); }
 
@@ -106,6 +99,23 @@ public class MinigamesATests : Game
 			Assert.Single(Host.levelsLoaded, s.play);
 			Assert.False(GameGlobal.GetInstance().mMusic.running);
 			Host.levelsLoaded.Clear();
+		}
+	}
+
+	[Fact]
+	public void ATapAfterASwipeBackPagesForward()
+	{
+		foreach (var s in screens)
+		{
+			Load(s.select);
+			Click("playButton");
+			Host.Run(0.7f);
+			Assert.Equal(new[] { 2, 3 }, new[] { KeyCode.RightArrow, KeyCode.D }.Select(Key));
+			Swipe(400, 600);
+			Assert.Equal(2, Tuto().currentScreen);
+			Finger(400, TouchPhase.Began);
+			Finger(400, TouchPhase.Ended);
+			Assert.Equal(3, Tuto().currentScreen);
 		}
 	}
 

@@ -223,8 +223,8 @@ public class TutorialMiniGames : MonoBehaviour
                 }
                 if (this.mFinger == -1 && this.mCollider.Raycast(ray, out hit, 100f))
                 {
-                    this.firstXPos = this.transform.InverseTransformPoint(hit.point).x * 2;
-                    this.firstYPos = this.transform.InverseTransformPoint(hit.point).y * 2;
+                    this.firstXPos = this.lastXPos = this.transform.InverseTransformPoint(hit.point).x * 2;
+                    this.firstYPos = this.lastYPos = this.transform.InverseTransformPoint(hit.point).y * 2;
                     this.totalTime = 0;
                     this.isReady = false;
                     this.mFinger = touch.fingerId;
