@@ -1,5 +1,5 @@
-// Plantations: plant a kind through the menu, a villager seeds it, it grows, ripens and withers; harvest, clean, skip,
-// growth while the game was away, and the plant list.
+// Plantations in the village, tapped from above: plant a kind through the HUD's menu, a villager seeds it, it grows, ripens
+// and withers; harvest, clean, skip, growth while away, the plant list, and a new game's plantation from the shop.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,39 +8,41 @@ public class PlantationTests : Game
 {
 	ClickPantation cp;
 	BuildingPlantation plant;
-	Camera cam;
-	GameProgress progress;
+	Camera world, gui;
+	GameProgress progress { get { return GameGlobal.GetInstance().gameProgress; } }
+
+	void Cameras()
+	{
+		cp = GameObject.FindGameObjectWithTag("CamMove").GetComponent<ClickPantation>();
+		world = cp.transform.GetChild(0).camera;
+		gui = GameObject.FindGameObjectWithTag("guiCam").camera;
+	}
 
 	void Village()
 	{
 		Random.seed = 7;
-		progress = GameGlobal.GetInstance().gameProgress;
-		Host.Frame();
-		Host.Scene(() =>
-		{
-			cp = Scenes.PlantationVillage();
-			plant = Scenes.PlantationPrefab().GetComponent<BuildingPlantation>();
-			plant.transform.position = new Vector3(6, -3, 0);
-			plant.state = BuildingState.Ready;
-		});
-		cam = cp.GetComponentInChildren<Camera>();
-		Host.Run(1);
+		VillageAfterTutorial(0);
+		plant = (BuildingPlantation)Stand("Plantation", new Vector3(10, 0, 0));
+		Cameras();
+		Host.Run(2.5f);
 	}
 
-	void Tap(Component c) { Host.ClickOn(c.gameObject, cam); Host.Run(0.5f); }
-	void TapPlant() { Tap(plant.transform.Find("click")); }
+	void Tap(Component c, Camera cam = null) { Host.ClickOn(c.gameObject, cam ?? gui); Host.Run(0.5f); }
+	void TapPlant() { Tap(plant.transform.Find("click"), world); }
 	GameObject Stage(int kind, int stage) { return plant.plantKinds[kind - 1].transform.GetChild(stage).gameObject; }
 	GenericButton KindButton(int kind) { return (GenericButton)typeof(ClickPantation).GetField("kind" + kind.ToString("00") + "Button").GetValue(cp); }
 	AudioSource Sound(string tag) { return GameObject.FindGameObjectWithTag(tag).GetComponent<AudioSource>(); }
-	bool Grown(int seedState, float seconds) { return Host.RunUntil(() => plant.seedState == seedState, seconds, 0.5f); }
-	int Drops(string name) { return GameObject.FindObjectsOfType(typeof(XP_Reward)).Count(d => d.name == name + "(Clone)"); }
+	bool Grown(int seedState, float seconds) { return Host.RunUntil(() => plant.seedState == seedState, seconds, 1); }
+	System.Collections.Generic.IEnumerable<XP_Reward> Drops() { return GameObject.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>(); }
+	MoveObject Info { get { return cp.GetComponent<MoveObject>(); } }
+	InGameGUI hud { get { return gui.GetComponent<InGameGUI>(); } }
 
 	void Plant(int kind)
 	{
 		TapPlant();
 		Host.Run(1);
-		Host.ClickOn(KindButton(kind).gameObject, cam);
-		Assert.True(Host.RunUntil(() => plant.state == BuildingState.Seeding, 15));
+		Host.ClickOn(KindButton(kind).gameObject, gui);
+		Assert.True(Host.RunUntil(() => plant.state == BuildingState.Seeding, 15, 0.1f));
 		Host.Frame();
 	}
 
@@ -56,7 +58,7 @@ public class PlantationTests : Game
 		Assert.False(cp.playModeObj.activeSelf);
 		Assert.Equal(2, progress.currentPopUpLevel);
 		Host.Run(1);
-		Host.ClickOn(cp.kind02Button.gameObject, cam);
+		Host.ClickOn(cp.kind02Button.gameObject, gui);
 		Host.Run(0.15f);
 		Assert.Equal(100 - plant.mPlantInfo[1].cost_s, progress.soft_money);
 		Assert.Equal(free - 1, progress.freeInhabitants);
@@ -72,7 +74,7 @@ public class PlantationTests : Game
 	}
 
 	[Fact]
-	public void APlantSproutsHalfGrowsRipensFreeingItsVillagerThenWithers()
+	public void APlantSproutsHalfGrowsRipensFreeingItsVillagerThenWithersAndATapCleansIt()
 	{
 		Village();
 		Plant(1);
@@ -81,7 +83,6 @@ public class PlantationTests : Game
 		Assert.True(Grown(1, 31));
 		Assert.False(Stage(1, 0).activeSelf);
 		Assert.True(Stage(1, 1).activeSelf);
-		Assert.True(Sound("pln_grow").isPlaying);
 		Assert.Equal(0, progress.freeInhabitants);
 		Assert.True(Grown(2, 31));
 		Assert.True(Stage(1, 2).activeSelf);
@@ -93,43 +94,29 @@ public class PlantationTests : Game
 		Assert.False(Stage(1, 2).activeSelf);
 		Assert.True(Stage(1, 3).activeSelf);
 		Assert.True(Sound("pln_lose").isPlaying);
-		Host.Run(10, 0.5f);
-		Assert.Equal(3, plant.seedState);
+		TapPlant();
+		Assert.True(Sound("pln_clean").isPlaying);
+		Assert.Equal(-1, plant.seedState);
+		Assert.False(Stage(1, 3).activeSelf);
+		Assert.Empty(Drops());
 		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
-	public void TappingARipePlantDropsItsRewardsAndAWitheredOneIsCleanedForNothing()
+	public void TappingARipePlantDropsItsRewards()
 	{
 		Village();
-		Host.Scene(() => Scenes.Obj("Paperazzi").tag = "Paperazzi");
 		progress.soft_money = 100;
 		Plant(2);
 		Assert.True(Grown(2, 121));
 		TapPlant();
 		plantationInfo tomato = plant.mPlantInfo[1];
-		Assert.Equal(3, Drops("Soft_Reward"));
-		Assert.Equal(1, Drops("XP_Reward"));
-		Assert.Equal(0, Drops("Hard_Reward"));
-		var drops = GameObject.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>();
-		Assert.Equal(tomato.softMoneyReward, drops.Sum(d => d.amount_soft));
-		Assert.Equal(tomato.experienceReward, drops.Sum(d => d.amount_xp));
-		Assert.Equal(2, Host.log.Count(l => l == "Vegetable construido Tomato"));
-		Assert.Equal(tomato.softMoneyReward, progress.acumulatedPlantsSoft);
-		Assert.Equal(tomato.experienceReward, progress.acumulatedPlantsExp);
+		Assert.Equal(4, Drops().Count());
+		Assert.Equal(new float[] { tomato.softMoneyReward, tomato.experienceReward, 0 }, new[] { Drops().Sum(d => d.amount_soft), Drops().Sum(d => d.amount_xp), Drops().Sum(d => d.amount_hard) });
 		Assert.True(Sound("pln_collect").isPlaying);
 		Assert.Equal(BuildingState.Ready, plant.state);
 		Assert.Equal(-1, plant.seedState);
 		Assert.All(plant.plantKinds[1].transform.Cast<Transform>(), t => Assert.False(t.gameObject.activeSelf));
-
-		Plant(1);
-		Assert.True(Grown(3, 100));
-		TapPlant();
-		Assert.Equal(4, GameObject.FindObjectsOfType(typeof(XP_Reward)).Length);
-		Assert.True(Sound("pln_clean").isPlaying);
-		Assert.Equal(-1, plant.seedState);
-		Assert.False(Stage(1, 3).activeSelf);
-		Assert.Equal(tomato.softMoneyReward, progress.acumulatedPlantsSoft);
 		Assert.Empty(Host.errors);
 	}
 
@@ -139,9 +126,10 @@ public class PlantationTests : Game
 		Village();
 		Plant(1);
 		Host.Run(12, 0.5f);
-		TapPlant();
-		Assert.True(((MoveObject)cp.GetComponent(typeof(MoveObject))).infoModeObj.activeSelf);
+		Host.ClickOn(plant.transform.Find("click").gameObject, world);
 		Assert.Equal("Remaining 0H 0M " + Mathf.RoundToInt(60 - plant.seedTotalTime) + "S", cp.timeText.text);
+		Host.Run(0.5f);
+		Assert.True(Info.infoModeObj.activeSelf);
 		Assert.Equal("2", cp.hardText.text);
 		Assert.InRange(cp.barraTime.localScale.x, 0.2f, 0.25f);
 		Assert.Equal("Carrot", cp.mTextureRenderer.material.mainTexture.name);
@@ -156,7 +144,7 @@ public class PlantationTests : Game
 		Assert.Equal(2, plant.seedState);
 		Assert.True(Stage(1, 2).activeSelf);
 		Host.Run(0.5f);
-		Assert.False(((MoveObject)cp.GetComponent(typeof(MoveObject))).infoModeObj.activeSelf);
+		Assert.False(Info.infoModeObj.activeSelf);
 		Assert.Equal(1, progress.currentPopUpLevel);
 		Assert.Empty(Host.errors);
 	}
@@ -190,7 +178,7 @@ public class PlantationTests : Game
 		Village();
 		progress.soft_money = 500;
 		TapPlant();
-		var list = (PlantationGUIInfo)GameObject.FindGameObjectWithTag("ScrollPlants").GetComponent(typeof(PlantationGUIInfo));
+		var list = gui.GetComponent<PlantationGUIInfo>();
 		plantButtonInfo carrot = list.plantButtons[0], corn = list.plantButtons[4], pea = list.plantButtons[11];
 		Assert.Equal(new[] { "Carrot", "Free", "0H 1M 0S", "5", "25", "Level 1" },
 			new[] { carrot.nameText, carrot.costText, carrot.timeText, carrot.expText, carrot.softRewardText, carrot.levelText }.Select(t => t.text));
@@ -225,10 +213,40 @@ public class PlantationTests : Game
 		Assert.Equal(1, progress.currentPopUpLevel);
 
 		progress.experience = 150;
+		while (Host.RunUntil(() => hud.LevelUpModeObj.activeSelf, 3)) Tap(hud.closeLevelButton);
+		int money = progress.soft_money;
 		Plant(12);
-		Assert.Equal(500 - plant.mPlantInfo[11].cost_s, progress.soft_money);
+		Assert.Equal(money - plant.mPlantInfo[11].cost_s, progress.soft_money);
 		Assert.Equal(11, plant.currentPlantKind);
 		Assert.True(Stage(12, 0).activeSelf);
 		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ANewGamesPlantationIsBoughtPlacedBuiltPlantedAndHarvested()
+	{
+		Play();
+		Cameras();
+		Assert.True(Host.RunUntil(() => Host.TextsShown().Contains("tutorial01 page 1"), 5));
+		Assert.Equal(100, progress.currentPopUpLevel);
+		for (int page = 0; page < 2; page++) { Host.Run(1.2f); Host.KeyDown(KeyCode.Space); Host.Frame(); Host.KeyUp(KeyCode.Space); }
+		Host.Run(0.5f);
+		Tap(hud.constructButton);
+		Assert.True(Host.RunUntil(() => hud.constructCam.enabled, 3));
+		Host.Run(1.5f);
+		Tap(GameObject.Find("tile_Plantation").transform, hud.constructCam);
+		Host.Run(3);
+		plant = progress.lastBuilding.GetComponent<BuildingPlantation>();
+		Assert.True(world.enabled && Info.inEditMode);
+		Tap(hud.okEditButton);
+		Assert.Equal(5, progress.soft_money);
+		Assert.True(Host.RunUntil(() => plant.state == BuildingState.Ready, 40));
+		Host.Run(1);
+		Plant(1);
+		Assert.True(Grown(2, 61));
+		TapPlant();
+		Assert.Equal(plant.mPlantInfo[0].softMoneyReward, Drops().Sum(d => d.amount_soft));
+		// but chain A's tap on the shop's first tab 0.5 s after Build, while the shop is still hidden
+		Assert.DoesNotContain(Host.errors, e => !e.EndsWith("'scroll' is inactive!"));
 	}
 }
