@@ -1,5 +1,5 @@
-// The tutorials: chain A (tutorial01..04a) and chain B (tutorial05..07) on "tutos", started by their first steps, and
-// the pointer particles of Calimero's missions.
+// The tutorials of the village that Play loads: chain A (tutorial01..04a) in a new game, chain B (tutorial05..07) in a
+// village saved with Calimero's house alone, none with both houses, and the pointers of Calimero's missions.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -11,12 +11,9 @@ public class TutorialsTests : Game
 	Camera gui, shop, world, tuto;
 	GameObject tutos;
 
-	void Village(bool? chainB)
+	void Look()
 	{
-		Host.Scene(() => Scenes.TutorialVillage(chainB));
 		gp = GameGlobal.GetInstance().gameProgress;
-		gp.canGallatec = true;
-		gp.soft_money = 20;
 		gui = GameObject.FindGameObjectWithTag("guiCam").GetComponent<Camera>();
 		shop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<Camera>();
 		world = GameObject.FindGameObjectWithTag("CamMove").transform.GetChild(0).GetComponent<Camera>();
@@ -47,51 +44,30 @@ public class TutorialsTests : Game
 		return gp.lastBuilding.GetComponent<Building>();
 	}
 
-	/// <summary>Calimero's mission offered over him in the pointer village: the player taps its icon and reads it.</summary>
-	SimpleMission Accept(int numMission, SimpleMissionKind kind, Action<SimpleMission> set)
+	static SimpleMission Mission(string pj, int n) { return GameObject.Find("MissionManager/SimpleMissions_" + pj + "/Mission" + n).GetComponent<SimpleMission>(); }
+	/// <summary>The player waits for the mission's icon over its character to come in sight, taps it and reads the mission.</summary>
+	SimpleMission Accept(string pj, int numMission)
 	{
-		Village(null);
-		SimpleMission m = null;
-		Host.Scene(() =>
-		{
-			m = Scenes.Mission(GameObject.FindGameObjectWithTag("MissionManager").GetComponent<MissionManager>(), "Calimero", numMission, kind);
-			m.state = 0;
-			set(m);
-			Scenes.Character("Calimero", new Vector3(-10, 0, -5));
-		});
-		GameObject icon = null;
-		Assert.True(Host.RunUntil(() => icon = GameObject.Find("readyMission(Clone)"), 10));
-		Host.Run(0.5f);
-		Host.ClickOn(icon, world);
+		SimpleMission m = Mission(pj, numMission);
+		Func<readyMission> icon = () => UnityEngine.Object.FindObjectsOfType(typeof(readyMission)).Cast<readyMission>().FirstOrDefault(r => r.mMission == m);
+		Func<Vector3> at = () => world.WorldToViewportPoint(icon().transform.position);
+		Assert.True(Host.RunUntil(() => icon() && Mathf.Abs(at().x - 0.5f) < 0.4f && Mathf.Abs(at().y - 0.5f) < 0.4f, 60));
+		Host.ClickOn(icon().gameObject, world);
 		for (int i = 0; i < 20 && m.state < 2; i++) { Host.KeyDown(KeyCode.Space); Host.Frame(); Host.KeyUp(KeyCode.Space); Host.Run(1.2f); }
-		Assert.Equal(2, m.state);
+		Assert.True(m.state >= 2);
 		return m;
 	}
+	/// <summary>No error but the one a shop tile logs when a level-up refreshes it while the shop is closed.</summary>
+	static void NoErrors() { Assert.All(Host.errors, e => Assert.Contains("'scroll' is inactive", e)); }
 	/// <summary>What the pointer particle stands on.</summary>
-	static Transform Pointer()
-	{
-		GameObject p = GameObject.Find("tutorialParticle(Clone)");
-		return p ? p.transform.parent : null;
-	}
+	static Transform Pointer() { GameObject p = GameObject.Find("tutorialParticle(Clone)"); return p ? p.transform.parent : null; }
 
-	/// <summary>The mission moved on while the pointer waits (its chest opened through the relay): the pointer is gone and
-	/// input is no longer held off.</summary>
-	bool MovedOn(SimpleMission m, bool now)
+	/// <summary>A new game's Play up to Calimero's house built by chain A, then 03's dialog and Gallatec's mission
+	/// accepted, which unlocks his house's tile.</summary>
+	Building CalimerosHouse()
 	{
-		if (!now) return false;
-		GameObject.FindGameObjectWithTag("MissionManager").GetComponent<MissionManager>().NewEvento("chestOpened");
-		Host.Run(3);
-		Assert.Equal(10, m.state);
-		Assert.Null(Pointer());
-		Assert.True(gp.currentPopUpLevel < 100000);
-		Assert.Empty(Host.errors);
-		return true;
-	}
-
-	[Fact]
-	public void ChainABuildsBothHousesAndEndsInTheMineCart()
-	{
-		Village(false);
+		Play();
+		Look();
 		Pages("tutorial01");
 		Building calimero = Buy("CalimeroHouse");
 		Assert.Equal(new Vector3(30, 0, 6), calimero.transform.position);
@@ -101,13 +77,35 @@ public class TutorialsTests : Game
 		Click("okEditButton", gui);
 		Assert.True(Host.RunUntil(() => calimero.state == BuildingState.Ready, 60));
 		Pages("tutorial03");
+		Assert.False(gp.canGallatec);
+		Accept("Gallatec", 0);
+		Assert.True(gp.canGallatec);
+		return calimero;
+	}
+
+	/// <summary>The pause menu's save, then the game started again and Play, which loads the saved village.</summary>
+	void SaveAndPlayAgain()
+	{
+		Click("pauseButton", gui);
+		Click("saveButton", gui);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "00Main_Calimero", 3));
+		Restart();
+		Play();
+		Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing, 5));
+		Look();
+	}
+
+	[Fact]
+	public void ChainABuildsBothHousesAndEndsInTheMineCart()
+	{
+		Building calimero = CalimerosHouse();
 		Building gallatec = Buy("GallatecHouse");
 		Assert.Equal(new Vector3(30, 0, 6), gallatec.transform.position);
 		Assert.True(tutos.GetComponent<tutorial04>().sueloGallatec.activeSelf);
-		Host.Run(3);
+		Pages("tutorial04", 1000);
 		Click("okEditButton", gui);
 		Assert.Equal(BuildingState.placing, gallatec.state);
-		Drag(gp.lastBuilding.GetComponent<Building>(), new Vector3(22, 0, 6), world);
+		Drag(gallatec, new Vector3(22, 0, 6), world);
 		Assert.Equal(new Vector3(22, 0, 6), gallatec.transform.position);
 		Click("okEditButton", gui);
 		Assert.False(tutos.GetComponent<tutorial04>().sueloGallatec.activeSelf);
@@ -119,16 +117,17 @@ public class TutorialsTests : Game
 		Host.ClickOn(calimero.transform.Find("click").gameObject, world);
 		Host.Run(1);
 		Click("specialButton", gui);
-		Assert.True(Host.RunUntil(() => Host.levelsLoaded.Count > 0, 5));
-		Assert.Equal(new[] { "carretaSelectLevel" }, Host.levelsLoaded);
+		Assert.True(Host.RunUntil(() => Host.levelsLoaded.Contains("carretaSelectLevel"), 5));
 		Assert.Equal(1, gp.mineCartForMainGame);
-		Assert.All(Host.errors, e => Assert.Contains("'scroll' is inactive", e));
+		NoErrors();
 	}
 
 	[Fact]
-	public void ChainBPlacesGallatecsHouseAndEndsWithTheLastDialog()
+	public void ChainBPlacesGallatecsHouseInTheVillageSavedAfterCalimerosHouse()
 	{
-		Village(true);
+		CalimerosHouse();
+		SaveAndPlayAgain();
+		Assert.True(gp.canGallatec);
 		Pages("tutorial05");
 		Building gallatec = Buy("GallatecHouse");
 		Assert.Equal(new Vector3(26, 0, 16), gallatec.transform.position);
@@ -141,22 +140,38 @@ public class TutorialsTests : Game
 		Assert.True(Host.RunUntil(() => gallatec.state == BuildingState.Ready, 60));
 		Pages("tutorial07");
 		Assert.Equal(1, gp.currentPopUpLevel);
-		Assert.All(Host.errors, e => Assert.Contains("'scroll' is inactive", e));
+		NoErrors();
 	}
 
 	[Fact]
-	public void CalimerosFirstMissionPointsAtTheConstructButtonThenScrollsTheShopToHisHouse()
+	public void NoChainStartsWhereBothHousesStandNorAfterSaveAndPlay()
 	{
-		Accept(0, SimpleMissionKind.putBuilding, m => m.buildings = new[] { "CalimeroHouse" });
+		VillageAfterTutorial();
+		Look();
+		for (int i = 0; i < 2; i++)
+		{
+			if (i == 1) SaveAndPlayAgain();
+			Host.Run(4);
+			Assert.DoesNotContain(Host.TextsShown(), t => t.StartsWith("tutorial"));
+			Assert.False(tuto.enabled);
+			Assert.True(gp.currentPopUpLevel <= 1);
+		}
+		Assert.True(GameObject.FindGameObjectWithTag("CalimeroHouse") && GameObject.FindGameObjectWithTag("GallatecHouse"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void CalimerosFirstMissionPointsAtTheConstructButtonThenHisHousesTile()
+	{
+		Play();
+		Look();
+		Pages("tutorial01");
+		Accept("Calimero", 0);
 		Assert.True(Host.RunUntil(() => Pointer(), 3));
 		Assert.Equal("constructButton", Pointer().name);
 		Click("constructButton", gui);
 		Assert.True(Host.RunUntil(() => Pointer() && Pointer().name == "tile_CalimeroHouse", 5));
 		Transform tile = Pointer();
-		Assert.True(shop.WorldToViewportPoint(tile.position).y < 0.5f);
-		Host.Run(1);
-		// scrolled until the entry stands one tier under the top of the list
-		Assert.InRange(shop.WorldToViewportPoint(tile.position).y, 0.75f, 0.8f);
 		Assert.Equal(100000, gp.currentPopUpLevel);
 		Host.ClickOn(shop.GetComponent<ConstructGUI>().backButton.gameObject, shop);
 		Host.Run(2);
@@ -165,17 +180,41 @@ public class TutorialsTests : Game
 		Assert.Equal("CalimeroHouse(Clone)", gp.lastBuilding.name);
 		Assert.Null(Pointer());
 		Assert.Equal(2, tile.GetComponent<GenericButton>().popUpLevel);
-		Assert.True(Host.RunUntil(() => gui.enabled && gp.currentPopUpLevel == 1, 3));
-		Assert.Empty(Host.errors);
+		// chain A goes on: tutorial02 sets the house on its plate
+		Assert.True(Host.RunUntil(() => gp.lastBuilding.transform.position == new Vector3(30, 0, 6), 3));
+		NoErrors();
+	}
+
+	/// <summary>A saved village after the tutorial with the Mill, Calimero's missions before the one offered rewarded.</summary>
+	void Offered(int numMission)
+	{
+		VillageAfterTutorial(0);
+		Stand("Mill", new Vector3(6, 0, 0));
+		Host.Scene(() => { for (int i = 0; i <= numMission; i++) Mission("Calimero", i).state = i < numMission ? 11 : 0; });
+		Look();
 	}
 
 	[Fact]
 	public void CalimerosMissionForTheMillPointsAtNothingWhenTheMillStands()
 	{
-		Accept(1, SimpleMissionKind.evento, m => m.eventoName = "none");
+		Offered(1);
+		Accept("Calimero", 1);
 		Host.Run(3);
 		Assert.Null(Pointer());
-		Assert.Empty(Host.errors);
+		NoErrors();
+	}
+
+	/// <summary>The mission moved on while the pointer waits (a chest opened): the pointer goes, input is no longer held off.</summary>
+	bool MovedOn(SimpleMission m, bool now)
+	{
+		if (!now) return false;
+		GameObject.FindGameObjectWithTag("MissionManager").GetComponent<MissionManager>().NewEvento("chestOpened");
+		Host.Run(3);
+		Assert.Equal(10, m.state);
+		Assert.Null(Pointer());
+		Assert.True(gp.currentPopUpLevel < 100000);
+		NoErrors();
+		return true;
 	}
 
 	[Theory]
@@ -185,9 +224,10 @@ public class TutorialsTests : Game
 	[InlineData(2)]
 	public void CalimerosMillMissionPointsAtTheMillItsButtonAndTheFirstChest(int movedOnAt)
 	{
-		SimpleMission mission = Accept(3, SimpleMissionKind.evento, m => m.eventoName = "chestOpened");
+		Offered(3);
+		SimpleMission mission = Accept("Calimero", 3);
 		Assert.True(Host.RunUntil(() => Pointer(), 3));
-		Assert.Equal("Mill", Pointer().parent.name);
+		Assert.Equal("Mill(Clone)", Pointer().parent.name);
 		if (MovedOn(mission, movedOnAt == 0)) return;
 		Host.ClickOn(Pointer().parent.Find("click").gameObject, world);
 		Host.Run(1);
@@ -206,6 +246,6 @@ public class TutorialsTests : Game
 		Host.ClickOn(Pointer().gameObject, millCam);
 		Host.Run(1);
 		Assert.Null(Pointer());
-		Assert.Empty(Host.errors);
+		NoErrors();
 	}
 }

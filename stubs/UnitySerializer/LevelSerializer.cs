@@ -63,6 +63,7 @@ public static class LevelSerializer
 	{
 		// The level is loaded at the end of a frame; when the marker is gone its objects exist and have had Awake.
 		while (marker != null || Application.loadedLevelName != level) yield return null;
+		yield return new WaitForEndOfFrame(); // what the first frame destroyed (a shop tile's look at its building) takes no saved place
 		GameObject[] restored = new GameObject[0];
 		try
 		{

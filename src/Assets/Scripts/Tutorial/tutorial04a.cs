@@ -13,13 +13,13 @@ public class tutorial04a : tutorialbase
 	{
 		base.Start();
         
-        minecartButton.clickDelegate += minecartButton_click;
 	}
 	
 	public override IEnumerator initTutorial()
 	{
 		calimeroHouse = (BuildingCalimero)FindObjectOfType(typeof(BuildingCalimero));
 		calimeroHouse.clickDelegate += calimeroHouse_click;
+        minecartButton.clickDelegate += minecartButton_click;
 		
 		gProgress.currentPopUpLevel = 100;
 		
