@@ -2,7 +2,8 @@
 // Written per stored object: name, path (each level "name[i]", i = its rank among same-named siblings), the Resources
 // prefab it came from (name before "(Clone)", else a script's prefabName, when Resources.Load finds it), tag, layer,
 // activeSelf, local position/rotation/scale, and for each MonoBehaviour its type, enabled and stored fields.
-// On load an entry is matched to the object at its path; if there is none it is recreated under the object at its
+// On load an entry is matched to the object at its path (not to a run-time copy "...(Clone)": the plugin matches by Id,
+// and a copy has a new one); if there is none it is recreated under the object at its
 // parent path: from its prefab's root without the prefab's children (only sub-objects that are themselves saved are
 // kept: the game's scripts graft a fresh prefab's children on restored objects), or as an empty object. New objects
 // stay inactive until their scripts and fields are in place, so they wake up seeing the restored state.
@@ -140,7 +141,7 @@ internal static class Snapshot
 		{
 			string p = (string)entries[i]["path"];
 			GameObject go;
-			if (!local.TryGetValue(p, out go) && (matched == null || !scene.byPath.TryGetValue(p, out go) || !matched.Add(go))) go = null;
+			if (!local.TryGetValue(p, out go) && (matched == null || !scene.byPath.TryGetValue(p, out go) || go.name.EndsWith("(Clone)") || !matched.Add(go))) go = null;
 			if (go == null)
 			{
 				go = Create(entries[i], find(ParentPath(p)));
