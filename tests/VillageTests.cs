@@ -11,71 +11,54 @@ public class VillageTests : Game
 	static SceneManager sm { get { return Tagged<SceneManager>("SM"); } }
 	static InGameGUI hud { get { return Tagged<InGameGUI>("guiCam"); } }
 
-	void Village(float seconds = 3)
-	{
-		LevelSerializer.IsDeserializing = false;
-		Time.timeScale = 1;
-		Random.seed = 4;
-		Host.LoadLevel("test_cam04");
-		Host.Run(seconds);
-	}
+	static Inhabitant Villager { get { return ((GameObject)sm.freeInhabitants[0]).GetComponent<Inhabitant>(); } }
 
 	[Fact]
-	public void NewVillageHasOneFreeVillagerAndCalimeroAndStartsTheMusic()
+	public void NewVillageHasOneFreeVillagerAndCalimeroStartsTheTutorialAndTheMusic()
 	{
-		Village(0.2f);
-		Assert.Equal("SM", sm.gameObject.tag);
-		Assert.False(GameGlobal.GetInstance().mMusic.running);
-		Host.Run(0.5f);
-		Assert.True(GameGlobal.GetInstance().mMusic.running);
+		Host.LoadLevel("test_cam04");
+		Host.Run(0.2f);
+		loopMusic music = GameGlobal.GetInstance().mMusic;
+		Assert.False(music.running);
+		Assert.True(Host.RunUntil(() => music.running, 1));
 		Assert.Single(sm.freeInhabitants);
 		Assert.Empty(sm.busyInhabitants);
 		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		var villagers = Object.FindObjectsOfType(typeof(Inhabitant)).Cast<Inhabitant>().ToList();
-		Assert.Equal(2, villagers.Count);
-		Assert.Contains(villagers, v => v is InhabitantCalimero && v.transform.position == new Vector3(-22, 0, 0));
-		Assert.Contains(villagers, v => v.GetType() == typeof(Inhabitant) && sm.freeInhabitants[0] == (object)v.gameObject);
-		Assert.Empty(Host.errors);
-	}
+		Assert.Equal(2 + Scenes.VillageCharacters.Length, villagers.Count);
+		Assert.Single(villagers, v => v is InhabitantCalimero && v.transform.position == new Vector3(-22, 0, 0));
+		Assert.Single(villagers, v => v.GetType() == typeof(Inhabitant) && sm.freeInhabitants[0] == (object)v.gameObject);
+		Assert.True(Host.RunUntil(() => progress.currentPopUpLevel == 100 && Host.TextsShown().Contains("tutorial01 page 1"), 3));
 
-	static Building Site(Vector3 at)
-	{
-		Building b = null;
-		Host.Scene(() =>
-		{
-			GameObject go = Scenes.Obj("site", null, at);
-			b = Scenes.Add<Building>(go);
-			b.constructedObject = Scenes.Obj("constructed", go.transform);
-			b.minNumToConstruct = 1;
-			b.secondsToConstruct = 1000;
-		});
-		return b;
+		// the music's loops follow one another: some loop is heard nearly all the time
+		AudioSource[] loops = { music.baseA, music.baseB, music.base01, music.base02 };
+		int heard = 0;
+		for (int frame = 0; frame < 600; frame++, Host.Frame())
+			if (loops.Any(s => s.isPlaying && s.time > 0)) heard++;
+		Assert.InRange(heard, 540, 600);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
 	public void WorkersGoToTheBuildingWorkThereAndComeBackFree()
 	{
-		Village();
-		Building site = Site(new Vector3(10, 0, 10));
-		Host.Frame();
-		sm.createInhabitant("InhabitantCalimero");
-		Host.Frame();
-		Assert.Equal(2, progress.freeInhabitants);
-		sm.assignInhabitantsToConstruct(3, site.gameObject);
-		Assert.Equal(2, progress.freeInhabitants);
-		sm.assignInhabitantsToConstruct(1, site.gameObject);
-		Assert.Equal(new[] { 2, 1, 1 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
-		var worker = ((GameObject)sm.busyInhabitants[0]).GetComponent<Inhabitant>();
+		VillageAfterTutorial();
+		Inhabitant worker = Villager;
+		Building site = Stand("Prision", worker.mesh.position + new Vector3(6, 0, 0));
+		Host.Run(0.1f);
+		sm.assignInhabitantsToConstruct(2, site.gameObject);
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		site.toPlaceBuilding();
+		Assert.Equal(new[] { 1, 0, 1 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		Assert.Equal(InhState.goToBuild, worker.state);
-		worker.speed = 20;
 		Assert.True(Host.RunUntil(() => site.state == BuildingState.Construct, 4));
 		Assert.Equal(InhState.Construct, worker.state);
 		Assert.Same(worker.gameObject, site.constructArray[0]);
 		Host.Run(0.2f);
 		Assert.True(worker.animTarget.IsPlaying("Work"));
 
-		sm.setInhabitantFree(worker.gameObject);
-		Assert.Equal(new[] { 2, 2, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		Assert.True(Host.RunUntil(() => site.state == BuildingState.Ready, 11));
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		Assert.Equal(InhState.Free, worker.state);
 		Assert.Empty(Host.errors);
 	}
@@ -83,21 +66,19 @@ public class VillageTests : Game
 	[Fact]
 	public void FreeVillagersWanderToPointsInTheVillage()
 	{
-		Village();
-		var villagers = Object.FindObjectsOfType(typeof(Inhabitant)).Cast<Inhabitant>().ToList();
-		foreach (Inhabitant v in villagers)
+		VillageAfterTutorial();
+		foreach (Inhabitant v in Object.FindObjectsOfType(typeof(Inhabitant)))
 		{
 			Assert.InRange(v.freePoint.x, -20, 40);
 			Assert.InRange(v.freePoint.z, -10, 40);
 		}
-		Inhabitant walker = villagers[0];
-		walker.speed = 60;
-		Vector3 start = walker.mesh.position;
+		Inhabitant walker = Villager;
+		Vector3 start = walker.mesh.position = walker.freePoint + new Vector3(3, 0, 0);
 		Host.Run(0.3f);
-		Assert.True(walker.animTarget.IsPlaying("Walk") || walker.animTarget.IsPlaying("Idle"));
+		Assert.True(walker.animTarget.IsPlaying("Walk"));
 		Assert.True(Host.RunUntil(() => (walker.mesh.position - walker.freePoint).magnitude < 1.5f, 4));
 		Assert.NotEqual(start, walker.mesh.position);
-		Host.Run(1);
+		Host.Run(0.5f);
 		Assert.Equal(InhAnimState.Idle, walker.animState);
 		Assert.True(walker.animTarget.IsPlaying("Idle"));
 	}
@@ -105,7 +86,7 @@ public class VillageTests : Game
 	[Fact]
 	public void HudShowsVillagersAndMoneyEverySecond()
 	{
-		Village();
+		VillageAfterTutorial();
 		Assert.Equal(new[] { "1/1", "10", "10" }, new[] { hud.inhabitantsText.text, hud.softMoneyText.text, hud.hardMoneyText.text });
 		Assert.True(hud.GetComponent<Camera>().enabled);
 		progress.soft_money = 250;
@@ -119,7 +100,7 @@ public class VillageTests : Game
 	[Fact]
 	public void DraggingTheGroundPansAndTheWheelZoomsWithinBoundsUnlessAPopUpIsOpen()
 	{
-		Village();
+		VillageAfterTutorial();
 		MoveCamera mc = Tagged<MoveCamera>("CamMove");
 		Vector3 target = mc.target.position;
 		Host.Press(new Vector3(480, 320, 0));
@@ -160,7 +141,7 @@ public class VillageTests : Game
 	[Fact]
 	public void ExperienceBarShowsLevelAndProgressInsideIt()
 	{
-		Village();
+		VillageAfterTutorial();
 		progress.experience = 25;
 		Host.Run(1.1f);
 		Assert.Equal(new[] { "1", "50%" }, new[] { hud.levelText.text, hud.mTextLevel.text });
@@ -169,13 +150,10 @@ public class VillageTests : Game
 	}
 
 	[Fact]
-	public void LevelUpPaysTheRewardsShowsTheUnlocksAndCloses()
+	public void LevelUpPaysTheRewardsShowsTheUnlockedBuildingsAndCloses()
 	{
-		Village();
-		progress.hardMoneReward[2] = 5;
-		progress.softMoneReward[2] = 7;
+		VillageAfterTutorial();
 		LevelUpGUI panel = hud.LevelUpModeObj.GetComponent<LevelUpGUI>();
-		panel.mUnlockLevels[2].info = new[] { new plantationInfo { mGuiTexture = new Texture2D(4, 4) }, new plantationInfo { mGuiTexture = new Texture2D(4, 4) } };
 		progress.currentPopUpLevel = 2;
 		progress.experience = 60;
 		Host.Run(1.5f);
@@ -185,10 +163,10 @@ public class VillageTests : Game
 		Assert.True(hud.playModeObj.activeSelf);
 		Assert.True(Host.RunUntil(() => hud.LevelUpModeObj.activeSelf, 3));
 		Assert.Equal(2, progress.currentLevel);
-		Assert.Equal(new[] { 15, 17 }, new[] { progress.hard_money, progress.soft_money });
-		Assert.Equal(new[] { "2", "+5", "+7" }, new[] { panel.levelUpText.text, panel.hardMText.text, panel.softMText.text });
-		Assert.Equal(new[] { true, true, false }, new[] { panel.item01.enabled, panel.item02.enabled, panel.item03.enabled });
-		Assert.Same(panel.mUnlockLevels[2].info[1].mGuiTexture, panel.item02.material.mainTexture);
+		Assert.Equal(new[] { 12, 50 }, new[] { progress.hard_money, progress.soft_money });
+		Assert.Equal(new[] { "2", "+2", "+40" }, new[] { panel.levelUpText.text, panel.hardMText.text, panel.softMText.text });
+		Assert.Equal(new[] { true, false, false }, new[] { panel.item01.enabled, panel.item02.enabled, panel.item03.enabled });
+		Assert.Equal("School", panel.item01.material.mainTexture.name);
 		Assert.False(hud.playModeObj.activeSelf);
 		Assert.True(GameObject.Find("00Music2D/ReadySound").GetComponent<AudioSource>().isPlaying);
 		Host.Run(0.6f);
@@ -207,22 +185,18 @@ public class VillageTests : Game
 	[Fact]
 	public void RewardDropsAreCollectedByATapOrByThemselves()
 	{
-		Village();
-		progress.currentPopUpLevel = 1;
-		Transform at = Scenes.Obj("spot", null, new Vector3(-20, 0, -40)).transform;
-		progress.spawnExperience(at, 25, false);
+		VillageAfterTutorial();
+		Transform tree = GameObject.FindGameObjectWithTag("Dec_noEdit").transform.GetChild(0);
+		progress.spawnExperience(tree, 25, false);
 		var drops = Object.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>().ToList();
 		Assert.Equal(new[] { 10f, 10, 5 }, drops.Select(d => d.amount_xp));
-		progress.spawnObject(at, false, 3);
+		progress.spawnObject(tree, false, 3);
 		Host.Run(5);
 		XP_Reward tapped = drops[0];
 		drops[1].transform.position = tapped.transform.position + new Vector3(3, 0, 3);
 		drops[2].transform.position = tapped.transform.position + new Vector3(0, 0, 15);
 		Camera world = Camera.main;
-		Host.PressOn(tapped.transform.Find("Cube").gameObject, world);
-		Host.Frame();
-		Host.Release();
-		Host.Frame();
+		Host.ClickOn(tapped.transform.Find("Cube").gameObject, world);
 		Host.Frame();
 		Assert.Equal(20, progress.experience);
 		Assert.Equal("+10", tapped.mText.text);
@@ -233,25 +207,15 @@ public class VillageTests : Game
 		Assert.True(drops[2]);
 		var obj = Object.FindObjectOfType(typeof(Obj_Reward)) as Obj_Reward;
 		Assert.Equal("object3", obj.transform.Find("Cube").renderer.material.name);
-		// the newer tap handler on the camera rig collects the tapped drop only
-		GameObject rig = GameObject.FindGameObjectWithTag("CamMove");
-		Object.Destroy(rig.GetComponent<ClickXP>());
-		Host.Scene(() => Scenes.Add<ClickObjectReward>(rig));
-		drops[2].transform.position = obj.transform.position + new Vector3(3, 0, 0);
-		Host.Run(1);
-		Host.PressOn(obj.transform.Find("Cube").gameObject, world);
-		Host.Frame();
-		Host.Release();
+		Host.ClickOn(obj.transform.Find("Cube").gameObject, world);
 		Host.Run(0.2f);
 		Assert.Contains("NewObject conseguido 3", Host.log);
 		Assert.Equal("+1", obj.mText.text);
-		Assert.Equal(20, progress.experience);
 		Host.Run(2);
 		Assert.False(obj);
-		Assert.True(drops[2]);
 
-		progress.spawnSoftMoney(at, 15, true);
-		progress.spawnHardMoney(at, 12, true);
+		progress.spawnSoftMoney(tree, 15, true);
+		progress.spawnHardMoney(tree, 12, true);
 		Host.Run(1.5f);
 		Assert.Equal(new[] { 25, 22 }, new[] { progress.soft_money, progress.hard_money });
 		Assert.Empty(Host.errors);
@@ -260,8 +224,7 @@ public class VillageTests : Game
 	[Fact]
 	public void PauseSavesTheVillageAndTheMenuClosesOrGoesBackToTheMainMenu()
 	{
-		Village();
-		progress.currentPopUpLevel = 1;
+		VillageAfterTutorial();
 		Camera gui = hud.imGameGUICam;
 		Assert.False(hud.pauseMenu.activeSelf);
 		Host.ClickOn(hud.pauseButton.gameObject, gui);
@@ -286,7 +249,7 @@ public class VillageTests : Game
 		Assert.Equal(1, progress.mineCartForMainGame);
 		Assert.Equal(0, progress.currentPopUpLevel);
 
-		Village();
+		VillageAfterTutorial();
 		progress.soft_money = 99;
 		Host.ClickOn(hud.pauseButton.gameObject, hud.imGameGUICam);
 		Host.Run(0.2f);
@@ -301,53 +264,39 @@ public class VillageTests : Game
 	[Fact]
 	public void SavedVillageComesBackFromTheMainMenuAsItWas()
 	{
-		Village();
+		VillageAfterTutorial();
 		progress.soft_money = 123;
 		progress.hard_money = 4;
 		progress.experience = 30;
-		Building house = null, shop = null;
-		Host.Scene(() =>
-		{
-			house = ((GameObject)Object.Instantiate(Resources.Load("CalimeroHouse"))).GetComponent<Building>();
-			house.transform.position = new Vector3(10, 0, 10);
-			house.state = BuildingState.Ready;
-			shop = ((GameObject)Object.Instantiate(Resources.Load("Workshop"))).GetComponent<Building>();
-			shop.transform.position = new Vector3(-10, 0, 10);
-		});
-		Host.Run(0.5f);
-		sm.createInhabitant();
-		Host.Frame();
+		Building shop = Stand("Workshop", Villager.mesh.position + new Vector3(6, 0, 0));
+		Vector3 at = shop.transform.position;
+		Host.Run(0.1f);
 		shop.toPlaceBuilding();
-		foreach (GameObject w in sm.busyInhabitants) w.GetComponent<Inhabitant>().speed = 40;
 		Assert.True(Host.RunUntil(() => shop.state == BuildingState.Construct, 5));
-		progress.spawnExperience(Scenes.Obj("spot", null, new Vector3(-20, 0, -40)).transform, 5, false);
+		progress.spawnExperience(GameObject.FindGameObjectWithTag("Dec_noEdit").transform.GetChild(0), 5, false);
 		Host.Run(3);
 		float built = shop.currentTimeToConstruct;
 		Host.Pause(true);
 		Assert.True(PlayerPrefs.HasKey("SavedGame"));
 
 		Restart();
-		Host.LoadLevel("00Main_Calimero");
-		Host.Run(2);
-		var play = Object.FindObjectOfType(typeof(mainScreenManager)) as mainScreenManager;
-		Host.ClickOn(play.playButton.gameObject, Camera.main);
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "test_cam04", 5));
+		Play();
 		Host.Run(2);
 		Assert.False(LevelSerializer.IsDeserializing);
 		Assert.Equal(new[] { 123, 4 }, new[] { progress.soft_money, progress.hard_money });
 		Assert.Equal(30, progress.experience);
-		Assert.Equal(new[] { 2, 0, 2 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		Assert.Equal(new[] { 1, 0, 1 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		var villagers = Object.FindObjectsOfType(typeof(Inhabitant)).Cast<Inhabitant>().ToList();
-		Assert.Equal(3, villagers.Count);
+		Assert.Equal(2 + Scenes.VillageCharacters.Length, villagers.Count);
 		Assert.All(villagers, v => Assert.NotNull(v.transform.Find("specialChar")));
-		house = GameObject.FindGameObjectWithTag("CalimeroHouse").GetComponent<Building>();
+		Building house = GameObject.FindGameObjectWithTag("CalimeroHouse").GetComponent<Building>();
 		shop = GameObject.FindGameObjectWithTag("Workshop").GetComponent<Building>();
 		Assert.Equal(new[] { BuildingState.Ready, BuildingState.Construct }, new[] { house.state, shop.state });
-		Assert.Equal(new Vector3(-10, 0, 10), shop.transform.position);
+		Assert.Equal(at, shop.transform.position);
 		Assert.True(house.constructedObject.activeSelf && !house.transform.Find("SueloCollider/Placing").gameObject.activeSelf);
 		Assert.True(shop.inConstrcutObject.activeSelf && !shop.constructedObject.activeSelf);
 		Assert.Equal(built, shop.currentTimeToConstruct);
-		Assert.Equal(new[] { sm.busyInhabitants[0], sm.busyInhabitants[1] }, new[] { shop.constructArray[0], shop.constructArray[1] });
+		Assert.Same(sm.busyInhabitants[0], shop.constructArray[0]);
 		Assert.Equal("123", hud.softMoneyText.text);
 		var drop = (XP_Reward)Object.FindObjectOfType(typeof(XP_Reward));
 		Assert.Equal(5, drop.amount_xp);
@@ -359,30 +308,22 @@ public class VillageTests : Game
 		Assert.InRange(progress.acumulatedSeconds, 39, 42);
 		Host.Run(0.3f);
 		Assert.Equal(BuildingState.Ready, shop.state);
-		Host.PressOn(drop.mRender.gameObject, Camera.main);
-		Host.Frame();
-		Host.Release();
+		Host.ClickOn(drop.mRender.gameObject, Camera.main);
 		Host.Frame();
 		Assert.Equal(35, progress.experience);
-		Assert.Equal(new[] { 2, 2, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
 		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
 	public void MinigameWinningsArePaidAtItsHouseAfterTheResume()
 	{
-		Village(0.1f);
+		VillageAfterTutorial(0.1f);
 		GameProgress p = progress;
 		p.accumulatedMiniGame = 1;
 		p.accumulatedLevelMiniGame = 2;
 		p.accumulatedSoftMoney = 20;
 		p.accumulatedExperience = 15;
-		Host.Scene(() =>
-		{
-			GameObject house = Scenes.Obj("CalimeroHouse", null, new Vector3(10, 0, 10));
-			house.tag = "CalimeroHouse";
-			Scenes.Obj("center", house.transform);
-		});
 		Host.Run(3);
 		Assert.Equal(1, p.accumulatedMiniGame);
 		Host.Pause(false);
@@ -391,7 +332,8 @@ public class VillageTests : Game
 		Host.Run(2.5f);
 		Assert.Contains("NewObject conseguido 1", Host.log);
 		Assert.Equal(new[] { 30f, 15 }, new[] { (float)p.soft_money, p.experience });
-		Assert.Equal(new Vector3(-10, 0, -10), Tagged<MoveCamera>("CamMove").target.position);
+		Vector3 center = GameObject.FindGameObjectWithTag("CalimeroHouse").transform.Find("center").position;
+		Assert.Equal(center - new Vector3(20, 0, 20), Tagged<MoveCamera>("CamMove").target.position);
 		Assert.Equal(0, p.accumulatedSoftMoney + p.accumulatedExperience);
 		Assert.Empty(Host.errors);
 	}
