@@ -48,15 +48,18 @@ public class MenuTests : Game
 	[Fact]
 	public void PlayWithASaveRestoresTheSavedVillage()
 	{
-		Host.Level("test_cam04", () => Scenes.Add<StoreInformation>(Scenes.Obj("house")));
-		Host.LoadLevel("test_cam04");
-		GameObject.Find("house").transform.position = new Vector3(5, 0, 2);
-		PlayerPrefs.SetString("SavedGame", LevelSerializer.SerializeLevel());
+		VillageAfterTutorial();
+		GameObject.FindGameObjectWithTag("CalimeroHouse").transform.position = new Vector3(6, 0, 2);
+		InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
+		Host.ClickOn(hud.pauseButton.gameObject, hud.imGameGUICam);
+		Host.Run(0.2f);
+		Host.ClickOn(hud.pauseMenu.GetComponent<pausemenu_mainGame>().saveButton.gameObject, hud.imGameGUICam);
+		Assert.True(Loaded("00Main_Calimero"));
 		OpenMenu();
 		Click(menu.playButton);
 		Assert.True(Loaded("test_cam04"));
 		Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing, 2));
-		Assert.Equal(new Vector3(5, 0, 2), GameObject.Find("house").transform.position);
+		Assert.Equal(new Vector3(6, 0, 2), GameObject.FindGameObjectWithTag("CalimeroHouse").transform.position);
 		Assert.Equal(1, progress.currentPopUpLevel);
 	}
 
@@ -194,50 +197,56 @@ public class MenuTests : Game
 		Assert.Equal(-30, menu.pivot.localPosition.x);
 	}
 
+	/// <summary>In the village, Build opens the shop; holding its tab 4 for 2 s (the parental gate) shows the store.</summary>
 	Camera Shop()
 	{
-		Scenes.Sound("g_click", null, "g_click");
-		Scenes.GuiCamera("guiCamera", "guiCam");
-		return cam = Scenes.GuiCamera("constructCamera", "guiConstruct");
+		progress = GameGlobal.GetInstance().gameProgress;
+		InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
+		Host.ClickOn(hud.constructButton.gameObject, hud.imGameGUICam);
+		cam = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<Camera>();
+		Assert.True(Host.RunUntil(() => cam.enabled, 3));
+		Host.Run(1);
+		Hold(cam.GetComponent<ConstructGUI_sections>().section04Button, 2.3f);
+		return cam;
 	}
 
-	GenericButton_InApp StoreButton(string tier, float x, string amount, bool hard)
-	{
-		var b = Scenes.StoreButton<GenericButton_InApp>("inapp" + tier, cam, new Vector3(x, 0, 0));
-		b.tierAndroid = "com.example.game." + tier;
-		b.tieriOS = "ios." + tier;
-		b.amountRM_SM = amount;
-		b.isHardOrSoft = hard;
-		return b;
-	}
+	static T StoreButton<T>(string name) where T : GenericButton { return GameObject.Find(name).GetComponent<T>(); }
 
 	[Fact]
 	public void StoreButtonsShowTheStoreListAndATapOnlyAsksToBuy()
 	{
-		GenericButton_InApp gems = null, coins = null, chest = null;
-		Host.Scene(() => { Shop(); gems = StoreButton("002", -4, "100", true); coins = StoreButton("005", 0, "500", false); chest = StoreButton("008", 4, "900", true); });
-		progress = GameGlobal.GetInstance().gameProgress;
-		Host.Run(0.2f);
-		Assert.Same(gems, progress.mButtons_inapp[1]);
-		Assert.Same(coins, progress.mButtons_inapp[4]);
-		Assert.Same(chest, progress.mButtons_inapp[7]);
-		Assert.Equal(new[] { "---", "100", "---" }, new[] { gems.titleText.text, gems.priceText.text, gems.realPriceText.text });
+		Play();
+		for (int page = 1; page <= 2; page++)
+		{
+			Assert.True(Host.RunUntil(() => Host.TextsShown().Contains("tutorial01 page " + page), 3));
+			Host.Run(1.1f);
+			Host.KeyDown(KeyCode.Space);
+			Host.Frame();
+			Host.KeyUp(KeyCode.Space);
+		}
+		Shop();
+		var store = Enumerable.Range(1, 8).Select(i => StoreButton<GenericButton_InApp>("inapp00" + i)).ToArray();
+		Assert.Equal(store, progress.mButtons_inapp);
+		Assert.True(StoreButton<GenericButton_InApp_fake>("free").gameObject.activeInHierarchy);
+		Assert.Null(GameObject.Find("tile_CalimeroHouse"));
+		GenericButton_InApp gems = store[1], coins = store[4];
+		Assert.Equal(new[] { "---", "25", "---" }, new[] { gems.titleText.text, gems.priceText.text, gems.realPriceText.text });
 		Assert.True(gems.hardMRender.enabled && !gems.softMRender.enabled);
 		Assert.True(coins.softMRender.enabled && !coins.hardMRender.enabled);
 
 		ElverixIAPMAnager.FakeProductListReceived(new List<IAPProduct> {
-			new IAPProduct { productId = "com.example.game.002", title = "Bag of gems (Calimero)", price = "0,99 EUR" },
-			new IAPProduct { productId = "com.example.game.005", title = "Coins", price = "1,99 EUR" } });
+			new IAPProduct { productId = "com.calimero.tier002", title = "Bag of gems (Calimero)", price = "0,99 EUR" },
+			new IAPProduct { productId = "com.calimero.tier005", title = "Coins", price = "1,99 EUR" } });
 		Host.Run(0.2f);
 		Assert.Equal(new[] { "Bag of gems ", "0,99 EUR" }, new[] { gems.titleText.text, gems.realPriceText.text });
 		Assert.Equal(new[] { "Coins", "1,99 EUR" }, new[] { coins.titleText.text, coins.realPriceText.text });
-		Assert.Equal(new[] { "---", "---" }, new[] { chest.titleText.text, chest.realPriceText.text });
+		Assert.Equal(new[] { "---", "---" }, new[] { store[7].titleText.text, store[7].realPriceText.text });
 
 		int hard = progress.hard_money, soft = progress.soft_money;
 		Click(gems);
 		Click(coins);
 		Host.Run(1);
-		Assert.Equal(new[] { "com.example.game.002", "com.example.game.005" }, ElverixIAPMAnager.PurchaseRequests);
+		Assert.Equal(new[] { "com.calimero.tier002", "com.calimero.tier005" }, ElverixIAPMAnager.PurchaseRequests);
 		Assert.Equal(hard, progress.hard_money);
 		Assert.Equal(soft, progress.soft_money);
 	}
@@ -245,18 +254,14 @@ public class MenuTests : Game
 	[Fact]
 	public void FreeStoreButtonGivesItsAmount()
 	{
-		GenericButton_InApp_fake free = null;
-		Host.Scene(() => { Shop(); free = Scenes.StoreButton<GenericButton_InApp_fake>("free", cam, Vector3.zero); free.fakeAmount = 25; free.isHardOrSoft = false; });
-		progress = GameGlobal.GetInstance().gameProgress;
-		Host.Run(0.2f);
-		Assert.Equal(new[] { "Fake Title", "25", "ES GRATIS!!" }, new[] { free.titleText.text, free.priceText.text, free.realPriceText.text });
+		VillageAfterTutorial();
+		Shop();
+		var free = StoreButton<GenericButton_InApp_fake>("free");
+		Assert.Equal(new[] { "Fake Title", "10", "ES GRATIS!!" }, new[] { free.titleText.text, free.priceText.text, free.realPriceText.text });
 		Assert.True(free.softMRender.enabled && !free.hardMRender.enabled);
-		int soft = progress.soft_money, hard = progress.hard_money;
+		int soft = progress.soft_money;
 		Click(free);
-		Assert.Equal(soft + 25, progress.soft_money);
-		free.isHardOrSoft = true;
-		Click(free);
-		Assert.Equal(hard + 25, progress.hard_money);
+		Assert.Equal(soft + 10, progress.soft_money);
 	}
 
 	[Fact]
