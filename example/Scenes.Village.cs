@@ -97,8 +97,9 @@ public static partial class Scenes
 		Add<StoreInformation>(sm);
 		GameObject ground = Obj("suelo", null, new Vector3(0, -0.5f, 0));
 		ground.layer = 8;
+		ground.transform.localScale = new Vector3(100, 1, 100); // MoveCamera reads the ground's local x, z times 100
 		BoxCollider groundBox = Add<BoxCollider>(ground);
-		groundBox.size = new Vector3(400, 1, 400);
+		groundBox.size = new Vector3(4, 1, 4);
 
 		// The camera rig: CamMove (panned through its target) with the world camera as child 0, looking down on (0, 0, 0).
 		GameObject rig = Obj("CamMove", null, new Vector3(-30, 0, -30));

@@ -111,7 +111,7 @@ public class VillageTests : Game
 		Host.Frame();
 		Host.Release();
 		Host.Frame();
-		Assert.NotEqual(target, mc.target.position);
+		Assert.InRange(mc.target.position.x - target.x, 10, 12.5f); // the village follows the finger's 200 px (12.5 units) left
 		Host.Run(1);
 		Assert.True((mc.transform.position - mc.target.position).magnitude < 0.5f);
 
