@@ -39,6 +39,14 @@ public static partial class Scenes
 		tier.mNameText = Text("name", row.transform, Vector3.zero);
 		tier.imGameGUICam = hud;
 		friends.tier = row.gameObject;
+
+		// What a friend's buildings look up (off: only looked up): the scene manager, the mission manager and the camera rig.
+		Add<SceneManager>(Obj("SceneManager")).enabled = false;
+		GameObject missions = Obj("MissionManager"), rig = Obj("CamMove");
+		missions.tag = "MissionManager";
+		rig.tag = "CamMove";
+		Add<MissionManager>(missions).enabled = false;
+		Add<MoveObject>(rig).enabled = false;
 	}
 
 	/// <summary>A store button (GenericButton_InApp or _fake) with its title, prices and hard/soft money icons, a tile of

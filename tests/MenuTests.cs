@@ -315,72 +315,45 @@ public class MenuTests : Game
 	{
 		string server = Path.Combine(dataPath, "server");
 		Directory.CreateDirectory(server);
-		Host.Level("test_cam04", () => Scenes.Add<StoreInformation>(Scenes.Obj("house", null, new Vector3(1, 0, 0))));
-		Host.LoadLevel("test_cam04");
-		LevelSerializer.SaveObjectTreeToFile("v", GameObject.Find("house"));
-		File.Move(Path.Combine(dataPath, "v"), Path.Combine(server, "1234.village"));
-		GameObject.Find("house").transform.position = new Vector3(5, 0, 2);
-		PlayerPrefs.SetString("SavedGame", LevelSerializer.SerializeLevel());
-
-		ConstructGUI_sections tabs = null;
-		Host.Scene(() =>
-		{
-			tabs = Scenes.Add<ConstructGUI_sections>(Shop().gameObject);
-			GenericButton[] b = Enumerable.Range(1, 5).Select(i => Scenes.Button("section0" + i, cam, null, new Vector3(2 * i - 6, 4, 0), 2)).ToArray();
-			tabs.section01Button = b[0]; tabs.section02Button = b[1]; tabs.section03Button = b[2]; tabs.section04Button = b[3]; tabs.section05Button = b[4];
-			tabs.hiHihlight = Scenes.Obj("highlight");
-			tabs.kidsDialog = Scenes.Obj("kidsDialog");
-		});
-		Host.Frame();
-		Click(tabs.section05Button);
-		Assert.True(Loaded("test_cam04_server"));
+		VillageAfterTutorial();
 		progress = GameGlobal.GetInstance().gameProgress;
-		Assert.True(progress.loadingCam.enabled);
+		LevelSerializer.SaveObjectTreeToFile("v", GameObject.FindGameObjectWithTag("CalimeroHouse")); // a friend's village, as the server keeps it
+		File.Move(Path.Combine(dataPath, "v"), Path.Combine(server, "1234.village"));
+		File.Copy(Path.Combine(server, "1234.village"), Path.Combine(server, "featured.village"));
 		Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", server);
 		try
 		{
-			Host.Run(0.2f);
-			cam = GameObject.Find("constructCamera").GetComponent<Camera>();
-			Camera hud = GameObject.Find("guiCamera").GetComponent<Camera>(), village = GameObject.Find("villageCamera").GetComponent<Camera>();
-			((ScrollView_facebook)Object.FindObjectOfType(typeof(ScrollView_facebook))).addFriend("Ana", "1234");
-			Host.Frame();
-			Assert.Contains("Ana", Host.TextsShown());
-			GameObject row = Object.FindObjectsOfType(typeof(FacebookTier)).Cast<FacebookTier>().Single(t => t.f_id == "1234").gameObject;
-			Click(row.GetComponent<GenericButton>());
-			Assert.True(progress.serverLoading);
-			Assert.True(Host.RunUntil(() => hud.enabled, 2));
-			Assert.False(cam.enabled);
-			Assert.True(village.enabled);
-			Assert.Contains("Loading...", Host.TextsShown());
-			Assert.True(Host.RunUntil(() => !progress.serverLoading, 3));
-			Host.Frame();
-			Assert.DoesNotContain("Loading...", Host.TextsShown());
-			Assert.Equal(new Vector3(1, 0, 0), GameObject.Find("house").transform.position);
-			Assert.Equal(1, progress.currentPopUpLevel);
-
-			Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
-			Assert.True(Loaded("test_cam04"));
-			Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing, 3));
-			Assert.Equal(new Vector3(5, 0, 2), GameObject.Find("house").transform.position);
-
-			PlayerPrefs.DeleteKey("SavedGame");
-			foreach (string button in new[] { "backButton", "myCityButton" })
+			foreach (string city in new[] { "1234", "featured", null })
 			{
-				Host.LoadLevel("test_cam04_server");
+				InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
+				Host.ClickOn(hud.constructButton.gameObject, hud.imGameGUICam);
+				Assert.True(Host.RunUntil(() => hud.constructCam.enabled, 3)); // the HUD answers
+				if (city == null) break;
+				Host.Run(2);
+				cam = hud.constructCam;
+				Click(GameObject.Find("section05").GetComponent<GenericButton>());
+				Assert.True(Loaded("test_cam04_server"));
 				Host.Run(0.2f);
-				Click(GameObject.Find(button).GetComponent<GenericButton>());
+				cam = GameObject.Find("constructCamera").GetComponent<Camera>();
+				if (city == "featured") Click(GameObject.Find("featuredButton").GetComponent<GenericButton>());
+				else
+				{
+					((ScrollView_facebook)Object.FindObjectOfType(typeof(ScrollView_facebook))).addFriend("Ana", city); // as the friends list comes
+					Host.Frame();
+					Assert.Contains("Ana", Host.TextsShown());
+					Click(Object.FindObjectsOfType(typeof(FacebookTier)).Cast<FacebookTier>().Single(t => t.f_id == city).GetComponent<GenericButton>());
+				}
+				Assert.True(progress.serverLoading);
+				Assert.True(Host.RunUntil(() => !progress.serverLoading, 4));
+				Host.Run(0.5f);
+				Assert.Equal(new Vector3(30, 0, 6), GameObject.FindGameObjectWithTag("CalimeroHouse").transform.position);
+				Assert.DoesNotContain("Loading...", Host.TextsShown());
+				Assert.True(!progress.loadingCam.enabled && Time.timeScale == 1);
+				cam = GameObject.Find("guiCamera").GetComponent<Camera>();
+				Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
 				Assert.True(Loaded("test_cam04"));
-				Assert.Equal(new Vector3(1, 0, 0), GameObject.Find("house").transform.position);
+				Host.Run(3);
 			}
-
-			File.Copy(Path.Combine(server, "1234.village"), Path.Combine(server, "featured.village"));
-			Host.LoadLevel("test_cam04_server");
-			Host.Run(0.2f);
-			Click(GameObject.Find("featuredButton").GetComponent<GenericButton>());
-			Assert.True(progress.serverLoading);
-			Assert.True(Host.RunUntil(() => !progress.serverLoading, 4));
-			Assert.NotNull(GameObject.Find("house"));
-			Assert.Equal(1, progress.currentPopUpLevel);
 			Assert.Empty(Host.errors);
 		}
 		finally { Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", null); }

@@ -59,7 +59,7 @@ public class CheckPlacing : MonoBehaviour
 		if(other.gameObject.layer == 11) //RTS
 			return;
 
-		if (mMoveObject != null && mMoveObject.inEditMode)
+		if (mMoveObject != null && (mMoveObject.inEditMode || canPlaceIt > 0))
 		{
 			canPlaceIt--;
 			if(this.canPlaceIt <= 0)

@@ -21,6 +21,7 @@ public class FacebookGUI : MonoBehaviour
     {
         mTrans = (TransNegro)GameObject.FindGameObjectWithTag("transNegro").GetComponent(typeof(TransNegro));
         gProgress = GameGlobal.GetInstance().gameProgress; initButtons();
+        Time.timeScale = 1; gProgress.loadingCam.enabled = false;
     }
 
     public virtual void backButton_click()

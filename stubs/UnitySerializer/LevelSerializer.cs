@@ -63,6 +63,7 @@ public static class LevelSerializer
 	{
 		// The level is loaded at the end of a frame; when the marker is gone its objects exist and have had Awake.
 		while (marker != null || Application.loadedLevelName != level) yield return null;
+		yield return new WaitForEndOfFrame(); // objects destroyed in the level's first frame (Start, Update) are gone by then
 		GameObject[] restored = new GameObject[0];
 		try
 		{

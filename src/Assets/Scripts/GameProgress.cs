@@ -22,20 +22,20 @@ public class GameProgress : MonoBehaviour
     public int currentLevel;
     public bool bridge01;
     public bool bridge02;
-    public int accumulatedSoftMoney;
-    public int accumulatedHardMoney;
-    public int accumulatedExperience;
-    public int accumulatedMiniGame;
-    public int accumulatedLevelMiniGame;
+    [DoNotSerialize] public int accumulatedSoftMoney;
+    [DoNotSerialize] public int accumulatedHardMoney;
+    [DoNotSerialize] public int accumulatedExperience;
+    [DoNotSerialize] public int accumulatedMiniGame;
+    [DoNotSerialize] public int accumulatedLevelMiniGame;
     public String lastTime;
-    public float acumulatedSeconds;
+    [DoNotSerialize] public float acumulatedSeconds;
     public String mForcedLanguage;
     public int totalInhabitants;
     public int freeInhabitants;
     public int busyInhabitants;
     public int level;
     public int nextLevelExp;
-    public int currentPopUpLevel;
+    [DoNotSerialize] public int currentPopUpLevel;
     public GameObject lastBuilding;
     public GameObject lastBuildingInConstruct;
     public float lastRotationBuilding;
@@ -70,7 +70,7 @@ public class GameProgress : MonoBehaviour
     private bool isSaving;
     public bool isReady;
     public bool serverLoading;
-    public bool timeIsReady;
+    [DoNotSerialize] public bool timeIsReady;
     public int[] hardMoneReward;
     public int[] softMoneReward;
     public Camera loadingCam;
@@ -333,7 +333,7 @@ public class GameProgress : MonoBehaviour
 	
 	public virtual IEnumerator recoverTime()
 	{
-        while (!isReady)
+        while (!isReady || LevelSerializer.IsDeserializing)
             yield return null;
 		Debug.Log("Comprobando tiempo " + lastTime);
 		if ( !String.IsNullOrEmpty (lastTime)) {
@@ -584,6 +584,7 @@ public class GameProgress : MonoBehaviour
         {
             Debug.Log("loading scene...");
             LevelSerializer.LoadSavedLevel(data).showGUI = false; 
+            timeIsReady = false; StartCoroutine(recoverTime());
         }
         Time.timeScale = 1;
     }
