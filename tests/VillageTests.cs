@@ -295,7 +295,7 @@ public class VillageTests : Game
 		Assert.Equal(at, shop.transform.position);
 		Assert.True(house.constructedObject.activeSelf && !house.transform.Find("SueloCollider/Placing").gameObject.activeSelf);
 		Assert.True(shop.inConstrcutObject.activeSelf && !shop.constructedObject.activeSelf);
-		Assert.Equal(built, shop.currentTimeToConstruct);
+		Assert.True(shop.currentTimeToConstruct >= built); // and the time since the save (SaveTests)
 		Assert.Same(sm.busyInhabitants[0], shop.constructArray[0]);
 		Assert.Equal("123", hud.softMoneyText.text);
 		var drop = (XP_Reward)Object.FindObjectOfType(typeof(XP_Reward));
