@@ -10,7 +10,7 @@ public static partial class Scenes
 		Host.Prefab("Road", () => BuildingPrefab<BuildingDecor01>("Road", 1, 0, b => { b.isDecoration = true; b.softMoneyNeeded = 2; b.softMoneyToRemove = 1; }));
 		Host.Prefab("Workshop", () => BuildingPrefab<BuildingWorkshop>("Workshop", 1, 30, b => { b.softMoneyNeeded = 5; b.expReward = 0; b.HMoneyToSkip = 3; b.softMoneyToRemove = 3; }));
 		Host.Prefab("School", () => BuildingPrefab<BuildingSchool>("School", 1, 10, b => { b.hardMoneyNeeded = 5; b.requestedLevel = 2; b.waitTime = 60; b.once = true; }));
-		Host.Prefab("CalimeroHouse", () => BuildingPrefab<BuildingCalimero>("CalimeroHouse", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 5; }));
+		Host.Prefab("CalimeroHouse", () => BuildingPrefab<BuildingCalimero>("CalimeroHouse", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 5; b.expReward = 5; }));
 		Host.Prefab("Prision", () => BuildingPrefab<BuildingPrision>("Prision", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 10; }));
 		Host.Prefab("MovingCompany", () => BuildingPrefab<BuildingMoving>("MovingCompany", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 10; }));
 		Host.Prefab("SpringBoardHill", () => BuildingPrefab<BuildingSpringBoard>("SpringBoardHill", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 10; }));
@@ -196,7 +196,7 @@ public static partial class Scenes
 		var shop = Add<ScrollView_shop>(scrollGo);
 		shop.mScroll = scroll;
 		sections.scrollShop = shop;
-		System.Func<string[], GameObject[]> tiles = names => System.Array.ConvertAll(names, n => ShopTile(n, shopCam, top.transform));
+		System.Func<string[], GameObject[]> tiles = names => System.Array.ConvertAll(names, n => ShopTile(n, shopCam, scroll.childrenTopPos));
 		shop.tiersS1 = tiles(ShopSections[0]);
 		shop.tiersS2 = tiles(ShopSections[1]);
 		shop.tiersS3 = tiles(ShopSections[2]);
@@ -205,10 +205,10 @@ public static partial class Scenes
 	}
 
 	/// <summary>A shop tile for a building prefab: title (with the back title and shadows), price, lock, picture,
-	/// time, experience and the extra panels.</summary>
+	/// time, experience and the extra panels; it stands in the list, beside the view, until its section shows it.</summary>
 	public static GameObject ShopTile(string prefabName, Camera cam, Transform parent)
 	{
-		var b = Button<GenericButton_Building>("tile_" + prefabName, cam, parent, Vector3.zero, 2);
+		var b = Button<GenericButton_Building>("tile_" + prefabName, cam, parent, new Vector3(10, 0, 0), 2);
 		b.GetComponent<BoxCollider>().size = new Vector3(0.25f, 0.1f, 1); // 2 x 0.8 in the list scaled 8
 		b.isScrollButton = true;
 		b.mPrefabName = prefabName;
@@ -230,7 +230,6 @@ public static partial class Scenes
 		b.ojbMat01 = Add<MeshRenderer>(Obj("obj1", b.noComun01.transform)); b.ojbMat02 = Add<MeshRenderer>(Obj("obj2", b.noComun01.transform));
 		b.ojbMat03 = Add<MeshRenderer>(Obj("obj3", b.noComun01.transform)); b.ojbMat04 = Add<MeshRenderer>(Obj("obj4", b.noComun01.transform));
 		b.expTime = Obj("expTime", t); b.softTime = Obj("softTime", t); b.hardTime = Obj("hardTime", t);
-		b.gameObject.SetActive(false);
 		return b.gameObject;
 	}
 }

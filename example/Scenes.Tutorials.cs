@@ -6,7 +6,7 @@ public static partial class Scenes
 {
 	public static void RegisterTutorials()
 	{
-		Host.Prefab("GallatecHouse", () => BuildingPrefab<Building>("GallatecHouse", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 5; }));
+		Host.Prefab("GallatecHouse", () => BuildingPrefab<Building>("GallatecHouse", 1, 10, b => { b.waitTime = 60; b.softMoneyNeeded = 5; b.HMoneyToSkip = 3; }));
 		Host.Prefab("tutorialParticle", () => { var go = Obj("tutorialParticle"); Add<ParticleSystem>(go); return go; });
 	}
 
