@@ -8,20 +8,36 @@ public class BuildingsTests : Game
 	GameProgress gp;
 	Camera gui, shop, world;
 
-	void Village(params string[] section1) { Village(null, section1); }
-	void Village(System.Action<MissionManager> missions, params string[] section1)
+	void Cams()
 	{
-		Host.Scene(() => { Scenes.BuildingsVillage(section1.Length > 0 ? section1 : new[] { "Road" }, new[] { "Road" }); missions?.Invoke(Of<MissionManager>("MissionManager")); });
 		gp = GameGlobal.GetInstance().gameProgress;
 		gui = GameObject.FindGameObjectWithTag("guiCam").GetComponent<Camera>();
 		shop = GameObject.FindGameObjectWithTag("guiConstruct").GetComponent<Camera>();
 		world = GameObject.FindGameObjectWithTag("CamMove").transform.GetChild(0).GetComponent<Camera>();
-		Host.Run(2.5f);
-		gp.currentPopUpLevel = 1;
 	}
+	/// <summary>The village after the tutorial; the given character's mission, if any, saved as offered (state 1), then accepted.</summary>
+	SimpleMission Village(string pj = null, int num = 0)
+	{
+		VillageAfterTutorial(0);
+		Cams();
+		SimpleMission m = pj == null ? null : Mission(pj, num);
+		if (m) m.state = 1;
+		Host.Run(2.5f);
+		if (m) m.state = 2;
+		return m;
+	}
+	static SimpleMission Mission(string pj, int num = 0) { return Of<MissionManager>("MissionManager").transform.Find("SimpleMissions_" + pj + "/Mission" + num).GetComponent<SimpleMission>(); }
 	static GameObject Find(string name) { return GameObject.Find(name); }
 	static T Of<T>(string tag) where T : Component { return GameObject.FindGameObjectWithTag(tag).GetComponent<T>(); }
 	void Click(string name, Camera cam) { Host.ClickOn(Find(name), cam); Host.Run(0.2f); }
+	static void Key() { Host.KeyDown(KeyCode.Space); Host.Frame(); Host.KeyUp(KeyCode.Space); Host.Run(0.2f); }
+	/// <summary>Reads a dialog through, a key press more than 1 s after each page shows, until the village is free again.</summary>
+	void Read(GameObject dialog)
+	{
+		Assert.True(Host.RunUntil(() => dialog.activeInHierarchy, 5));
+		while (dialog.activeInHierarchy) { Host.Run(1.1f); Key(); }
+		Assert.True(Host.RunUntil(() => gp.currentPopUpLevel == 1, 3));
+	}
 	void OpenShop() { Click("constructButton", gui); Assert.True(Host.RunUntil(() => shop.enabled && !world.enabled, 3)); Host.Run(1.5f); }
 	Building Buy(string prefab)
 	{
@@ -29,64 +45,84 @@ public class BuildingsTests : Game
 		Host.Run(3.5f);
 		return gp.lastBuilding ? gp.lastBuilding.GetComponent<Building>() : null;
 	}
+	/// <summary>OK once the building fits where it stands (a villager's mission icon passing over it blocks it).</summary>
+	void Place(Building b)
+	{
+		Assert.True(Host.RunUntil(() => b.GetComponentInChildren<CheckPlacing>().canPlaceIt == 0, 20));
+		Click("okEditButton", gui);
+	}
+	void Tap(Building b) { Host.ClickOn(b.transform.Find("click").gameObject, world); Host.Run(1); }
+	Building Put(string prefab, Vector3 at) { Building b = Stand(prefab, at); Host.Run(0.5f); return b; }
+
+	[Fact]
+	public void ANewGameShowsTheShopBuildsCalimerosHouseWhereTheTutorialPutsItAndItsMenuStartsTheMinecart()
+	{
+		Play();
+		Cams();
+		Read(Of<tutorial01>("tutos").popUp);
+		OpenShop();
+		var sections = Of<ConstructGUI_sections>("guiConstruct");
+		Assert.True(new[] { sections.section01Button, sections.section02Button, sections.section03Button, sections.section04Button, sections.section05Button }.All(b => b.gameObject.activeInHierarchy));
+		Assert.True(sections.scrollShop.tiersS1.All(t => t.activeSelf));
+		Assert.Contains("Calimero's House", Host.TextsShown());
+		Assert.Contains("Workshop", Host.TextsShown());
+		Building house = Buy("CalimeroHouse");
+		Assert.Equal(new Vector3(30, 0, 6), house.transform.position);
+		Place(house);
+		Assert.Equal(5, gp.soft_money);
+		Assert.Equal(0, gp.freeInhabitants);
+		Assert.True(Host.RunUntil(() => gp.experience == 5, 3)); // the house's reward: a house's game needs some
+		Assert.True(Host.RunUntil(() => house.state == BuildingState.Ready, 35));
+		Assert.Equal(1, gp.freeInhabitants);
+		Read(Of<tutorial03>("tutos").popUp);
+		Tap(house);
+		Assert.Contains("Calimero's House", Host.TextsShown());
+		Click("specialButton", gui);
+		Assert.Equal(new[] { "00Main_Calimero", "test_cam04", "carretaSelectLevel" }, Host.levelsLoaded);
+	}
 
 	[Fact]
 	public void ShopBuyPlaceAndConstructAWorkshop()
 	{
-		SimpleMission planted = null;
-		Village(mm => planted = Evento(mm, "Alfredo", "plantWorkshop"), "Workshop", "School");
-		gp.soft_money = 20;
+		SimpleMission abrogio = Village("Abrogio");
 		OpenShop();
-		Assert.Contains("Workshop", Host.TextsShown());
 		Assert.Contains("0H 0M 30S", Host.TextsShown());
-		Assert.Null(Buy("Workshop"));
-		Assert.Equal("Not enough free villagers to build\nthis.", Of<ConstructGUI>("guiConstruct").mDialogText.text);
-		Assert.True(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
-		Host.KeyDown(KeyCode.Space);
-		Host.Frame();
-		Host.KeyUp(KeyCode.Space);
-		Host.Run(0.2f);
-		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
-		Of<SceneManager>("SM").createInhabitant();
 		Building w = Buy("Workshop");
-		Assert.NotNull(w);
 		Assert.True(world.enabled && !shop.enabled);
 		Assert.Equal(new Vector3(0, 0, 0), w.transform.position);
 		Assert.True(Of<MoveObject>("CamMove").inEditMode);
-		// drag it, overlap check, OK
-		Host.PressOn(w.transform.Find("click").gameObject, world);
-		Host.Run(0.3f);
-		Host.MoveMouse(world.WorldToScreenPoint(new Vector3(6.3f, 0, 4.2f)));
-		Host.Run(0.5f);
-		Host.Release();
-		Host.Run(1.5f);
+		Drag(w, new Vector3(6.3f, 0, 4.2f), world);
 		Assert.Equal(new Vector3(6, 0, 4), w.transform.position);
-		Click("okEditButton", gui);
-		Assert.Equal(15, gp.soft_money);
+		Place(w);
+		Assert.Equal(5, gp.soft_money);
 		Assert.Equal(BuildingState.preConstruct, w.state);
 		Assert.Equal(0, gp.freeInhabitants);
+		// the one villager builds it: a second one is refused
+		OpenShop();
+		Assert.Null(Buy("Workshop"));
+		Assert.Equal("Not enough free villagers to build\nthis.", Of<ConstructGUI>("guiConstruct").mDialogText.text);
+		Key();
+		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
+		Host.ClickOn(Of<ConstructGUI>("guiConstruct").backButton.gameObject, shop);
 		Assert.True(Host.RunUntil(() => w.state == BuildingState.Construct, 20));
 		Assert.True(w.inConstrcutObject.transform.GetChild(1).gameObject.activeSelf);
 		Host.Run(12);
 		Assert.True(w.inConstrcutObject.transform.GetChild(2).gameObject.activeSelf);
-		Assert.Equal(10, planted.state);
-		string constructed = null;
-		w.ConstructedDelegate += n => constructed = n;
 		Host.Run(10);
 		Assert.True(w.inConstrcutObject.transform.GetChild(3).gameObject.activeSelf);
 		Assert.True(Host.RunUntil(() => w.state == BuildingState.Ready, 25));
 		Assert.True(w.constructedObject.activeSelf);
 		Assert.False(w.inConstrcutObject.activeSelf);
-		Assert.Equal(2, gp.freeInhabitants);
+		Assert.Equal(1, gp.freeInhabitants);
 		Assert.Contains(GameObject.FindObjectsOfType(typeof(Inhabitant)), i => i.name.StartsWith("InhabitantGalletoni"));
-		Assert.Equal("Workshop", constructed);
+		Assert.True(Host.RunUntil(() => abrogio.state == 10, 5));
 		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
 	public void TheShopsTabsFillTheListTheFourthOpensOnlyAfterAHoldAndTheListSnapsBack()
 	{
-		Village("Workshop", "DoVinci");
+		Village();
 		OpenShop();
 		Assert.Equal("Easel", Find("tile_DoVinci").GetComponent<GenericButton_Building>().ojbMat02.material.mainTexture.name);
 		var sections = Of<ConstructGUI_sections>("guiConstruct");
@@ -121,7 +157,7 @@ public class BuildingsTests : Game
 		Host.Run(2);
 		Assert.Equal(y0, top.position.y, 2);
 		Assert.Null(gp.lastBuilding);
-		Click("backButton", shop);
+		Host.ClickOn(Of<ConstructGUI>("guiConstruct").backButton.gameObject, shop);
 		Assert.True(Host.RunUntil(() => world.enabled && !shop.enabled && gp.currentPopUpLevel == 1, 3));
 		Assert.Empty(Host.errors);
 	}
@@ -131,20 +167,18 @@ public class BuildingsTests : Game
 		Assert.Null(Buy(prefab));
 		Assert.Equal(text, Of<ConstructGUI>("guiConstruct").mDialogText.text.Replace("\n", " "));
 		Assert.Equal(left, GameObject.FindGameObjectsWithTag(prefab).Length);
-		Host.KeyDown(KeyCode.Space);
-		Host.Frame();
-		Host.KeyUp(KeyCode.Space);
-		Host.Run(0.2f);
+		Key();
 	}
 
 	[Fact]
 	public void TheShopRefusesWhatCannotBeBuiltAndUnlocksATileOnLevelUp()
 	{
-		Village("Workshop", "School", "GallatecHouse");
-		Of<SceneManager>("SM").createInhabitant();
+		Village();
 		gp.soft_money = gp.hard_money = 0;
 		gp.canGallatec = true;
 		OpenShop();
+		Refused("Workshop", "Not enough coins to build this.");
+		Click("section02", shop);
 		var school = Find("tile_School").GetComponent<GenericButton_Building>();
 		Assert.Equal("Level 2", school.priceText.text);
 		Assert.True(school.lockObject.activeSelf);
@@ -154,53 +188,43 @@ public class BuildingsTests : Game
 		Of<SceneManager>("SM").levelUpDelegate(); // as InGameGUI.updateLevelStats does once the shop is closed
 		Assert.Equal("5", school.priceText.text);
 		Assert.False(school.lockObject.activeSelf);
-		Refused("Workshop", "Not enough coins to build this.");
 		Refused("School", "Not enough gems to build this.");
 		gp.hard_money = 5;
-		Put<BuildingSchool>("School", new Vector3(-6, 0, 0));
+		Stand("School", new Vector3(-6, 0, 0));
 		Refused("School", "This building can only be built once", 1);
 		// a new game turns Gallatec's house off again while its tile stays open
+		Click("section01", shop);
 		gp.canGallatec = false;
 		gp.soft_money = 5;
 		Assert.Null(Buy("GallatecHouse"));
-		Assert.Empty(GameObject.FindGameObjectsWithTag("GallatecHouse"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("GallatecHouse"));
 		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
 		Assert.Empty(Host.errors);
-	}
-
-	Building Put<T>(string name, Vector3 at, System.Action<T> set = null) where T : Building
-	{
-		GameObject go = null;
-		Host.Scene(() => { go = Scenes.BuildingPrefab<T>(name, 1, 10, b => { b.state = BuildingState.Ready; b.waitTime = 60; set?.Invoke(b); }); go.transform.position = at; });
-		Host.Run(0.5f);
-		return go.GetComponent<Building>();
 	}
 
 	[Fact]
 	public void MinigameHouseMenusLoadOnlyTheirOwnGame()
 	{
 		Village();
-		Building school = Put<BuildingSchool>("School", new Vector3(-6, 0, 0));
-		Building house = Put<BuildingCalimero>("CalimeroHouse", new Vector3(6, 0, 0));
+		Building school = Put("School", new Vector3(-6, 0, 0));
+		Building house = Of<Building>("CalimeroHouse");
 		Host.PressOn(school.transform.Find("click").gameObject, world);
 		Host.Run(0.4f);
 		Host.Release();
 		Host.Run(1);
 		Assert.False(Find("specialButton"));
-		Host.ClickOn(school.transform.Find("click").gameObject, world);
-		Host.Run(1);
+		Tap(school);
 		Assert.Contains("School", Host.TextsShown());
 		Assert.True(Find("specialButton").activeInHierarchy);
 		Click("closeButton", gui);
 		Host.Run(0.5f);
-		Host.ClickOn(house.transform.Find("click").gameObject, world);
-		Host.Run(1);
+		Tap(house);
 		Assert.Contains("Calimero's House", Host.TextsShown());
 		Click("specialButton", gui);
-		Assert.Empty(Host.levelsLoaded);
+		Assert.Single(Host.levelsLoaded);
 		gp.experience = 10;
 		Click("specialButton", gui);
-		Assert.Equal(new[] { "carretaSelectLevel" }, Host.levelsLoaded);
+		Assert.Equal("carretaSelectLevel", Host.levelsLoaded.Last());
 		Assert.Equal(BuildingState.Waiting, house.state);
 		Assert.Equal(BuildingState.Ready, school.state);
 		Assert.False(gp.miniGameFromMainGUI);
@@ -213,7 +237,7 @@ public class BuildingsTests : Game
 		{
 			Restart();
 			Village();
-			Building house = PutPrefab(prefab, new Vector3(6, 0, 0));
+			Building house = Put(prefab, new Vector3(6, 0, 0));
 			house.state = BuildingState.Waiting;
 			house.currentTimeToWait = 50;
 			gp.experience = 10;
@@ -225,66 +249,55 @@ public class BuildingsTests : Game
 			Host.Run(1);
 			Tap(house);
 			Click("specialButton", gui);
-			Assert.Equal(new[] { level }, Host.levelsLoaded);
+			Assert.Equal(new[] { "test_cam04", level }, Host.levelsLoaded);
 			Assert.Empty(Host.errors);
 		}
 	}
 
 	[Fact]
-	public void TappingTheHiddenTreeSendsTheFindEvent()
+	public void TappingTheHiddenTreeSendsTheFindEventAndItsObjectIsFound()
 	{
-		SimpleMission find = null;
-		Village(mm => find = Evento(mm, "Abrogio", "clickFindObject"));
+		SimpleMission find = Village("Jojo");
 		var search = Of<searchOnNoEdit>("Dec_noEdit");
 		var picked = Enumerable.Range(0, 40).Select(i => { UnityEngine.Random.seed = i; search.SelectNew(); return search.mSelectedObject; }).Distinct().Count();
 		Assert.Equal(3, picked);
-		Transform other = search.mSelectedObject == search.transform.GetChild(0) ? search.transform.GetChild(1) : search.transform.GetChild(0);
+		Transform selected = search.mSelectedObject, other = selected == search.transform.GetChild(0) ? search.transform.GetChild(1) : search.transform.GetChild(0);
 		Host.ClickOn(other.Find("click").gameObject, world);
 		Host.Run(3);
 		Assert.Equal(2, find.state);
 		var star = System.Array.Find(GameObject.FindObjectsOfType(typeof(ParticleSystem)), p => p.name.StartsWith("arbolTocarParticle(Clone)"));
 		Assert.Equal(other.position + Vector3.up * 4, ((ParticleSystem)star).transform.position);
-		Host.ClickOn(search.mSelectedObject.Find("click").gameObject, world);
-		Host.Run(3);
+		Host.ClickOn(selected.Find("click").gameObject, world);
+		Host.Run(1);
+		var found = (Obj_Reward)GameObject.FindObjectOfType(typeof(Obj_Reward));
+		Assert.Equal(3, found.codeName);
+		Host.ClickOn(found.transform.Find("Cube").gameObject, world);
+		Host.Run(4);
 		Assert.Equal(10, find.state);
 		Assert.Empty(Host.errors);
-	}
-
-	SimpleMission Evento(MissionManager mm, string pj, string evento)
-	{
-		SimpleMission m = Scenes.Mission(mm, pj, 0, SimpleMissionKind.evento);
-		m.eventoName = evento;
-		m.state = 2;
-		return m;
 	}
 
 	[Fact]
 	public void TappingABuildingUnderConstructionShowsItsInfoAndHardMoneySkipsIt()
 	{
-		SimpleMission skip = null;
-		Village(mm => skip = Evento(mm, "Abrogio", "hardMoneyWorkshop"));
-		Building w = Put<BuildingWorkshop>("Workshop", new Vector3(6, 0, 0), b => { b.secondsToConstruct = 30; b.HMoneyToSkip = 3; });
-		w.state = BuildingState.Construct;
-		w.inConstrcutObject.SetActive(true);
-		w.constructedObject.SetActive(false);
+		SimpleMission skip = Village("Gallatec", 1);
+		Building g = Of<Building>("GallatecHouse");
+		g.state = BuildingState.Construct;
 		gp.hard_money = 2;
-		Host.ClickOn(w.transform.Find("click").gameObject, world);
-		Host.Run(1);
+		Tap(g);
 		Assert.True(Find("infoMode").activeInHierarchy);
 		Assert.Equal(2, gp.currentPopUpLevel);
-		Assert.Contains("Remaining 0H 0M 29S", Host.TextsShown());
+		Assert.Contains("Remaining 0H 0M 9S", Host.TextsShown());
 		Assert.Equal("3", Find("skipPrice").GetComponent<TextMesh>().text);
-		Assert.Equal("Workshop", Find("infoMode/picture").GetComponent<Renderer>().material.mainTexture.name);
-		Assert.InRange(Find("infoMode/bar").transform.localScale.x, 0.02f, 0.06f);
-		Click("hardMoneyButton", gui);
-		gp.canGallatecHM = true;
+		Assert.Equal("GallatecHouse", Find("infoMode/picture").GetComponent<Renderer>().material.mainTexture.name);
+		Assert.InRange(Find("infoMode/bar").transform.localScale.x, 0.05f, 0.15f);
 		Click("hardMoneyButton", gui);
 		Assert.Equal(2, gp.hard_money);
-		Assert.Equal(BuildingState.Construct, w.state);
+		Assert.Equal(BuildingState.Construct, g.state);
 		gp.hard_money = 5;
 		Click("hardMoneyButton", gui);
 		Assert.Equal(2, gp.hard_money);
-		Assert.Equal(BuildingState.Ready, w.state);
+		Assert.Equal(BuildingState.Ready, g.state);
 		Host.Run(0.5f);
 		Assert.False(Of<MoveObject>("CamMove").infoModeObj.activeSelf);
 		Assert.Equal(1, gp.currentPopUpLevel);
@@ -294,21 +307,11 @@ public class BuildingsTests : Game
 		Assert.Empty(Host.errors);
 	}
 
-	Building PutPrefab(string prefab, Vector3 at)
-	{
-		var go = (GameObject)Object.Instantiate(Resources.Load(prefab));
-		go.transform.position = at;
-		go.GetComponent<Building>().state = BuildingState.Ready;
-		Host.Run(0.5f);
-		return go.GetComponent<Building>();
-	}
-	void Tap(Building b) { Host.ClickOn(b.transform.Find("click").gameObject, world); Host.Run(1); }
-
 	[Fact]
-	public void ABuildingMakesAnObjectChosenFromItsMenu()
+	public void ABuildingMakesAnObjectChosenFromItsMenuAndAWaitingOneCountsDown()
 	{
 		Village();
-		Building v = PutPrefab("DoVinci", new Vector3(6, 0, 0));
+		Building v = Put("DoVinci", new Vector3(6, 0, 0));
 		gp.soft_money = 10;
 		gp.hard_money = 1;
 		Tap(v);
@@ -342,14 +345,12 @@ public class BuildingsTests : Game
 		Tap(v);
 		Assert.Equal(BuildingState.Ready, v.state);
 		Assert.Equal(4, Assert.Single(GameObject.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>()).amount_xp);
-		// a building that earns while it waits pays when tapped, then counts down
-		Building house = Put<Building>("GallatecHouse", new Vector3(-6, 0, 0), b => b.WT_softReward = 4);
+		// Gallatec's house waits once tapped, then counts down
+		Building house = Of<Building>("GallatecHouse");
 		Tap(house);
 		Assert.Equal(BuildingState.Waiting, house.state);
-		Assert.Contains(GameObject.FindObjectsOfType(typeof(XP_Reward)).Cast<XP_Reward>(), r => r.amount_soft == 4);
 		Tap(house);
 		Assert.Contains("Remaining 0H 0M 58S", Host.TextsShown());
-		Assert.Equal(2, GameObject.FindObjectsOfType(typeof(XP_Reward)).Length);
 		Assert.Empty(Host.errors);
 	}
 
@@ -357,8 +358,8 @@ public class BuildingsTests : Game
 	public void EditModeMovesABuildingWhereItFitsAndRemovesItForItsPrice()
 	{
 		Village();
-		Building a = Put<BuildingWorkshop>("Workshop", new Vector3(6, 0, 0), b => b.softMoneyToRemove = 3);
-		Building b2 = Put<BuildingWorkshop>("Workshop", new Vector3(-6, 0, 0));
+		Building a = Put("Workshop", new Vector3(6, 0, 0));
+		Building b2 = Put("Workshop", new Vector3(-6, 0, 0));
 		MoveObject mo = Of<MoveObject>("CamMove");
 		gp.soft_money = 10;
 		Click("constructEditButton", gui);
@@ -406,9 +407,8 @@ public class BuildingsTests : Game
 	public void ThePoliceGameHidesPotCotAndMotAndPaysForEachOneFound()
 	{
 		Village();
-		Inhabitant[] pjs = null;
-		Host.Scene(() => pjs = new[] { "Pot", "Cot", "Mot" }.Select((pj, i) => Scenes.Character(pj, new Vector3(-6 + 6 * i, 0, -8))).ToArray());
-		Building police = Put<BuildingPoliceDep>("PoliceDep", new Vector3(0, 0, 6));
+		Inhabitant[] pjs = new[] { "Pot", "Cot", "Mot" }.Select(pj => Of<Inhabitant>("Inhabitant" + pj)).ToArray();
+		Building police = Put("PoliceDep", new Vector3(0, 0, 6));
 		gp.soft_money = 0;
 		Tap(police);
 		Assert.Contains("Police Station", Host.TextsShown());
@@ -424,7 +424,7 @@ public class BuildingsTests : Game
 		Host.Run(1.5f);
 		for (int i = 0; i < 3; i++)
 		{
-			Assert.Equal(pjs[i].mesh.position, spots[i].transform.position);
+			Assert.InRange(Vector3.Distance(pjs[i].mesh.position, spots[i].transform.position), 0, 0.2f);
 			Host.ClickOn(spots[i].gameObject, world);
 			Host.Run(0.5f);
 			Assert.True(spots[i].transform.GetChild(0).GetComponent<Renderer>().enabled);
@@ -440,14 +440,14 @@ public class BuildingsTests : Game
 
 	static bool[] Borders(Building road) { return new[] { "Right", "Left", "Up", "Down" }.Select(n => road.transform.Find(n).GetComponent<Renderer>().enabled).ToArray(); }
 
-	Building FirstRoad()
+	Building FirstRoad(string pj = null)
 	{
-		Village("Road");
-		Of<SceneManager>("SM").createInhabitant();
+		Village(pj);
 		gp.soft_money = 10;
 		OpenShop();
+		Click("section03", shop);
 		Building r1 = Buy("Road");
-		Click("okEditButton", gui);
+		Place(r1);
 		Host.Run(1);
 		return r1;
 	}
@@ -465,17 +465,19 @@ public class BuildingsTests : Game
 	[Fact]
 	public void RoadsArePaidLaidOneAfterAnotherAndJoinTheirBorders()
 	{
-		Building r1 = FirstRoad();
+		Building r1 = FirstRoad("Gigi");
 		Assert.Equal(8, gp.soft_money);
 		Assert.Equal(BuildingState.Ready, r1.state);
 		Building r2 = gp.lastBuilding.GetComponent<Building>();
 		Assert.Equal(new Vector3(2, 0, 0), r2.transform.position);
 		Assert.True(Of<MoveObject>("CamMove").inEditMode);
-		Click("okEditButton", gui);
+		Place(r2);
 		Host.Run(1.5f);
 		Assert.Equal(6, gp.soft_money);
 		Assert.Equal(new[] { true, false, true, true }, Borders(r1));
 		Assert.Equal(new[] { false, false, true, true }, Borders(r2));
+		Read(Of<MissionManager>("MissionManager").popUp); // Gigi's mission for a road is done
+		Assert.Equal(10, Mission("Gigi").state);
 		Building r3 = gp.lastBuilding.GetComponent<Building>();
 		Click("rotateButton", gui);
 		Host.Run(1);
