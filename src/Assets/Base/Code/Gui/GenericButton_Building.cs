@@ -71,7 +71,7 @@ public class GenericButton_Building : GenericButton
 		base.Start();
 		mCam = (!mCam) ? ((UnityEngine.Camera)UnityEngine.GameObject.FindGameObjectWithTag("guiConstruct").GetComponent(typeof(UnityEngine.Camera))) : mCam;
 		constructCam = ((!constructCam) ? mCam : constructCam);
-		inGameCam = ((!inGameCam) ? ((UnityEngine.Camera)UnityEngine.GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(UnityEngine.Camera))) : inGameCam);
+		inGameCam = ((!inGameCam) ? UnityEngine.Camera.mainCamera : inGameCam);
 		imGameGUICam = ((!imGameGUICam) ? ((UnityEngine.Camera)UnityEngine.GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(UnityEngine.Camera))) : imGameGUICam);
 		gProgress = ((!gProgress) ? GameGlobal.GetInstance().gameProgress : gProgress);
 		mStart();
