@@ -13,7 +13,6 @@ public class tutorial04a : tutorialbase
 	{
 		base.Start();
         
-        minecartButton.clickDelegate += minecartButton_click;
 	}
 	
 	public override IEnumerator initTutorial()
@@ -46,6 +45,7 @@ public class tutorial04a : tutorialbase
 		yield return StartCoroutine( waitForBuild(calimeroHouse) );
 		yield return null;
 		
+        minecartButton.clickDelegate += minecartButton_click;
 		yield return StartCoroutine( waitForButton(minecartButton, 1) );		
 		
 		Debug.Log("End Tuto 4a");
