@@ -133,7 +133,10 @@ public static partial class Scenes
 		Mission(mm, "Calimero", 3, SimpleMissionKind.evento).eventoName = "chestOpened";
 		Mission(mm, "Gallatec", 0, SimpleMissionKind.evento).eventoName = "plantGallatecHouse";
 		Mission(mm, "Gallatec", 1, SimpleMissionKind.evento).eventoName = "hardMoneyGallatecHouse";
-		Mission(mm, "Gigi", 0, SimpleMissionKind.evento).eventoName = "plantRoad";
+		SimpleMission road = Mission(mm, "Gigi", 0, SimpleMissionKind.evento);
+		road.eventoName = "plantRoad";
+		road.descriptionSize = 2;
+		road.description = new string[2];
 		Mission(mm, "Gigi", 1, SimpleMissionKind.evento).eventoName = "plantPlantation";
 		Mission(mm, "Abrogio", 0, SimpleMissionKind.putBuilding).buildings = new[] { "Workshop" };
 		SimpleMission roads = Mission(mm, "Giovanni", 0, SimpleMissionKind.putBuilding);

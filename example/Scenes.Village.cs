@@ -181,7 +181,7 @@ public static partial class Scenes
 		lvl.mAnimation.playAutomatically = false;
 		lvl.mUnlockLevels = UnlockLevels();
 
-		GameObject pause = Panel("pauseMenu", g, false);
+		GameObject pause = Panel("pauseMenu", g);
 		pause.transform.localPosition = new Vector3(0, 0, 0.3f);
 		hud.pauseMenu = pause;
 		var pm = Add<pausemenu_mainGame>(pause);
