@@ -46,6 +46,7 @@ public class tutorial04a : tutorialbase
 		yield return StartCoroutine( waitForBuild(calimeroHouse) );
 		yield return null;
 		
+        minecartButton.clickDelegate += minecartButton_click;
 		yield return StartCoroutine( waitForButton(minecartButton, 1) );		
 		
 		Debug.Log("End Tuto 4a");
