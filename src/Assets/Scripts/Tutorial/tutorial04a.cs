@@ -19,7 +19,6 @@ public class tutorial04a : tutorialbase
 	{
 		calimeroHouse = (BuildingCalimero)FindObjectOfType(typeof(BuildingCalimero));
 		calimeroHouse.clickDelegate += calimeroHouse_click;
-        minecartButton.clickDelegate += minecartButton_click;
 		
 		gProgress.currentPopUpLevel = 100;
 		
