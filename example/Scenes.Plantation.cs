@@ -12,32 +12,12 @@ public static partial class Scenes
 		Host.Prefab("Plantation", PlantationPrefab);
 	}
 
-	/// <summary>A plantation: "click" collider on layer 9, "SueloCollider/Placing", "center", the field, and per kind
-	/// of plant its 4 stages (sprout, half-grown, ripe, withered).</summary>
+	/// <summary>A plantation: a building (see BuildingPrefab) with its "textInfo", and per kind of plant its 4 stages
+	/// (sprout, half-grown, ripe, withered).</summary>
 	public static GameObject PlantationPrefab()
 	{
-		var go = Obj("Plantation");
-		go.tag = "Plantation";
-		Add<StoreInformation>(go);
-		var bp = Add<BuildingPlantation>(go);
-		bp.prefabName = "Plantation";
-		bp.softMoneyNeeded = 5;
-		bp.minNumToConstruct = 1;
-		bp.secondsToConstruct = 10;
-		bp.mGuiTexture = new Texture2D(64, 64) { name = "Plantation" };
-		var click = Obj("click", go.transform, new Vector3(0, 1, 0));
-		click.layer = 9;
-		Add<BoxCollider>(click).size = new Vector3(2, 2, 2);
-		var suelo = Obj("SueloCollider", go.transform, new Vector3(0, 5.5f, 0));
-		var trigger = Add<BoxCollider>(suelo);
-		trigger.isTrigger = true;
-		trigger.size = new Vector3(2, 1, 2);
-		Add<CheckPlacing>(suelo);
-		Add<MeshRenderer>(Obj("Placing", suelo.transform));
-		Obj("center", go.transform, new Vector3(0, 1, 0));
-		bp.constructedObject = Obj("field", go.transform);
-		bp.inConstrcutObject = Obj("inConstruct", go.transform);
-		bp.inConstrcutObject.SetActive(false);
+		GameObject go = BuildingPrefab<BuildingPlantation>("Plantation", 1, 10, b => b.softMoneyNeeded = 5);
+		var bp = go.GetComponent<BuildingPlantation>();
 		bp.textInfo = Text("textInfo", go.transform, new Vector3(0, 2, 0));
 		var plants = Obj("plants", go.transform);
 		bp.plantKinds = new GameObject[plantNames.Length];
