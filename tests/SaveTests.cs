@@ -19,7 +19,7 @@ public class SaveTests : Game
 		Click("constructButton", hud.imGameGUICam);
 		Host.Run(3);
 		Camera shop = Cam("guiConstruct");
-		if (tab != null) { Click(tab, shop); Click(tab, shop); } // a tab's tiles answer from its second showing
+		if (tab != null) Click(tab, shop);
 		Click("tile_" + prefab, shop);
 		Host.Run(3.5f);
 		return progress.lastBuilding.GetComponent<Building>();
