@@ -57,9 +57,8 @@ public class BuildingsTests : Game
 	[Fact]
 	public void ANewGameShowsTheShopBuildsCalimerosHouseWhereTheTutorialPutsItAndItsMenuStartsTheMinecart()
 	{
-		Play();
+		NewGame();
 		Cams();
-		Read(Of<tutorial01>("tutos").popUp);
 		OpenShop();
 		var sections = Of<ConstructGUI_sections>("guiConstruct");
 		Assert.True(new[] { sections.section01Button, sections.section02Button, sections.section03Button, sections.section04Button, sections.section05Button }.All(b => b.gameObject.activeInHierarchy));

@@ -1,6 +1,7 @@
 // Test helper: a fresh player for each test, with its own data folder, and the game's statics cleared.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -32,6 +33,18 @@ public abstract class Game : IDisposable
 		var menu = (mainScreenManager)Object.FindObjectOfType(typeof(mainScreenManager));
 		Host.ClickOn(menu.playButton.gameObject, Camera.main);
 		Xunit.Assert.True(Host.RunUntil(() => Application.loadedLevelName == "test_cam04", 5));
+	}
+
+	/// <summary>A new game's Play, with tutorial chain A's first dialog read through: it shows at popup level 100, a key
+	/// press more than 1 s after each page turns it, and then the tutorial waits for the construct button at level 1.</summary>
+	protected static void NewGame()
+	{
+		Play();
+		GameProgress gp = GameGlobal.GetInstance().gameProgress;
+		Xunit.Assert.True(Host.RunUntil(() => Host.TextsShown().Contains("tutorial01 page 1"), 5));
+		Xunit.Assert.Equal(100, gp.currentPopUpLevel);
+		for (int i = 0; i < 10 && gp.currentPopUpLevel != 1; i++) { Host.Run(1.2f); Host.KeyDown(KeyCode.Space); Host.Frame(); Host.KeyUp(KeyCode.Space); Host.Frame(); }
+		Xunit.Assert.Equal(1, gp.currentPopUpLevel);
 	}
 
 	/// <summary>A building of the village as a save holds it: the prefab standing ready at a point.</summary>

@@ -215,15 +215,7 @@ public class MenuTests : Game
 	[Fact]
 	public void StoreButtonsShowTheStoreListAndATapOnlyAsksToBuy()
 	{
-		Play();
-		for (int page = 1; page <= 2; page++)
-		{
-			Assert.True(Host.RunUntil(() => Host.TextsShown().Contains("tutorial01 page " + page), 3));
-			Host.Run(1.1f);
-			Host.KeyDown(KeyCode.Space);
-			Host.Frame();
-			Host.KeyUp(KeyCode.Space);
-		}
+		NewGame();
 		Shop();
 		var store = Enumerable.Range(1, 8).Select(i => StoreButton<GenericButton_InApp>("inapp00" + i)).ToArray();
 		Assert.Equal(store, progress.mButtons_inapp);

@@ -38,16 +38,6 @@ public abstract class MissionGame : Game
 		Host.Run(0.5f);
 	}
 
-	/// <summary>A new game's Play: chain A's first dialog shows at popup level 100; key presses read it, and then the
-	/// tutorial waits for the construct button at popup level 1.</summary>
-	protected static void NewGame()
-	{
-		Play();
-		Assert.True(Host.RunUntil(() => Host.TextsShown().Contains("tutorial01 page 1"), 5));
-		Assert.Equal(100, progress.currentPopUpLevel);
-		Read(() => progress.currentPopUpLevel == 1);
-	}
-
 	/// <summary>Build, the building's tile in the shop (section 1, which the tutorial opens), then OK where it stands:
 	/// the building goes up.</summary>
 	protected static Building Buy(string prefab)

@@ -225,11 +225,8 @@ public class PlantationTests : Game
 	[Fact]
 	public void ANewGamesPlantationIsBoughtPlacedBuiltPlantedAndHarvested()
 	{
-		Play();
+		NewGame();
 		Cameras();
-		Assert.True(Host.RunUntil(() => Host.TextsShown().Contains("tutorial01 page 1"), 5));
-		Assert.Equal(100, progress.currentPopUpLevel);
-		for (int page = 0; page < 2; page++) { Host.Run(1.2f); Host.KeyDown(KeyCode.Space); Host.Frame(); Host.KeyUp(KeyCode.Space); }
 		Host.Run(0.5f);
 		Tap(hud.constructButton);
 		Assert.True(Host.RunUntil(() => hud.constructCam.enabled, 3));
