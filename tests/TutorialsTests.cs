@@ -62,8 +62,8 @@ public class TutorialsTests : Game
 	/// <summary>What the pointer particle stands on.</summary>
 	static Transform Pointer() { GameObject p = GameObject.Find("tutorialParticle(Clone)"); return p ? p.transform.parent : null; }
 
-	/// <summary>A new game's Play up to Calimero's house built by chain A, then 03's dialog and Gallatec's mission
-	/// accepted, which unlocks his house's tile.</summary>
+	/// <summary>A new game's Play up to Calimero's house built by chain A, then 03's dialog, Build pressed while
+	/// Gallatec's tile is locked, Back, and Gallatec's mission accepted, which unlocks his house's tile.</summary>
 	Building CalimerosHouse()
 	{
 		Play();
@@ -78,6 +78,11 @@ public class TutorialsTests : Game
 		Assert.True(Host.RunUntil(() => calimero.state == BuildingState.Ready, 60));
 		Pages("tutorial03");
 		Assert.False(gp.canGallatec);
+		Click("constructButton", gui);
+		Assert.True(Host.RunUntil(() => shop.enabled, 3));
+		Host.Run(1.5f);
+		Host.ClickOn(shop.GetComponent<ConstructGUI>().backButton.gameObject, shop);
+		Assert.True(Host.RunUntil(() => !shop.enabled, 3));
 		Accept("Gallatec", 0);
 		Assert.True(gp.canGallatec);
 		return calimero;

@@ -56,13 +56,17 @@ public class tutorialbase : MonoBehaviour
 		}
 	}
 
-	// mPopUpLevel: the popup level of the GUI the button is on (1 game GUI, 2 construct GUI, 3 placing); the step's click handler sets waitClick.
+	// Waits until mButton itself is pressed (the step's handlers set waitClick for any of its buttons).
+	// mPopUpLevel: the popup level of the GUI the button is on (1 game GUI, 2 construct GUI, 3 placing).
 	public virtual IEnumerator waitForButton(GenericButton mButton, int mPopUpLevel)
 	{
-		waitClick = false;
+		bool pressed = false;
+		System.Action press = delegate { pressed = true; };
+		mButton.clickDelegate += press;
 		gProgress.currentPopUpLevel = Mathf.Min(gProgress.currentPopUpLevel, mPopUpLevel);
-		while (!waitClick)
+		while (!pressed)
 			yield return null;
+		mButton.clickDelegate -= press;
 	}
 
 	// Waits until the building is Ready, then until the player taps it (the step hooks the building's clickDelegate).
