@@ -11,12 +11,13 @@ public static partial class Scenes
 
 	/// <summary>Friends' cities: the Facebook section on the shop camera (tag guiConstruct: back, own city,
 	/// featured and the friends list), the visit HUD on the GUI camera (tag guiCam, off until a city is shown)
-	/// and the village camera (MainCamera, off).</summary>
+	/// and the village's camera rig (its world camera, MainCamera, off until a city is shown).</summary>
 	public static void FriendsCities()
 	{
 		Fade();
 		Sound("g_click", null, "g_click");
-		Camera village = GuiCamera("villageCamera", "MainCamera", false);
+		Camera village = VillageRig();
+		village.enabled = false;
 		Camera shop = GuiCamera("constructCamera", "guiConstruct");
 		Camera hud = GuiCamera("guiCamera", "guiCam", false);
 		var facebook = Add<FacebookGUI>(shop.gameObject);
@@ -40,13 +41,13 @@ public static partial class Scenes
 		tier.imGameGUICam = hud;
 		friends.tier = row.gameObject;
 
-		// What a friend's buildings look up (off: only looked up): the scene manager, the mission manager and the camera rig.
-		Add<SceneManager>(Obj("SceneManager")).enabled = false;
-		GameObject missions = Obj("MissionManager"), rig = Obj("CamMove");
+		// What a friend's buildings look up (off: only looked up): the object tagged SM (no SceneManager: the village's
+		// save runs only where one is), the mission manager and the camera rig's MoveObject.
+		Obj("SceneManager").tag = "SM";
+		GameObject missions = Obj("MissionManager");
 		missions.tag = "MissionManager";
-		rig.tag = "CamMove";
 		Add<MissionManager>(missions).enabled = false;
-		Add<MoveObject>(rig).enabled = false;
+		Add<MoveObject>(village.transform.parent.gameObject).enabled = false;
 	}
 
 	/// <summary>A store button (GenericButton_InApp or _fake) with its title, prices and hard/soft money icons, a tile of

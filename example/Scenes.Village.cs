@@ -95,26 +95,8 @@ public static partial class Scenes
 		sm.tag = "SM";
 		Add<SceneManager>(sm);
 		Add<StoreInformation>(sm);
-		GameObject ground = Obj("suelo", null, new Vector3(0, -0.5f, 0));
-		ground.layer = 8;
-		ground.transform.localScale = new Vector3(100, 1, 100); // MoveCamera reads the ground's local x, z times 100
-		BoxCollider groundBox = Add<BoxCollider>(ground);
-		groundBox.size = new Vector3(4, 1, 4);
-
-		// The camera rig: CamMove (panned through its target) with the world camera as child 0, looking down on (0, 0, 0).
-		GameObject rig = Obj("CamMove", null, new Vector3(-30, 0, -30));
-		rig.tag = "CamMove";
-		Camera world = Add<Camera>(Obj("Camera", rig.transform, new Vector3(30, 40, 30)));
-		world.tag = "MainCamera";
-		world.transform.rotation = Quaternion.Euler(90, 0, 0);
-		world.orthographic = true;
-		world.orthographicSize = 20;
-		var mc = Add<MoveCamera>(rig);
-		Add<touchGesture>(rig);
-		mc.myCam = world;
-		mc.groundCollider = groundBox;
-		mc.target = Obj("target", rig.transform).transform;
-		mc.zoomChild = world.transform;
+		Camera world = VillageRig();
+		GameObject rig = world.transform.parent.gameObject;
 
 		// The HUD (guiCam), the shop, mission and mill cameras (off until opened).
 		Camera gui = GuiCamera("guiCam", "guiCam");
@@ -138,6 +120,31 @@ public static partial class Scenes
 
 		ScrollView_shop tiles = Shop(shop, world, gui);
 		Tutorials(hud, cb, tiles);
+	}
+
+	/// <summary>The ground (layer 8) and the camera rig CamMove (panned through its target) with the world camera as child 0,
+	/// looking down on (0, 0, 0); returns the world camera.</summary>
+	static Camera VillageRig()
+	{
+		GameObject ground = Obj("suelo", null, new Vector3(0, -0.5f, 0));
+		ground.layer = 8;
+		ground.transform.localScale = new Vector3(100, 1, 100); // MoveCamera reads the ground's local x, z times 100
+		BoxCollider groundBox = Add<BoxCollider>(ground);
+		groundBox.size = new Vector3(4, 1, 4);
+		GameObject rig = Obj("CamMove", null, new Vector3(-30, 0, -30));
+		rig.tag = "CamMove";
+		Camera world = Add<Camera>(Obj("Camera", rig.transform, new Vector3(30, 40, 30)));
+		world.tag = "MainCamera";
+		world.transform.rotation = Quaternion.Euler(90, 0, 0);
+		world.orthographic = true;
+		world.orthographicSize = 20;
+		var mc = Add<MoveCamera>(rig);
+		Add<touchGesture>(rig);
+		mc.myCam = world;
+		mc.groundCollider = groundBox;
+		mc.target = Obj("target", rig.transform).transform;
+		mc.zoomChild = world.transform;
+		return world;
 	}
 
 	/// <summary>The HUD on the GUI camera: the figures, the play panel's buttons, the edit buttons, the level-up panel

@@ -355,4 +355,79 @@ public class MenuTests : Game
 		}
 		finally { Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", null); }
 	}
+
+	/// <summary>The player's village, then Build, tab 5 and the row of a friend, Ana, whose village the server keeps (a
+	/// Workshop at (-10, 0, -18) and a School at (4, 0, 2)), until her city is shown.</summary>
+	void VisitAna()
+	{
+		string server = Path.Combine(dataPath, "server");
+		Directory.CreateDirectory(server);
+		VillageAfterTutorial();
+		progress = GameGlobal.GetInstance().gameProgress;
+		GameObject ana = null;
+		Host.Scene(() => ana = new GameObject("ana"));
+		Stand("Workshop", new Vector3(-10, 0, -18)).transform.parent = ana.transform;
+		Stand("School", new Vector3(4, 0, 2)).transform.parent = ana.transform;
+		LevelSerializer.SaveObjectTreeToFile("server/ana.village", ana); // as the server keeps it
+		Object.DestroyImmediate(ana);
+		Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", server);
+		try
+		{
+			InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
+			Host.ClickOn(hud.constructButton.gameObject, hud.imGameGUICam);
+			Host.Run(2);
+			cam = hud.constructCam;
+			Click(GameObject.Find("section05").GetComponent<GenericButton>());
+			Assert.True(Loaded("test_cam04_server"));
+			Host.Run(0.2f);
+			((ScrollView_facebook)Object.FindObjectOfType(typeof(ScrollView_facebook))).addFriend("Ana", "ana");
+			Host.Frame();
+			cam = GameObject.Find("constructCamera").GetComponent<Camera>();
+			Click(Object.FindObjectsOfType(typeof(FacebookTier)).Cast<FacebookTier>().Single(t => t.f_id == "ana").GetComponent<GenericButton>());
+			Assert.True(Host.RunUntil(() => !progress.serverLoading, 4));
+			Host.Run(0.5f);
+		}
+		finally { Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", null); }
+	}
+
+	[Fact]
+	public void AFriendsBuildingsAreSeenWhereSheBuiltThemAndTheVisitorPansByADrag()
+	{
+		VisitAna();
+		foreach (Vector3 at in new[] { new Vector3(-10, 0, -18), new Vector3(4, 0, 2) })
+		{
+			Assert.Single(Object.FindObjectsOfType(typeof(Building)).Cast<Building>(), b => b.transform.position == at);
+			Assert.True(new Rect(0, 0, Screen.width, Screen.height).Contains(Camera.main.WorldToScreenPoint(at)));
+		}
+		float x = Camera.main.transform.position.x;
+		Host.Press(new Vector3(480, 320));
+		Host.Run(0.2f);
+		Host.MoveMouse(new Vector3(680, 320));
+		Host.Run(0.5f);
+		Host.Release();
+		Host.Run(1);
+		Assert.True(Camera.main.transform.position.x < x - 5); // dragged right: the view goes left
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void APauseDuringAVisitKeepsThePlayersSaveAndExitBringsHerVillageBack()
+	{
+		VisitAna();
+		string saved = PlayerPrefs.GetString("SavedGame");
+		Assert.Contains("CalimeroHouse", saved);
+		Host.Pause(true);
+		Host.Run(1);
+		Host.Pause(false);
+		Host.Run(3);
+		Assert.Equal(saved, PlayerPrefs.GetString("SavedGame"));
+		Assert.Empty(Host.errors);
+		cam = GameObject.Find("guiCamera").GetComponent<Camera>();
+		Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
+		Assert.True(Loaded("test_cam04"));
+		Host.Run(3);
+		Assert.NotNull(GameObject.FindGameObjectWithTag("CalimeroHouse"));
+		Assert.Null(Object.FindObjectOfType(typeof(BuildingWorkshop)));
+		Assert.Empty(Host.errors);
+	}
 }
