@@ -84,6 +84,7 @@ public abstract class Game : IDisposable
 
 	public void Dispose()
 	{
+		Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", null);
 		Host.Reset(dataPath);
 		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
 	}

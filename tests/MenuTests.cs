@@ -307,58 +307,9 @@ public class MenuTests : Game
 		finally { Environment.SetEnvironmentVariable("CALIMERO_WWW_ROOT", null); }
 	}
 
-	[Fact]
-	public void FriendsCitiesShowAFriendsOrTheFeaturedVillageAndGoBackHome()
-	{
-		string server = Path.Combine(dataPath, "server");
-		Directory.CreateDirectory(server);
-		VillageAfterTutorial();
-		progress = GameGlobal.GetInstance().gameProgress;
-		LevelSerializer.SaveObjectTreeToFile("v", GameObject.FindGameObjectWithTag("CalimeroHouse")); // a friend's village, as the server keeps it
-		File.Move(Path.Combine(dataPath, "v"), Path.Combine(server, "1234.village"));
-		File.Copy(Path.Combine(server, "1234.village"), Path.Combine(server, "featured.village"));
-		Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", server);
-		try
-		{
-			foreach (string city in new[] { "1234", "featured", null })
-			{
-				InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
-				Host.ClickOn(hud.constructButton.gameObject, hud.imGameGUICam);
-				Assert.True(Host.RunUntil(() => hud.constructCam.enabled, 3)); // the HUD answers
-				if (city == null) break;
-				Host.Run(2);
-				cam = hud.constructCam;
-				Click(GameObject.Find("section05").GetComponent<GenericButton>());
-				Assert.True(Loaded("test_cam04_server"));
-				Host.Run(0.2f);
-				cam = GameObject.Find("constructCamera").GetComponent<Camera>();
-				if (city == "featured") Click(GameObject.Find("featuredButton").GetComponent<GenericButton>());
-				else
-				{
-					((ScrollView_facebook)Object.FindObjectOfType(typeof(ScrollView_facebook))).addFriend("Ana", city); // as the friends list comes
-					Host.Frame();
-					Assert.Contains("Ana", Host.TextsShown());
-					Click(Object.FindObjectsOfType(typeof(FacebookTier)).Cast<FacebookTier>().Single(t => t.f_id == city).GetComponent<GenericButton>());
-				}
-				Assert.True(progress.serverLoading);
-				Assert.True(Host.RunUntil(() => !progress.serverLoading, 4));
-				Host.Run(0.5f);
-				Assert.Equal(new Vector3(30, 0, 6), GameObject.FindGameObjectWithTag("CalimeroHouse").transform.position);
-				Assert.DoesNotContain("Loading...", Host.TextsShown());
-				Assert.True(!progress.loadingCam.enabled && Time.timeScale == 1);
-				cam = GameObject.Find("guiCamera").GetComponent<Camera>();
-				Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
-				Assert.True(Loaded("test_cam04"));
-				Host.Run(3);
-			}
-			Assert.Empty(Host.errors);
-		}
-		finally { Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", null); }
-	}
-
-	/// <summary>The player's village, then Build, tab 5 and the row of a friend, Ana, whose village the server keeps (a
-	/// Workshop at (-10, 0, -18) and a School at (4, 0, 2)), until her city is shown.</summary>
-	void VisitAna()
+	/// <summary>The player's village, with the server (CALIMERO_SERVER_ROOT, set until Dispose) keeping the village of a
+	/// friend, Ana (a Workshop at (-10, 0, -18) and a School at (4, 0, 2)), as her id and as the featured one.</summary>
+	void AnasVillageOnTheServer()
 	{
 		string server = Path.Combine(dataPath, "server");
 		Directory.CreateDirectory(server);
@@ -368,52 +319,77 @@ public class MenuTests : Game
 		Host.Scene(() => ana = new GameObject("ana"));
 		Stand("Workshop", new Vector3(-10, 0, -18)).transform.parent = ana.transform;
 		Stand("School", new Vector3(4, 0, 2)).transform.parent = ana.transform;
-		LevelSerializer.SaveObjectTreeToFile("server/ana.village", ana); // as the server keeps it
+		LevelSerializer.SaveObjectTreeToFile("server/1234.village", ana);
+		File.Copy(Path.Combine(server, "1234.village"), Path.Combine(server, "featured.village"));
 		Object.DestroyImmediate(ana);
 		Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", server);
-		try
+	}
+
+	/// <summary>Build, tab 5, then Ana's row (or Featured) until her city is shown; returns the visit's GUI camera.</summary>
+	Camera Visit(string city)
+	{
+		InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
+		Host.ClickOn(hud.constructButton.gameObject, hud.imGameGUICam);
+		Assert.True(Host.RunUntil(() => hud.constructCam.enabled, 3)); // the HUD answers
+		Host.Run(2);
+		cam = hud.constructCam;
+		Click(GameObject.Find("section05").GetComponent<GenericButton>());
+		Assert.True(Loaded("test_cam04_server"));
+		Host.Run(0.2f);
+		cam = GameObject.Find("constructCamera").GetComponent<Camera>();
+		if (city == "featured") Click(GameObject.Find("featuredButton").GetComponent<GenericButton>());
+		else
 		{
-			InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
-			Host.ClickOn(hud.constructButton.gameObject, hud.imGameGUICam);
-			Host.Run(2);
-			cam = hud.constructCam;
-			Click(GameObject.Find("section05").GetComponent<GenericButton>());
-			Assert.True(Loaded("test_cam04_server"));
-			Host.Run(0.2f);
-			((ScrollView_facebook)Object.FindObjectOfType(typeof(ScrollView_facebook))).addFriend("Ana", "ana");
+			((ScrollView_facebook)Object.FindObjectOfType(typeof(ScrollView_facebook))).addFriend("Ana", city); // as the friends list comes
 			Host.Frame();
-			cam = GameObject.Find("constructCamera").GetComponent<Camera>();
-			Click(Object.FindObjectsOfType(typeof(FacebookTier)).Cast<FacebookTier>().Single(t => t.f_id == "ana").GetComponent<GenericButton>());
-			Assert.True(Host.RunUntil(() => !progress.serverLoading, 4));
-			Host.Run(0.5f);
+			Assert.Contains("Ana", Host.TextsShown());
+			Click(Object.FindObjectsOfType(typeof(FacebookTier)).Cast<FacebookTier>().Single(t => t.f_id == city).GetComponent<GenericButton>());
 		}
-		finally { Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", null); }
+		Assert.True(progress.serverLoading);
+		Assert.True(Host.RunUntil(() => !progress.serverLoading, 4));
+		Host.Run(0.5f);
+		return cam = GameObject.Find("guiCamera").GetComponent<Camera>();
 	}
 
 	[Fact]
-	public void AFriendsBuildingsAreSeenWhereSheBuiltThemAndTheVisitorPansByADrag()
+	public void FriendsCitiesShowAFriendsOrTheFeaturedVillageAndGoBackHome()
 	{
-		VisitAna();
-		foreach (Vector3 at in new[] { new Vector3(-10, 0, -18), new Vector3(4, 0, 2) })
+		AnasVillageOnTheServer();
+		foreach (string city in new[] { "1234", "featured" })
 		{
-			Assert.Single(Object.FindObjectsOfType(typeof(Building)).Cast<Building>(), b => b.transform.position == at);
-			Assert.True(new Rect(0, 0, Screen.width, Screen.height).Contains(Camera.main.WorldToScreenPoint(at)));
+			Visit(city);
+			foreach (Vector3 at in new[] { new Vector3(-10, 0, -18), new Vector3(4, 0, 2) })
+			{
+				Assert.Single(Object.FindObjectsOfType(typeof(Building)).Cast<Building>(), b => b.transform.position == at);
+				Assert.True(new Rect(0, 0, Screen.width, Screen.height).Contains(Camera.main.WorldToScreenPoint(at)));
+			}
+			Assert.DoesNotContain("Loading...", Host.TextsShown());
+			Assert.True(!progress.loadingCam.enabled && Time.timeScale == 1);
+			float x = Camera.main.transform.position.x;
+			Host.Press(new Vector3(480, 320));
+			Host.Run(0.2f);
+			Host.MoveMouse(new Vector3(680, 320));
+			Host.Run(0.5f);
+			Host.Release();
+			Host.Run(1);
+			Assert.True(Camera.main.transform.position.x < x - 5); // dragged right: the view goes left
+			Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
+			Assert.True(Loaded("test_cam04"));
+			Host.Run(3);
+			Assert.NotNull(GameObject.FindGameObjectWithTag("CalimeroHouse"));
+			Assert.Null(Object.FindObjectOfType(typeof(BuildingWorkshop)));
 		}
-		float x = Camera.main.transform.position.x;
-		Host.Press(new Vector3(480, 320));
-		Host.Run(0.2f);
-		Host.MoveMouse(new Vector3(680, 320));
-		Host.Run(0.5f);
-		Host.Release();
-		Host.Run(1);
-		Assert.True(Camera.main.transform.position.x < x - 5); // dragged right: the view goes left
+		InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
+		Host.ClickOn(hud.constructButton.gameObject, hud.imGameGUICam);
+		Assert.True(Host.RunUntil(() => hud.constructCam.enabled, 3)); // the HUD answers
 		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
 	public void APauseDuringAVisitKeepsThePlayersSaveAndExitBringsHerVillageBack()
 	{
-		VisitAna();
+		AnasVillageOnTheServer();
+		Visit("1234");
 		string saved = PlayerPrefs.GetString("SavedGame");
 		Assert.Contains("CalimeroHouse", saved);
 		Host.Pause(true);
@@ -421,8 +397,6 @@ public class MenuTests : Game
 		Host.Pause(false);
 		Host.Run(3);
 		Assert.Equal(saved, PlayerPrefs.GetString("SavedGame"));
-		Assert.Empty(Host.errors);
-		cam = GameObject.Find("guiCamera").GetComponent<Camera>();
 		Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
 		Assert.True(Loaded("test_cam04"));
 		Host.Run(3);
