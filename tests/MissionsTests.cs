@@ -305,6 +305,40 @@ public class MissionsTests : MissionGame
 	}
 
 	[Fact]
+	public void ANewGamesSentCharacterCountsItsTimeAwayOnce()
+	{
+		NewGame();
+		SimpleMission send = Mission("Kinos", 0);
+		Accept(send);
+		float away = send.currentTimeToWait;
+		Host.Run(2);
+		Assert.InRange(send.currentTimeToWait - away, 1.9f, 2.1f);
+	}
+
+	[Fact]
+	public void AWorkshopFinishedWhileAwayIsReadyFreesItsWorkerGivesItsGiftAndCountsForTheMission()
+	{
+		VillageAfterTutorial();
+		Accept(Mission("Abrogio", 0));
+		Building shop = Buy("Workshop"); // where it stands it does not fit: moved onto free ground, then OK
+		Drag(shop, new Vector3(-10, 0, -18), Camera.main);
+		Host.ClickOn(hud.okEditButton.gameObject, hud.imGameGUICam);
+		Assert.True(Host.RunUntil(() => shop.state == BuildingState.Construct, 20));
+		Host.ClickOn(hud.pauseButton.gameObject, hud.imGameGUICam); // saved
+		Host.Run(0.2f);
+		PlayerPrefs.SetString("SavedGame", PlayerPrefs.GetString("SavedGame").Replace(progress.lastTime, DateTime.Now.AddSeconds(-shop.secondsToConstruct).ToString("R")));
+		Restart();
+		Play();
+		Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing, 3));
+		Host.Run(3);
+		Assert.Equal(BuildingState.Ready, GameObject.FindGameObjectWithTag("Workshop").GetComponent<Building>().state);
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { progress.totalInhabitants, progress.freeInhabitants, progress.busyInhabitants });
+		Assert.NotNull(GameObject.FindGameObjectWithTag("InhabitantGalletoni")); // the Workshop's gift
+		Assert.Equal(10, Mission("Abrogio", 0).state);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void MissionsGoOnAfterTheSavedVillageIsLoaded()
 	{
 		VillageAfterTutorial();

@@ -1,5 +1,5 @@
 // Save and resume through the village that Play loads: what a load brings back, the time away after a restart,
-// minigame winnings on the way home, and moving a road.
+// minigame winnings on the way home, the music after a round, and moving a road.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -65,8 +65,8 @@ public class SaveTests : Game
 		Assert.Empty(Host.errors);
 	}
 
-	[Fact]
-	public void AMinigamesWinningsDropAtItsHouseOnTheWayBackAndArePaid()
+	/// <summary>From Calimero's house to the mine cart's levels.</summary>
+	static void ToTheMinecart()
 	{
 		VillageAfterTutorial();
 		progress.experience = 10;
@@ -75,6 +75,12 @@ public class SaveTests : Game
 		Click("specialButton", hud.imGameGUICam);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "carretaSelectLevel", 3));
 		Host.Run(1);
+	}
+
+	[Fact]
+	public void AMinigamesWinningsDropAtItsHouseOnTheWayBackAndArePaid()
+	{
+		ToTheMinecart();
 		progress.accumulatedSoftMoney = 6; // a round won, as the mine cart's end sets it (GUICarreta.cs:386-390)
 		progress.accumulatedMiniGame = progress.accumulatedLevelMiniGame = 1;
 		Click("homeButton", Cam("guiCam"));
@@ -83,6 +89,27 @@ public class SaveTests : Game
 		Assert.True(Host.RunUntil(() => drop = (Obj_Reward)Object.FindObjectOfType(typeof(Obj_Reward)), 8));
 		Assert.Equal(GameObject.FindGameObjectWithTag("CalimeroHouse").transform.position, drop.transform.position);
 		Assert.True(Host.RunUntil(() => progress.soft_money == 16, 5));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TheVillageMusicIsHeardAgainAfterAMinigameRoundAndContinue()
+	{
+		ToTheMinecart();
+		Click("playButton", Cam("guiCam"));
+		Host.Run(0.7f);
+		Host.Press(new Vector3(480, 500)); // the ride: the music stops
+		Host.Frame();
+		Host.Release();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "carretaGame02", 3));
+		Host.Run(3);
+		for (int i = 0; i < 2; i++) { Host.KeyDown(KeyCode.D); Host.Frame(); Host.KeyUp(KeyCode.D); Host.Frame(); } // full speed to the track's end
+		Assert.True(Host.RunUntil(() => GameObject.Find("rewardScreen") && progress.accumulatedMiniGame == 1, 40, 1 / 15f));
+		Click("continueRewardButton", Cam("guiCam"));
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "test_cam04", 3));
+		loopMusic music = GameGlobal.GetInstance().mMusic;
+		Host.Run(3);
+		Assert.Contains(new[] { music.baseA, music.baseB, music.base01, music.base02 }, s => s.isPlaying && s.volume == 1);
 		Assert.Empty(Host.errors);
 	}
 

@@ -150,6 +150,15 @@ public class VillageTests : Game
 	}
 
 	[Fact]
+	public void ExperienceBarShowsAWholePercentAsUnityPrintsIt()
+	{
+		VillageAfterTutorial();
+		progress.experience = 30;
+		Host.Run(1.1f);
+		Assert.Equal("60%", hud.mTextLevel.text);
+	}
+
+	[Fact]
 	public void LevelUpPaysTheRewardsShowsTheUnlockedBuildingsAndCloses()
 	{
 		VillageAfterTutorial();

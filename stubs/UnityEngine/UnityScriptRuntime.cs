@@ -20,8 +20,10 @@ namespace Boo.Lang.Runtime
 			if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(toType)) return Convert.ChangeType(value, toType);
 			throw new InvalidCastException("Cannot coerce " + value.GetType() + " to " + toType);
 		}
-		public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
-		public static string op_Addition(object lhs, string rhs) { return lhs + rhs; }
+		public static string op_Addition(string lhs, object rhs) { return lhs + Str(rhs); }
+		public static string op_Addition(object lhs, string rhs) { return Str(lhs) + rhs; }
+		/// <summary>A float as Unity's Mono prints it: "G", 7 significant digits (not .NET Core's round-trip form).</summary>
+		static object Str(object o) { return o is float ? ((float)o).ToString("G7") : o; }
 		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
 		public static bool EqualityOperator(object lhs, object rhs)
 		{

@@ -13,7 +13,7 @@ public class loopMusic : UnityEngine.MonoBehaviour {
 	private int loopTime;
 	private double nextEventTime;
 
-	public bool running = false;
+	[DoNotSerialize] public bool running = false;
 	private float overlap = 0;
 	private float overlapSamples = 10;
 	private bool firstTrack = true;

@@ -1434,7 +1434,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator3, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator3, child);
 			}
 			if (mMissions_Abrogio[num].state == 2)
@@ -1457,7 +1456,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator4, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator4, child);
 			}
 			if (mMissions_Alfredo[num].state == 2)
@@ -1484,7 +1482,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator5, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator5, child);
 			}
 			num++;
@@ -1503,7 +1500,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator6, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator6, child);
 			}
 			if (mMissions_Camila[num].state == 2)
@@ -1526,7 +1522,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator7, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator7, child);
 			}
 			if (mMissions_Cesira[num].state == 2)
@@ -1549,7 +1544,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator8, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator8, child);
 			}
 			if (mMissions_Children[num].state == 2)
@@ -1572,7 +1566,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator9, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator9, child);
 			}
 			if (mMissions_Cot[num].state == 2)
@@ -1595,7 +1588,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator10, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator10, child);
 			}
 			if (mMissions_Galletoni[num].state == 2)
@@ -1618,7 +1610,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator11, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator11, child);
 			}
 			if (mMissions_Gigi[num].state == 2)
@@ -1641,7 +1632,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator12, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator12, child);
 			}
 			if (mMissions_Giobatta[num].state == 2)
@@ -1664,7 +1654,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator13, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator13, child);
 			}
 			if (mMissions_Giovanni[num].state == 2)
@@ -1687,7 +1676,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator14, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator14, child);
 			}
 			if (mMissions_Gustavo[num].state == 2)
@@ -1710,7 +1698,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator15, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator15, child);
 			}
 			if (mMissions_Jojo[num].state == 2)
@@ -1733,7 +1720,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator16, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator16, child);
 			}
 			if (mMissions_Kinos[num].state == 2)
@@ -1756,7 +1742,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator17, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator17, child);
 			}
 			if (mMissions_Lila[num].state == 2)
@@ -1779,7 +1764,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator18, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator18, child);
 			}
 			if (mMissions_Mayor[num].state == 2)
@@ -1802,7 +1786,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator19, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator19, child);
 			}
 			if (mMissions_Mot[num].state == 2)
@@ -1825,7 +1808,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator20, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator20, child);
 			}
 			if (mMissions_Papi[num].state == 2)
@@ -1848,7 +1830,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator21, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator21, child);
 			}
 			if (mMissions_Papo[num].state == 2)
@@ -1871,7 +1852,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator22, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator22, child);
 			}
 			if (mMissions_Paulo[num].state == 2)
@@ -1894,7 +1874,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator23, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator23, child);
 			}
 			if (mMissions_Pierrot[num].state == 2)
@@ -1917,7 +1896,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator24, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator24, child);
 			}
 			if (mMissions_Pilou[num].state == 2)
@@ -1940,7 +1918,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator25, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator25, child);
 			}
 			if (mMissions_Pot[num].state == 2)
@@ -1963,7 +1940,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator26, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator26, child);
 			}
 			if (mMissions_Gallatec[num].state == 2)
@@ -1986,7 +1962,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator27, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator27, child);
 			}
 			if (mMissions_Sarah[num].state == 2)
@@ -2009,7 +1984,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator28, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator28, child);
 			}
 			if (mMissions_Valeriano[num].state == 2)
@@ -2032,7 +2006,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator29, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator29, child);
 			}
 			if (mMissions_Vielo[num].state == 2)
@@ -2055,7 +2028,6 @@ public class MissionManager : MonoBehaviour
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
 				UnityRuntimeServices.Update(enumerator3, child);
-				StartCoroutine_Auto(((SimpleMission)child.GetComponent(typeof(SimpleMission))).normalStart());
 				UnityRuntimeServices.Update(enumerator3, child);
 			}
 			if (mMissions_Pepe[num].state == 2)
@@ -2072,6 +2044,7 @@ public class MissionManager : MonoBehaviour
 		{
 			yield return null;
 		}
+		GetMissions(false);
 		yield return new WaitForSeconds(1f);
 		GetMissions(false);
 		popUp.active = false;
