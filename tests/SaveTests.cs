@@ -61,7 +61,7 @@ public class SaveTests : Game
 		Assert.True(Host.RunUntil(() => !LevelSerializer.IsDeserializing, 3));
 		shop = GameObject.FindGameObjectWithTag("Workshop").GetComponent<Building>();
 		Host.Run(2);
-		Assert.InRange(shop.currentTimeToConstruct, saved + 10, saved + 13);
+		Assert.InRange(shop.currentTimeToConstruct, saved + 10, saved + 15); // 10 s away, 2 s played, and the real time the restart takes
 		Assert.Empty(Host.errors);
 	}
 
