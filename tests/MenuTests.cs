@@ -325,8 +325,8 @@ public class MenuTests : Game
 		Environment.SetEnvironmentVariable("CALIMERO_SERVER_ROOT", server);
 	}
 
-	/// <summary>Build, tab 5, then Ana's row (or Featured) until her city is shown; returns the visit's GUI camera.</summary>
-	Camera Visit(string city)
+	/// <summary>Build, tab 5, then Ana's row (or Featured) until her city is shown, with the visit's HUD as cam.</summary>
+	void Visit(string city)
 	{
 		InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
 		Host.ClickOn(hud.constructButton.gameObject, hud.imGameGUICam);
@@ -348,7 +348,17 @@ public class MenuTests : Game
 		Assert.True(progress.serverLoading);
 		Assert.True(Host.RunUntil(() => !progress.serverLoading, 4));
 		Host.Run(0.5f);
-		return cam = GameObject.Find("guiCamera").GetComponent<Camera>();
+		cam = GameObject.Find("guiCamera").GetComponent<Camera>();
+	}
+
+	/// <summary>The visit's Exit: the player's own village is back, without Ana's Workshop.</summary>
+	void Home()
+	{
+		Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
+		Assert.True(Loaded("test_cam04"));
+		Host.Run(3);
+		Assert.NotNull(GameObject.FindGameObjectWithTag("CalimeroHouse"));
+		Assert.Null(Object.FindObjectOfType(typeof(BuildingWorkshop)));
 	}
 
 	[Fact]
@@ -373,11 +383,7 @@ public class MenuTests : Game
 			Host.Release();
 			Host.Run(1);
 			Assert.True(Camera.main.transform.position.x < x - 5); // dragged right: the view goes left
-			Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
-			Assert.True(Loaded("test_cam04"));
-			Host.Run(3);
-			Assert.NotNull(GameObject.FindGameObjectWithTag("CalimeroHouse"));
-			Assert.Null(Object.FindObjectOfType(typeof(BuildingWorkshop)));
+			Home();
 		}
 		InGameGUI hud = GameObject.FindGameObjectWithTag("guiCam").GetComponent<InGameGUI>();
 		Host.ClickOn(hud.constructButton.gameObject, hud.imGameGUICam);
@@ -397,11 +403,7 @@ public class MenuTests : Game
 		Host.Pause(false);
 		Host.Run(3);
 		Assert.Equal(saved, PlayerPrefs.GetString("SavedGame"));
-		Click(GameObject.Find("exitButton").GetComponent<GenericButton>());
-		Assert.True(Loaded("test_cam04"));
-		Host.Run(3);
-		Assert.NotNull(GameObject.FindGameObjectWithTag("CalimeroHouse"));
-		Assert.Null(Object.FindObjectOfType(typeof(BuildingWorkshop)));
+		Home();
 		Assert.Empty(Host.errors);
 	}
 }
