@@ -276,6 +276,13 @@ public class MissionsTests : MissionGame
 		Assert.True(Host.RunUntil(() => send.state == 10, 1));
 
 		Read(() => progress.currentPopUpLevel == 1);
+		Host.ClickOn(hud.pauseButton.gameObject, hud.imGameGUICam);
+		Host.Run(0.5f);
+		Assert.True(hud.pauseMenu.activeSelf);
+		Assert.True(Time.timeScale < 0.01f);
+		Host.ClickOn(hud.pauseMenu.GetComponent<pausemenu_mainGame>().closeButton.gameObject, hud.imGameGUICam);
+		Host.Frame();
+		Assert.True(!hud.pauseMenu.activeSelf && Time.timeScale == 1);
 		Host.ClickOn(hud.questButton.gameObject, hud.imGameGUICam);
 		Assert.True(Host.RunUntil(() => mm.questList.activeSelf, 3));
 		Host.Run(2);

@@ -2265,7 +2265,7 @@ public class MissionManager : MonoBehaviour
 		UnityEngine.Debug.Log("mission complete");
 		if (questList.active)
 		{
-			StartCoroutine_Auto(((QuestListGUI)questList.GetComponent(typeof(QuestListGUI)))._backButton_click());
+			((QuestListGUI)questList.GetComponent(typeof(QuestListGUI))).StartCoroutine_Auto(((QuestListGUI)questList.GetComponent(typeof(QuestListGUI)))._backButton_click());
 		}
 		while (questList.active)
 		{
