@@ -423,7 +423,7 @@ public class MinigamesBTests : Game
 		Assert.True(Host.RunUntil(() => Object.FindObjectsOfType(typeof(Package)).Length >= 2, 5));
 
 		Package package = Object.FindObjectsOfType(typeof(Package)).Cast<Package>().Last();
-		DriveTo(truck, package.transform.position);
+		DriveTo(truck, package.transform.position, true); // up the free side, then across
 		Assert.True(Host.RunUntil(() => !package, 1));
 		Assert.True(manager.numPackages >= 1);
 		Assert.True(hud.packages[0].activeSelf);
@@ -481,8 +481,8 @@ public class MinigamesBTests : Game
 		Assert.Equal(time, manager.totalTime, 2);
 		Click("resumePauseButton");
 		Package package = null; // one the block in the middle does not stand in the way of
-		Assert.True(Host.RunUntil(() => (package = Object.FindObjectsOfType(typeof(Package)).Cast<Package>().FirstOrDefault(p => p.transform.position.x > 2.5f || p.transform.position.z > 1.5f)) != null, 10));
-		DriveTo(truck, package.transform.position, package.transform.position.z > 1.5f);
+		Assert.True(Host.RunUntil(() => (package = Object.FindObjectsOfType(typeof(Package)).Cast<Package>().FirstOrDefault(p => p.transform.position.z < -5.5f || p.transform.position.x < -2.5f)) != null, 10));
+		DriveTo(truck, package.transform.position, package.transform.position.x < -2.5f);
 		DriveTo(truck, new Vector3(6, 0.5f, -6));
 		Assert.True(Host.RunUntil(() => manager.startsCount > 0, 1));
 		int score = manager.startsCount;
@@ -569,9 +569,8 @@ public class MinigamesBTests : Game
 		Assert.Equal(new NavMeshAgent[] { null, null }, new[] { Ghost(typeof(PacmanRED)), Ghost(typeof(PacmanYellow)) });
 		Key(KeyCode.UpArrow); // the truck drives up to the wall and waits there
 		Vector3 point = green.destination;
-		Assert.True(Host.RunUntil(() => green.destination != point, 10));
-		Assert.InRange(Vector3.Distance(green.transform.position, point), 0, 1); // reached, then off to another random point
-		Assert.True(Vector3.Distance(green.destination, point) > 1);
+		Assert.True(Host.RunUntil(() => Vector3.Distance(green.transform.position, point) < 1, 10)); // reached,
+		Assert.True(Host.RunUntil(() => Vector3.Distance(green.destination, point) > 1, 0.2f)); // then off to another random point
 
 		Assert.True(Host.RunUntil(() => (red = Ghost(typeof(PacmanRED))) != null, 18));
 		Assert.InRange(Time.time - start, 18, 18.1f);

@@ -268,7 +268,7 @@ public class generateCards : MonoBehaviour
 	{
 		for (int i = ((System.Array)arr).Length - 1; i > 0; i--)
 		{
-			int swapIndex = UnityEngine.Random.Range(0, i);
+			int swapIndex = UnityEngine.Random.Range(0, i + 1);
 			object obj = arr[i];
 			arr[i] = arr[swapIndex];
 			arr[swapIndex] = obj;

@@ -117,12 +117,12 @@ public class PacmanYellow : MonoBehaviour {
 				agent.Resume();
 				agent.destination = goToPoint;	
 							
-				if(agent.remainingDistance < 1) 
+				if(!agent.pathPending && agent.remainingDistance < 1) 
 				{
 					animState = InhAnimState.Idle;
 					
-					freeMove = false;
-					StartCoroutine(freePointGenerator());
+					StopCoroutine("freePointGenerator"); freeMove = false;
+					StartCoroutine("freePointGenerator");
 
 				}
 				else

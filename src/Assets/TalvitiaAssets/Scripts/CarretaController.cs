@@ -674,7 +674,7 @@ public IEnumerator disableLoop ( Collider mColider  ){
 	}
 	
 	public IEnumerator doCaerObstacle (){
-		if 	(caerObstacle)	yield break;
+		if 	(caerObstacle || !canPickStars)	yield break;
 		sound_cart_crash.Play();
 		caerObstacle = true;
 		canPickStars = false;

@@ -30,7 +30,6 @@ public class GiobattaGenerator : MonoBehaviour {
 	}
 	// Use this for initialization
 	public virtual void Start (){
-		StartCoroutine_Auto(mUpdate());
 		sound_plantation_collect = (AudioSource) GameObject.Find("00Music2D/plantation_collect").GetComponent(typeof(AudioSource));
 		sound_package_ready = (AudioSource) GameObject.Find("00Music2D/package_ready").GetComponent(typeof(AudioSource));
 		GameProgress gProg = GameGlobal.GetInstance().gameProgress;
@@ -88,6 +87,7 @@ public class GiobattaGenerator : MonoBehaviour {
 			packagePos03 = packagePosLevel04[2];
 			packagePos04= packagePosLevel04[3];
 		}
+		StartCoroutine_Auto(mUpdate());
 		StartCoroutine_Auto(generateOne());
 	}
 	

@@ -311,7 +311,7 @@ public class moleManager : MonoBehaviour
 		while (true) {
 			yield return new WaitForSeconds (UnityEngine.Random.Range (3f, 10f));
 			
-			molePlatform mMole = null;
+			molePlatform mMole = platforms [UnityEngine.Random.Range (0, platforms.Length)];
 			while ((mMole.moleState != molePlatformState.Idle))
 				yield return null;
 			
