@@ -185,6 +185,7 @@ public class BuildingsTests : Game
 		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
 		gp.experience = 50;
 		Of<SceneManager>("SM").levelUpDelegate(); // as InGameGUI.updateLevelStats does once the shop is closed
+		Assert.Single(Of<SceneManager>("SM").levelUpDelegate.GetInvocationList(), d => d.Target == school); // hooked once, though shown again
 		Assert.Equal("5", school.priceText.text);
 		Assert.False(school.lockObject.activeSelf);
 		Refused("School", "Not enough gems to build this.");
@@ -482,6 +483,10 @@ public class BuildingsTests : Game
 		Host.Run(1);
 		Assert.Equal(90, r3.transform.eulerAngles.y, 3);
 		Assert.Equal(new Vector3(4, 0, 0), r3.transform.position);
+		for (int i = 0; i < 2; i++) { Click("rotateButton", gui); Host.Run(1); }
+		Host.ClickOn(Find("rotateButton"), gui);
+		Host.Run(1, 0.1f); // at 10 fps the turn from 270 steps past 360, and still ends
+		Assert.Equal(0, r3.transform.eulerAngles.y, 3);
 		Click("cancelEditButton", gui);
 		Host.Run(0.5f);
 		Assert.False(r3);

@@ -61,6 +61,7 @@ public class GenericButton_construct : GenericButton
 						}
 						clickState=-1;
 					}
+					popUpLevel = basePopUpLevel;
 					if(gProgress.currentPopUpLevel==1001)
 					{
 						StartCoroutine(normalPopUpLevel());

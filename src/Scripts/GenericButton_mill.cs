@@ -19,7 +19,7 @@ public class GenericButton_mill : GenericButton
 
     public GameObject infoMode;
 
-    int _lastState;
+    int _lastState = -10000;
 
     public GameObject infoMode_p;
 

@@ -150,7 +150,7 @@ public class ClickXP : MonoBehaviour
         
         for (int i = 0; i < hit.Length; i++)
         {
-            if ((hit[i].transform.parent.gameObject != this.mXP) &&
+            if ((hit[i].transform.parent.gameObject != this.mXP.gameObject) &&
                 (((Obj_Reward)hit[i].transform.parent.GetComponent(typeof(Obj_Reward))) == null))
             {
                 StartCoroutine(((XP_Reward)hit[i].transform.parent.GetComponent(typeof(XP_Reward))).clickOnMeNow());

@@ -213,6 +213,7 @@ namespace UnityEngine
 			return a + d * Clamp01(t);
 		}
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
+		public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360); return d > 180 ? d - 360 : d; }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }

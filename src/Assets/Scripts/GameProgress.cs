@@ -163,6 +163,7 @@ public class GameProgress : MonoBehaviour
     {
         timeIsReady = false;
         DontDestroyOnLoad(this);
+        ElverixIAPMAnager.productListReceivedEvent -= productListReceived;
         ElverixIAPMAnager.productListReceivedEvent += productListReceived;
 
         while (LevelSerializer.IsDeserializing)
@@ -302,7 +303,7 @@ public class GameProgress : MonoBehaviour
 		} else {
             Debug.Log("vengo de pause");
             if (!isReady)
-                return;
+            { Time.timeScale = 1; return; }
             timeIsReady = false;
             StartCoroutine(recoverTime());
             StartCoroutine(WaitAndDisableLoading ());

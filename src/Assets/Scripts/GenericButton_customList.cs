@@ -76,6 +76,7 @@ public class GenericButton_customList : GenericButton {
 					if(mCollider.Raycast(ray03,out hit03,100F)){
 						if(onceScale != -10) transform.localScale = localScale*0.95f;
 						onceScale = -10;
+						clickTime += Time.deltaTime;
 					}
 				}
 				else {

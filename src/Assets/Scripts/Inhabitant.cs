@@ -143,7 +143,7 @@ public class Inhabitant : MonoBehaviour
 		agent.Resume();
 		agent.destination = goToPoint;
 
-		if (agent.remainingDistance >= 3)
+		if (agent.pathPending || agent.remainingDistance >= 3)
 		{
 			animState = InhAnimState.Run;
 			return;

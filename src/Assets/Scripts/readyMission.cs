@@ -31,6 +31,7 @@ public class readyMission : UnityEngine.MonoBehaviour {
 	}
 
 	public virtual void OnEnable()  {
+		isAnimed = false;
 		StartCoroutine_Auto(_OnEnable());
 	}
 

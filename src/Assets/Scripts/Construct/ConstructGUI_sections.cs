@@ -107,6 +107,7 @@ public class ConstructGUI_sections : MonoBehaviour
 
             barraDialog.localScale = new Vector3(0, barraDialog.localScale.y, barraDialog.localScale.z);
         }
+        else kidsTime = 0;
 
         while (section04Button.isPressed)
         {

@@ -210,7 +210,7 @@ public class InGameGUI : MonoBehaviour
 		gProgress.lastBuilding.transform.parent = mCenter;
 		float mEulerAngels = mCenter.rotation.eulerAngles.y;
 		float desiredAngles = mCenter.eulerAngles.y + 90;
-		while (mCenter.rotation.eulerAngles.y + 5 < desiredAngles)
+		while (Mathf.DeltaAngle(mCenter.rotation.eulerAngles.y, desiredAngles) > 5)
 		{
 			float stepAngle = Mathf.LerpAngle(mCenter.rotation.eulerAngles.y, desiredAngles + 5, Time.deltaTime * 10);
 			Quaternion stepRotation = mCenter.rotation;

@@ -11,7 +11,7 @@ public class activeRotateButton : MonoBehaviour
     public virtual void OnEnable()
     {
         var progress = GameGlobal.GetInstance().gameProgress;
-        if (progress.lastBuilding && ((Building)progress.lastBuilding.GetComponent(typeof(Building))).canRotate)
+        if (progress.lastBuilding && !((Building)progress.lastBuilding.GetComponent(typeof(Building))).canRotate)
         {
             rotateButton.active = false;
         }

@@ -90,6 +90,7 @@ public class GenericButton_Building : GenericButton
 			yield return null;
 		}
 		SceneManager sceneManager = (SceneManager)UnityEngine.GameObject.FindGameObjectWithTag("SM").GetComponent(typeof(SceneManager));
+		sceneManager.levelUpDelegate -= levelUpRecive;
 		sceneManager.levelUpDelegate += levelUpRecive;
 	}
 

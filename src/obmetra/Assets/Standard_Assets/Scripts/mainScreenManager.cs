@@ -228,7 +228,7 @@ public class mainScreenManager : MonoBehaviour {
 			barraScale.x = 0;
 			barraDialog.localScale = barraScale;
 		}
-		
+		else kidsTime = 0;
 	
 			
 		while(faceBookButton.isPressed){
@@ -286,7 +286,7 @@ public class mainScreenManager : MonoBehaviour {
 			barraScale.x = 0;
 			barraDialog.localScale = barraScale;
 		}
-		
+		else kidsTime = 0;
 	
 			
 		while(helpButton.isPressed){

@@ -71,6 +71,7 @@ public class ClickBuilding : MonoBehaviour
     #endregion
 
     searchOnNoEdit mDecorNoEdit;
+    Transform touchedTransform;
     public ParticleSystem arbolTocarParticle;
 
 
@@ -1281,6 +1282,8 @@ public class ClickBuilding : MonoBehaviour
             mTransform = _mBuilding.constructedObject.transform;
         else
             mTransform = _mBuilding.inConstrcutObject.transform;
+        if (mTransform == touchedTransform) yield break;
+        touchedTransform = mTransform;
 
 
         while (mTransform.localScale.x<1.25f)
@@ -1306,6 +1309,7 @@ public class ClickBuilding : MonoBehaviour
                 mTransform.localScale.z + Time.deltaTime*3*otherSpeed);
             yield return null;
         }
+        if (touchedTransform == mTransform) touchedTransform = null;
     }
     #endregion
 
