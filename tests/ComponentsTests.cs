@@ -46,7 +46,7 @@ public class ComponentsTests : Game
 
 		TextMesh text = shrunk.GetComponent<TextMesh>();
 		Assert.Equal("Calimero's House", text.text);
-		Assert.InRange(text.characterSize, 0.79f, 0.81f);
+		Assert.InRange(text.characterSize, 0.84f, 0.86f); // the first 0.05 step that fits
 		Assert.Equal("Calimero's House", Shadow(shrunk).text);
 		Assert.Equal(text.characterSize, Shadow(shrunk).characterSize);
 
@@ -187,9 +187,9 @@ public class ComponentsTests : Game
 		Assert.Equal(0, QualitySettings.vSyncCount);
 
 		Camera cam = ratio.camera;
-		Assert.Equal(960 / (640 * 1.77f), cam.rect.height, 4);
+		Assert.Equal(960 / 640f / (16 / 9f), cam.rect.height, 4);
 		Assert.Equal((1 - cam.rect.height) / 2, cam.rect.y, 4);
-		Assert.Equal(1.77f, cam.aspect, 2);
+		Assert.Equal(16 / 9f, cam.aspect, 2);
 		Assert.True(ratio.black_camera.enabled);
 
 		Assert.Equal(-7.5f, left.transform.localPosition.x, 3);

@@ -133,6 +133,8 @@ public class StartTests : Game
 		Assert.False(fade.isBlack);
 		Assert.True(fade.mRender.enabled);
 		Assert.True(Host.RunUntil(() => fade.isBlack, 2));
+		Host.Run(0.5f);
+		Assert.True(fade.mRender.enabled && fade.mCamera.enabled); // and stays black
 
 		fade.StartCoroutine(fade.ForceWhite());
 		Host.Run(0.2f);

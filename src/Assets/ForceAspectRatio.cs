@@ -17,7 +17,7 @@ public class ForceAspectRatio : MonoBehaviour {
 			if (black_camera && !force_active)
 				black_camera.enabled = false;
 		} else {
-	        float scaleheight = (float)Screen.width / ((float)Screen.height*1.77f);
+	        float scaleheight = windowAspect / targetaspect;
 			
 	        Rect rect = camera.rect;
 	        rect.height =  scaleheight;

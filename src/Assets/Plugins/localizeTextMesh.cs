@@ -13,7 +13,7 @@ public class localizeTextMesh : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		OnEnable();
+		if(!isLocalized) OnEnable();
 	} 
 	
 	public virtual  IEnumerator _OnEnable ()

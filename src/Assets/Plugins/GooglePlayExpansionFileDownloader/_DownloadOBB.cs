@@ -152,7 +152,7 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 		UnityEngine.WWW www = new UnityEngine.WWW(uri);
 		while (!www.isDone)
 		{
-			((UnityEngine.TextMesh)this.textObject.GetComponent(typeof(UnityEngine.TextMesh))).text = "Downloading... " + (www.progress * 52032) + "/55032Kb";
+			((UnityEngine.TextMesh)this.textObject.GetComponent(typeof(UnityEngine.TextMesh))).text = "Downloading... " + (www.progress * 55032) + "/55032Kb";
 			var progress = www.progress;
 			var scale = this.loadingBar.localScale;
 			scale.z = progress;
@@ -162,6 +162,9 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 		if (www.error != null)
 		{
 			UnityEngine.Debug.Log(www.error);
+			((UnityEngine.TextMesh)this.textObject.GetComponent(typeof(UnityEngine.TextMesh))).text = www.error;
+			yield return new UnityEngine.WaitForSeconds((float)5);
+			this.StartCoroutine_Auto(this.DownloadFromOwnServer());
 			yield break;
 		}
 		((UnityEngine.TextMesh)this.textObject.GetComponent(typeof(UnityEngine.TextMesh))).text = "Loading... ";

@@ -37,6 +37,7 @@ public class Translate : MonoBehaviour
 			WWW www = new WWW(filePath);
 		    yield return www;
 		    mCSV = www.text;
+		    www.Dispose();
 		}		
 		else
 			mCSV = File.ReadAllText(filePath);

@@ -150,8 +150,8 @@ public class TransNegro : MonoBehaviour {
 		}
 		if(breakCoroutine)yield break;	
 		
-		if(mRender)mRender.enabled = false;
-		if(mCamera)((Behaviour) mCamera).enabled = false;
+		if(mRender)mRender.enabled = true;
+		if(mCamera)((Behaviour) mCamera).enabled = true;
 	}
 	
 	public virtual IEnumerator NormalToBlackToNormal () {	

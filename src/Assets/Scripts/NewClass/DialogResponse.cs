@@ -56,6 +56,7 @@ public class DialogResponse : MonoBehaviour {
 		barraScale.x = 0;
 		barraDialog.localScale = barraScale;
 		}
+	else kidsTime = 0;
 	while(faceBookButton.isPressed)
 		{
 		barraScale = barraDialog.localScale;

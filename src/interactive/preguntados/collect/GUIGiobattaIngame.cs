@@ -72,9 +72,10 @@ public class GUIGiobattaIngame : MonoBehaviour
 			return;
 		isShowingPumps = true;
 		foreach(Transform pTransform in pumpCurrentTransforms)
-			StartCoroutine(animatePumps(pTransform));
+			StartCoroutine("animatePumps", pTransform);
 	}
 	public void StopPumps(){
+		StopCoroutine("animatePumps");
 		foreach(Transform pTransform in pumpCurrentTransforms)
 			StartCoroutine(resetPumpDestination(pTransform));
 		isShowingPumps = false;

@@ -123,7 +123,7 @@ public class ScrollView : MonoBehaviour {
 				state = ScrollState.toBottomPos;
 				StartCoroutine( toBottomPos());					
 			}
-			if(!(childrenTopPos.position.y <= botomYPos + sizeOfTier*1.5f))
+			else if(!(childrenTopPos.position.y <= botomYPos + sizeOfTier*1.5f))
 			{
 				state = ScrollState.toBottomPos;
 				StartCoroutine( toBottomPos());					
@@ -148,7 +148,7 @@ public class ScrollView : MonoBehaviour {
 				state = ScrollState.toPullPos;
 				StartCoroutine(goToPullPosition());				
 			}
-			if(!(childrenTopPos.position.y > relPushPos/1.5f))
+			else if(!(childrenTopPos.position.y > relPushPos/1.5f))
 			{
 				state = ScrollState.toPullPos;
 				StartCoroutine(goToPullPosition());					
