@@ -185,7 +185,7 @@ public class BuildingsTests : Game
 		Assert.False(Of<ConstructGUI>("guiConstruct").mDialog.activeSelf);
 		gp.experience = 50;
 		Of<SceneManager>("SM").levelUpDelegate(); // as InGameGUI.updateLevelStats does once the shop is closed
-		Assert.Single(Of<SceneManager>("SM").levelUpDelegate.GetInvocationList(), d => d.Target == school); // hooked once, though shown again
+		Assert.Single(Of<SceneManager>("SM").levelUpDelegate.GetInvocationList(), d => ReferenceEquals(d.Target, school)); // hooked once, though shown again
 		Assert.Equal("5", school.priceText.text);
 		Assert.False(school.lockObject.activeSelf);
 		Refused("School", "Not enough gems to build this.");
