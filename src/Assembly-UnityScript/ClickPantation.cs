@@ -271,7 +271,8 @@ public class ClickPantation : UnityEngine.MonoBehaviour
                 else
                 {
                     this.StartCoroutine_Auto(this.touchAnimated(((Building)(this.mPlant))));
-                    this.hardMoneyButton.clickDelegate = ((System.Action)(System.Delegate.Combine(System.Delegate.RemoveAll(this.hardMoneyButton.clickDelegate, new System.Action(this.hardMoneyButton_click)), new System.Action(this.hardMoneyButton_click))));
+                    this.removeDelegates();
+                    this.hardMoneyButton.clickDelegate = ((System.Action)(System.Delegate.Combine(this.hardMoneyButton.clickDelegate, new System.Action(this.hardMoneyButton_click))));
                     this.gProgress.currentPopUpLevel = 2;
                     this.mObject.inInfoMode = true;
                     this.gProgress.lastBuildingInConstruct = ((UnityEngine.Component)(this.mPlant)).gameObject;
