@@ -37,9 +37,8 @@ public class GUIMoleIngame : MonoBehaviour
 	}
 
 	public IEnumerator _ReduceTime(){
-		bool t = true;
 		bool previousActive = false;
-		if(lessObject.active == t)
+		if(lessObject.active)
 			previousActive = true;
 		mSceneManager.totalTime -= 5;
 		if(!previousActive){

@@ -60,23 +60,23 @@ public class GUIMole : MonoBehaviour
 		mSceneManager = (moleManager)GameObject.FindGameObjectWithTag("SM").GetComponent(typeof(moleManager));
 		Update();
 		gProgress = GameGlobal.GetInstance().gameProgress;
-		pauseButton.clickDelegate = (System.Action)(object)Delegate.Combine(pauseButton.clickDelegate, (Delegate)new System.Action(pauseButton_click));
-		resumePauseButton.clickDelegate = (System.Action)(object)Delegate.Combine(resumePauseButton.clickDelegate, (Delegate)new System.Action(resumePauseButton_click));
-		resartPauseButton.clickDelegate = (System.Action)(object)Delegate.Combine(resartPauseButton.clickDelegate, (Delegate)new System.Action(resartPauseButton_click));
-		homePauseButton.clickDelegate = (System.Action)(object)Delegate.Combine(homePauseButton.clickDelegate, (Delegate)new System.Action(homePauseButton_click));
-		continueRewardButton.clickDelegate = (System.Action)(object)Delegate.Combine(continueRewardButton.clickDelegate, (Delegate)new System.Action(continueRewardButton_click));
-		homeButton.clickDelegate = (System.Action)(object)Delegate.Combine(homeButton.clickDelegate, (Delegate)new System.Action(homeButton_click));
+		pauseButton.clickDelegate = (System.Action)Delegate.Combine(pauseButton.clickDelegate, new System.Action(pauseButton_click));
+		resumePauseButton.clickDelegate = (System.Action)Delegate.Combine(resumePauseButton.clickDelegate, new System.Action(resumePauseButton_click));
+		resartPauseButton.clickDelegate = (System.Action)Delegate.Combine(resartPauseButton.clickDelegate, new System.Action(resartPauseButton_click));
+		homePauseButton.clickDelegate = (System.Action)Delegate.Combine(homePauseButton.clickDelegate, new System.Action(homePauseButton_click));
+		continueRewardButton.clickDelegate = (System.Action)Delegate.Combine(continueRewardButton.clickDelegate, new System.Action(continueRewardButton_click));
+		homeButton.clickDelegate = (System.Action)Delegate.Combine(homeButton.clickDelegate, new System.Action(homeButton_click));
 		gProgress.accumulatedMiniGame = -1;
 	}
 
 	public virtual void disableDelegates()
 	{
-		pauseButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(pauseButton.clickDelegate, (Delegate)new System.Action(pauseButton_click));
-		resumePauseButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(resumePauseButton.clickDelegate, (Delegate)new System.Action(resumePauseButton_click));
-		resartPauseButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(resartPauseButton.clickDelegate, (Delegate)new System.Action(resartPauseButton_click));
-		homePauseButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(homePauseButton.clickDelegate, (Delegate)new System.Action(homePauseButton_click));
-		continueRewardButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(continueRewardButton.clickDelegate, (Delegate)new System.Action(continueRewardButton_click));
-		homeButton.clickDelegate = (System.Action)(object)Delegate.RemoveAll(homeButton.clickDelegate, (Delegate)new System.Action(homeButton_click));
+		pauseButton.clickDelegate = (System.Action)Delegate.RemoveAll(pauseButton.clickDelegate, new System.Action(pauseButton_click));
+		resumePauseButton.clickDelegate = (System.Action)Delegate.RemoveAll(resumePauseButton.clickDelegate, new System.Action(resumePauseButton_click));
+		resartPauseButton.clickDelegate = (System.Action)Delegate.RemoveAll(resartPauseButton.clickDelegate, new System.Action(resartPauseButton_click));
+		homePauseButton.clickDelegate = (System.Action)Delegate.RemoveAll(homePauseButton.clickDelegate, new System.Action(homePauseButton_click));
+		continueRewardButton.clickDelegate = (System.Action)Delegate.RemoveAll(continueRewardButton.clickDelegate, new System.Action(continueRewardButton_click));
+		homeButton.clickDelegate = (System.Action)Delegate.RemoveAll(homeButton.clickDelegate, new System.Action(homeButton_click));
 	}
 
 	public virtual void Update()
@@ -133,11 +133,10 @@ public class GUIMole : MonoBehaviour
 
 	public virtual IEnumerator _continueRewardButton_click()
 	{
-		bool a = true;
 		if (gProgress.accumulatedMiniGame != -1)
 		{
 			disableDelegates();
-			if (gProgress.miniGameFromMainGUI == a)
+			if (gProgress.miniGameFromMainGUI)
 			{
 				resartPauseButton_click();
 			}
@@ -146,9 +145,9 @@ public class GUIMole : MonoBehaviour
 				StartCoroutine(mTrans.NormalToBlack());
 				while (!mTrans.isBlack)
 				{
-					yield return (object)null;
+					yield return null;
 				}
-				gProgress.saveData(a);
+				gProgress.saveData(true);
 				gProgress.currentPopUpLevel = 1;
 				gProgress.LoadScene();
 			}
@@ -161,7 +160,7 @@ public class GUIMole : MonoBehaviour
 		StartCoroutine(mTrans.NormalToBlack());
 		while (!mTrans.isBlack)
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		Application.LoadLevel(Application.loadedLevel);
 	}
@@ -172,7 +171,7 @@ public class GUIMole : MonoBehaviour
 		StartCoroutine(mTrans.NormalToBlack());
 		while (!mTrans.isBlack)
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		Application.LoadLevel("moleSelectLevel");
 	}
@@ -213,34 +212,34 @@ public class GUIMole : MonoBehaviour
 		{
 			easy_text.text = GameGlobal.GetInstance().mTranslate.translate("Hard+");
 		}
-		((TextMesh)((Component)level_X_numText).GetComponent(typeof(TextMesh))).text = string.Empty + currentLevel;
+		((TextMesh)level_X_numText.GetComponent(typeof(TextMesh))).text = string.Empty + currentLevel;
 		int totalStars = mSceneManager.startsCount;
 		int currentStar = 0;
-		Vector3 originalLocalSclae = ((Component)stars_count_Text).transform.localScale;
+		Vector3 originalLocalSclae = stars_count_Text.transform.localScale;
 		float timeToWait = 0.075f;
 		int mLevel = 1;
 		mLevel = currentLevel;
 		stars_count_Text.text = "0";
 		total_num_Text.text = "+0";
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		while (currentStar < totalStars)
 		{
 			currentStar++;
-			stars_count_Text.text = (object)currentStar + string.Empty;
-			((Component)stars_count_Text).transform.localScale = ((Component)stars_count_Text).transform.localScale * 1.1f;
+			stars_count_Text.text = currentStar + string.Empty;
+			stars_count_Text.transform.localScale = stars_count_Text.transform.localScale * 1.1f;
 			sound_ui_point_count.Play();
-			yield return (object)new WaitForSeconds(timeToWait);
-			((Component)stars_count_Text).transform.localScale = originalLocalSclae;
-			yield return (object)new WaitForSeconds(timeToWait);
+			yield return new WaitForSeconds(timeToWait);
+			stars_count_Text.transform.localScale = originalLocalSclae;
+			yield return new WaitForSeconds(timeToWait);
 			timeToWait -= Time.deltaTime * 1f;
 		}
-		yield return (object)new WaitForSeconds(0.5f);
-		((Behaviour)level_X_parent).enabled = true;
+		yield return new WaitForSeconds(0.5f);
+		level_X_parent.enabled = true;
 		level_X_parent.Play("textScaleUp");
 		sound_ui_score_highlight.Play();
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		total_num_Text.text = "+" + mSceneManager.startsCount * mLevel;
-		((Behaviour)Total_num_Text_Parent).enabled = true;
+		Total_num_Text_Parent.enabled = true;
 		Total_num_Text_Parent.Play("textScaleUp");
 		sound_ui_score_highlight.Play();
 		gProgress.accumulatedSoftMoney = mSceneManager.startsCount * mLevel;
