@@ -15,14 +15,14 @@ public class animFront01 : MonoBehaviour
 
 	public virtual void Start()
 	{
-		original_position = ((Component)this).transform.position;
-		Component[] componentsInChildren = ((Component)this).GetComponentsInChildren(typeof(Renderer));
+		original_position = transform.position;
+		Component[] componentsInChildren = GetComponentsInChildren(typeof(Renderer));
 		foreach (Renderer childRenderer in componentsInChildren)
 		{
-			if (((Component)childRenderer).gameObject.active && childRenderer.enabled)
+			if (childRenderer.gameObject.active && childRenderer.enabled)
 			{
 				mRenderer = childRenderer;
-				Debug.Log((object)("seach render " + ((UnityEngine.Object)((Component)mRenderer).gameObject).name));
+				Debug.Log("seach render " + mRenderer.gameObject.name);
 				break;
 			}
 		}
@@ -33,7 +33,7 @@ public class animFront01 : MonoBehaviour
 	{
 		if (alreadyStarted)
 		{
-			((Component)this).transform.position = original_position;
+			transform.position = original_position;
 		}
 		else
 		{
@@ -59,10 +59,10 @@ public class animFront01 : MonoBehaviour
 	{
 		while (loop)
 		{
-			Vector3 position = ((Component)this).transform.localPosition;
-			position.z = ((Component)this).transform.localPosition.z - 10f * Time.deltaTime;
-			((Component)this).transform.localPosition = position;
-			yield return (object)null;
+			Vector3 position = transform.localPosition;
+			position.z = transform.localPosition.z - 10f * Time.deltaTime;
+			transform.localPosition = position;
+			yield return null;
 		}
 	}
 }

@@ -18,8 +18,8 @@ public class animRotation01 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Vector3 angles = ((Component)this).transform.localEulerAngles;
+		Vector3 angles = transform.localEulerAngles;
 		angles.z = angles.z + Time.deltaTime * randomSpeed;
-		((Component)this).transform.localEulerAngles = angles;
+		transform.localEulerAngles = angles;
 	}
 }

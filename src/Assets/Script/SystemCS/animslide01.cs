@@ -18,9 +18,9 @@ public class animslide01 : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		float startZ = UnityEngine.Random.Range(initValue + 0.5f, endValue - 0.5f);
-		Vector3 position = ((Component)this).transform.localPosition;
+		Vector3 position = transform.localPosition;
 		position.z = startZ;
-		((Component)this).transform.localPosition = position;
+		transform.localPosition = position;
 		side = 1f;
 	}
 
@@ -28,23 +28,23 @@ public class animslide01 : MonoBehaviour
 	{
 		if (side == 1f)
 		{
-			float upZ = ((Component)this).transform.localPosition.z + 5f * Time.deltaTime;
-			Vector3 upPosition = ((Component)this).transform.localPosition;
+			float upZ = transform.localPosition.z + 5f * Time.deltaTime;
+			Vector3 upPosition = transform.localPosition;
 			upPosition.z = upZ;
-			((Component)this).transform.localPosition = upPosition;
+			transform.localPosition = upPosition;
 		}
 		if (side == -1f)
 		{
-			float downZ = ((Component)this).transform.localPosition.z - 5f * Time.deltaTime;
-			Vector3 downPosition = ((Component)this).transform.localPosition;
+			float downZ = transform.localPosition.z - 5f * Time.deltaTime;
+			Vector3 downPosition = transform.localPosition;
 			downPosition.z = downZ;
-			((Component)this).transform.localPosition = downPosition;
+			transform.localPosition = downPosition;
 		}
-		if (!(((Component)this).transform.localPosition.z >= initValue))
+		if (!(transform.localPosition.z >= initValue))
 		{
 			side = 1f;
 		}
-		if (!(((Component)this).transform.localPosition.z <= endValue))
+		if (!(transform.localPosition.z <= endValue))
 		{
 			side = -1f;
 		}
