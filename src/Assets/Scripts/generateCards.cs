@@ -44,7 +44,7 @@ public class generateCards : MonoBehaviour
 		this.expTime = 1f;
 	}
 
-	public new virtual void Start()
+	public virtual void Start()
 	{
 		this.sound_Card_drop = (AudioSource)GameObject.Find("00Music2D/Card_drop").GetComponent(typeof(AudioSource));
 		this.sound_Card_drop2 = (AudioSource)GameObject.Find("00Music2D/Card_drop2").GetComponent(typeof(AudioSource));
@@ -63,8 +63,7 @@ public class generateCards : MonoBehaviour
 	{
 		this.isReady = false;
 		this.cleanCards(this.mArrayCards.Length);
-		object result = new WaitForSeconds(1);
-		yield return result;
+		yield return new WaitForSeconds(1);
 		this.StartCoroutine_Auto(this.createCards(mValue, inverse, bSide));
 	}
 
@@ -148,7 +147,7 @@ public class generateCards : MonoBehaviour
 			startAngles.z = UnityEngine.Random.Range(0, 359);
 			card.transform.localEulerAngles = startAngles;
 			card.transform.position = new Vector3(-20f, -20f, -80f);
-			Vector3 futurePos = new Vector3((float)i * (float)sign * 0.25f, (float)i * 0.5f, -10f - (float)i * 0.5f);
+			Vector3 futurePos = new Vector3(i * sign * 0.25f, i * 0.5f, -10f - i * 0.5f);
 			this.StartCoroutine_Auto(this.lanzaCarta(card.transform, futurePos));
 			carta.y = i / columnas;
 			carta.x = i - columnas * carta.y;
@@ -219,8 +218,7 @@ public class generateCards : MonoBehaviour
 			yield return new WaitForSeconds(0.1f);
 		}
 		this.unSortAndLoadImages(amount, bSide);
-		object result2 = new WaitForSeconds(1);
-		yield return result2;
+		yield return new WaitForSeconds(1);
 		this.rePositionCards(amount, inverse);
 		yield break;
 	}
@@ -232,7 +230,7 @@ public class generateCards : MonoBehaviour
 		while (mTime < 2f)
 		{
 			Vector3 position = camTransform.position;
-			position.z = Mathf.Lerp(camTransform.position.z, (float)mZ, 10f * Time.deltaTime);
+			position.z = Mathf.Lerp(camTransform.position.z, mZ, 10f * Time.deltaTime);
 			camTransform.position = position;
 			mTime += Time.deltaTime;
 			yield return null;
@@ -250,8 +248,8 @@ public class generateCards : MonoBehaviour
 			{
 				pair++;
 			}
-			GameObject gameObject = this.mArrayCards[i];
-			Carta carta = (Carta)gameObject.GetComponent(typeof(Carta));
+			GameObject card = this.mArrayCards[i];
+			Carta carta = (Carta)card.GetComponent(typeof(Carta));
 			carta.pairId = pair;
 			if (!bSide)
 			{
@@ -266,12 +264,12 @@ public class generateCards : MonoBehaviour
 
 	public static void RandomizeBuiltinArray(object[] arr)
 	{
-		for (int i = ((System.Array)arr).Length - 1; i > 0; i--)
+		for (int i = arr.Length - 1; i > 0; i--)
 		{
 			int swapIndex = UnityEngine.Random.Range(0, i + 1);
-			object obj = arr[i];
+			object temp = arr[i];
 			arr[i] = arr[swapIndex];
-			arr[swapIndex] = obj;
+			arr[swapIndex] = temp;
 		}
 	}
 
@@ -280,14 +278,14 @@ public class generateCards : MonoBehaviour
 		this.StartCoroutine_Auto(this.playSoundShow());
 		for (int i = 0; i < amount; i++)
 		{
-			GameObject gameObject = this.mArrayCards[i];
-			Carta carta = (Carta)gameObject.GetComponent(typeof(Carta));
+			GameObject card = this.mArrayCards[i];
+			Carta carta = (Carta)card.GetComponent(typeof(Carta));
 			Vector3 mPos = default(Vector3);
 			mPos.x = carta.posX;
 			mPos.y = carta.posY;
-			mPos.z = -10f + (float)i * 0.1f;
-			this.StartCoroutine_Auto(this.rePosition_oneCard(gameObject.transform, mPos, inverse));
-			this.StartCoroutine_Auto(this.show_one_card(gameObject.transform));
+			mPos.z = -10f + i * 0.1f;
+			this.StartCoroutine_Auto(this.rePosition_oneCard(card.transform, mPos, inverse));
+			this.StartCoroutine_Auto(this.show_one_card(card.transform));
 		}
 	}
 
@@ -303,14 +301,14 @@ public class generateCards : MonoBehaviour
 	{
 		for (int i = 0; i < amount; i++)
 		{
-			GameObject gameObject = this.mArrayCards[i];
-			Carta carta = (Carta)gameObject.GetComponent(typeof(Carta));
+			GameObject card = this.mArrayCards[i];
+			Carta carta = (Carta)card.GetComponent(typeof(Carta));
 			Vector3 mPos = default(Vector3);
 			mPos.x = 60f;
 			mPos.y = 0f;
 			mPos.z = -10f;
 			this.StartCoroutine_Auto(carta.startParticle());
-			this.StartCoroutine_Auto(this.rePosition_oneCard(gameObject.transform, mPos, 0.5f));
+			this.StartCoroutine_Auto(this.rePosition_oneCard(card.transform, mPos, 0.5f));
 		}
 	}
 
@@ -318,13 +316,13 @@ public class generateCards : MonoBehaviour
 	{
 		for (int i = 0; i < amount; i++)
 		{
-			GameObject gameObject = this.mArrayCards[i];
-			Carta carta = (Carta)gameObject.GetComponent(typeof(Carta));
+			GameObject card = this.mArrayCards[i];
+			Carta carta = (Carta)card.GetComponent(typeof(Carta));
 			Vector3 mPos = default(Vector3);
 			mPos.x = 60f;
 			mPos.y = 0f;
 			mPos.z = -10f;
-			this.StartCoroutine_Auto(this.rePosition_oneCard(gameObject.transform, mPos, 0.5f));
+			this.StartCoroutine_Auto(this.rePosition_oneCard(card.transform, mPos, 0.5f));
 		}
 	}
 
@@ -414,7 +412,7 @@ public class generateCards : MonoBehaviour
 		yield break;
 	}
 
-	public new virtual void Main()
+	public virtual void Main()
 	{
 	}
 }
