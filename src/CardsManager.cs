@@ -126,9 +126,8 @@ public class CardsManager : MonoBehaviour {
 			if (mGenerate.isReady && Input.touchCount <= 1) {
 				if (Input.GetMouseButtonUp (0)) {
 					Ray Rayo = mCam.ScreenPointToRay (Input.mousePosition);
-					RaycastHit[] hits = null;
 										
-					hits = Physics.RaycastAll (Rayo, 100, layerToClick);
+					RaycastHit[] hits = Physics.RaycastAll (Rayo, 100, layerToClick);
 					for (var i = 0; i < hits.Length; i++) if (hits [i].collider.gameObject.GetComponent (typeof(Carta))) {
 						if (clickState == 0) {
 							if (_mCarta == hits [i].collider.gameObject.GetComponent (typeof(Carta)) && _mCarta.state < 2 && !_mCarta.rotating) {
@@ -142,9 +141,8 @@ public class CardsManager : MonoBehaviour {
 					
 				} else if (Input.GetMouseButtonDown (0)) {
 					Ray Rayo = mCam.ScreenPointToRay (Input.mousePosition);
-					RaycastHit[] hits = null;
 					
-					hits = Physics.RaycastAll (Rayo, 100, layerToClick);
+					RaycastHit[] hits = Physics.RaycastAll (Rayo, 100, layerToClick);
 					for( var i = 0 ; i < hits.Length ; i++ )
 						if (hits[i].collider.gameObject.GetComponent(typeof(Carta))){
 						clickState = 0;

@@ -20,9 +20,8 @@ public float posY=0;
 	// Use this for initialization
 	
 	public virtual void Start () {
-		int a = 180;
           Vector3 angles = this.transform.localEulerAngles;
-          angles.y = a;
+          angles.y = 180;
           this.transform.localEulerAngles = angles;
           state = 0;
 	
