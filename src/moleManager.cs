@@ -54,8 +54,7 @@ public class moleManager : MonoBehaviour
 			totalTime = 0f;
 			isFinished = true;
 					
-			GUIMole guiMole = (GUIMole)(GameObject.FindGameObjectWithTag ("guiCam").GetComponent (typeof(GUIMole)));	
-			guiMole.finishStage();
+			((GUIMole)GameObject.FindGameObjectWithTag ("guiCam").GetComponent (typeof(GUIMole))).finishStage();
 			Rect camRect = Camera.mainCamera.pixelRect;
 			camRect.height = Screen.height;
 			Camera.mainCamera.pixelRect = camRect;
@@ -176,12 +175,10 @@ public class moleManager : MonoBehaviour
 
 	public virtual IEnumerator showMole (int kind)
 	{
-		molePlatform mole = null;
-		int i = 0;
-		i = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
+		int i = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
 		if (i == platforms.Length)
 			i--;
-		mole = platforms [i];
+		molePlatform mole = platforms [i];
 		while ((mole.moleState != molePlatformState.Idle)) {
 			i = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
 			
@@ -199,15 +196,11 @@ public class moleManager : MonoBehaviour
 		if (isMole07)
 			yield break;
 		isMole07 = true;
-		molePlatform mole1 = null;
-		molePlatform mole2 = null;
-		molePlatform mole3 = null;
-		int i = 0;
 		
-		i = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
+		int i = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
 		if (i == platforms.Length)
 			i--;
-		mole1 = platforms [i];
+		molePlatform mole1 = platforms [i];
 		while ((mole1.moleState != molePlatformState.Idle)) {
 			i = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
 			
@@ -219,11 +212,10 @@ public class moleManager : MonoBehaviour
 		
 		mole1.moleState = molePlatformState.Manual;
 		
-		int j = 0;
-		j = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
+		int j = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
 		if (j == platforms.Length)
 			j--;
-		mole2 = platforms [j];
+		molePlatform mole2 = platforms [j];
 		while ((mole2.moleState != molePlatformState.Idle || i == j)) {
 			j = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
 			
@@ -235,11 +227,10 @@ public class moleManager : MonoBehaviour
 		
 		mole2.moleState = molePlatformState.Manual;
 		
-		int k = 0;
-		k = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
+		int k = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
 		if (k == platforms.Length)
 			k--;
-		mole3 = platforms [k];
+		molePlatform mole3 = platforms [k];
 		while ((mole3.moleState != molePlatformState.Idle || (j == k || (i == k || i == j)))) {
 			k = Mathf.FloorToInt (UnityEngine.Random.value * platforms.Length);
 			if (k == platforms.Length)
