@@ -78,7 +78,7 @@ public class TutorialMiniGames : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                if (!((Input.mousePosition.y <= ((int) Screen.height) * 0.75f)))
+                if (!((Input.mousePosition.y <= Screen.height * 0.75f)))
                 {
                     this.StartCoroutine(this.playScene(mLevelName));
                     yield break;
@@ -209,7 +209,7 @@ public class TutorialMiniGames : MonoBehaviour
             for (int i = 0; i < touchCount; i++)
             {
                 Touch touch = Input.GetTouch(i);
-                Ray ray = this.cam2d.ScreenPointToRay((Vector3) touch.position);
+                Ray ray = this.cam2d.ScreenPointToRay(touch.position);
                 RaycastHit hit;
                 if (this.mFinger == touch.fingerId)
                 {

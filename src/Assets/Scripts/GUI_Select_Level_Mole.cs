@@ -36,7 +36,7 @@ public GameObject lock03;
 
 public virtual void  Start (){
 	Time.timeScale = 1;
-	mTrans = (TransNegro)(((GameObject)GameObject.FindGameObjectWithTag("transNegro")).GetComponent(typeof(TransNegro)));
+	mTrans = (TransNegro)GameObject.FindGameObjectWithTag("transNegro").GetComponent(typeof(TransNegro));
 	gProgress =  GameGlobal.GetInstance().gameProgress;
 	currentLevel = gProgress.moleLevel;
 
