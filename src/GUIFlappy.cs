@@ -45,19 +45,19 @@ public class GUIFlappy : MonoBehaviour
       sound_building_done = (AudioSource) GameObject.Find("00Music2D/building_done").GetComponent(typeof(AudioSource));
       sound_ui_point_count = (AudioSource) GameObject.Find("00Music2D/ui_point_count").GetComponent(typeof(AudioSource));
       sound_ui_score_highlight = (AudioSource) GameObject.Find("00Music2D/ui_score_highlight").GetComponent(typeof(AudioSource));
-      mTrans = (TransNegro) ((GameObject) GameObject.FindGameObjectWithTag("transNegro")).GetComponent(typeof(TransNegro));
-      mSceneManager = (CarretaSM) ((GameObject) GameObject.FindGameObjectWithTag("SM")).GetComponent(typeof(CarretaSM));
+      mTrans = (TransNegro) GameObject.FindGameObjectWithTag("transNegro").GetComponent(typeof(TransNegro));
+      mSceneManager = (CarretaSM) GameObject.FindGameObjectWithTag("SM").GetComponent(typeof(CarretaSM));
       estrellasText.text = "0";
-      ((TextMesh) ((Component) ((Component) estrellasText).transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = "0";
+      ((TextMesh) estrellasText.transform.GetChild(0).GetComponent(typeof(TextMesh))).text = "0";
       lastStartsCount = 0;
       Update();
       gProgress = GameGlobal.GetInstance().gameProgress;
-      pauseButton.clickDelegate = (System.Action) System.Delegate.Combine(pauseButton.clickDelegate, new System.Action(this.pauseButton_click));
-      resumePauseButton.clickDelegate = (System.Action) System.Delegate.Combine(resumePauseButton.clickDelegate, new System.Action(this.resumePauseButton_click));
-      resartPauseButton.clickDelegate = (System.Action) System.Delegate.Combine(resartPauseButton.clickDelegate, new System.Action(this.resartPauseButton_click));
-      homePauseButton.clickDelegate = (System.Action) System.Delegate.Combine(homePauseButton.clickDelegate, new System.Action(this.homePauseButton_click));
-      continueRewardButton.clickDelegate = (System.Action) System.Delegate.Combine(continueRewardButton.clickDelegate, new System.Action(this.continueRewardButton_click));
-      homeButton.clickDelegate = (System.Action) System.Delegate.Combine(homeButton.clickDelegate, new System.Action(this.homeButton_click));
+      pauseButton.clickDelegate += pauseButton_click;
+      resumePauseButton.clickDelegate += resumePauseButton_click;
+      resartPauseButton.clickDelegate += resartPauseButton_click;
+      homePauseButton.clickDelegate += homePauseButton_click;
+      continueRewardButton.clickDelegate += continueRewardButton_click;
+      homeButton.clickDelegate += homeButton_click;
       gProgress.accumulatedMiniGame = -1;
    }
    
@@ -82,8 +82,8 @@ public class GUIFlappy : MonoBehaviour
    
    public virtual void  addStars()
    {
-      estrellasText.text = System.Convert.ToString(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, mSceneManager.startsCount));
-      ((TextMesh) ((Component) ((Component) estrellasText).transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = estrellasText.text;
+      estrellasText.text = string.Empty + mSceneManager.startsCount;
+      ((TextMesh) estrellasText.transform.GetChild(0).GetComponent(typeof(TextMesh))).text = estrellasText.text;
    }
    
    public virtual void  finishStage()
@@ -216,10 +216,10 @@ public class GUIFlappy : MonoBehaviour
       {
          easy_text.text = GameGlobal.GetInstance().mTranslate.translate("Hard+");
       }
-      ((TextMesh) ((Component) level_X_numText).GetComponent(typeof(TextMesh))).text = System.Convert.ToString(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, currentLevel));
+      ((TextMesh) level_X_numText.GetComponent(typeof(TextMesh))).text = string.Empty + currentLevel;
       int totalStars = mSceneManager.startsCount;
       int currentStar = 0;
-      Vector3 originalLocalSclae = ((Component) stars_count_Text).transform.localScale;
+      Vector3 originalLocalSclae = stars_count_Text.transform.localScale;
       float timeToWait = 0.075f;
       int mLevel = 1;
       mLevel = currentLevel;
@@ -229,11 +229,11 @@ public class GUIFlappy : MonoBehaviour
       while (currentStar < totalStars)
       {
          currentStar++;
-         stars_count_Text.text = System.Convert.ToString(Boo.Lang.Runtime.RuntimeServices.op_Addition(currentStar, string.Empty));
-         ((Component) stars_count_Text).transform.localScale = ((Component) stars_count_Text).transform.localScale * 1.100f;
+         stars_count_Text.text = currentStar + string.Empty;
+         stars_count_Text.transform.localScale = stars_count_Text.transform.localScale * 1.100f;
          sound_ui_point_count.Play();
          yield return new WaitForSeconds(timeToWait);
-         ((Component) stars_count_Text).transform.localScale = originalLocalSclae;
+         stars_count_Text.transform.localScale = originalLocalSclae;
          yield return new WaitForSeconds(timeToWait);
          timeToWait -= Time.deltaTime * 1;
       }
@@ -242,7 +242,7 @@ public class GUIFlappy : MonoBehaviour
       level_X_parent.Play("textScaleUp");
       sound_ui_score_highlight.Play();
       yield return new WaitForSeconds(0.5f);
-      total_num_Text.text = System.Convert.ToString(Boo.Lang.Runtime.RuntimeServices.op_Addition("+", mSceneManager.startsCount * mLevel));
+      total_num_Text.text = "+" + mSceneManager.startsCount * mLevel;
       Total_num_Text_Parent.enabled = true;
       Total_num_Text_Parent.Play("textScaleUp");
       sound_ui_score_highlight.Play();
