@@ -224,13 +224,12 @@ public class GUICarreta : MonoBehaviour {
 	public virtual void continueRewardButton_click() { StartCoroutine(_continueRewardButton_click()); }
 	public virtual IEnumerator _continueRewardButton_click()
 	{
-		bool b = true;
 		//Si aún no ha cargado la pantalla de reward, no permitir clicks.
 		if(gProgress.accumulatedMiniGame==-1) yield break;
 		
 		disableDelegates();
 		
-		if(gProgress.miniGameFromMainGUI==b)
+		if(gProgress.miniGameFromMainGUI)
 		{
 			resartPauseButton_click();
 		}

@@ -48,9 +48,8 @@ public class mecanimTests : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 		{
-		bool aux=true;
 		if(!isTouch) y_walk=Mathf.Lerp(y_walk,Input.GetAxis("Vertical"),Time.deltaTime*5);
-		if(isTouch==aux)
+		if(isTouch)
 		{
 			y_walk=Mathf.Lerp(y_walk,mJoy.y,Time.deltaTime*5);
 		}

@@ -203,8 +203,7 @@ public class truckController : MonoBehaviour {
 	}
 
 	IEnumerator fuelOut() {
-		bool aux = true;
-		if (dontMove == aux) yield break;
+		if (dontMove) yield break;
 		dontMove = true;
 		yield return null;
 		sound_crash.Play();
@@ -226,8 +225,7 @@ public class truckController : MonoBehaviour {
 	}
 
 	IEnumerator ghostDamage() {
-		bool aux = true;
-		if (dontMove == aux) yield break;
+		if (dontMove) yield break;
 
 		Debug.Log("ghost Collision");
 		sound_cart_crash.Play();

@@ -102,12 +102,11 @@ public class GUIGiobatta : MonoBehaviour {
 		StartCoroutine(_continueRewardButton_click());
 	}
 	public virtual System.Collections.IEnumerator _continueRewardButton_click() {
-		var start=true;
 		if(gProgress.accumulatedMiniGame==-1)
 			yield break;
 		disableDelegates();
 		
-		if(gProgress.miniGameFromMainGUI==start){
+		if(gProgress.miniGameFromMainGUI){
 			resartPauseButton_click();
 			yield break;
 		}
