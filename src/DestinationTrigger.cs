@@ -17,7 +17,7 @@ public class DestinationTrigger : MonoBehaviour {
 				tmpNum = mSceneManager.numPackages;
 				mSceneManager.startsCount = mSceneManager.startsCount + mSceneManager.numPackages;
 				mSceneManager.numPackages = 0;
-				StartCoroutine_Auto(((GiobattaGenerator) ((MonoBehaviour) this.mSceneManager).gameObject.GetComponent(typeof(GiobattaGenerator))).generateOne());
+				StartCoroutine_Auto(((GiobattaGenerator) this.mSceneManager.gameObject.GetComponent(typeof(GiobattaGenerator))).generateOne());
 				((GUIGiobattaIngame) GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(GUIGiobattaIngame))).addStars();
 				StartCoroutine_Auto(((GUIGiobattaIngame) GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(GUIGiobattaIngame))).showPlus(tmpNum));
 				((GUIGiobattaIngame) GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(GUIGiobattaIngame))).updatePackages();

@@ -97,17 +97,17 @@ public class GUIGiobattaIngame : MonoBehaviour
 			lifeText.text += "♥";
 		lifeTextShadow.text = lifeText.text;
 
-		float scaleValue = (float)mSceneManager.fuel / (float)100;
+		float scaleValue = mSceneManager.fuel / 100;
 		Vector3 vScale = oilBarra.localScale;
 		vScale.x = scaleValue;
 		oilBarra.localScale = vScale;
 
-		float oilBarra2_scaleValue = (float)mSceneManager.fuel / (float)100;
+		float oilBarra2_scaleValue = mSceneManager.fuel / 100;
 		Vector3 vScale2 = oilBarra2.localScale;
 		vScale2.x = oilBarra2_scaleValue;
 		oilBarra2.localScale = vScale2;
 
-		float scaleValue2 = (float)1 - (((float)mSceneManager.fuel/(float)100));
+		float scaleValue2 = 1 - (mSceneManager.fuel/100);
 		Vector3 vScale3 = oilBarra2_full.localScale;
 		vScale3.x = scaleValue2;
 		oilBarra2_full.localScale = vScale3;

@@ -171,7 +171,7 @@ public class GiobattaGenerator : MonoBehaviour {
 		Package[] gioPackages = null;
 		gioPackages = (Package[]) UnityEngine.Object.FindObjectsOfType(typeof(Package));
 		if ((!RuntimeServices.EqualityOperator(gioPackages, null))){
-			if (((int)gioPackages.Length + this.mSceneManager.numPackages) >= 10){
+			if ((gioPackages.Length + this.mSceneManager.numPackages) >= 10){
 				yield break;
 			}
 		}

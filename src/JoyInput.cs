@@ -49,7 +49,7 @@ public class JoyInput : MonoBehaviour{
 							break;
 						}
 						Vector3 mytouch = (gameObject.transform.InverseTransformPoint(hit.point));
-						float xTmp = (float) (mytouch.x*-1);
+						float xTmp = mytouch.x*-1;
 						float yTmp = mytouch.y;
 						if ((((xTmp > 0)&&(x < 0))||((xTmp < 0)&&(x > 0)))){
 							x = 0;

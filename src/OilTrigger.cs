@@ -18,7 +18,7 @@ public class OilTrigger : MonoBehaviour {
 	
 	public virtual void OnTriggerEnter ( Collider other  ){
 		if (other.gameObject.layer == 18){
-			if ((!((bool) (this.mSceneManager.fuel >= 100)))){
+			if (!(this.mSceneManager.fuel >= 100)){
 				isFull = false;
 				Debug.Log(sound_cocos_fuel1.clip.length);
 				sound_cocos_fuel1.Play();
@@ -35,8 +35,8 @@ public class OilTrigger : MonoBehaviour {
 	
 	public virtual void OnTriggerStay ( Collider other  ){
 		if (other.gameObject.layer == 18){
-			if ((!((bool) (this.mSceneManager.fuel >= 100)))){
-				this.mSceneManager.fuel = (float) (this.mSceneManager.fuel + 100*Time.deltaTime*0.5F);
+			if (!(this.mSceneManager.fuel >= 100)){
+				this.mSceneManager.fuel = this.mSceneManager.fuel + 100*Time.deltaTime*0.5F;
 			}
 			else{
 				if ((!(isFull))){

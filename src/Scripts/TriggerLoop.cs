@@ -41,7 +41,7 @@ public class TriggerLoop : MonoBehaviour
     {
         if (other.gameObject.layer == 18)
         {
-            if ((UnityEngine.Object)(CarretaController) other.gameObject.GetComponent(typeof(CarretaController)) == (UnityEngine.Object) null) return;
+            if ((CarretaController) other.gameObject.GetComponent(typeof(CarretaController)) == null) return;
             this.mDistance = this.mCamSmooth.distance;
             this.once = true;
             this.carreta = (CarretaController) other.gameObject.GetComponent(typeof(CarretaController));

@@ -19,7 +19,7 @@ public class TriggerLoop_simple : MonoBehaviour
         if (other.gameObject.layer == 18)
         {
             this.carreta = (CarretaController) other.gameObject.GetComponent(typeof(CarretaController));
-            if ((UnityEngine.Object) this.carreta == (UnityEngine.Object) null) return;
+            if (this.carreta == null) return;
             this.carreta.semiLoop = true;
         }
         else
@@ -33,7 +33,7 @@ public class TriggerLoop_simple : MonoBehaviour
         if (other.gameObject.layer == 18)
         {
             this.carreta = (CarretaController) other.gameObject.GetComponent(typeof(CarretaController));
-            if ((UnityEngine.Object) this.carreta == (UnityEngine.Object) null) return;
+            if (this.carreta == null) return;
             this.carreta.semiLoop = false;
         }
         else

@@ -40,7 +40,7 @@ public class TriggerLoop_speedChange : MonoBehaviour
     {
         if (other.gameObject.layer == 18)
         {
-            if ((UnityEngine.Object)(CarretaController) other.gameObject.GetComponent(typeof(CarretaController)) == (UnityEngine.Object) null) return;
+            if ((CarretaController) other.gameObject.GetComponent(typeof(CarretaController)) == null) return;
             this.carreta = (CarretaController) other.gameObject.GetComponent(typeof(CarretaController));
             this.carretaT = other.transform;
             if (this.inOut) this.StartCoroutine(this.speedDown());

@@ -40,7 +40,7 @@ public class activeLoopParticle : MonoBehaviour
         {
             if (other.gameObject.layer == 18)
             {
-                if ((UnityEngine.Object)(CarretaController) other.gameObject.GetComponent(typeof(CarretaController)) == (UnityEngine.Object) null) yield break;
+                if ((CarretaController) other.gameObject.GetComponent(typeof(CarretaController)) == null) yield break;
                 this.once = true;
                 this.mParticle.Play();
                 yield return new WaitForSeconds(1);

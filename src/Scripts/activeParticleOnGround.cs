@@ -53,7 +53,7 @@ public class activeParticleOnGround : MonoBehaviour
             {
                 this.state = -1;
                 this.mParticle.emit = false;
-                this.transform.parent = (Transform) null;
+                this.transform.parent = null;
             }
         }
         this.mParticle.localVelocity = this.mLocalVelocity * this.mCarreta.speed * 4;

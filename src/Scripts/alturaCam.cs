@@ -36,7 +36,7 @@ public class alturaCam : MonoBehaviour
     {
         if (other.gameObject.layer == 18)
         {
-            if ((UnityEngine.Object)(CarretaController) other.gameObject.GetComponent(typeof(CarretaController)) == (UnityEngine.Object) null) return;
+            if ((CarretaController) other.gameObject.GetComponent(typeof(CarretaController)) == null) return;
             this.StartCoroutine(this.cPosition.waitForGround());
         }
         else

@@ -62,7 +62,7 @@ public virtual void  pre_Awake(){
 }
 
 public virtual void  Start(){
-	mCarreta = ((GameObject)GameObject.FindGameObjectWithTag("GameController")).transform;
+	mCarreta = GameObject.FindGameObjectWithTag("GameController").transform;
 }
 
 public virtual void  Awake (){

@@ -19,11 +19,11 @@ public class flapTap : MonoBehaviour
 	{
 		while (true)
 		{
-			yield return (object)new WaitForSeconds(0.1f);
+			yield return new WaitForSeconds(0.1f);
 			mTransform.localScale = originalSize * 0.75f;
-			yield return (object)new WaitForSeconds(0.1f);
+			yield return new WaitForSeconds(0.1f);
 			mTransform.localScale = originalSize;
-			yield return (object)null;
+			yield return null;
 		}
 	}
 }
