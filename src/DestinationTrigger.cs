@@ -13,13 +13,12 @@ public class DestinationTrigger : MonoBehaviour {
 		if (other.gameObject.layer == 18){
 			if ((this.mSceneManager.numPackages > 0)){
 				sound_ui_score_highlight.Play();
-				int tmpNum;
-				tmpNum = mSceneManager.numPackages;
+				int delivered = mSceneManager.numPackages;
 				mSceneManager.startsCount = mSceneManager.startsCount + mSceneManager.numPackages;
 				mSceneManager.numPackages = 0;
 				StartCoroutine_Auto(((GiobattaGenerator) this.mSceneManager.gameObject.GetComponent(typeof(GiobattaGenerator))).generateOne());
 				((GUIGiobattaIngame) GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(GUIGiobattaIngame))).addStars();
-				StartCoroutine_Auto(((GUIGiobattaIngame) GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(GUIGiobattaIngame))).showPlus(tmpNum));
+				StartCoroutine_Auto(((GUIGiobattaIngame) GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(GUIGiobattaIngame))).showPlus(delivered));
 				((GUIGiobattaIngame) GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(GUIGiobattaIngame))).updatePackages();
 			}
 		}

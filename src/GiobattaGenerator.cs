@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 using System;
 [Serializable]
 public class GiobattaGenerator : MonoBehaviour {
@@ -132,20 +131,20 @@ public class GiobattaGenerator : MonoBehaviour {
 	}
 	
 	public virtual void  newPacmanGreen (){
-		GameObject tmp = (GameObject)UnityEngine.Object.Instantiate(pacmanGreen);
-		tmp.active = true;
+		GameObject pacman = (GameObject)UnityEngine.Object.Instantiate(pacmanGreen);
+		pacman.active = true;
 		sound_plantation_collect.Play();
 	}
 	
 	public virtual void  newPacmanYellow (){
-		GameObject tmp = (GameObject)UnityEngine.Object.Instantiate(pacmanYellow);
-		tmp.active = true;
+		GameObject pacman = (GameObject)UnityEngine.Object.Instantiate(pacmanYellow);
+		pacman.active = true;
 		sound_plantation_collect.Play();
 	}
 	
 	public virtual void  newPacmanRed (){
-		GameObject tmp = (GameObject)UnityEngine.Object.Instantiate(pacmanRed);
-		tmp.active = true;
+		GameObject pacman = (GameObject)UnityEngine.Object.Instantiate(pacmanRed);
+		pacman.active = true;
 		sound_plantation_collect.Play();
 	}
 	
@@ -168,9 +167,8 @@ public class GiobattaGenerator : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator generateOne (){
-		Package[] gioPackages = null;
-		gioPackages = (Package[]) UnityEngine.Object.FindObjectsOfType(typeof(Package));
-		if ((!RuntimeServices.EqualityOperator(gioPackages, null))){
+		Package[] gioPackages = (Package[]) UnityEngine.Object.FindObjectsOfType(typeof(Package));
+		if (gioPackages != null){
 			if ((gioPackages.Length + this.mSceneManager.numPackages) >= 10){
 				yield break;
 			}

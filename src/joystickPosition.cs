@@ -9,7 +9,6 @@ public class joystickPosition : MonoBehaviour {
 	public virtual void Start (){
 		bool isTablet;
 		float ratio;
-		ratio = default(float);
 		float tmpWidth = Screen.width*1.0F;
 		float tmpHeight = Screen.height*1.0F;
 		ratio = tmpWidth/tmpHeight;

@@ -31,7 +31,6 @@ public class limitVelocityOverLifeTime : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        float CurTime = Time.realtimeSinceStartup;
         RealWork(Time.deltaTime);
 
         lastTime = Time.realtimeSinceStartup;

@@ -216,17 +216,16 @@ public virtual IEnumerator setMovable (GameObject mTrack  ,Transform trigerPos )
 	
 	while((mCarreta.position - trigerPos.position) .sqrMagnitude < 200) yield return null;
 	
-	GameObject tempGO = null;
-	tempGO = shiftCurrent();
+	GameObject passedTrack = shiftCurrent();
 	
 	
-	if(tempGO.CompareTag("bs00")) addTrackA(tempGO);
+	if(passedTrack.CompareTag("bs00")) addTrackA(passedTrack);
 	
-	else if(tempGO.CompareTag("bs01")) addTrackB(tempGO);
+	else if(passedTrack.CompareTag("bs01")) addTrackB(passedTrack);
 	
-	else if(tempGO.CompareTag("bs02")) addTrack_C(tempGO);
+	else if(passedTrack.CompareTag("bs02")) addTrack_C(passedTrack);
 	
-	else if(tempGO.CompareTag("bs03")) addTrack_D(tempGO);
+	else if(passedTrack.CompareTag("bs03")) addTrack_D(passedTrack);
 	
 	else {
 		yield break;
