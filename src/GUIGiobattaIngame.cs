@@ -261,9 +261,9 @@ public class GUIGiobattaIngame : MonoBehaviour
 			
 			scaleSide = 1;
 		}
-		float newRotatation = 0.66f;
+		float restHeight = 0.66f;
 		Vector3 vc = destinationTransform.position;
-		vc.y = newRotatation;
+		vc.y = restHeight;
 		destinationTransform.position = vc;
 	}
 
@@ -292,9 +292,9 @@ public class GUIGiobattaIngame : MonoBehaviour
 
 			scaleSide = 1;
 		}
-		float newRotatation = 0.66f;
+		float restHeight = 0.66f;
 		Vector3 vc = mTransform.position;
-		vc.y = newRotatation;
+		vc.y = restHeight;
 		mTransform.position = vc;
 	}
 

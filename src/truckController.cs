@@ -58,8 +58,8 @@ public class truckController : MonoBehaviour {
 		sound_crash = (AudioSource)GameObject.Find("00Music2D/crash").GetComponent(typeof(AudioSource));
 		controller = (Rigidbody)GetComponent(typeof(Rigidbody));
 		moveDirection_last = new Vector3(1, 0, 0);
-		GameProgress aux = GameGlobal.GetInstance().gameProgress;
-		currentLevel = aux.gioLevel;
+		GameProgress gProgress = GameGlobal.GetInstance().gameProgress;
+		currentLevel = gProgress.gioLevel;
 		if (currentLevel == 1) transform.position = initPos01.position;
 		if (currentLevel == 2) transform.position = initPos02.position;
 		if (currentLevel == 3) transform.position = initPos03.position;
@@ -106,27 +106,27 @@ public class truckController : MonoBehaviour {
 		if (!dontMove) {
 			
 
-			float aux = 2;
+			float swipeThreshold = 2;
 
-			if (Input.GetKeyDown(KeyCode.UpArrow) || (mSwipe.yVel100 > aux)) {
+			if (Input.GetKeyDown(KeyCode.UpArrow) || (mSwipe.yVel100 > swipeThreshold)) {
 
 				_z_dir = 1f;
 				lastKey = 1;
 
 				mSwipe.ReadSwip();
 
-			} else if (Input.GetKeyDown(KeyCode.DownArrow) || (mSwipe.yVel100 < -aux)) {
+			} else if (Input.GetKeyDown(KeyCode.DownArrow) || (mSwipe.yVel100 < -swipeThreshold)) {
 				_z_dir = -1f;
 				lastKey = 2;
 
 				mSwipe.ReadSwip();
-			} else if (Input.GetKeyDown(KeyCode.RightArrow) || (mSwipe.xVel100 > aux)) {
+			} else if (Input.GetKeyDown(KeyCode.RightArrow) || (mSwipe.xVel100 > swipeThreshold)) {
 				_x_dir = 1f;
 				lastKey = 3;
 
 
 				mSwipe.ReadSwip();
-			} else if (Input.GetKeyDown(KeyCode.LeftArrow) || (mSwipe.xVel100 < -aux)) {
+			} else if (Input.GetKeyDown(KeyCode.LeftArrow) || (mSwipe.xVel100 < -swipeThreshold)) {
 				_x_dir = -1f;
 				lastKey = 4;
 
@@ -146,22 +146,22 @@ public class truckController : MonoBehaviour {
 				Vector3 dir = Vector3.right * _x_dir;
 				dir.z = 0;
 				dir.y = 0;
-				int aux2 = (1 << 1);
+				int wallMask = (1 << 1);
 				RaycastHit hit;
 
-				if (Physics.Raycast(transform.position, dir, out hit, 0.6f, aux2)) {
+				if (Physics.Raycast(transform.position, dir, out hit, 0.6f, wallMask)) {
 					vel_x = 0;
 				}
 			}
 
 			if (Mathf.Abs(_z_dir) > 0) { // si esta intentando lanzarse en el eje z
-				int aux2 = (1 << 1);
+				int wallMask = (1 << 1);
 				Vector3 dir = Vector3.forward * _z_dir;
 				dir.x = 0;
 				dir.y = 0;
 				RaycastHit hit;
 
-				if (Physics.Raycast(transform.position, dir, out hit, 0.6f, aux2)) {
+				if (Physics.Raycast(transform.position, dir, out hit, 0.6f, wallMask)) {
 					vel_y = 0;
 				}
 			}
@@ -170,18 +170,18 @@ public class truckController : MonoBehaviour {
 
 			moveDirection *= speed;
 
-			Vector3 aux_vel = new Vector3();
+			Vector3 faceDir = new Vector3();
 			if (Mathf.Abs(vel_y) > 0.25f && Mathf.Abs(vel_x) > 0.25f) {
-				if(controller.velocity.sqrMagnitude > 5) aux_vel = controller.velocity;
-				else aux_vel = moveDirection;
+				if(controller.velocity.sqrMagnitude > 5) faceDir = controller.velocity;
+				else faceDir = moveDirection;
 			} else {
-				aux_vel = moveDirection;
+				faceDir = moveDirection;
 			}
 
-			aux_vel.y = 0;
+			faceDir.y = 0;
 
-			if (aux_vel != Vector3.zero) {
-				Quaternion rot = Quaternion.LookRotation(aux_vel);
+			if (faceDir != Vector3.zero) {
+				Quaternion rot = Quaternion.LookRotation(faceDir);
 				if (Quaternion.Angle(mesh.rotation, rot) > 2)  mesh.rotation = Quaternion.Lerp(mesh.rotation, rot, Time.deltaTime*10);
 			}
 

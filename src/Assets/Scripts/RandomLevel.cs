@@ -121,7 +121,7 @@ public virtual void  Awake (){
 				}
 			} 
 			else{
-				actualObject = getRandomTrackA(trackType);
+				actualObject = getRandomTrack(trackType);
 			}
 			
 			actualObject.transform.parent = null;
@@ -166,7 +166,7 @@ public virtual IEnumerator rePosition (){
 			}
 		} 
 		else{
-			actualObject = getRandomTrackA(trackType);
+			actualObject = getRandomTrack(trackType);
 		}
 		
 		actualObject.transform.parent = null;
@@ -232,7 +232,7 @@ public virtual IEnumerator setMovable (GameObject mTrack  ,Transform trigerPos )
 	}
 }
 
-public virtual GameObject getRandomTrackA (int trackType ){
+public virtual GameObject getRandomTrack (int trackType ){
 	int index = 0;
 	GameObject temp = null;
 	

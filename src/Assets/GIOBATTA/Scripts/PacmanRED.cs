@@ -16,7 +16,7 @@ public class PacmanRED : MonoBehaviour {
 	protected Vector3 goToPoint;
 	protected Vector3 freePoint;
 	bool nextPoint = false;
-	private Transform trackTransform;private truckController trackC;
+	private Transform truckTransform;private truckController truckC;
 	int currentLevel = 1;
 
 	public Transform initPos01;
@@ -73,8 +73,8 @@ public class PacmanRED : MonoBehaviour {
 
 		mesh = transform.Find("Car").GetComponent(typeof(Transform)) as Transform;
 
-		trackTransform = GameObject.FindGameObjectWithTag("GameController").transform;
-		trackC = trackTransform.GetComponent(typeof(truckController)) as truckController;
+		truckTransform = GameObject.FindGameObjectWithTag("GameController").transform;
+		truckC = truckTransform.GetComponent(typeof(truckController)) as truckController;
 								
 		state = PacmamState.Chase;
 		StartCoroutine(freePointGenerator());
@@ -161,7 +161,7 @@ public class PacmanRED : MonoBehaviour {
 
 	public void ChaseMovement()
 	{
-			goToPoint = trackTransform.position + (trackC.mesh.forward * .5f);
+			goToPoint = truckTransform.position + (truckC.mesh.forward * .5f);
 			goToPoint.y = transform.position.y;			
 			agent.speed = speed;				
 			agent.Resume();
