@@ -39,7 +39,7 @@ public class activeParticleOnGround : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!(this.state == 1))
+        if (this.state != 1)
         {
             if (this.mCarreta.isGrounded)
             {
@@ -47,7 +47,7 @@ public class activeParticleOnGround : MonoBehaviour
                 this.activeParticle();
             }
         }
-        if (!(this.state == -1))
+        if (this.state != -1)
         {
             if (!this.mCarreta.postGrounded || this.mCarreta.mJumpButton)
             {
