@@ -39,7 +39,7 @@ public class activeParticleOnGround : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!(this.state == 1))
+        if (this.state != 1)
         {
             if (this.mCarreta.isGrounded)
             {
@@ -47,13 +47,13 @@ public class activeParticleOnGround : MonoBehaviour
                 this.activeParticle();
             }
         }
-        if (!(this.state == -1))
+        if (this.state != -1)
         {
             if (!this.mCarreta.postGrounded || this.mCarreta.mJumpButton)
             {
                 this.state = -1;
                 this.mParticle.emit = false;
-                this.transform.parent = (Transform) null;
+                this.transform.parent = null;
             }
         }
         this.mParticle.localVelocity = this.mLocalVelocity * this.mCarreta.speed * 4;

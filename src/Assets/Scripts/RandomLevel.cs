@@ -62,7 +62,7 @@ public virtual void  pre_Awake(){
 }
 
 public virtual void  Start(){
-	mCarreta = ((GameObject)GameObject.FindGameObjectWithTag("GameController")).transform;
+	mCarreta = GameObject.FindGameObjectWithTag("GameController").transform;
 }
 
 public virtual void  Awake (){
@@ -121,7 +121,7 @@ public virtual void  Awake (){
 				}
 			} 
 			else{
-				actualObject = getRandomTrackA(trackType);
+				actualObject = getRandomTrack(trackType);
 			}
 			
 			actualObject.transform.parent = null;
@@ -166,7 +166,7 @@ public virtual IEnumerator rePosition (){
 			}
 		} 
 		else{
-			actualObject = getRandomTrackA(trackType);
+			actualObject = getRandomTrack(trackType);
 		}
 		
 		actualObject.transform.parent = null;
@@ -216,24 +216,23 @@ public virtual IEnumerator setMovable (GameObject mTrack  ,Transform trigerPos )
 	
 	while((mCarreta.position - trigerPos.position) .sqrMagnitude < 200) yield return null;
 	
-	GameObject tempGO = null;
-	tempGO = shiftCurrent();
+	GameObject passedTrack = shiftCurrent();
 	
 	
-	if(tempGO.CompareTag("bs00")) addTrackA(tempGO);
+	if(passedTrack.CompareTag("bs00")) addTrackA(passedTrack);
 	
-	else if(tempGO.CompareTag("bs01")) addTrackB(tempGO);
+	else if(passedTrack.CompareTag("bs01")) addTrackB(passedTrack);
 	
-	else if(tempGO.CompareTag("bs02")) addTrack_C(tempGO);
+	else if(passedTrack.CompareTag("bs02")) addTrack_C(passedTrack);
 	
-	else if(tempGO.CompareTag("bs03")) addTrack_D(tempGO);
+	else if(passedTrack.CompareTag("bs03")) addTrack_D(passedTrack);
 	
 	else {
 		yield break;
 	}
 }
 
-public virtual GameObject getRandomTrackA (int trackType ){
+public virtual GameObject getRandomTrack (int trackType ){
 	int index = 0;
 	GameObject temp = null;
 	
