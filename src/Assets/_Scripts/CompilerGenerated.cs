@@ -1,5 +1,5 @@
 // The callable type the UnityScript compiler generated for delegates without arguments.
 namespace CompilerGenerated
 {
-	public delegate void ajx();
+	public delegate void VoidCallable();
 }

@@ -24,7 +24,7 @@ public class SceneManager : MonoBehaviour
 	public GameObject[] busyInhabitantsJS; // array serialize
 	
 	[DoNotSerialize]
-	public CompilerGenerated.ajx levelUpDelegate = delegate{};
+	public CompilerGenerated.VoidCallable levelUpDelegate = delegate{};
 	
 	
 	[DoNotSerialize]
