@@ -27,12 +27,10 @@ public class SwitchCams
 	
 	public virtual IEnumerator _switchCamButton_click ()
 	{
-		bool b = true;
-		
 		yield return null;
 		
 		print ("Click switch Cams");
-		if(cam01.enabled == b)
+		if(cam01.enabled)
 		{
 			cam01.enabled = false;
 			cam02.enabled = true;

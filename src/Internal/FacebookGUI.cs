@@ -59,7 +59,7 @@ public class FacebookGUI : MonoBehaviour
         gProgress.loadingCam.enabled = true;
         gProgress.currentPopUpLevel = 1;
 
-        while (mTrans.isBlack == true) {
+        while (mTrans.isBlack) {
             yield return null;
         }
         string levelData = PlayerPrefs.GetString("SavedGame", string.Empty);

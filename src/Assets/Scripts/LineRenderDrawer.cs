@@ -40,7 +40,7 @@ public class LineRenderDrawer : MonoBehaviour
 	{
 		for (;;)
 		{
-			if (Input.GetMouseButton(0) != false)
+			if (Input.GetMouseButton(0))
 			{
 				Ray ray = this.mCam.ScreenPointToRay(Input.mousePosition);
 				RaycastHit hit = default(RaycastHit);

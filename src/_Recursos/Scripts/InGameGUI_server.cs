@@ -26,11 +26,10 @@ public class InGameGUI_server : MonoBehaviour
 
     public virtual IEnumerator waitLoading()
     {
-        var waitValue = true;
         initButtons();
         var gProgress = GameGlobal.GetInstance().gameProgress;
         while (!gProgress.serverLoading) { yield return null; }
-        while (gProgress.serverLoading == waitValue) { yield return null; }
+        while (gProgress.serverLoading) { yield return null; }
         loadingObjects.active = false;
         yield break;
     }
@@ -42,7 +41,6 @@ public class InGameGUI_server : MonoBehaviour
 
     public virtual IEnumerator _exitButton_click()
     {
-        var waitValue = true;
         Debug.Log("Click back");
         var mTrans = (TransNegro)GameObject.FindGameObjectWithTag("transNegro").GetComponent(typeof(TransNegro));
         var gProgress = GameGlobal.GetInstance().gameProgress;
@@ -51,7 +49,7 @@ public class InGameGUI_server : MonoBehaviour
         while (!mTrans.isBlack) { yield return null; }
         gProgress.loadingCam.enabled = true;
         gProgress.currentPopUpLevel = 1;
-        while (mTrans.isBlack == waitValue) { yield return null; }
+        while (mTrans.isBlack) { yield return null; }
         var levelData = PlayerPrefs.GetString("SavedGame", string.Empty);
         if (!string.IsNullOrEmpty(levelData))
         {

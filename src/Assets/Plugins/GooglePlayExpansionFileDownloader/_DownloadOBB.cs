@@ -73,7 +73,6 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 
 	public System.Collections.IEnumerator Start()
 	{
-		bool b = true;
 		if (UnityEngine.Application.platform != UnityEngine.RuntimePlatform.Android)
 		{
 			yield return new UnityEngine.WaitForSeconds((float)5);
@@ -91,7 +90,7 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 			{
 				this.StartCoroutine_Auto(this.DownloadFromGooglePlay());
 			}
-			if (this.loadFromOwnServer == b)
+			if (this.loadFromOwnServer)
 			{
 				this.StartCoroutine_Auto(this.DownloadFromOwnServer());
 			}
