@@ -51,7 +51,7 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 	{
 		if (!this.loadFromOwnServer)
 		{
-			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)0, (float)0, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height), this.background, UnityEngine.ScaleMode.ScaleToFit, true, (float)0);
+			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), this.background, UnityEngine.ScaleMode.ScaleToFit, true, 0);
 		}
 	}
 
@@ -75,7 +75,7 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 	{
 		if (UnityEngine.Application.platform != UnityEngine.RuntimePlatform.Android)
 		{
-			yield return new UnityEngine.WaitForSeconds((float)5);
+			yield return new UnityEngine.WaitForSeconds(5);
 			UnityEngine.Application.LoadLevel("000splash");
 			yield break;
 		}
@@ -107,7 +107,7 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 		string mainPath = null;
 		while (true)
 		{
-			yield return new UnityEngine.WaitForSeconds((float)0.5f);
+			yield return new UnityEngine.WaitForSeconds(0.5f);
 			mainPath = GooglePlayDownloader.GetMainOBBPath(this.expPath);
 			UnityEngine.Debug.Log("Waiting mainPath " + mainPath);
 			if (mainPath != null)
@@ -120,11 +120,10 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 		UnityEngine.WWW www = UnityEngine.WWW.LoadFromCacheOrDownload(uri, 0);
 		while (!www.isDone)
 		{
-			var _v4 = www.progress;
-			var _scale66 = this.loadingBar.localScale;
-			_scale66.z = _v4;
-			var _v5 = _scale66;
-			this.loadingBar.localScale = _v5;
+			var progress = www.progress;
+			var scale = this.loadingBar.localScale;
+			scale.z = progress;
+			this.loadingBar.localScale = scale;
 			yield return null;
 		}
 		if (www.error != null)
@@ -162,7 +161,7 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.Debug.Log(www.error);
 			((UnityEngine.TextMesh)this.textObject.GetComponent(typeof(UnityEngine.TextMesh))).text = www.error;
-			yield return new UnityEngine.WaitForSeconds((float)5);
+			yield return new UnityEngine.WaitForSeconds(5);
 			this.StartCoroutine_Auto(this.DownloadFromOwnServer());
 			yield break;
 		}
@@ -183,7 +182,7 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 
 	public System.Collections.IEnumerator __loadMainLevel(string param)
 	{
-		yield return new UnityEngine.WaitForSeconds((float)2);
+		yield return new UnityEngine.WaitForSeconds(2);
 		UnityEngine.Application.LoadLevel("000splash");
 		yield break;
 	}
@@ -219,7 +218,7 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 		while (true)
 		{
 			UnityEngine.Debug.Log(UnityEngine.Application.dataPath);
-			yield return new UnityEngine.WaitForSeconds((float)0.5f);
+			yield return new UnityEngine.WaitForSeconds(0.5f);
 		}
 	}
 
@@ -239,7 +238,7 @@ public class testBackground : UnityEngine.MonoBehaviour
 
 	public void OnGUI()
 	{
-		UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)0, (float)0, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height), this.background, UnityEngine.ScaleMode.ScaleToFit, true, (float)0);
+		UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), this.background, UnityEngine.ScaleMode.ScaleToFit, true, 0);
 	}
 
 	public void Update()
