@@ -8,18 +8,6 @@ using Boo.Lang.Runtime;
 
 
 [System.Serializable]
-public class README : UnityEngine.MonoBehaviour
-{
-	public README()
-	{
-	}
-
-	public void Main()
-	{
-	}
-
-}
-[System.Serializable]
 public class _DownloadOBB : UnityEngine.MonoBehaviour
 {
 	private string expPath;
@@ -220,29 +208,6 @@ public class _DownloadOBB : UnityEngine.MonoBehaviour
 			UnityEngine.Debug.Log(UnityEngine.Application.dataPath);
 			yield return new UnityEngine.WaitForSeconds(0.5f);
 		}
-	}
-
-	public void Main()
-	{
-	}
-
-}
-[System.Serializable]
-public class testBackground : UnityEngine.MonoBehaviour
-{
-	public UnityEngine.Texture2D background;
-
-	public testBackground()
-	{
-	}
-
-	public void OnGUI()
-	{
-		UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), this.background, UnityEngine.ScaleMode.ScaleToFit, true, 0);
-	}
-
-	public void Update()
-	{
 	}
 
 	public void Main()

@@ -1,0 +1,12 @@
+[System.Serializable]
+public class README : UnityEngine.MonoBehaviour
+{
+	public README()
+	{
+	}
+
+	public void Main()
+	{
+	}
+
+}
