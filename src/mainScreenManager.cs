@@ -371,7 +371,7 @@ public class mainScreenManager : MonoBehaviour {
 	
 	public void playButton_click()
 	{	
-		((Collider)playButton.transform.collider).enabled = false;
+		playButton.transform.collider.enabled = false;
 		StartCoroutine(loadMainGame());  
 	}
 	

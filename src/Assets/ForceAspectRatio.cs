@@ -11,7 +11,7 @@ public class ForceAspectRatio : MonoBehaviour {
         float targetaspect = targetAspectWidth / targetAspectHeight;
 		float actual_width = (float) Screen.width;
 		float actual_height = (float) Screen.height;
-		float windowAspect = (float) actual_width/ actual_height;
+		float windowAspect = actual_width/ actual_height;
 		if (windowAspect + 0.01f >= targetaspect)
 		{
 			if (black_camera && !force_active)

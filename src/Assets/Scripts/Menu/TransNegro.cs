@@ -20,7 +20,7 @@ public class TransNegro : MonoBehaviour {
 		mAnim.Play();
 		
 		mRender.enabled = true;
-		((Behaviour) mCamera).enabled = true;
+		mCamera.enabled = true;
 		yield return null;
 		mAnim.Stop();
 		if(autoPlay) StartCoroutine_Auto(BlackToNormal());
@@ -43,7 +43,7 @@ public class TransNegro : MonoBehaviour {
 		if(mAnim)mAnim.Play();
 		
 		if(mRender)mRender.enabled = true;
-		if(mCamera)((Behaviour) mCamera).enabled = true;
+		if(mCamera)mCamera.enabled = true;
 		yield return null;
 		
 		if(mAnim)mAnim.Stop();
@@ -67,7 +67,7 @@ public class TransNegro : MonoBehaviour {
 		
 		if(mAnim)mAnim.Stop();
 		if(mRender)mRender.enabled = false;
-		if(mCamera)((Behaviour) mCamera).enabled = false;
+		if(mCamera)mCamera.enabled = false;
 	}
 	
 	public virtual IEnumerator BlackToNormal () {		
@@ -89,7 +89,7 @@ public class TransNegro : MonoBehaviour {
 		if(mAnim)mAnim.Play();
 		
 		mRender.enabled = true;
-		((Behaviour) mCamera).enabled = true;
+		mCamera.enabled = true;
 		
 		while(!breakCoroutine && mAnim && mAnim["cameraTransitionIN"].normalizedTime<0.9f)yield return null;
 		
@@ -105,7 +105,7 @@ public class TransNegro : MonoBehaviour {
 		}
 		
 		if(mRender)mRender.enabled = false;
-		if(mCamera)((Behaviour) mCamera).enabled = false;
+		if(mCamera)mCamera.enabled = false;
 	}
 	
 	public virtual IEnumerator NormalToBlack () {	
@@ -127,7 +127,7 @@ public class TransNegro : MonoBehaviour {
 		if(mAnim)mAnim.Play();
 		
 		if(mRender)mRender.enabled = true;
-		if(mCamera)((Behaviour) mCamera).enabled = true;
+		if(mCamera)mCamera.enabled = true;
 		
 		while(!breakCoroutine && mAnim && mAnim["cameraTransitionIN"].normalizedTime>0.1f)yield return null;
 		
@@ -151,7 +151,7 @@ public class TransNegro : MonoBehaviour {
 		if(breakCoroutine)yield break;	
 		
 		if(mRender)mRender.enabled = true;
-		if(mCamera)((Behaviour) mCamera).enabled = true;
+		if(mCamera)mCamera.enabled = true;
 	}
 	
 	public virtual IEnumerator NormalToBlackToNormal () {	
@@ -172,7 +172,7 @@ public class TransNegro : MonoBehaviour {
 		if(mAnim)mAnim.Play();
 		
 		if(mRender)mRender.enabled = true;
-		if(mCamera)((Behaviour) mCamera).enabled = true;
+		if(mCamera)mCamera.enabled = true;
 		
 		while(!breakCoroutine && mAnim && mAnim["cameraTransitionIN"].normalizedTime>0.1f)yield return null;
 		
@@ -211,7 +211,7 @@ public class TransNegro : MonoBehaviour {
 		
 		
 		if(mRender)mRender.enabled = false;
-		if(mCamera)((Behaviour) mCamera).enabled = false;
+		if(mCamera)mCamera.enabled = false;
 		isBlack = false;	
 	}
 	
