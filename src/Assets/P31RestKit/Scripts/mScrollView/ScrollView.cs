@@ -55,21 +55,18 @@ public class ScrollView : MonoBehaviour {
 	
 	public virtual void Start () {
 		speed_scroll = 1.8f;
-		speed_scroll = 1.8f;
 		if(tier) tier.transform.parent = null;
 		mTouchInput = (TouchInput_ScrollView) GetComponent(typeof(TouchInput_ScrollView));
 		topYPos = 0.5f;
 		minBotomYpos = transform.TransformPoint(new Vector3(0,0.5f,0)).y;
 		botomYPos = minBotomYpos;
 		Vector3 topLocalPos = childrenTopPos.localPosition;
-		float topLocalY = topLocalPos.y = topYPos;
-		Vector3 newTopLocalPos = topLocalPos;
-		childrenTopPos.localPosition = newTopLocalPos;
+		topLocalPos.y = topYPos;
+		childrenTopPos.localPosition = topLocalPos;
 		lerpPosition = childrenTopPos.localPosition.y;
 		Vector3 leftLocalPos = childrenTopPos.localPosition;
-		float leftLocalX = leftLocalPos.x = -0.5f;
-		Vector3 newLeftLocalPos = leftLocalPos;
-		childrenTopPos.localPosition = newLeftLocalPos;
+		leftLocalPos.x = -0.5f;
+		childrenTopPos.localPosition = leftLocalPos;
 		transformBotomPos.position = childrenTopPos.position;
 		state = ScrollState.toBottomPos;
 		childArray = new UnityScript.Lang.Array();
@@ -132,9 +129,8 @@ public class ScrollView : MonoBehaviour {
 			lerpPosition -= mTouchInput.relYPos*25*speed_scroll*Time.deltaTime ;
 			
 			Vector3 scrollPos = childrenTopPos.localPosition;
-			float scrollY = scrollPos.y = Mathf.Lerp(childrenTopPos.localPosition.y, lerpPosition, Time.deltaTime*10);
-			Vector3 newScrollPos = scrollPos;
-			childrenTopPos.localPosition = newScrollPos;
+			scrollPos.y = Mathf.Lerp(childrenTopPos.localPosition.y, lerpPosition, Time.deltaTime*10);
+			childrenTopPos.localPosition = scrollPos;
 			
 			if(!(childrenTopPos.position.y >= minBotomYpos))
 			if(!(childrenTopPos.position.y <= relPushPos) && !mTouchInput.isTouching)
@@ -162,9 +158,8 @@ public class ScrollView : MonoBehaviour {
 		while(childrenTopPos.position.y > relPushPos - 0.05f)
 		{
 			Vector3 pullPos = childrenTopPos.position;
-			float pullY = pullPos.y = Mathf.Lerp(childrenTopPos.position.y, relPushPos - 0.1f, Time.deltaTime*5);
-			Vector3 newPullPos = pullPos;
-			childrenTopPos.position = newPullPos;
+			pullPos.y = Mathf.Lerp(childrenTopPos.position.y, relPushPos - 0.1f, Time.deltaTime*5);
+			childrenTopPos.position = pullPos;
 			yield return null;
 		}
 		
@@ -205,19 +200,16 @@ public class ScrollView : MonoBehaviour {
 		newChild.transform.localPosition = new Vector3(0,0,0);
 		int numThisChilds = - 1;
 		Vector3 localPos = newChild.transform.localPosition;
-		float localZ = localPos.z = numThisChilds;
-		Vector3 newLocalPos = localPos;
-		newChild.transform.localPosition = newLocalPos;
+		localPos.z = numThisChilds;
+		newChild.transform.localPosition = localPos;
 		
 		Vector3 worldPos = newChild.transform.position;
-		float worldY = worldPos.y = newChild.transform.position.y + numChildren*sizeOfTier*-1;
-		Vector3 newWorldPos = worldPos;
-		newChild.transform.position = newWorldPos;
+		worldPos.y = newChild.transform.position.y + numChildren*sizeOfTier*-1;
+		newChild.transform.position = worldPos;
 		
 		Vector3 bottomPos = transformBotomPos.position;
-		float bottomY = bottomPos.y = newChild.transform.position.y + sizeOfTier*-1;
-		Vector3 newBottomPos = bottomPos;
-		transformBotomPos.position = newBottomPos;
+		bottomPos.y = newChild.transform.position.y + sizeOfTier*-1;
+		transformBotomPos.position = bottomPos;
 		
 		botomYPos = transform.TransformPoint(new Vector3(0,-0.5f,0)).y + (numChildren+1)*sizeOfTier;
 		if(botomYPos < minBotomYpos) 
@@ -236,19 +228,16 @@ public class ScrollView : MonoBehaviour {
 		newChild.transform.localPosition = new Vector3(0,0,0);
 		int numThisChilds = - 1;
 		Vector3 localPos = newChild.transform.localPosition;
-		float localZ = localPos.z = numThisChilds;
-		Vector3 newLocalPos = localPos;
-		newChild.transform.localPosition = newLocalPos;
+		localPos.z = numThisChilds;
+		newChild.transform.localPosition = localPos;
 		
 		Vector3 worldPos = newChild.transform.position;
-		float worldY = worldPos.y = newChild.transform.position.y + numChildren*sizeOfTier*-1;
-		Vector3 newWorldPos = worldPos;
-		newChild.transform.position = newWorldPos;
+		worldPos.y = newChild.transform.position.y + numChildren*sizeOfTier*-1;
+		newChild.transform.position = worldPos;
 		
 		Vector3 bottomPos = transformBotomPos.position;
-		float bottomY = bottomPos.y = newChild.transform.position.y + sizeOfTier*-1;
-		Vector3 newBottomPos = bottomPos;
-		transformBotomPos.position = newBottomPos;
+		bottomPos.y = newChild.transform.position.y + sizeOfTier*-1;
+		transformBotomPos.position = bottomPos;
 		
 		botomYPos = transform.TransformPoint(new Vector3(0,-0.5f,0)).y + (numChildren+1)*sizeOfTier;
 		if(botomYPos < minBotomYpos) 
@@ -268,18 +257,15 @@ public class ScrollView : MonoBehaviour {
 		newChild.transform.localPosition = new Vector3(0.5f,-newChild.transform.localScale.y/1.9f,0);
 		int numThisChilds = - 1;
 		Vector3 localPos = newChild.transform.localPosition;
-		float localZ = localPos.z = numThisChilds;
-		Vector3 newLocalPos = localPos;
-		newChild.transform.localPosition = newLocalPos;
+		localPos.z = numThisChilds;
+		newChild.transform.localPosition = localPos;
 		Vector3 worldPos = newChild.transform.position;
-		float worldY = worldPos.y = newChild.transform.position.y + numChildren*sizeOfTier*-1;
-		Vector3 newWorldPos = worldPos;
-		newChild.transform.position = newWorldPos;
+		worldPos.y = newChild.transform.position.y + numChildren*sizeOfTier*-1;
+		newChild.transform.position = worldPos;
 		
 		Vector3 bottomPos = transformBotomPos.position;
-		float bottomY = bottomPos.y = newChild.transform.position.y + sizeOfTier*-1;
-		Vector3 newBottomPos = bottomPos;
-		transformBotomPos.position = newBottomPos;
+		bottomPos.y = newChild.transform.position.y + sizeOfTier*-1;
+		transformBotomPos.position = bottomPos;
 		
 		botomYPos = transform.TransformPoint(new Vector3(0,-0.5f,0)).y + (numChildren+1)*sizeOfTier;
 		if(botomYPos < minBotomYpos) 
@@ -299,17 +285,15 @@ public class ScrollView : MonoBehaviour {
     	while(childrenTopPos.localPosition.y < 0.49f)
     	{
     		Vector3 initPos = childrenTopPos.localPosition;
-    		float initY = initPos.y = Mathf.Lerp(childrenTopPos.localPosition.y, 0.5f, Time.deltaTime*10);
-    		Vector3 newInitPos = initPos;
-    		childrenTopPos.localPosition = newInitPos;
+    		initPos.y = Mathf.Lerp(childrenTopPos.localPosition.y, 0.5f, Time.deltaTime*10);
+    		childrenTopPos.localPosition = initPos;
     		lerpPosition = childrenTopPos.localPosition.y;
     		yield return null;
     	}
     	minBotomYpos = transform.TransformPoint(new Vector3(0,0.5f,0)).y;
     	Vector3 finalPos = childrenTopPos.position;
-    	float finalY = finalPos.y = minBotomYpos;
-    	Vector3 newFinalPos = finalPos;
-    	childrenTopPos.position = newFinalPos;
+    	finalPos.y = minBotomYpos;
+    	childrenTopPos.position = finalPos;
     	lerpPosition = childrenTopPos.localPosition.y;
     	state = ScrollState.readyToScroll;
     	yield break;
@@ -324,16 +308,14 @@ public class ScrollView : MonoBehaviour {
     		while(childrenTopPos.position.y < relPushPos - 0.01f)
     		{
     			Vector3 pullPos = childrenTopPos.position;
-    			float pullY = pullPos.y = Mathf.Lerp(childrenTopPos.position.y, relPushPos, Time.deltaTime*5);
-    			Vector3 newPullPos = pullPos;
-    			childrenTopPos.position = newPullPos;
+    			pullPos.y = Mathf.Lerp(childrenTopPos.position.y, relPushPos, Time.deltaTime*5);
+    			childrenTopPos.position = pullPos;
     			lerpPosition = childrenTopPos.localPosition.y;
     			yield return null;
     		}
     		Vector3 finalPos = childrenTopPos.position;
-    		float finalY = finalPos.y = relPushPos + 0.01f;
-    		Vector3 newFinalPos = finalPos;
-    		childrenTopPos.position = newFinalPos;
+    		finalPos.y = relPushPos + 0.01f;
+    		childrenTopPos.position = finalPos;
     		lerpPosition = childrenTopPos.localPosition.y;
     		state = ScrollState.pullUpdating;
     		updateDelegate.Invoke();
@@ -354,16 +336,14 @@ public class ScrollView : MonoBehaviour {
 		while(childrenTopPos.position.y > botomYPos + 0.01f)
 		{
 			Vector3 bottomPos = childrenTopPos.position;
-			float bottomY = bottomPos.y = Mathf.Lerp(childrenTopPos.position.y, botomYPos, Time.deltaTime*10);
-			Vector3 newBottomPos = bottomPos;
-			childrenTopPos.position = newBottomPos;
+			bottomPos.y = Mathf.Lerp(childrenTopPos.position.y, botomYPos, Time.deltaTime*10);
+			childrenTopPos.position = bottomPos;
 			lerpPosition = childrenTopPos.localPosition.y;
 			yield return null;
 		}
 		Vector3 finalPos = childrenTopPos.position;
-		float finalY = finalPos.y = botomYPos;
-		Vector3 newFinalPos = finalPos;
-		childrenTopPos.position = newFinalPos;
+		finalPos.y = botomYPos;
+		childrenTopPos.position = finalPos;
 		lerpPosition = childrenTopPos.localPosition.y;
 		state = ScrollState.readyToScroll;
 		yield break;
