@@ -14,12 +14,10 @@ public class exampleScrollView : MonoBehaviour {
         mScroll.updateDelegate = new System.Action(this.mUpdateScroll);
 		mScroll.removeAllChilds();
 		int index = 0;
-		GameObject[] tmCache = tiers;
-		int tmCacheLength = tmCache.Length;
 		
-		for (; index < tmCacheLength; index++)
+		for (; index < tiers.Length; index++)
 		{
-			mScroll.addChild(tmCache[index]);
+			mScroll.addChild(tiers[index]);
 		}
 		started = true;
 		yield break;
