@@ -27,16 +27,16 @@ public class leftGUI : UnityEngine.MonoBehaviour
             direction = 1;
         }
         float edgeX = (aspect * this.m2DCam.orthographicSize) * direction;
-        UnityEngine.Vector3 vector = this.transform.localPosition;
-        vector.x = edgeX;
-        this.transform.localPosition = vector;
+        UnityEngine.Vector3 edgePos = this.transform.localPosition;
+        edgePos.x = edgeX;
+        this.transform.localPosition = edgePos;
         this.minAspect = 1.3333334f;
         if (!(aspect <= this.minAspect + 0.01f))
         {
             float offsetX = this.transform.localPosition.x * this._offset;
-            UnityEngine.Vector3 vector2 = this.transform.localPosition;
-            vector2.x = offsetX;
-            this.transform.localPosition = vector2;
+            UnityEngine.Vector3 offsetPos = this.transform.localPosition;
+            offsetPos.x = offsetX;
+            this.transform.localPosition = offsetPos;
         }
     }
 

@@ -100,9 +100,9 @@ public class GenericButton_customList : GenericButton {
 	
 	public override void Clicked () {
 		SendMessage("DisableChild",(GetComponent(typeof(GameObject)) as UnityEngine.Object) as GameObject,SendMessageOptions.DontRequireReceiver);	
-		GenericButton_customList[] g = FindObjectsOfType(typeof(GenericButton_customList)) as GenericButton_customList[];
-		foreach(GenericButton_customList uaa in g)
-			uaa.DisableChild(gameObject);
+		GenericButton_customList[] buttons = FindObjectsOfType(typeof(GenericButton_customList)) as GenericButton_customList[];
+		foreach(GenericButton_customList button in buttons)
+			button.DisableChild(gameObject);
 		if(!childButton.active)StartCoroutine(_enableChild());
 	}
 	public virtual void DisableChild(GameObject button){
