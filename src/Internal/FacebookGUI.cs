@@ -31,9 +31,9 @@ public class FacebookGUI : MonoBehaviour
 
     public virtual void initButtons()
     {
-        backButton.clickDelegate = (System.Action)Delegate.Combine(backButton.clickDelegate, new System.Action(backButton_click));
-        mCityButton.clickDelegate = (System.Action)Delegate.Combine(mCityButton.clickDelegate, new System.Action(backButton_click));
-        featuredButton.clickDelegate = (System.Action)Delegate.Combine(featuredButton.clickDelegate, new System.Action(featuredButton_click));
+        backButton.clickDelegate += backButton_click;
+        mCityButton.clickDelegate += backButton_click;
+        featuredButton.clickDelegate += featuredButton_click;
     }
 
     public virtual void disableButtons()
