@@ -14,7 +14,7 @@ public class localizeTextMeshBreakLine//localizeTextMeshBreakLine also hech the 
 		OnEnable();
 	}
 	
-	public new void OnEnable ()
+	public void OnEnable ()
 	{
 		if (!GetComponent(typeof(TextMesh)) ) return;
 		if (isLocalized == false)

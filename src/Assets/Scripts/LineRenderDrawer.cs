@@ -24,7 +24,7 @@ public class LineRenderDrawer : MonoBehaviour
 
 	private bool firstFrame = true;
 
-	public new virtual void Start()
+	public virtual void Start()
 	{
 		this.StartCoroutine_Auto(this.checkTouchInput());
 		this.mDistanceStart = this.mLineTransform.transform.position;
@@ -32,7 +32,7 @@ public class LineRenderDrawer : MonoBehaviour
 		this.StartCoroutine_Auto(this.checkSound());
 	}
 
-	public new virtual void Update()
+	public virtual void Update()
 	{
 	}
 
@@ -85,7 +85,7 @@ public class LineRenderDrawer : MonoBehaviour
 		}
 	}
 
-	public new virtual void Main()
+	public virtual void Main()
 	{
 	}
 }
