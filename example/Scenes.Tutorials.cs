@@ -23,7 +23,7 @@ public static partial class Scenes
 		return t;
 	}
 
-	/// <summary>"tutos": chain A (tutorial01..04a) and chain B (tutorial05..07), each step's popup on the tutorial camera, the
+	/// <summary>"tutos": the new game's chain (tutorial01..04a) and the one after it (tutorial05..07), each step's popup on the tutorial camera, the
 	/// plates where the houses go, and TutorialParticle with the buttons and shop entries its pointers stand on.</summary>
 	static void Tutorials(InGameGUI gui, ClickBuilding cb, ScrollView_shop scrollShop)
 	{
