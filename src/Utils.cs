@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class Utils : MonoBehaviour {
 	
-	public static int roundToPow2(float mValue) {	
+	public static int roundToEven(float mValue) {	
 		int roundedValue = (int)Mathf.Round(mValue);
 		int mod = roundedValue % 2;
 		if(mod != 0) {

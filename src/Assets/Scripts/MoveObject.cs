@@ -474,13 +474,13 @@ public class MoveObject : MonoBehaviour
 					clickState = 10;
 					
 					Vector3 movePos = moveObject.position;
-					movePos.x = Mathf.Lerp(moveObject.position.x, Utils.roundToPow2(hitOut.point.x - xOffset), Time.deltaTime * 10);
+					movePos.x = Mathf.Lerp(moveObject.position.x, Utils.roundToEven(hitOut.point.x - xOffset), Time.deltaTime * 10);
 					moveObject.position = movePos;
 					movePos = moveObject.position;
-					movePos.z = Mathf.Lerp(moveObject.position.z, Utils.roundToPow2(hitOut.point.z - zOffset), Time.deltaTime * 10);
+					movePos.z = Mathf.Lerp(moveObject.position.z, Utils.roundToEven(hitOut.point.z - zOffset), Time.deltaTime * 10);
 					moveObject.position = movePos;
-					lastX = Utils.roundToPow2(hitOut.point.x - xOffset);
-					lastZ = Utils.roundToPow2(hitOut.point.z - zOffset);
+					lastX = Utils.roundToEven(hitOut.point.x - xOffset);
+					lastZ = Utils.roundToEven(hitOut.point.z - zOffset);
 					
 					waitFrames = 0;
 				}

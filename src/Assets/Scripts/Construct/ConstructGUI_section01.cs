@@ -53,11 +53,11 @@ public class ConstructGUI_section01 : MonoBehaviour
 				} else {
 			Vector3 current = _lastBuilding.transform.position;
 			int tempInteger = 0;
-			current.x = ((int)(Utils.roundToPow2 (_transform.position.x + 30)));
+			current.x = ((int)(Utils.roundToEven (_transform.position.x + 30)));
 			_lastBuilding.transform.position = current;
 			tempInteger = 0;
 			current = _lastBuilding.transform.position;
-			current.z = ((int)(Utils.roundToPow2 (_transform.position.z + 30)));
+			current.z = ((int)(Utils.roundToEven (_transform.position.z + 30)));
 			_lastBuilding.transform.position = current;
 			tempInteger = 0;
 			current = _lastBuilding.transform.position;

@@ -317,10 +317,10 @@ public class GenericButton_Building : GenericButton
 			yield break;
 		}
 		UnityEngine.Vector3 position = house.transform.position;
-		position.x = Utils.roundToPow2(camPos.position.x + 30f);
+		position.x = Utils.roundToEven(camPos.position.x + 30f);
 		house.transform.position = position;
 		position = house.transform.position;
-		position.z = Utils.roundToPow2(camPos.position.z + 30f);
+		position.z = Utils.roundToEven(camPos.position.z + 30f);
 		house.transform.position = position;
 		position = house.transform.position;
 		position.y = 0;
