@@ -1,5 +1,3 @@
-using Boo.Lang.Runtime;
-
 [System.Serializable]
 public class ClickPantation : UnityEngine.MonoBehaviour
 {
@@ -97,7 +95,7 @@ public class ClickPantation : UnityEngine.MonoBehaviour
         this.sManager = ((SceneManager)(UnityEngine.GameObject.FindGameObjectWithTag("SM").GetComponent(typeof(SceneManager))));
         this.mObject = ((MoveObject)(this.GetComponent(typeof(MoveObject))));
         this.moveCam = ((MoveCamera)(this.GetComponent(typeof(MoveCamera))));
-        this.mCam = ((UnityEngine.Camera)(((UnityEngine.Component)(this.transform.GetChild(0))).GetComponent(typeof(UnityEngine.Camera))));
+        this.mCam = ((UnityEngine.Camera)(this.transform.GetChild(0).GetComponent(typeof(UnityEngine.Camera))));
         this.inPlantMode = false;
         this.moveCam.shouldMove = true;
         this.closeButton.clickDelegate = ((System.Action)(System.Delegate.Combine(this.closeButton.clickDelegate, new System.Action(this.closeButton_click))));
@@ -140,8 +138,6 @@ public class ClickPantation : UnityEngine.MonoBehaviour
     
     public virtual void Update()
     {
-        bool activeSelf;
-        activeSelf = true;
         if (this.mObject.inEditMode)
         {
             return;
@@ -150,7 +146,7 @@ public class ClickPantation : UnityEngine.MonoBehaviour
         {
             return;
         }
-        if (!this.inPlantMode && this.plantModeObj.active == activeSelf)
+        if (!this.inPlantMode && this.plantModeObj.active)
         {
             this.playModeObj.active = true;
             this.plantModeObj.active = false;
@@ -192,8 +188,7 @@ public class ClickPantation : UnityEngine.MonoBehaviour
     
     public virtual void showMenu()
     {
-        int layerMask;
-        layerMask = 512;
+        int layerMask = 512;
         if (this.mCam.enabled && UnityEngine.Input.touchCount <= 1)
         {
             if (UnityEngine.Input.GetMouseButtonUp(0) && this.gProgress.currentPopUpLevel < 999)
@@ -202,7 +197,7 @@ public class ClickPantation : UnityEngine.MonoBehaviour
                 UnityEngine.RaycastHit[] hits = UnityEngine.Physics.RaycastAll(ray, 100f, layerMask);
                 for (int i = 0; i < hits.Length; i++)
                 {
-                    if ((this.touchPos - ((UnityEngine.Vector2)(UnityEngine.Input.mousePosition))).sqrMagnitude < 20000 && this.mTime < 0.3f && (bool)((BuildingPlantation)(((UnityEngine.Component)(hits[i].collider.transform.parent)).GetComponent(typeof(BuildingPlantation)))) && this.mPlant == ((BuildingPlantation)(((UnityEngine.Component)(hits[i].collider.transform.parent)).GetComponent(typeof(BuildingPlantation)))) && this.mPlant.popUpLevel >= this.gProgress.currentPopUpLevel)
+                    if ((this.touchPos - ((UnityEngine.Vector2)(UnityEngine.Input.mousePosition))).sqrMagnitude < 20000 && this.mTime < 0.3f && (bool)((BuildingPlantation)(hits[i].collider.transform.parent.GetComponent(typeof(BuildingPlantation)))) && this.mPlant == ((BuildingPlantation)(hits[i].collider.transform.parent.GetComponent(typeof(BuildingPlantation)))) && this.mPlant.popUpLevel >= this.gProgress.currentPopUpLevel)
                     {
                         this.clickState = 1;
                     }
@@ -216,10 +211,10 @@ public class ClickPantation : UnityEngine.MonoBehaviour
                     UnityEngine.RaycastHit[] hits = UnityEngine.Physics.RaycastAll(ray, 100f, layerMask);
                     for (int i = 0; i < hits.Length; i++)
                     {
-                        if ((bool)((BuildingPlantation)(((UnityEngine.Component)(hits[i].collider.transform.parent)).GetComponent(typeof(BuildingPlantation)))))
+                        if ((bool)((BuildingPlantation)(hits[i].collider.transform.parent.GetComponent(typeof(BuildingPlantation)))))
                         {
                             this.clickState = 0;
-                            this.mPlant = ((BuildingPlantation)(((UnityEngine.Component)(hits[i].collider.transform.parent)).GetComponent(typeof(BuildingPlantation))));
+                            this.mPlant = ((BuildingPlantation)(hits[i].collider.transform.parent.GetComponent(typeof(BuildingPlantation))));
                             this.mTime = 0f;
                             this.touchPos = ((UnityEngine.Vector2)(UnityEngine.Input.mousePosition));
                         }
@@ -264,18 +259,18 @@ public class ClickPantation : UnityEngine.MonoBehaviour
             {
                 if (this.mPlant.seedState == -1)
                 {
-                    this.StartCoroutine_Auto(this.touchAnimated(((Building)(this.mPlant))));
+                    this.StartCoroutine_Auto(this.touchAnimated(this.mPlant));
                     this.gProgress.currentPopUpLevel = 2;
                     this.inPlantMode = true;
                 }
                 else
                 {
-                    this.StartCoroutine_Auto(this.touchAnimated(((Building)(this.mPlant))));
+                    this.StartCoroutine_Auto(this.touchAnimated(this.mPlant));
                     this.removeDelegates();
                     this.hardMoneyButton.clickDelegate = ((System.Action)(System.Delegate.Combine(this.hardMoneyButton.clickDelegate, new System.Action(this.hardMoneyButton_click))));
                     this.gProgress.currentPopUpLevel = 2;
                     this.mObject.inInfoMode = true;
-                    this.gProgress.lastBuildingInConstruct = ((UnityEngine.Component)(this.mPlant)).gameObject;
+                    this.gProgress.lastBuildingInConstruct = this.mPlant.gameObject;
                     this.StartCoroutine_Auto(this.fillInfoMode());
                 }
             }
@@ -286,13 +281,13 @@ public class ClickPantation : UnityEngine.MonoBehaviour
     {
         if ((bool)this.mPlant && (bool)this.mPlant.mPlantInfo[this.mPlant.currentPlantKind].mGuiTexture)
         {
-            this.mTextureRenderer.material.SetTexture("_MainTex", ((UnityEngine.Texture)(this.mPlant.mPlantInfo[this.mPlant.currentPlantKind].mGuiTexture)));
+            this.mTextureRenderer.material.SetTexture("_MainTex", this.mPlant.mPlantInfo[this.mPlant.currentPlantKind].mGuiTexture);
         }
-        while (this.mObject.inInfoMode && (bool)this.mPlant && ((this.mPlant.seedState == 0 || this.mPlant.seedState == 1) && this.gProgress.lastBuildingInConstruct == ((UnityEngine.Component)(this.mPlant)).gameObject))
+        while (this.mObject.inInfoMode && (bool)this.mPlant && ((this.mPlant.seedState == 0 || this.mPlant.seedState == 1) && this.gProgress.lastBuildingInConstruct == this.mPlant.gameObject))
         {
             string remainingText = GameGlobal.GetInstance().mTranslate.translate("Remaining");
-            this.timeText.text = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(remainingText, " "), this.gProgress.toHHMMSS(UnityEngine.Mathf.RoundToInt(this.mPlant.secondsToConstruct - this.mPlant.seedTotalTime)))));
-            this.hardText.text = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, (object)this.mPlant.mPlantInfo[this.mPlant.currentPlantKind].HMoneyToSkip)));
+            this.timeText.text = remainingText + " " + this.gProgress.toHHMMSS(UnityEngine.Mathf.RoundToInt(this.mPlant.secondsToConstruct - this.mPlant.seedTotalTime));
+            this.hardText.text = string.Empty + this.mPlant.mPlantInfo[this.mPlant.currentPlantKind].HMoneyToSkip;
             float progress = this.mPlant.seedTotalTime * 1f / (this.mPlant.secondsToConstruct * 1f);
             UnityEngine.Vector3 barScale = this.barraTime.localScale;
             barScale.x = progress;
@@ -321,12 +316,12 @@ public class ClickPantation : UnityEngine.MonoBehaviour
         {
             if (this.mPlant.seedState == 0 || this.mPlant.seedState == 1)
             {
-                if (this.gProgress.lastBuildingInConstruct == ((UnityEngine.Component)(this.mPlant)).gameObject)
+                if (this.gProgress.lastBuildingInConstruct == this.mPlant.gameObject)
                 {
                     if (this.gProgress.hard_money >= this.mPlant.mPlantInfo[this.mPlant.currentPlantKind].HMoneyToSkip)
                     {
                         this.gProgress.hard_money = this.gProgress.hard_money - this.mPlant.mPlantInfo[this.mPlant.currentPlantKind].HMoneyToSkip;
-                        this.gProgress.CancelNotificaion(((UniqueIdentifier)(((StoreInformation)(((UnityEngine.Component)(this.mPlant)).gameObject.GetComponent(typeof(StoreInformation)))))).Id);
+                        this.gProgress.CancelNotificaion(((StoreInformation)(this.mPlant.gameObject.GetComponent(typeof(StoreInformation)))).Id);
                         this.mPlant.seedState = 1;
                         this.mPlant.currentTimeToConstruct = this.mPlant.secondsToConstruct + 1;
                         this.mObject.inInfoMode = false;
@@ -353,7 +348,7 @@ public class ClickPantation : UnityEngine.MonoBehaviour
         }
         this.gProgress.soft_money = this.gProgress.soft_money - this.mPlant.mPlantInfo[kind - 1].cost_s;
         this.gProgress.hard_money = this.gProgress.hard_money - this.mPlant.mPlantInfo[kind - 1].cost_h;
-        this.sManager.assignInhabitantsToSeed(kind, ((UnityEngine.Component)(this.mPlant)).gameObject);
+        this.sManager.assignInhabitantsToSeed(kind, this.mPlant.gameObject);
         this.inPlantMode = false;
         return true;
     }
