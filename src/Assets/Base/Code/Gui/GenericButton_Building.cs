@@ -107,12 +107,12 @@ public class GenericButton_Building : GenericButton
 		}
 		else
 		{
-			timeToConstruct_s = (UnityEngine.TextMesh)((UnityEngine.Component)timeToConstruct.transform.GetChild(0)).GetComponent(typeof(UnityEngine.TextMesh));
-			expToConstruct_s = (UnityEngine.TextMesh)((UnityEngine.Component)expToConstruct.transform.GetChild(0)).GetComponent(typeof(UnityEngine.TextMesh));
-			timeToPlay_s = (UnityEngine.TextMesh)((UnityEngine.Component)timeToPlay.transform.GetChild(0)).GetComponent(typeof(UnityEngine.TextMesh));
-			bonus_text_s = (UnityEngine.TextMesh)((UnityEngine.Component)bonus_text.transform.GetChild(0)).GetComponent(typeof(UnityEngine.TextMesh));
-			titleText_back = (UnityEngine.TextMesh)((UnityEngine.Component)transform.Find("GameObject_Back/Title_text")).GetComponent(typeof(UnityEngine.TextMesh));
-			titleText_back_shadow = (UnityEngine.TextMesh)((UnityEngine.Component)titleText_back.transform.GetChild(0)).GetComponent(typeof(UnityEngine.TextMesh));
+			timeToConstruct_s = (UnityEngine.TextMesh)timeToConstruct.transform.GetChild(0).GetComponent(typeof(UnityEngine.TextMesh));
+			expToConstruct_s = (UnityEngine.TextMesh)expToConstruct.transform.GetChild(0).GetComponent(typeof(UnityEngine.TextMesh));
+			timeToPlay_s = (UnityEngine.TextMesh)timeToPlay.transform.GetChild(0).GetComponent(typeof(UnityEngine.TextMesh));
+			bonus_text_s = (UnityEngine.TextMesh)bonus_text.transform.GetChild(0).GetComponent(typeof(UnityEngine.TextMesh));
+			titleText_back = (UnityEngine.TextMesh)transform.Find("GameObject_Back/Title_text").GetComponent(typeof(UnityEngine.TextMesh));
+			titleText_back_shadow = (UnityEngine.TextMesh)titleText_back.transform.GetChild(0).GetComponent(typeof(UnityEngine.TextMesh));
 			titleText.text = GameGlobal.GetInstance().mTranslate.translate(mPrefabName);
 			if (titleText.text.Length == 0)
 			{
@@ -120,14 +120,14 @@ public class GenericButton_Building : GenericButton
 			}
 			titleText_back.text = titleText.text;
 			titleText_back_shadow.text = titleText.text;
-			UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.GameObject)UnityEngine.Resources.Load(mPrefabName, typeof(UnityEngine.GameObject)));
+			UnityEngine.GameObject house = (UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.GameObject)UnityEngine.Resources.Load(mPrefabName, typeof(UnityEngine.GameObject)));
 			hardMRender.enabled = false;
 			softMRender.enabled = false;
 			button_Const.enabled = false;
 			lockObject.active = false;
-			((UnityEngine.Collider)((UnityEngine.Component)transform).GetComponent(typeof(UnityEngine.Collider))).enabled = false;
+			((UnityEngine.Collider)transform.GetComponent(typeof(UnityEngine.Collider))).enabled = false;
 			priceText.text = string.Empty;
-			Building building = (Building)gameObject.GetComponent(typeof(Building));
+			Building building = (Building)house.GetComponent(typeof(Building));
 			if (building.requestedLevel > gProgress.getLevel())
 			{
 				lockObject.active = true;
@@ -145,14 +145,14 @@ public class GenericButton_Building : GenericButton
 				softMRender.enabled = true;
 				button_Const.enabled = true;
 				priceText.text = string.Empty + building.softMoneyNeeded;
-				((UnityEngine.Collider)((UnityEngine.Component)transform).GetComponent(typeof(UnityEngine.Collider))).enabled = true;
+				((UnityEngine.Collider)transform.GetComponent(typeof(UnityEngine.Collider))).enabled = true;
 			}
 			else if (building.hardMoneyNeeded > 0)
 			{
 				hardMRender.enabled = true;
 				button_Const.enabled = true;
 				priceText.text = string.Empty + building.hardMoneyNeeded;
-				((UnityEngine.Collider)((UnityEngine.Component)transform).GetComponent(typeof(UnityEngine.Collider))).enabled = true;
+				((UnityEngine.Collider)transform.GetComponent(typeof(UnityEngine.Collider))).enabled = true;
 			}
 			if ((bool)building.mGuiTexture)
 			{
@@ -176,46 +176,46 @@ public class GenericButton_Building : GenericButton
 				ojbMat03.material.mainTexture = building.mObjectInfo[2].mMaterial.mainTexture;
 				ojbMat04.material.mainTexture = building.mObjectInfo[3].mMaterial.mainTexture;
 			}
-			else if ((bool)(BuildingCalimero)gameObject.GetComponent(typeof(BuildingCalimero)) || (bool)(BuildingSchool)gameObject.GetComponent(typeof(BuildingSchool)) || (bool)(BuildingSpringBoard)gameObject.GetComponent(typeof(BuildingSpringBoard)) || (bool)(BuildingMoving)gameObject.GetComponent(typeof(BuildingMoving)) || (bool)(BuildingPrision)gameObject.GetComponent(typeof(BuildingPrision)))
+			else if ((bool)(BuildingCalimero)house.GetComponent(typeof(BuildingCalimero)) || (bool)(BuildingSchool)house.GetComponent(typeof(BuildingSchool)) || (bool)(BuildingSpringBoard)house.GetComponent(typeof(BuildingSpringBoard)) || (bool)(BuildingMoving)house.GetComponent(typeof(BuildingMoving)) || (bool)(BuildingPrision)house.GetComponent(typeof(BuildingPrision)))
 			{
 				noComun02.active = true;
 				timeToPlay.text = gProgress.toHHMMSS(building.waitTime);
 				timeToPlay_s.text = timeToPlay.text;
 			}
-			else if ((bool)(BuildingDoVinci)gameObject.GetComponent(typeof(BuildingDoVinci)))
+			else if ((bool)(BuildingDoVinci)house.GetComponent(typeof(BuildingDoVinci)))
 			{
 				noComun03.active = true;
 				bonus_text.text = "+10%";
 				bonus_text_s.text = bonus_text.text;
 			}
-			else if ((bool)(BuildingCinema)gameObject.GetComponent(typeof(BuildingCinema)))
+			else if ((bool)(BuildingCinema)house.GetComponent(typeof(BuildingCinema)))
 			{
 				noComun03.active = true;
 				expTime.active = false;
 				bonus_text.text = string.Empty + building.WT_expReward + "/ " + gProgress.toHHMMSS(building.waitTime);
 				bonus_text_s.text = bonus_text.text;
 			}
-			else if ((bool)(BuildingTrader)gameObject.GetComponent(typeof(BuildingTrader)))
+			else if ((bool)(BuildingTrader)house.GetComponent(typeof(BuildingTrader)))
 			{
 				noComun03.active = true;
 				softTime.active = false;
 				bonus_text.text = string.Empty + building.WT_softReward + "/ " + gProgress.toHHMMSS(building.waitTime);
 				bonus_text_s.text = bonus_text.text;
 			}
-			else if ((bool)(BuildingNewstand)gameObject.GetComponent(typeof(BuildingNewstand)))
+			else if ((bool)(BuildingNewstand)house.GetComponent(typeof(BuildingNewstand)))
 			{
 				noComun03.active = true;
 				hardTime.active = false;
 				bonus_text.text = string.Empty + building.WT_hardReward + "/ " + gProgress.toHHMMSS(building.waitTime);
 				bonus_text_s.text = bonus_text.text;
 			}
-			else if ((bool)(BuildingPaperazzi)gameObject.GetComponent(typeof(BuildingPaperazzi)))
+			else if ((bool)(BuildingPaperazzi)house.GetComponent(typeof(BuildingPaperazzi)))
 			{
 				noComun03.active = true;
 				bonus_text.text = "+10% / 24H";
 				bonus_text_s.text = bonus_text.text;
 			}
-			UnityEngine.Object.Destroy(gameObject);
+			UnityEngine.Object.Destroy(house);
 		}
 	}
 
@@ -247,8 +247,7 @@ public class GenericButton_Building : GenericButton
 		mText = ((kind != 1) ? ((kind != 2) ? ((kind != 3) ? ((kind != 4) ? ((kind != 5) ? mText : "This building can only be built once") : "No enought experience to construct") : "No enought hard money to construct") : "No enought soft Money to construct") : "No enought free habitants to construct");
 		mText = GameGlobal.GetInstance().mTranslate.translate(mText);
 		((ConstructGUI)UnityEngine.GameObject.FindGameObjectWithTag("guiConstruct").GetComponent(typeof(ConstructGUI))).mDialogText.text = mText;
-		TextSize myTextSize = null;
-		myTextSize = new TextSize(((ConstructGUI)UnityEngine.GameObject.FindGameObjectWithTag("guiConstruct").GetComponent(typeof(ConstructGUI))).mDialogText);
+		TextSize myTextSize = new TextSize(((ConstructGUI)UnityEngine.GameObject.FindGameObjectWithTag("guiConstruct").GetComponent(typeof(ConstructGUI))).mDialogText);
 		UnityEngine.Debug.Log(myTextSize.width);
 		myTextSize.FitToWidth(18f);
 		yield return new UnityEngine.WaitForSeconds(0.5f);
@@ -262,7 +261,6 @@ public class GenericButton_Building : GenericButton
 
 	public virtual IEnumerator putBuild(string prefabName)
 	{
-		bool dsu = true;
 		gProgress = GameGlobal.GetInstance().gameProgress;
 		UnityEngine.Transform camPos = UnityEngine.GameObject.FindGameObjectWithTag("CamMove").transform;
 		UnityEngine.GameObject house = (UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.GameObject)UnityEngine.Resources.Load(prefabName, typeof(UnityEngine.GameObject)));
@@ -347,12 +345,12 @@ public class GenericButton_Building : GenericButton
 		{
 			yield return null;
 		}
-		((UnityEngine.Behaviour)constructCam).enabled = false;
-		((UnityEngine.Behaviour)inGameCam).enabled = true;
-		((UnityEngine.Behaviour)imGameGUICam).enabled = true;
+		constructCam.enabled = false;
+		inGameCam.enabled = true;
+		imGameGUICam.enabled = true;
 		gProgress.currentPopUpLevel = 2;
 		gProgress.currentPopUpLevel = 1;
-		while (mTrans.isBlack == dsu)
+		while (mTrans.isBlack)
 		{
 			yield return null;
 		}
