@@ -136,14 +136,13 @@ public class ClickBuilding : MonoBehaviour
     {
         
 		
-        bool _shouldUpdate = true;
         if (mObject.inEditMode)
             return;
         
         if (mObject.inInfoMode)
             return;
       
-        if (!inBuildingMode && buildingModeObj.active == _shouldUpdate)
+        if (!inBuildingMode && buildingModeObj.active)
         {
             playModeObj.active = true;
             buildingModeObj.active = false;
@@ -169,8 +168,7 @@ public class ClickBuilding : MonoBehaviour
     public virtual IEnumerator showMenu()
     {
         
-        Ray mRay;
-        mRay = mCam.ScreenPointToRay(Input.mousePosition);
+        Ray mRay = mCam.ScreenPointToRay(Input.mousePosition);
 
         int mLayer =  512;
         
@@ -178,7 +176,6 @@ public class ClickBuilding : MonoBehaviour
         if (mCam.enabled && Input.touchCount <= 1)
         {
             if (Input.GetMouseButtonUp(0)) {
-                mHits = null;
                 mHits = Physics.RaycastAll(mRay,100,mLayer);
                 
                 for(int mCont=0;mCont<mHits.Length;mCont++)
@@ -189,7 +186,6 @@ public class ClickBuilding : MonoBehaviour
             }else
             if (Input.GetMouseButtonDown(0))
             {
-                mHits = null;
                 mHits = Physics.RaycastAll(mRay,100,mLayer);
                 for(int mCont=0;mCont<mHits.Length;mCont++)
                     if (((Building) mHits[mCont].collider.transform.parent.GetComponent(typeof(Building))))
@@ -371,8 +367,7 @@ public class ClickBuilding : MonoBehaviour
             barraTime.localScale = new Vector3(mTime, barraTime.localScale.y, barraTime.localScale.z);
             if (barraTime.localScale.x>1)
             {
-                int a = 1;
-                barraTime.localScale = new Vector3(a, barraTime.localScale.y, barraTime.localScale.z);
+                barraTime.localScale = new Vector3(1, barraTime.localScale.y, barraTime.localScale.z);
             }
 
             yield return new WaitForSeconds(0.5f);
@@ -404,8 +399,7 @@ public class ClickBuilding : MonoBehaviour
             barraTime.localScale = new Vector3(mTime, barraTime.localScale.y, barraTime.localScale.z);
             if (barraTime.localScale.x>1)
             {
-                int a = 1;
-                barraTime.localScale = new Vector3(a, barraTime.localScale.y, barraTime.localScale.z);
+                barraTime.localScale = new Vector3(1, barraTime.localScale.y, barraTime.localScale.z);
             }
             yield return new WaitForSeconds(0.5f);
         }
@@ -525,8 +519,7 @@ public class ClickBuilding : MonoBehaviour
                 barraTime_buildingMode.localScale = new Vector3(mTime, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 if (barraTime_buildingMode.localScale.x>1)
                 {
-                    int a = 1;
-                    barraTime_buildingMode.localScale = new Vector3(a, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
+                    barraTime_buildingMode.localScale = new Vector3(1, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -579,8 +572,7 @@ public class ClickBuilding : MonoBehaviour
                 barraTime_buildingMode.localScale = new Vector3(mTime, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 if (barraTime_buildingMode.localScale.x>1)
                 {
-                    int a = 1;
-                    barraTime_buildingMode.localScale = new Vector3(a, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
+                    barraTime_buildingMode.localScale = new Vector3(1, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -636,8 +628,7 @@ public class ClickBuilding : MonoBehaviour
                 barraTime_buildingMode.localScale = new Vector3(mTime, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 if (barraTime_buildingMode.localScale.x>1)
                 {
-                    int a = 1;
-                    barraTime_buildingMode.localScale = new Vector3(a, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
+                    barraTime_buildingMode.localScale = new Vector3(1, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -706,8 +697,7 @@ public class ClickBuilding : MonoBehaviour
                 barraTime_buildingMode.localScale = new Vector3(mTime, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 if (barraTime_buildingMode.localScale.x>1)
                 {
-                    int a = 1;
-                    barraTime_buildingMode.localScale = new Vector3(a, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
+                    barraTime_buildingMode.localScale = new Vector3(1, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -764,8 +754,7 @@ public class ClickBuilding : MonoBehaviour
                 barraTime_buildingMode.localScale = new Vector3(mTime, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 if (barraTime_buildingMode.localScale.x>1)
                 {
-                    int a = 1;
-                    barraTime_buildingMode.localScale = new Vector3(a, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
+                    barraTime_buildingMode.localScale = new Vector3(1, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -860,8 +849,7 @@ public class ClickBuilding : MonoBehaviour
                 barraTime_buildingMode.localScale = new Vector3(mTime, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 if (barraTime_buildingMode.localScale.x>1)
                 {
-                    int a = 1;
-                    barraTime_buildingMode.localScale = new Vector3(a, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
+                    barraTime_buildingMode.localScale = new Vector3(1, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -878,9 +866,7 @@ public class ClickBuilding : MonoBehaviour
     {
         yield return null;    	    	
     	
-    	TextSize myTextSize  = null;
-    	
-    	myTextSize = new TextSize(this.descriptionText);
+    	TextSize myTextSize = new TextSize(this.descriptionText);
        	
        	
        	
@@ -1017,8 +1003,7 @@ public class ClickBuilding : MonoBehaviour
                 barraTime_buildingMode.localScale = new Vector3(mTime, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 if (barraTime_buildingMode.localScale.x>1)
                 {
-                    int a = 1;
-                    barraTime_buildingMode.localScale = new Vector3(a, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
+                    barraTime_buildingMode.localScale = new Vector3(1, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -1040,8 +1025,7 @@ public class ClickBuilding : MonoBehaviour
                 barraTime_buildingMode.localScale = new Vector3(mTime, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 if (barraTime_buildingMode.localScale.x>1)
                 {
-                    int a = 1;
-                    barraTime_buildingMode.localScale = new Vector3(a, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
+                    barraTime_buildingMode.localScale = new Vector3(1, barraTime_buildingMode.localScale.y, barraTime_buildingMode.localScale.z);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -1083,7 +1067,7 @@ public class ClickBuilding : MonoBehaviour
         gProgress.mineCartForMainGame=1;
 
         gProgress.OnApplicationPause(true);
-        ((Behaviour)GameGlobal.GetInstance().gameProgress.loadingCam).enabled = false;
+        GameGlobal.GetInstance().gameProgress.loadingCam.enabled = false;
         gProgress.miniGameFromMainGUI = false;
         Application.LoadLevel("carretaSelectLevel");
     }
@@ -1100,7 +1084,7 @@ public class ClickBuilding : MonoBehaviour
         gProgress.mineCartForMainGame=1;
         
         gProgress.OnApplicationPause(true);
-        ((Behaviour)GameGlobal.GetInstance().gameProgress.loadingCam).enabled = false;
+        GameGlobal.GetInstance().gameProgress.loadingCam.enabled = false;
         gProgress.miniGameFromMainGUI = false;
         Application.LoadLevel("memorySelectLevel");
     }
@@ -1126,7 +1110,7 @@ public class ClickBuilding : MonoBehaviour
         gProgress.mineCartForMainGame=1;
 
         gProgress.OnApplicationPause(true);
-        ((Behaviour)GameGlobal.GetInstance().gameProgress.loadingCam).enabled = false;
+        GameGlobal.GetInstance().gameProgress.loadingCam.enabled = false;
         gProgress.miniGameFromMainGUI = false;
         Application.LoadLevel("flappySelectLevel");
     }
@@ -1143,7 +1127,7 @@ public class ClickBuilding : MonoBehaviour
         gProgress.currentPopUpLevel = 1;
         gProgress.mineCartForMainGame=1;
         gProgress.OnApplicationPause(true);
-        ((Behaviour)GameGlobal.GetInstance().gameProgress.loadingCam).enabled = false;
+        GameGlobal.GetInstance().gameProgress.loadingCam.enabled = false;
         gProgress.miniGameFromMainGUI = false;
         
         
@@ -1163,7 +1147,7 @@ public class ClickBuilding : MonoBehaviour
         gProgress.currentPopUpLevel = 1;
         gProgress.mineCartForMainGame=1;
         gProgress.OnApplicationPause(true);
-        ((Behaviour)GameGlobal.GetInstance().gameProgress.loadingCam).enabled = false;
+        GameGlobal.GetInstance().gameProgress.loadingCam.enabled = false;
         gProgress.miniGameFromMainGUI = false;
         Application.LoadLevel("moleSelectLevel");
     }
