@@ -240,7 +240,6 @@ public class MoveObject : MonoBehaviour
 	
 	virtual public void pickUpObjectRemove ()
 	{
-		bool boolAux=true;
 		/*for use only on InteractiveLayer*/
 		int interactiveLayerMask = 1 << 9;
 		/*Only pick up if PopUp are closed*/	
@@ -265,9 +264,7 @@ public class MoveObject : MonoBehaviour
 		if(Input.GetMouseButtonUp(0))
 		{
 			RaycastHit[] hits;
-			Ray ray;
-			ray = mCam.ScreenPointToRay(Input.mousePosition);
-			hits = null;
+			Ray ray = mCam.ScreenPointToRay(Input.mousePosition);
 			
 				hits = Physics.RaycastAll(ray, 100, interactiveLayerMask);
 				for (int i=0; i<hits.Length; i++)
@@ -319,7 +316,7 @@ public class MoveObject : MonoBehaviour
 						string cTex2 = "cannot be deleted";
 						cTex2 = GameGlobal.GetInstance().mTranslate.translate(cTex2);
 						
-						if( ((Building)gProgress.lastBuilding.GetComponent(typeof(Building))).canRemove == boolAux)
+						if( ((Building)gProgress.lastBuilding.GetComponent(typeof(Building))).canRemove)
 							costText.text = cText + ((Building)gProgress.lastBuilding.GetComponent(typeof(Building))).softMoneyToRemove;
 						else
 							costText.text = cText + cTex2;
@@ -339,7 +336,6 @@ public class MoveObject : MonoBehaviour
 			
 			RaycastHit[] hits;
 			Ray ray = mCam.ScreenPointToRay(Input.mousePosition);
-			hits = null;
 			hits = Physics.RaycastAll(ray, 100, interactiveLayerMask);
 			for (int i=0; i<hits.Length; i++)
 			{
@@ -381,9 +377,7 @@ public class MoveObject : MonoBehaviour
 		if(Input.GetMouseButtonUp(0))
 		{
 			RaycastHit[] hits;
-			Ray ray;
-			ray = mCam.ScreenPointToRay(Input.mousePosition);
-			hits = null;
+			Ray ray = mCam.ScreenPointToRay(Input.mousePosition);
 			hits = Physics.RaycastAll(ray, 100, interactiveLayerMask);
 			for (int i=0; i<hits.Length; i++)
 			{
@@ -397,7 +391,6 @@ public class MoveObject : MonoBehaviour
  		{
 			RaycastHit[] hits;
 			Ray ray = mCam.ScreenPointToRay(Input.mousePosition);
-			hits = null;
 			
 			hits = Physics.RaycastAll(ray, 100, interactiveLayerMask);
 			for (int i=0; i<hits.Length; i++)
@@ -420,7 +413,6 @@ public class MoveObject : MonoBehaviour
 			if(Input.GetMouseButton(0))
 			{
 				ray = mCam.ScreenPointToRay(Input.mousePosition);
-				hits = null;
 				
 				/// here start lift up
 				if(!(clickState < 0) && !(clickState >= 10))
