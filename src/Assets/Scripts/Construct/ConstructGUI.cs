@@ -110,7 +110,6 @@ public class ConstructGUI : MonoBehaviour
 
 	public virtual IEnumerator _backButton_click ()
 	{
-		bool aux = true;
 		Debug.Log ("Click back");
 		disableButtons ();
 		StartCoroutine (mTrans.NormalToBlackToNormal ());
@@ -121,7 +120,7 @@ public class ConstructGUI : MonoBehaviour
 		imGameGUICam.enabled = true;
 		gProgress.currentPopUpLevel = 2;
 		gProgress.currentPopUpLevel = 1;
-		while (mTrans.isBlack == aux)
+		while (mTrans.isBlack)
 			yield return null;
 		((InGameGUI)imGameGUICam.transform.GetComponent (typeof(InGameGUI))).initButtons ();
 		StartCoroutine (waitAndDisable ());

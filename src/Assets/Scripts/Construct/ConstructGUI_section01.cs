@@ -31,7 +31,7 @@ public class ConstructGUI_section01 : MonoBehaviour
 	public virtual void putBuild (string prefabName)
 	{
 		gProgress = GameGlobal.GetInstance ().gameProgress;
-		Transform _transform = GameObject.FindGameObjectWithTag ("CamMove").transform;
+		Transform camPos = GameObject.FindGameObjectWithTag ("CamMove").transform;
 		GameObject _lastBuilding = ((GameObject)UnityEngine.Object.Instantiate ((GameObject)Resources.Load (prefabName, typeof(GameObject))));
 		gProgress.lastBuilding = _lastBuilding;
 		gProgress.minNumLastBuilding = ((Building)_lastBuilding.GetComponent (typeof(Building))).minNumToConstruct;
@@ -52,16 +52,13 @@ public class ConstructGUI_section01 : MonoBehaviour
 					gProgress.minNumLastBuilding = -1;
 				} else {
 			Vector3 current = _lastBuilding.transform.position;
-			int tempInteger = 0;
-			current.x = ((int)(Utils.roundToPow2 (_transform.position.x + 30)));
+			current.x = Utils.roundToPow2 (camPos.position.x + 30);
 			_lastBuilding.transform.position = current;
-			tempInteger = 0;
 			current = _lastBuilding.transform.position;
-			current.z = ((int)(Utils.roundToPow2 (_transform.position.z + 30)));
+			current.z = Utils.roundToPow2 (camPos.position.z + 30);
 			_lastBuilding.transform.position = current;
-			tempInteger = 0;
 			current = _lastBuilding.transform.position;
-			current.y = tempInteger;
+			current.y = 0;
 			_lastBuilding.transform.position = current;
 			((MoveObject)GameObject.FindGameObjectWithTag ("CamMove").GetComponent (typeof(MoveObject))).inEditMode = true;
 			constructCam.enabled = false;
