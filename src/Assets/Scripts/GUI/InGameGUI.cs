@@ -115,41 +115,41 @@ public class InGameGUI : MonoBehaviour
 	{
 		while (true)
 		{
-			inhabitantsText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, gProgress.freeInhabitants), "/"), gProgress.totalInhabitants), string.Empty);
-			softMoneyText.text = RuntimeServices.op_Addition(string.Empty, gProgress.soft_money);
-			hardMoneyText.text = RuntimeServices.op_Addition(string.Empty, gProgress.hard_money);
+			inhabitantsText.text = string.Empty + gProgress.freeInhabitants + "/" + gProgress.totalInhabitants + string.Empty;
+			softMoneyText.text = string.Empty + gProgress.soft_money;
+			hardMoneyText.text = string.Empty + gProgress.hard_money;
 			yield return new WaitForSeconds(1);
 		}
 	}
 
 	public virtual IEnumerator forceUpdate_softMoney()
 	{
-		Animator mAnim = (Animator)((Component)((Component)softMoneyText).transform.parent).GetComponent(typeof(Animator));
-		((Behaviour)mAnim).enabled = true;
+		Animator mAnim = (Animator)softMoneyText.transform.parent.GetComponent(typeof(Animator));
+		mAnim.enabled = true;
 		mAnim.Play("textScaleUp");
-		softMoneyText.text = RuntimeServices.op_Addition(string.Empty, gProgress.soft_money);
+		softMoneyText.text = string.Empty + gProgress.soft_money;
 		yield return new WaitForSeconds(0.5f);
-		((Behaviour)mAnim).enabled = false;
+		mAnim.enabled = false;
 	}
 
 	public virtual IEnumerator forceUpdate_experience()
 	{
-		Animator mAnim = (Animator)((Component)((Component)mTextLevel).transform.parent).GetComponent(typeof(Animator));
-		((Behaviour)mAnim).enabled = true;
+		Animator mAnim = (Animator)mTextLevel.transform.parent.GetComponent(typeof(Animator));
+		mAnim.enabled = true;
 		mAnim.Play("textScaleUp");
 		StartCoroutine(expUpdate());
 		yield return new WaitForSeconds(0.5f);
-		((Behaviour)mAnim).enabled = false;
+		mAnim.enabled = false;
 	}
 
 	public virtual IEnumerator forceUpdate_hardMoney()
 	{
-		Animator mAnim = (Animator)((Component)((Component)hardMoneyText).transform.parent).GetComponent(typeof(Animator));
-		((Behaviour)mAnim).enabled = true;
+		Animator mAnim = (Animator)hardMoneyText.transform.parent.GetComponent(typeof(Animator));
+		mAnim.enabled = true;
 		mAnim.Play("textScaleUp");
-		hardMoneyText.text = RuntimeServices.op_Addition(string.Empty, gProgress.hard_money);
+		hardMoneyText.text = string.Empty + gProgress.hard_money;
 		yield return new WaitForSeconds(0.5f);
-		((Behaviour)mAnim).enabled = false;
+		mAnim.enabled = false;
 	}
 
 	public virtual void rotateButton_click()
@@ -189,7 +189,7 @@ public class InGameGUI : MonoBehaviour
 
 	public virtual void restoreMainGameFromBlack()
 	{
-		((Behaviour)GameGlobal.GetInstance().gameProgress.loadingCam).enabled = false;
+		GameGlobal.GetInstance().gameProgress.loadingCam.enabled = false;
 		StartCoroutine(((TransNegro)GameObject.FindGameObjectWithTag("transNegro").GetComponent(typeof(TransNegro))).ForceWhite());
 	}
 
@@ -208,7 +208,6 @@ public class InGameGUI : MonoBehaviour
 		Transform mCenter = gProgress.lastBuilding.transform.Find("center");
 		mCenter.parent = null;
 		gProgress.lastBuilding.transform.parent = mCenter;
-		float mEulerAngels = mCenter.rotation.eulerAngles.y;
 		float desiredAngles = mCenter.eulerAngles.y + 90;
 		while (Mathf.DeltaAngle(mCenter.rotation.eulerAngles.y, desiredAngles) > 5)
 		{
@@ -253,26 +252,24 @@ public class InGameGUI : MonoBehaviour
 
 	public virtual IEnumerator _constructButton_click()
 	{
-		bool biteBlack = true;
 		Debug.Log("_constructButton_click");
 		gProgress.currentPopUpLevel = 1000;
 		disableButtons();
 		StartCoroutine(mTrans.NormalToBlackToNormal());
 		while (!mTrans.isBlack)
 			yield return null;
-		((Behaviour)constructCam).enabled = true;
-		((Behaviour)inGameCam).enabled = false;
-		((Behaviour)imGameGUICam).enabled = false;
+		constructCam.enabled = true;
+		inGameCam.enabled = false;
+		imGameGUICam.enabled = false;
 		gProgress.currentPopUpLevel = 2;
-		while (mTrans.isBlack == biteBlack)
+		while (mTrans.isBlack)
 			yield return null;
 		yield return new WaitForSeconds(0.1f);
-		((ConstructGUI)((Component)((Component)constructCam).transform).GetComponent(typeof(ConstructGUI))).initButtons();
+		((ConstructGUI)constructCam.transform.GetComponent(typeof(ConstructGUI))).initButtons();
 	}
 
 	public virtual IEnumerator _mill_click()
 	{
-		bool biteBlack = true;
 		Debug.Log("_mill_click");
 		gProgress.currentPopUpLevel = 1000;
 		disableButtons();
@@ -280,15 +277,15 @@ public class InGameGUI : MonoBehaviour
 		while (!mTrans.isBlack)
 			yield return null;
 		Camera millCam = (Camera)GameObject.FindGameObjectWithTag("guiMill").GetComponent(typeof(Camera));
-		((Behaviour)millCam).enabled = true;
-		((Behaviour)inGameCam).enabled = false;
-		((Behaviour)imGameGUICam).enabled = false;
+		millCam.enabled = true;
+		inGameCam.enabled = false;
+		imGameGUICam.enabled = false;
 		gProgress.currentPopUpLevel = 3;
-		((MillGUI)((Component)((Component)millCam).transform).GetComponent(typeof(MillGUI))).unShowInfo();
-		while (mTrans.isBlack == biteBlack)
+		((MillGUI)millCam.transform.GetComponent(typeof(MillGUI))).unShowInfo();
+		while (mTrans.isBlack)
 			yield return null;
 		yield return new WaitForSeconds(0.1f);
-		((MillGUI)((Component)((Component)millCam).transform).GetComponent(typeof(MillGUI))).initButtons();
+		((MillGUI)millCam.transform.GetComponent(typeof(MillGUI))).initButtons();
 	}
 
 	public virtual void questButton_click()
@@ -298,7 +295,6 @@ public class InGameGUI : MonoBehaviour
 
 	public virtual IEnumerator _questButton_click()
 	{
-		bool biteBlack = true;
 		Debug.Log("_questButton_click");
 		gProgress.currentPopUpLevel = 1000;
 		disableButtons();
@@ -306,15 +302,15 @@ public class InGameGUI : MonoBehaviour
 		while (!mTrans.isBlack)
 			yield return null;
 		MissionManager mMissionManager = (MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager));
-		((Behaviour)(Camera)((Component)((Component)mMissionManager).transform).GetComponent(typeof(Camera))).enabled = true;
+		((Camera)mMissionManager.transform.GetComponent(typeof(Camera))).enabled = true;
 		mMissionManager.questList.active = true;
 		((QuestListGUI)mMissionManager.questList.GetComponent(typeof(QuestListGUI))).initScroll();
-		((Behaviour)inGameCam).enabled = false;
-		((Behaviour)imGameGUICam).enabled = false;
+		inGameCam.enabled = false;
+		imGameGUICam.enabled = false;
 		gProgress.currentPopUpLevel = 2;
-		while (mTrans.isBlack == biteBlack)
+		while (mTrans.isBlack)
 			yield return null;
-		while (RuntimeServices.EqualityOperator(mMissionManager.questList, false))
+		while (!mMissionManager.questList)
 			yield return null;
 		((QuestListGUI)mMissionManager.questList.GetComponent(typeof(QuestListGUI))).initButtons();
 	}
@@ -327,7 +323,7 @@ public class InGameGUI : MonoBehaviour
 				return;
 			if (gProgress.minNumLastBuilding > 0 && gProgress.lastBuilding != null)
 			{
-				CheckPlacing mCheckPlacing = (CheckPlacing)((Component)gProgress.lastBuilding.transform.FindChild("SueloCollider")).GetComponent(typeof(CheckPlacing));
+				CheckPlacing mCheckPlacing = (CheckPlacing)gProgress.lastBuilding.transform.FindChild("SueloCollider").GetComponent(typeof(CheckPlacing));
 				if (mCheckPlacing.canPlaceIt == 0)
 				{
 					((Building)gProgress.lastBuilding.GetComponent(typeof(Building))).toPlaceBuilding();
@@ -338,7 +334,7 @@ public class InGameGUI : MonoBehaviour
 					gProgress.hard_money = gProgress.hard_money - ((Building)gProgress.lastBuilding.GetComponent(typeof(Building))).hardMoneyNeeded;
 					gProgress.spawnExperience(gProgress.lastBuilding.transform, ((Building)gProgress.lastBuilding.GetComponent(typeof(Building))).expReward, true);
 					acceptSound.Play();
-					((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).NewEvento(RuntimeServices.op_Addition("plant", ((Building)gProgress.lastBuilding.GetComponent(typeof(Building))).prefabName));
+					((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).NewEvento("plant" + ((Building)gProgress.lastBuilding.GetComponent(typeof(Building))).prefabName);
 				}
 			}
 		}
@@ -348,7 +344,7 @@ public class InGameGUI : MonoBehaviour
 				return;
 			if (gProgress.lastBuilding != null)
 			{
-				CheckPlacing mCheckPlacing = (CheckPlacing)((Component)gProgress.lastBuilding.transform.FindChild("SueloCollider")).GetComponent(typeof(CheckPlacing));
+				CheckPlacing mCheckPlacing = (CheckPlacing)gProgress.lastBuilding.transform.FindChild("SueloCollider").GetComponent(typeof(CheckPlacing));
 				if (mCheckPlacing.canPlaceIt == 0)
 				{
 					gProgress.lastRotationBuilding = gProgress.lastBuilding.transform.rotation.eulerAngles.y;
@@ -426,9 +422,9 @@ public class InGameGUI : MonoBehaviour
 			buildingRotation.eulerAngles = buildingEuler;
 			mBuilding.transform.rotation = buildingRotation;
 			((MoveObject)GameObject.FindGameObjectWithTag("CamMove").GetComponent(typeof(MoveObject))).inEditMode = true;
-			((Behaviour)constructCam).enabled = false;
-			((Behaviour)inGameCam).enabled = true;
-			((Behaviour)imGameGUICam).enabled = true;
+			constructCam.enabled = false;
+			inGameCam.enabled = true;
+			imGameGUICam.enabled = true;
 			gProgress.currentPopUpLevel = 2;
 			gProgress.currentPopUpLevel = 1;
 			//((InGameGUI)((Component)((Component)imGameGUICam).transform).GetComponent(typeof(InGameGUI))).initButtons();
@@ -548,7 +544,7 @@ public class InGameGUI : MonoBehaviour
 			}
 			while (levelUpMode)
 				yield return null;
-			levelText.text = RuntimeServices.op_Addition(string.Empty, mcurrentLevel);
+			levelText.text = string.Empty + mcurrentLevel;
 			Vector3 barScale = barraLevel.localScale;
 			barScale.x = (gProgress.experience * 1f - mMinLevel * 1f) / (mMaxLevel * 1f - mMinLevel * 1f);
 			barraLevel.localScale = barScale;
