@@ -1,12 +1,7 @@
 using System;
 using UnityEngine;
-using CompilerGenerated;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
-using Boo.Lang.Runtime;
-using UnityScript;
-using UnityScript.Lang;
 
 [System.Serializable()]
 public class BuildingDecor01 : Building
@@ -32,10 +27,6 @@ public class BuildingDecor01 : Building
 
     [DoNotSerialize]
     protected BuildingDecor01 lastRoad;
-
-    public BuildingDecor01()
-    {
-    }
 
     public override IEnumerator Start()
     {
@@ -83,10 +74,10 @@ public class BuildingDecor01 : Building
     Left = transform.Find("Left");
     Up = transform.Find("Up");
     Down = transform.Find("Down");
-    ((Renderer)(object)(Right).GetComponent(typeof(Renderer))).enabled = false;
-    ((Renderer)(object)(Left).GetComponent(typeof(Renderer))).enabled = false;
-    ((Renderer)(object)(Up).GetComponent(typeof(Renderer))).enabled = false;
-    ((Renderer)(object)(Down).GetComponent(typeof(Renderer))).enabled = false;
+    ((Renderer)Right.GetComponent(typeof(Renderer))).enabled = false;
+    ((Renderer)Left.GetComponent(typeof(Renderer))).enabled = false;
+    ((Renderer)Up.GetComponent(typeof(Renderer))).enabled = false;
+    ((Renderer)Down.GetComponent(typeof(Renderer))).enabled = false;
     serialized++;
     yield return new WaitForSeconds(0.5f);
     StartCoroutine_Auto(checkRoad());
@@ -95,39 +86,34 @@ public class BuildingDecor01 : Building
     public override void normalStart()
     {
     constructArray = new UnityScript.Lang.Array();
-    ConstructedDelegate += ((MissionManager)((MissionManager)(UnityEngine.GameObject.FindGameObjectWithTag("MissionManager")).GetComponent(typeof(MissionManager)))).ConstructedBuilding;
-    placingObject = ((Component)(transform.FindChild("SueloCollider/Placing"))).transform;
+    ConstructedDelegate += ((MissionManager)(UnityEngine.GameObject.FindGameObjectWithTag("MissionManager")).GetComponent(typeof(MissionManager))).ConstructedBuilding;
+    placingObject = transform.FindChild("SueloCollider/Placing").transform;
     constructedObject.active = true;
     if (state != BuildingState.Ready)
     {
         state = BuildingState.placing;
     }
-    ((Component)(placingObject)).gameObject.active = true;
+    placingObject.gameObject.active = true;
     if (state == BuildingState.Ready)
     {
-        Transform placco;
-        placco = ((Component)(transform.FindChild("SueloCollider/Placing"))).transform;
-        ((Component)(placco)).gameObject.active = false;
+        Transform mPlacing = transform.FindChild("SueloCollider/Placing").transform;
+        mPlacing.gameObject.active = false;
     }
     gProgress = GameGlobal.GetInstance().gameProgress;
     sManager = (SceneManager)(UnityEngine.GameObject.FindGameObjectWithTag("SM")).GetComponent(typeof(SceneManager));
-    originalClickSize = ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size;
+    originalClickSize = ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size;
     if (state == BuildingState.placing)
     {
-        float tmp;
-        tmp = ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size.x * 2;
-        Vector3 _value;
-        _value = ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size;
+        float tmp = ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size.x * 2;
+        Vector3 _value = ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size;
         _value.x = tmp;
-        ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size = _value;
-        float tmp01;
-        tmp01 = ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size.z * 2;
-        Vector3 _value01;
-        _value01 = ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size;
+        ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size = _value;
+        float tmp01 = ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size.z * 2;
+        Vector3 _value01 = ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size;
         _value01.z = tmp01;
-        ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size = _value01;
+        ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size = _value01;
     }
-    (((Component)(this)).gameObject).name = RuntimeServices.op_Addition((((Component)(this)).gameObject).name, RuntimeServices.op_Addition(string.Empty, ((SceneManager)(UnityEngine.GameObject.FindGameObjectWithTag("SM")).GetComponent(typeof(SceneManager))).currentPrefabNumber));
+    gameObject.name = gameObject.name + (string.Empty + ((SceneManager)(UnityEngine.GameObject.FindGameObjectWithTag("SM")).GetComponent(typeof(SceneManager))).currentPrefabNumber);
     ((SceneManager)(UnityEngine.GameObject.FindGameObjectWithTag("SM")).GetComponent(typeof(SceneManager))).currentPrefabNumber++;
     serialized++;
     }
@@ -147,7 +133,7 @@ public class BuildingDecor01 : Building
         _i = 0;
         while (_i < _numChilds)
         {
-            UnityEngine.Object.Destroy(((Component)(_childs[_i])).gameObject);
+            UnityEngine.Object.Destroy(_childs[_i].gameObject);
             _i++;
         }
     }
@@ -156,45 +142,40 @@ public class BuildingDecor01 : Building
     {
         yield return null;
     }
-    ConstructedDelegate += ((MissionManager)((MissionManager)((MissionManager)(UnityEngine.GameObject.FindGameObjectWithTag("MissionManager")).GetComponent(typeof(MissionManager))))).ConstructedBuilding;
+    ConstructedDelegate += ((MissionManager)(UnityEngine.GameObject.FindGameObjectWithTag("MissionManager")).GetComponent(typeof(MissionManager))).ConstructedBuilding;
     if (constructArrayJs != null)
     {
-        constructArray = new UnityScript.Lang.Array((System.Collections.IEnumerable)constructArrayJs);
+        constructArray = new UnityScript.Lang.Array(constructArrayJs);
     }
     else
     {
         constructArray = new UnityScript.Lang.Array();
     }
-    GameObject building;
-    building = (GameObject)(UnityEngine.Object.Instantiate((GameObject)(UnityEngine.Resources.Load(prefabName, typeof(GameObject)))));
+    GameObject building = (GameObject)(UnityEngine.Object.Instantiate((GameObject)(UnityEngine.Resources.Load(prefabName, typeof(GameObject)))));
     building.transform.position = transform.position;
     building.transform.rotation = transform.rotation;
-    Building pepo;
-    pepo = (Building)(building.GetComponent(typeof(Building)));
-    noSerializable = pepo.noSerializable;
-    canRotate = pepo.canRotate;
-    minNumToConstruct = pepo.minNumToConstruct;
-    secondsToConstruct = pepo.secondsToConstruct;
-    softMoneyNeeded = pepo.softMoneyNeeded;
-    hardMoneyNeeded = pepo.hardMoneyNeeded;
-    requestedLevel = pepo.requestedLevel;
-    expReward = pepo.expReward;
-    waitTime = pepo.waitTime;
-    WT_softReward = pepo.WT_softReward;
-    WT_expReward = pepo.WT_expReward;
-    WT_hardReward = pepo.WT_hardReward;
-    isDecoration = pepo.isDecoration;
-    mGuiTexture = pepo.mGuiTexture;
-    popUpLevel = pepo.popUpLevel;
-    mooving = pepo.mooving;
+    Building _mBuilding = (Building)(building.GetComponent(typeof(Building)));
+    noSerializable = _mBuilding.noSerializable;
+    canRotate = _mBuilding.canRotate;
+    minNumToConstruct = _mBuilding.minNumToConstruct;
+    secondsToConstruct = _mBuilding.secondsToConstruct;
+    softMoneyNeeded = _mBuilding.softMoneyNeeded;
+    hardMoneyNeeded = _mBuilding.hardMoneyNeeded;
+    requestedLevel = _mBuilding.requestedLevel;
+    expReward = _mBuilding.expReward;
+    waitTime = _mBuilding.waitTime;
+    WT_softReward = _mBuilding.WT_softReward;
+    WT_expReward = _mBuilding.WT_expReward;
+    WT_hardReward = _mBuilding.WT_hardReward;
+    isDecoration = _mBuilding.isDecoration;
+    mGuiTexture = _mBuilding.mGuiTexture;
+    popUpLevel = _mBuilding.popUpLevel;
+    mooving = _mBuilding.mooving;
     inConstrcutObject = ((Building)(building.GetComponent(typeof(Building)))).inConstrcutObject;
     constructedObject = ((Building)(building.GetComponent(typeof(Building)))).constructedObject;
-    Transform[] childs;
-    childs = new Transform[building.transform.GetChildCount()];
-    int numChilds;
-    numChilds = building.transform.GetChildCount();
-    int i;
-    i = 0;
+    Transform[] childs = new Transform[building.transform.GetChildCount()];
+    int numChilds = building.transform.GetChildCount();
+    int i = 0;
     while (i < building.transform.GetChildCount())
     {
         childs[i] = building.transform.GetChild(i);
@@ -207,11 +188,11 @@ public class BuildingDecor01 : Building
         i++;
     }
     UnityEngine.Object.Destroy(building);
-    placingObject = ((Component)(transform.FindChild("SueloCollider/Placing"))).transform;
-    ((Component)(placingObject)).gameObject.active = false;
-    ((Component)(placingObject)).gameObject.active = false;
+    placingObject = transform.FindChild("SueloCollider/Placing").transform;
+    placingObject.gameObject.active = false;
+    placingObject.gameObject.active = false;
     constructedObject.active = true;
-    originalClickSize = ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size;
+    originalClickSize = ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size;
     gProgress = GameGlobal.GetInstance().gameProgress;
     sManager = (SceneManager)(UnityEngine.GameObject.FindGameObjectWithTag("SM")).GetComponent(typeof(SceneManager));
     yield return null;
@@ -234,7 +215,7 @@ public class BuildingDecor01 : Building
         _i = 0;
         while (_i < _numChilds)
         {
-            UnityEngine.Object.Destroy(((Component)(_childs[_i])).gameObject);
+            UnityEngine.Object.Destroy(_childs[_i].gameObject);
             _i++;
         }
     }
@@ -243,36 +224,31 @@ public class BuildingDecor01 : Building
     {
         yield return null;
     }
-    GameObject building;
-    building = (GameObject)(UnityEngine.Object.Instantiate((GameObject)(UnityEngine.Resources.Load(prefabName, typeof(GameObject)))));
+    GameObject building = (GameObject)(UnityEngine.Object.Instantiate((GameObject)(UnityEngine.Resources.Load(prefabName, typeof(GameObject)))));
     building.transform.position = transform.position;
     building.transform.rotation = transform.rotation;
-    Building pepo;
-    pepo = (Building)(building.GetComponent(typeof(Building)));
-    noSerializable = pepo.noSerializable;
-    canRotate = pepo.canRotate;
-    minNumToConstruct = pepo.minNumToConstruct;
-    secondsToConstruct = pepo.secondsToConstruct;
-    softMoneyNeeded = pepo.softMoneyNeeded;
-    hardMoneyNeeded = pepo.hardMoneyNeeded;
-    requestedLevel = pepo.requestedLevel;
-    expReward = pepo.expReward;
-    waitTime = pepo.waitTime;
-    WT_softReward = pepo.WT_softReward;
-    WT_expReward = pepo.WT_expReward;
-    WT_hardReward = pepo.WT_hardReward;
-    isDecoration = pepo.isDecoration;
-    mGuiTexture = pepo.mGuiTexture;
-    popUpLevel = pepo.popUpLevel;
-    mooving = pepo.mooving;
+    Building _mBuilding = (Building)(building.GetComponent(typeof(Building)));
+    noSerializable = _mBuilding.noSerializable;
+    canRotate = _mBuilding.canRotate;
+    minNumToConstruct = _mBuilding.minNumToConstruct;
+    secondsToConstruct = _mBuilding.secondsToConstruct;
+    softMoneyNeeded = _mBuilding.softMoneyNeeded;
+    hardMoneyNeeded = _mBuilding.hardMoneyNeeded;
+    requestedLevel = _mBuilding.requestedLevel;
+    expReward = _mBuilding.expReward;
+    waitTime = _mBuilding.waitTime;
+    WT_softReward = _mBuilding.WT_softReward;
+    WT_expReward = _mBuilding.WT_expReward;
+    WT_hardReward = _mBuilding.WT_hardReward;
+    isDecoration = _mBuilding.isDecoration;
+    mGuiTexture = _mBuilding.mGuiTexture;
+    popUpLevel = _mBuilding.popUpLevel;
+    mooving = _mBuilding.mooving;
     inConstrcutObject = ((Building)(building.GetComponent(typeof(Building)))).inConstrcutObject;
     constructedObject = ((Building)(building.GetComponent(typeof(Building)))).constructedObject;
-    Transform[] childs;
-    childs = new Transform[building.transform.GetChildCount()];
-    int numChilds;
-    numChilds = building.transform.GetChildCount();
-    int i;
-    i = 0;
+    Transform[] childs = new Transform[building.transform.GetChildCount()];
+    int numChilds = building.transform.GetChildCount();
+    int i = 0;
     while (i < building.transform.GetChildCount())
     {
         childs[i] = building.transform.GetChild(i);
@@ -285,11 +261,11 @@ public class BuildingDecor01 : Building
         i++;
     }
     UnityEngine.Object.Destroy(building);
-    placingObject = ((Component)(transform.FindChild("SueloCollider/Placing"))).transform;
-    ((Component)(placingObject)).gameObject.active = false;
-    ((Component)(placingObject)).gameObject.active = false;
+    placingObject = transform.FindChild("SueloCollider/Placing").transform;
+    placingObject.gameObject.active = false;
+    placingObject.gameObject.active = false;
     constructedObject.active = true;
-    originalClickSize = ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size;
+    originalClickSize = ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size;
     yield return null;
     }
 
@@ -340,26 +316,17 @@ public class BuildingDecor01 : Building
         constructedObject.active = true;
         state = BuildingState.Ready;
         ConstructedDelegate(prefabName);
-        ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size = originalClickSize;
+        ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size = originalClickSize;
         StartCoroutine_Auto(checkRoad());
         if (lastRoad)
         {
             StartCoroutine_Auto(lastRoad.checkRoad());
         }
-        int i;
-        i = 0;
-        int total;
-        total = constructArray.Count;
+        int i = 0;
+        int total = constructArray.Count;
         while (i < total)
         {
-            object _o;
-            _o = constructArray.Pop();
-            if (!(_o is GameObject))
-            {
-                _o = RuntimeServices.Coerce(_o, typeof(GameObject));
-            }
-            GameObject constructor;
-            constructor = (GameObject)_o;
+            GameObject constructor = (GameObject)constructArray.Pop();
             sManager.setInhabitantFree(constructor);
             i++;
         }
@@ -369,8 +336,8 @@ public class BuildingDecor01 : Building
 
     public override void CancelBuilding()
     {
-    ((BoxCollider)(((Component)(transform.Find("click"))).GetComponent(typeof(BoxCollider)))).size = originalClickSize;
-    ((BoxCollider)(((Component)(transform.Find("SueloCollider"))).GetComponent(typeof(BoxCollider)))).enabled = false;
+    ((BoxCollider)(transform.Find("click").GetComponent(typeof(BoxCollider)))).size = originalClickSize;
+    ((BoxCollider)(transform.Find("SueloCollider").GetComponent(typeof(BoxCollider)))).enabled = false;
     StartCoroutine_Auto(checkRoad());
     if (lastRoad)
     {
@@ -383,7 +350,7 @@ public class BuildingDecor01 : Building
     inConstrcutObject.active = true;
     constructedObject.active = false;
     state = BuildingState.preConstruct;
-    ((Component)(placingObject)).gameObject.active = false;
+    placingObject.gameObject.active = false;
     if (isDecoration)
     {
         secondsToConstruct = 0;
@@ -434,29 +401,25 @@ public class BuildingDecor01 : Building
     else
     {
         isChecking = true;
-        Transform mCenter;
-        mCenter = transform.Find("center");
+        Transform mCenter = transform.Find("center");
         while (mCenter == null)
         {
             mCenter = transform.Find("center");
             yield return null;
         }
-        Vector3 origin;
-        origin = default(Vector3);
-        Vector3 direction;
-        direction = Vector3.up * (-1);
-        RaycastHit hit04;
-        hit04 = default(RaycastHit);
+        Vector3 origin = default(Vector3);
+        Vector3 direction = Vector3.up * (-1);
+        RaycastHit hit = default(RaycastHit);
         origin = mCenter.position + (Vector3.up * 15);
         origin = origin + (transform.right * (-2));
-        if (Physics.Raycast(origin, direction, out hit04, 20f, 1024) && ((Transform)(hit04.collider).transform.parent) && ((Transform)(hit04.collider).transform.parent) && ((BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)))))
+        if (Physics.Raycast(origin, direction, out hit, 20f, 1024) && hit.collider.transform.parent && ((BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)))))
         {
             if (Right)
             {
                 ((Renderer)(Right).GetComponent(typeof(Renderer))).enabled = false;
             }
-            StartCoroutine_Auto(((BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)))).checkRoad());
-            lastRoad = (BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)));
+            StartCoroutine_Auto(((BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)))).checkRoad());
+            lastRoad = (BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)));
         }
         else
         {
@@ -467,14 +430,14 @@ public class BuildingDecor01 : Building
         }
         origin = mCenter.position + (Vector3.up * 15);
         origin = origin + (transform.right * 2);
-        if (Physics.Raycast(origin, direction, out hit04, 20f, 1024) && ((Transform)(hit04.collider).transform.parent) && ((Transform)(hit04.collider).transform.parent) && ((BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)))))
+        if (Physics.Raycast(origin, direction, out hit, 20f, 1024) && hit.collider.transform.parent && ((BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)))))
         {
             if (Left)
             {
                 ((Renderer)(Left).GetComponent(typeof(Renderer))).enabled = false;
             }
-            StartCoroutine_Auto(((BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)))).checkRoad());
-            lastRoad = (BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)));
+            StartCoroutine_Auto(((BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)))).checkRoad());
+            lastRoad = (BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)));
         }
         else
         {
@@ -485,14 +448,14 @@ public class BuildingDecor01 : Building
         }
         origin = mCenter.position + (Vector3.up * 15);
         origin = origin + (transform.forward * 2);
-        if (Physics.Raycast(origin, direction, out hit04, 20f, 1024) && ((Transform)(hit04.collider).transform.parent) && ((Transform)(hit04.collider).transform.parent) && ((BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)))))
+        if (Physics.Raycast(origin, direction, out hit, 20f, 1024) && hit.collider.transform.parent && ((BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)))))
         {
             if (Up)
             {
                 ((Renderer)(Up).GetComponent(typeof(Renderer))).enabled = false;
             }
-            StartCoroutine_Auto(((BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)))).checkRoad());
-            lastRoad = (BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)));
+            StartCoroutine_Auto(((BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)))).checkRoad());
+            lastRoad = (BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)));
         }
         else
         {
@@ -503,14 +466,14 @@ public class BuildingDecor01 : Building
         }
         origin = mCenter.position + (Vector3.up * 15);
         origin = origin + (transform.forward * (-2));
-        if (Physics.Raycast(origin, direction, out hit04, 20f, 1024) && ((Transform)(hit04.collider).transform.parent) && ((Transform)(hit04.collider).transform.parent) && ((BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)))))
+        if (Physics.Raycast(origin, direction, out hit, 20f, 1024) && hit.collider.transform.parent && ((BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)))))
         {
             if (Down)
             {
                 ((Renderer)(Down).GetComponent(typeof(Renderer))).enabled = false;
             }
-            StartCoroutine_Auto(((BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)))).checkRoad());
-            lastRoad = (BuildingDecor01)(((Component)(hit04.collider).transform.parent).GetComponent(typeof(BuildingDecor01)));
+            StartCoroutine_Auto(((BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)))).checkRoad());
+            lastRoad = (BuildingDecor01)(hit.collider.transform.parent.GetComponent(typeof(BuildingDecor01)));
         }
         else
         {
