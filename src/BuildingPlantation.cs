@@ -140,14 +140,14 @@ public class BuildingPlantation : Building {
 			childs[i].parent = (transform);
 		Destroy(building);
 
-		((GameObject)(placingObject.gameObject)).active = false;
+		placingObject.gameObject.active = false;
 		plantKinds = ((BuildingPlantation)(building.GetComponent(typeof(BuildingPlantation)))).plantKinds;
 		getPlantsAndStates();
 		
 		if(state == BuildingState.Seeding)
 			activePlantState(seedState);
 		
-		((GameObject)(placingObject.gameObject)).active = false;
+		placingObject.gameObject.active = false;
 		constructedObject.active = true;
 		
 		textInfo.gameObject.active = false;
@@ -227,14 +227,14 @@ public class BuildingPlantation : Building {
 			childs[i].parent = (transform);
 		Destroy(building);
 
-		((GameObject)(placingObject.gameObject)).active = false;
+		placingObject.gameObject.active = false;
 		plantKinds = ((BuildingPlantation)(building.GetComponent(typeof(BuildingPlantation)))).plantKinds;
 		getPlantsAndStates();
 
 		if(state == BuildingState.Seeding)
 			activePlantState(seedState);
 
-		((GameObject)(placingObject.gameObject)).active = false;
+		placingObject.gameObject.active = false;
 		constructedObject.active = true;
 
 		textInfo.gameObject.active = false;
@@ -249,7 +249,7 @@ public class BuildingPlantation : Building {
 			yield return null;
 		
 		yield return new WaitForSeconds(0.1f);
-		seedTotalTime = (float)(seedTotalTime + gProgress.acumulatedSeconds);
+		seedTotalTime = seedTotalTime + gProgress.acumulatedSeconds;
 		reCalulateTime();
 		serialized++;
 	}
@@ -316,12 +316,7 @@ public class BuildingPlantation : Building {
 			}
 			plantArray.Add(m_plantArray);
 		}
-		object plantStates = plantArray[currentPlantKind];
-		if (!(plantStates is GameObject[]))
-		{
-			plantStates = Boo.Lang.Runtime.RuntimeServices.Coerce(plantStates, typeof(GameObject[]));
-		}
-		currentPlantStates = (GameObject[])plantStates;
+		currentPlantStates = (GameObject[])plantArray[currentPlantKind];
 	}
 	
 	public override Texture2D getPlantImage(string mName)
@@ -391,13 +386,7 @@ public class BuildingPlantation : Building {
 			int workerCount = constructArray.Count;
 			for (int i = 0; i < workerCount; i++)
 			{
-				object worker = constructArray.Pop();
-				if (!(worker is GameObject))
-				{
-					worker = Boo.Lang.Runtime.RuntimeServices.Coerce(worker, typeof(GameObject));
-				}
-				GameObject gameObject = (GameObject)worker;
-				sManager.setInhabitantFree(gameObject);
+				sManager.setInhabitantFree((GameObject)constructArray.Pop());
 			}
 			gProgress.WaitAndSaveData(0.5f);
 		}
@@ -418,7 +407,7 @@ public class BuildingPlantation : Building {
 			gProgress.SendNotification(
 				GameGlobal.GetInstance().mTranslate.translate("Plantation Ready")
 				,(int)secondsToConstruct
-				,((UniqueIdentifier)(StoreInformation)(gameObject.GetComponent(typeof(StoreInformation)))).Id
+				,((StoreInformation)(gameObject.GetComponent(typeof(StoreInformation)))).Id
 			);
 			
 			
@@ -539,12 +528,7 @@ public class BuildingPlantation : Building {
 	public override void addInhabitantToSeed(GameObject _inhabitant, int kind) {
 		currentPlantKind = kind-1;
 		
-		object plantStates = plantArray[currentPlantKind];
-		if (!(plantStates is GameObject[]))
-		{
-			plantStates = Boo.Lang.Runtime.RuntimeServices.Coerce(plantStates, typeof(GameObject[]));
-		}
-		currentPlantStates = (GameObject[])plantStates;
+		currentPlantStates = (GameObject[])plantArray[currentPlantKind];
 		mWorker = ((Inhabitant)(_inhabitant.GetComponent(typeof(Inhabitant))));
 		currentTimeToConstruct = 0;
 		
