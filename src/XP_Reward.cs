@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang;
 using Boo.Lang.Runtime;
 
 [Serializable]
@@ -72,20 +71,20 @@ public class XP_Reward : MonoBehaviour
 		{
 			yield return null;
 		}
-		((GameObject)(gameObject)).transform.position = new Vector3(((GameObject)(gameObject)).transform.position.x, 0, ((GameObject)(gameObject)).transform.position.z);
+		gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z);
 		if (!isAnimated)
 		{
 			StartCoroutine_Auto(animate());
 		}
-		gClickSound = (AudioSource)((GameObject)GameObject.FindGameObjectWithTag("xp_sound")).GetComponent(typeof(AudioSource));
+		gClickSound = (AudioSource)GameObject.FindGameObjectWithTag("xp_sound").GetComponent(typeof(AudioSource));
 	}
 
 	public virtual void normalStart()
 	{
-		mParticle = (ParticleSystem)((GameObject)(gameObject)).transform.FindChild("FX_Star3").transform.GetComponent(typeof(ParticleSystem));
-		mRender = (Transform)((GameObject)(gameObject)).transform.FindChild("Cube").transform;
-		mCollider = (Collider)((GameObject)(gameObject)).transform.FindChild("Cube").transform.GetComponent(typeof(Collider));
-		mText = (TextMesh)((GameObject)(gameObject)).transform.FindChild("mText").transform.GetComponent(typeof(TextMesh));
+		mParticle = (ParticleSystem)gameObject.transform.FindChild("FX_Star3").transform.GetComponent(typeof(ParticleSystem));
+		mRender = gameObject.transform.FindChild("Cube").transform;
+		mCollider = (Collider)gameObject.transform.FindChild("Cube").transform.GetComponent(typeof(Collider));
+		mText = (TextMesh)gameObject.transform.FindChild("mText").transform.GetComponent(typeof(TextMesh));
 		serialized++;
 	}
 
@@ -95,11 +94,11 @@ public class XP_Reward : MonoBehaviour
 		{
 			yield return null;
 		}
-		GameObject building = (GameObject)UnityEngine.Object.Instantiate((GameObject)(GameObject)Resources.Load(prefabName, typeof(GameObject)));
-		building.transform.position = ((GameObject)(gameObject)).transform.position;
-		building.transform.rotation = ((GameObject)(gameObject)).transform.rotation;
+		GameObject building = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load(prefabName, typeof(GameObject)));
+		building.transform.position = gameObject.transform.position;
+		building.transform.rotation = gameObject.transform.rotation;
 		mParticle = (ParticleSystem)building.transform.FindChild("FX_Star3").transform.GetComponent(typeof(ParticleSystem));
-		mRender = (Transform)building.transform.FindChild("Cube").transform;
+		mRender = building.transform.FindChild("Cube").transform;
 		mCollider = (Collider)building.transform.FindChild("Cube").transform.GetComponent(typeof(Collider));
 		mText = (TextMesh)building.transform.FindChild("mText").transform.GetComponent(typeof(TextMesh));
 		Transform[] childs = new Transform[building.transform.GetChildCount()];
@@ -110,17 +109,17 @@ public class XP_Reward : MonoBehaviour
 		}
 		for (int i = 0; i < numChilds; i++)
 		{
-			childs[i].parent = (((GameObject)(gameObject)).transform);
+			childs[i].parent = (gameObject.transform);
 		}
-		UnityEngine.Object.Destroy((UnityEngine.Object)building);
+		UnityEngine.Object.Destroy(building);
 		serialized++;
 	}
 
 	public virtual void Update()
 	{
-		if (!(((GameObject)(gameObject)).transform.position.y >= 0))
+		if (!(gameObject.transform.position.y >= 0))
 		{
-			((GameObject)(gameObject)).transform.position = new Vector3(((GameObject)(gameObject)).transform.position.x, 0, ((GameObject)(gameObject)).transform.position.z);
+			gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z);
 		}
 	}
 
@@ -132,12 +131,12 @@ public class XP_Reward : MonoBehaviour
 	{
 		float rightSpeed = 7;
 		float side = 1;
-		var mDirection = ((GameObject)(gameObject)).transform.right;
+		var mDirection = gameObject.transform.right;
 		mDirection = (Quaternion.Euler(0, UnityEngine.Random.Range(5, 355), 0) * mDirection);
 		rightSpeed *= UnityEngine.Random.Range(1f, 1.5f);
 		while (rightSpeed > 0)
 		{
-			((GameObject)(gameObject)).transform.position = ((GameObject)(gameObject)).transform.position + ((Vector3)mDirection * rightSpeed * Time.deltaTime * side);
+			gameObject.transform.position = gameObject.transform.position + (mDirection * rightSpeed * Time.deltaTime * side);
 			rightSpeed -= (Time.deltaTime * rightSpeed);
 			if (!(rightSpeed >= 1))
 			{
@@ -154,39 +153,39 @@ public class XP_Reward : MonoBehaviour
 		StartCoroutine_Auto(animateReight());
 		while (mJumpVelocity > 0)
 		{
-			((GameObject)(gameObject)).transform.position = new Vector3(((GameObject)(gameObject)).transform.position.x, ((GameObject)(gameObject)).transform.position.y + Time.deltaTime * mJumpVelocity, ((GameObject)(gameObject)).transform.position.z) ;
+			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + Time.deltaTime * mJumpVelocity, gameObject.transform.position.z) ;
 			mJumpVelocity -= Time.deltaTime * mGravity;
 			yield return null;
 		}
-		while (((GameObject)(gameObject)).transform.position.y > 0)
+		while (gameObject.transform.position.y > 0)
 		{
-			((GameObject)(gameObject)).transform.position = new Vector3(((GameObject)(gameObject)).transform.position.x, ((GameObject)(gameObject)).transform.position.y + Time.deltaTime * mJumpVelocity, ((GameObject)(gameObject)).transform.position.z) ;
+			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + Time.deltaTime * mJumpVelocity, gameObject.transform.position.z) ;
 			mJumpVelocity -= Time.deltaTime * mGravity;
 			yield return null;
 		}
 		mJumpVelocity = initJump / 2;
 		while (mJumpVelocity > 0)
 		{
-			((GameObject)(gameObject)).transform.position = new Vector3(((GameObject)(gameObject)).transform.position.x, ((GameObject)(gameObject)).transform.position.y + Time.deltaTime * mJumpVelocity, ((GameObject)(gameObject)).transform.position.z) ;
+			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + Time.deltaTime * mJumpVelocity, gameObject.transform.position.z) ;
 			mJumpVelocity -= Time.deltaTime * mGravity;
 			yield return null;
 		}
-		while (((GameObject)(gameObject)).transform.position.y > 0)
+		while (gameObject.transform.position.y > 0)
 		{
-			((GameObject)(gameObject)).transform.position = new Vector3(((GameObject)(gameObject)).transform.position.x, ((GameObject)(gameObject)).transform.position.y + Time.deltaTime * mJumpVelocity, ((GameObject)(gameObject)).transform.position.z) ;
+			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + Time.deltaTime * mJumpVelocity, gameObject.transform.position.z) ;
 			mJumpVelocity -= Time.deltaTime * mGravity;
 			yield return null;
 		}
 		mJumpVelocity = initJump / 4;
 		while (mJumpVelocity > 0)
 		{
-			((GameObject)(gameObject)).transform.position = new Vector3(((GameObject)(gameObject)).transform.position.x, ((GameObject)(gameObject)).transform.position.y + Time.deltaTime * mJumpVelocity, ((GameObject)(gameObject)).transform.position.z) ;
+			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + Time.deltaTime * mJumpVelocity, gameObject.transform.position.z) ;
 			mJumpVelocity -= Time.deltaTime * mGravity;
 			yield return null;
 		}
-		while (((GameObject)(gameObject)).transform.position.y > 0)
+		while (gameObject.transform.position.y > 0)
 		{
-			((GameObject)(gameObject)).transform.position = new Vector3(((GameObject)(gameObject)).transform.position.x, ((GameObject)(gameObject)).transform.position.y + Time.deltaTime * mJumpVelocity, ((GameObject)(gameObject)).transform.position.z) ;
+			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + Time.deltaTime * mJumpVelocity, gameObject.transform.position.z) ;
 			mJumpVelocity -= Time.deltaTime * mGravity;
 			yield return null;
 		}
@@ -207,25 +206,25 @@ public class XP_Reward : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		if (!gClickSound.isPlaying)
 			gClickSound.Play();
-		var mXP = (XP_Reward)((XP_Reward)((GameObject)(gameObject)).GetComponent(typeof(XP_Reward)));
+		var mXP = (XP_Reward)gameObject.GetComponent(typeof(XP_Reward));
 		var gProgress = GameGlobal.GetInstance().gameProgress;
 		gProgress.experience += mXP.amount_xp * gProgress.doubleExperience;
 		gProgress.soft_money = (int)(gProgress.soft_money + mXP.amount_soft);
 		gProgress.hard_money = (int)(gProgress.hard_money + mXP.amount_hard);
 		if (!(mXP.amount_xp <= 0))
 		{
-			StartCoroutine_Auto(((InGameGUI)(InGameGUI)((GameObject)GameObject.FindGameObjectWithTag("guiCam")).GetComponent(typeof(InGameGUI))).forceUpdate_experience());
+			StartCoroutine_Auto(((InGameGUI)GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(InGameGUI))).forceUpdate_experience());
 		}
 		if (!(mXP.amount_soft <= 0))
 		{
-			StartCoroutine_Auto(((InGameGUI)(InGameGUI)((GameObject)GameObject.FindGameObjectWithTag("guiCam")).GetComponent(typeof(InGameGUI))).forceUpdate_softMoney());
+			StartCoroutine_Auto(((InGameGUI)GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(InGameGUI))).forceUpdate_softMoney());
 		}
 		if (!(mXP.amount_hard <= 0))
 		{
-			StartCoroutine_Auto(((InGameGUI)(InGameGUI)((GameObject)GameObject.FindGameObjectWithTag("guiCam")).GetComponent(typeof(InGameGUI))).forceUpdate_hardMoney());
+			StartCoroutine_Auto(((InGameGUI)GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(InGameGUI))).forceUpdate_hardMoney());
 		}
 		ParticleSystem particleSingle = mXP.mParticle;
-		((Transform)mXP.mRender).gameObject.active = false;
+		mXP.mRender.gameObject.active = false;
 		TextMesh textRender = mXP.mText;
 		textRender.transform.parent = null;
 		StartCoroutine_Auto(unShowText(textRender.transform));
@@ -245,9 +244,9 @@ public class XP_Reward : MonoBehaviour
 		particleSingle.Play();
 		yield return new WaitForSeconds(0.1f);
 		particleSingle.Stop();
-		StartCoroutine_Auto(autoDestroy(((ParticleSystem)particleSingle).gameObject));
+		StartCoroutine_Auto(autoDestroy(particleSingle.gameObject));
 		StartCoroutine_Auto(autoDestroy(textRender.gameObject));
-		StartCoroutine_Auto(autoDestroy((GameObject)(gameObject)));
+		StartCoroutine_Auto(autoDestroy(gameObject));
 	}
 
 	public virtual IEnumerator clickOnMeNow()
@@ -255,25 +254,25 @@ public class XP_Reward : MonoBehaviour
 		if (!gClickSound.isPlaying)
 			gClickSound.Play();
 		mCollider.enabled = false;
-		var mXP = (XP_Reward)((XP_Reward)((GameObject)(gameObject)).GetComponent(typeof(XP_Reward)));
+		var mXP = (XP_Reward)gameObject.GetComponent(typeof(XP_Reward));
 		var gProgress = GameGlobal.GetInstance().gameProgress;
 		gProgress.experience += mXP.amount_xp * gProgress.doubleExperience;
 		gProgress.soft_money = (int)(gProgress.soft_money + mXP.amount_soft);
 		gProgress.hard_money = (int)(gProgress.hard_money + mXP.amount_hard);
 		if (!(mXP.amount_xp <= 0))
 		{
-			StartCoroutine_Auto(((InGameGUI)(InGameGUI)((GameObject)GameObject.FindGameObjectWithTag("guiCam")).GetComponent(typeof(InGameGUI))).forceUpdate_experience());
+			StartCoroutine_Auto(((InGameGUI)GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(InGameGUI))).forceUpdate_experience());
 		}
 		if (!(mXP.amount_soft <= 0))
 		{
-			StartCoroutine_Auto(((InGameGUI)(InGameGUI)((GameObject)GameObject.FindGameObjectWithTag("guiCam")).GetComponent(typeof(InGameGUI))).forceUpdate_softMoney());
+			StartCoroutine_Auto(((InGameGUI)GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(InGameGUI))).forceUpdate_softMoney());
 		}
 		if (!(mXP.amount_hard <= 0))
 		{
-			StartCoroutine_Auto(((InGameGUI)(InGameGUI)((GameObject)GameObject.FindGameObjectWithTag("guiCam")).GetComponent(typeof(InGameGUI))).forceUpdate_hardMoney());
+			StartCoroutine_Auto(((InGameGUI)GameObject.FindGameObjectWithTag("guiCam").GetComponent(typeof(InGameGUI))).forceUpdate_hardMoney());
 		}
 		ParticleSystem particleSingle = mXP.mParticle;
-		((Transform)mXP.mRender).gameObject.active = false;
+		mXP.mRender.gameObject.active = false;
 		TextMesh textRender = mXP.mText;
 		textRender.transform.parent = null;
 		StartCoroutine_Auto(unShowText(textRender.transform));
@@ -293,9 +292,9 @@ public class XP_Reward : MonoBehaviour
 		particleSingle.Play();
 		yield return new WaitForSeconds(0.1f);
 		particleSingle.Stop();
-		StartCoroutine_Auto(autoDestroy(((ParticleSystem)particleSingle).gameObject));
+		StartCoroutine_Auto(autoDestroy(particleSingle.gameObject));
 		StartCoroutine_Auto(autoDestroy(textRender.gameObject));
-		StartCoroutine_Auto(autoDestroy((GameObject)(gameObject)));
+		StartCoroutine_Auto(autoDestroy(gameObject));
 	}
 
 	public virtual IEnumerator unShowText(Transform _mText)
@@ -304,7 +303,7 @@ public class XP_Reward : MonoBehaviour
 		float mTime = 0;
 		while (mTime < 1)
 		{
-			((Transform)_mText).localScale = Vector3.Lerp(((Transform)_mText).localScale, new Vector3(0, 0, 0), Time.deltaTime * 10);
+			_mText.localScale = Vector3.Lerp(_mText.localScale, new Vector3(0, 0, 0), Time.deltaTime * 10);
 			mTime += Time.deltaTime;
 			yield return null;
 		}
@@ -313,7 +312,7 @@ public class XP_Reward : MonoBehaviour
 	public virtual IEnumerator autoDestroy(GameObject _mObject)
 	{
 		yield return new WaitForSeconds(2);
-		UnityEngine.Object.Destroy((UnityEngine.Object)_mObject);
+		UnityEngine.Object.Destroy(_mObject);
 	}
 
 	public virtual void Main()
