@@ -11,11 +11,9 @@ public class animateArbol : UnityEngine.MonoBehaviour {
 		while (true) {
 			float _maxZ = UnityEngine.Random.Range(3f,8f);
 			
-			float _Y = 0.01f;
-			
 			UnityEngine.Quaternion _eulerRot = transform.rotation;
 			UnityEngine.Vector3 _eulerAngles = _eulerRot.eulerAngles;
-			_eulerAngles.z = _Y;
+			_eulerAngles.z = 0.01f;
 			_eulerRot.eulerAngles = _eulerAngles;
 			transform.rotation = _eulerRot;
 			
@@ -42,13 +40,11 @@ public class animateArbol : UnityEngine.MonoBehaviour {
 				else
 					yield return null;
 			}
-			float _Y2 = 0.01f;
-			
-			UnityEngine.Quaternion _eulerAngles2 = transform.rotation;
-			UnityEngine.Vector3 _temp2 = _eulerAngles2.eulerAngles;
-			_temp2.z = _Y2;
-			_eulerAngles2.eulerAngles = _temp2;
-			transform.rotation = _eulerAngles2;
+			UnityEngine.Quaternion _rot2 = transform.rotation;
+			UnityEngine.Vector3 _temp2 = _rot2.eulerAngles;
+			_temp2.z = 0.01f;
+			_rot2.eulerAngles = _temp2;
+			transform.rotation = _rot2;
 			yield return null;
 		}
 	}

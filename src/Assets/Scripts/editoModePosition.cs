@@ -12,9 +12,8 @@ public class editoModePosition : UnityEngine.MonoBehaviour {
 	public virtual void Update()  {
 		if (gProgress.lastBuilding == null) {
 			if (!unShowed) {
-				int _Y = -100;
 				UnityEngine.Vector3 _cloneLocal = transform.localPosition;
-				_cloneLocal.y = _Y;
+				_cloneLocal.y = -100;
 				transform.localPosition = _cloneLocal;
 				unShowed = true;
 			}
@@ -42,9 +41,8 @@ public class editoModePosition : UnityEngine.MonoBehaviour {
 	public virtual void OnEnable()  {
 		gProgress = GameGlobal.GetInstance().gameProgress;
 		if (gProgress.lastBuilding == null) {
-			int _Y = -100;
 			UnityEngine.Vector3 _cloneLocal = transform.localPosition;
-			_cloneLocal.y = _Y;
+			_cloneLocal.y = -100;
 			transform.localPosition = _cloneLocal;
 		} else {
 			mCenter = gProgress.lastBuilding.transform.Find ("center");

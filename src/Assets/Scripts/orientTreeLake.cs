@@ -33,10 +33,9 @@ public class orientTreeLake : UnityEngine.MonoBehaviour {
 					
 					if (flip)
 						transform.forward = mCamOrient.forward * -1;
-					int _x = 0;
 					UnityEngine.Quaternion _rot = transform.rotation;
 					UnityEngine.Vector3 _temp = _rot.eulerAngles;
-					_temp.x = _x;
+					_temp.x = 0;
 					_rot.eulerAngles = _temp;
 					transform.rotation = _rot;
 					lastValue = transform.parent.rotation;
@@ -54,10 +53,9 @@ public class orientTreeLake : UnityEngine.MonoBehaviour {
 					
 					if (flip)
 						transform.forward = mCamOrient.forward * -1;
-					int _x = 0;
 					UnityEngine.Quaternion _rot = transform.rotation;
 					UnityEngine.Vector3 _temp = _rot.eulerAngles;
-					_temp.x = _x;
+					_temp.x = 0;
 					_rot.eulerAngles = _temp;
 					transform.rotation = _rot;
 					lastValue = transform.parent.rotation;
