@@ -19,7 +19,7 @@ public class CheckPlacing : MonoBehaviour
 	
 	public virtual void Start() 
 	{
-		this.mMat = ((Renderer)((Transform)this.transform.Find("Placing")).GetComponent(typeof(Renderer))).material;
+		this.mMat = ((Renderer)this.transform.Find("Placing").GetComponent(typeof(Renderer))).material;
 		BoxCollider collider = ((BoxCollider)this.GetComponent(typeof(BoxCollider)));
 		int size = 10;
 		
@@ -29,7 +29,7 @@ public class CheckPlacing : MonoBehaviour
 		colliderSize.y = size;
 		collider.size = colliderSize;
 		this.mMoveObject = (MoveObject)(GameObject.FindGameObjectWithTag("CamMove")).GetComponent(typeof(MoveObject));
-		this.navObstacle = ((NavMeshObstacle)((Transform)this.transform.parent).GetComponentInChildren(typeof(NavMeshObstacle)));
+		this.navObstacle = ((NavMeshObstacle)this.transform.parent.GetComponentInChildren(typeof(NavMeshObstacle)));
 	}
 	
 	// Function that shows red building if cant place

@@ -19,8 +19,8 @@ public class CheckPlacingFixedPos : CheckPlacing
 	
 	public override void Start() 
 	{
-		this.navObstacle = ((NavMeshObstacle)((Transform)this.transform.parent).GetComponentInChildren(typeof(NavMeshObstacle)));
-		this.mMat = ((Renderer)((Transform)this.transform.Find("Placing")).GetComponent(typeof(Renderer))).material;
+		this.navObstacle = ((NavMeshObstacle)this.transform.parent.GetComponentInChildren(typeof(NavMeshObstacle)));
+		this.mMat = ((Renderer)this.transform.Find("Placing").GetComponent(typeof(Renderer))).material;
 		BoxCollider collider = ((BoxCollider)this.GetComponent(typeof(BoxCollider)));
 		int size = 10;
 		
@@ -45,10 +45,10 @@ public class CheckPlacingFixedPos : CheckPlacing
 	// Function that verifies if the building object is on fixed pos and shows red building if cant place
 	public virtual IEnumerator checkPos() 
 	{
-		this.mBuild = (Building)((Transform)this.transform.parent).GetComponent(typeof(Building));
+		this.mBuild = (Building)this.transform.parent.GetComponent(typeof(Building));
 		while(this.mBuild.state == BuildingState.placing)
 		{
-			if(((Transform)this.transform.parent).transform.position == this.fixedPos)
+			if(this.transform.parent.transform.position == this.fixedPos)
 				this.isOnSite = true;
 			else
 				this.isOnSite = false;
