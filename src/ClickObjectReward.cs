@@ -58,8 +58,7 @@ using System.Collections;
 
 			if(Input.GetMouseButtonUp(0)){
 				Ray touch = mCam.ScreenPointToRay(Input.mousePosition);
-				RaycastHit[] hit = null;
-				hit = Physics.RaycastAll(touch, 100, layer);
+				RaycastHit[] hit = Physics.RaycastAll(touch, 100, layer);
 
 				for(int i=0; i<hit.Length; i++){
 					
@@ -81,8 +80,7 @@ using System.Collections;
 				
 				
 				Ray touch = mCam.ScreenPointToRay(Input.mousePosition);
-				RaycastHit[] hit = null;
-				hit = Physics.RaycastAll(touch, 100, layer);
+				RaycastHit[] hit = Physics.RaycastAll(touch, 100, layer);
 				for(int i=0; i<hit.Length; i++){
 					
 					if(hit[i].collider.transform.parent.gameObject.GetComponent(typeof(XP_Reward)) as XP_Reward){

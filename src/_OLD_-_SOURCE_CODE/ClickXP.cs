@@ -55,8 +55,7 @@ public class ClickXP : MonoBehaviour
             if (Input.GetMouseButtonUp(0))
             {
                 var ray = mCam.ScreenPointToRay(Input.mousePosition);
-                RaycastHit[] hit = null;
-                hit = Physics.RaycastAll(ray, 100f, 2048);
+                RaycastHit[] hit = Physics.RaycastAll(ray, 100f, 2048);
                 
                 for (int loopIdx = 0; loopIdx < hit.Length; loopIdx++)
                 {
@@ -77,8 +76,7 @@ public class ClickXP : MonoBehaviour
             else if (Input.GetMouseButtonDown(0))
             {
                 var ray2 = mCam.ScreenPointToRay(Input.mousePosition);
-                RaycastHit[] hit2 = null;
-                hit2 = Physics.RaycastAll(ray2, 100f, 2048);
+                RaycastHit[] hit2 = Physics.RaycastAll(ray2, 100f, 2048);
                 
                 for (int loopIdx = 0; loopIdx < hit2.Length; loopIdx++)
                 {
