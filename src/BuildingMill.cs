@@ -21,18 +21,18 @@ public class BuildingMill : Building
 	public virtual void RewardSuperMission()
 	{
 		gProgress = GameGlobal.GetInstance().gameProgress;
-		SuperMission[] array = ((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).mSuperMissions;
-		for (int i = 0; i < array.Length; i++)
+		SuperMission[] superMissions = ((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).mSuperMissions;
+		for (int i = 0; i < superMissions.Length; i++)
 		{
-			if (array[i].state == 10)
+			if (superMissions[i].state == 10)
 			{
-				if (array[i].softReward > 0)
-					gProgress.spawnSoftMoney(transform.Find("center"), array[i].softReward, false);
-				if (array[i].hardReward > 0)
-					gProgress.spawnHardMoney(transform.Find("center"), array[i].hardReward, false);
-				if (array[i].expReward > 0)
-					gProgress.spawnExperience(transform.Find("center"), array[i].expReward, false);
-				array[i].state = 11;
+				if (superMissions[i].softReward > 0)
+					gProgress.spawnSoftMoney(transform.Find("center"), superMissions[i].softReward, false);
+				if (superMissions[i].hardReward > 0)
+					gProgress.spawnHardMoney(transform.Find("center"), superMissions[i].hardReward, false);
+				if (superMissions[i].expReward > 0)
+					gProgress.spawnExperience(transform.Find("center"), superMissions[i].expReward, false);
+				superMissions[i].state = 11;
 			}
 		}
 		SwitchState(MillState.newChest);
