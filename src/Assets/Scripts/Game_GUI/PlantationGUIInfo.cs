@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 
 [Serializable]
@@ -30,8 +29,8 @@ public class PlantationGUIInfo : MonoBehaviour
 		{
 			yield return null;
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Plantation", typeof(GameObject)));
-		BuildingPlantation buildingPlantation = (BuildingPlantation)gameObject.GetComponent(typeof(BuildingPlantation));
+		GameObject plantation = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Plantation", typeof(GameObject)));
+		BuildingPlantation buildingPlantation = (BuildingPlantation)plantation.GetComponent(typeof(BuildingPlantation));
 		for (int i = 0; i < plantButtons.Length; i++)
 		{
 			if ((bool)buildingPlantation.mPlantInfo[i].mGuiTexture)
@@ -45,12 +44,12 @@ public class PlantationGUIInfo : MonoBehaviour
 			plantButtons[i].lockedRender.active = false;
 			if (buildingPlantation.mPlantInfo[i].cost_h > 0)
 			{
-				plantButtons[i].costText.text = new StringBuilder().Append(string.Empty).Append(buildingPlantation.mPlantInfo[i].cost_h).ToString();
+				plantButtons[i].costText.text = string.Empty + buildingPlantation.mPlantInfo[i].cost_h;
 				plantButtons[i].hardRender.active = true;
 			}
 			else if (buildingPlantation.mPlantInfo[i].cost_s > 0)
 			{
-				plantButtons[i].costText.text = new StringBuilder().Append(string.Empty).Append(buildingPlantation.mPlantInfo[i].cost_s).ToString();
+				plantButtons[i].costText.text = string.Empty + buildingPlantation.mPlantInfo[i].cost_s;
 				plantButtons[i].softRender.active = true;
 			}
 			else
@@ -62,18 +61,17 @@ public class PlantationGUIInfo : MonoBehaviour
 				plantButtons[i].costText.transform.localPosition = localPosition;
 			}
 			plantButtons[i].timeText.text = gProgress.toHHMMSS(buildingPlantation.mPlantInfo[i].timeToPlant);
-			plantButtons[i].expText.text = new StringBuilder().Append(string.Empty).Append(buildingPlantation.mPlantInfo[i].experienceReward).ToString();
-			plantButtons[i].softRewardText.text = new StringBuilder().Append(string.Empty).Append(buildingPlantation.mPlantInfo[i].softMoneyReward).ToString();
+			plantButtons[i].expText.text = string.Empty + buildingPlantation.mPlantInfo[i].experienceReward;
+			plantButtons[i].softRewardText.text = string.Empty + buildingPlantation.mPlantInfo[i].softMoneyReward;
 			string _levelText = "Level";
 			_levelText = GameGlobal.GetInstance().mTranslate.translate(_levelText);
-			plantButtons[i].levelText.text = new StringBuilder().Append(_levelText).Append(" ").Append(buildingPlantation.mPlantInfo[i].levelRequested)
-				.ToString();
+			plantButtons[i].levelText.text = _levelText + " " + buildingPlantation.mPlantInfo[i].levelRequested;
 			if (gProgress.getLevel() < buildingPlantation.mPlantInfo[i].levelRequested)
 			{
 				plantButtons[i].lockedRender.active = true;
 			}
 		}
-		UnityEngine.Object.Destroy(gameObject);
+		UnityEngine.Object.Destroy(plantation);
 	}
 
 	public virtual void Main()
