@@ -98,7 +98,7 @@ public class ClickBuilding : MonoBehaviour
         kind03Button.clickDelegate += kind03Button_click;
         kind04Button.clickDelegate += kind04Button_click;
 
-            removeDeletagesKind01();
+            removeSpecialButtonDelegates();
         mBuilding = null;
 
         gClickSound = (AudioSource)GameObject.FindGameObjectWithTag("g_click").GetComponent(typeof(AudioSource));
@@ -123,7 +123,7 @@ public class ClickBuilding : MonoBehaviour
     }
 
 
-    public virtual void removeDeletagesKind01()
+    public virtual void removeSpecialButtonDelegates()
     {
 
         specialButton.clickDelegate -= specialButton_click_mineCart;
@@ -496,13 +496,13 @@ public class ClickBuilding : MonoBehaviour
         if (mBuilding.currentNumToConstruct ==  -100 )
         {
             specialButton.gameObject.active = false;
-            removeDeletagesKind01();
+            removeSpecialButtonDelegates();
             waitingObjects.active = false;
         }else
         if (mBuilding.state == BuildingState.Ready)  
         {
             specialButton.gameObject.active = true;
-            removeDeletagesKind01();
+            removeSpecialButtonDelegates();
             specialButton.clickDelegate += specialButton_click_mineCart; 
             
             waitingObjects.active = false;
@@ -552,7 +552,7 @@ public class ClickBuilding : MonoBehaviour
         if (mBuilding.state == BuildingState.Ready)  
         {
             specialButton.gameObject.active = true;
-            removeDeletagesKind01();
+            removeSpecialButtonDelegates();
             specialButton.clickDelegate += specialButton_click_giobatta; 
             
             waitingObjects.active = false;
@@ -608,7 +608,7 @@ public class ClickBuilding : MonoBehaviour
         if (mBuilding.state == BuildingState.Ready)  
         {
             specialButton.gameObject.active = true;
-            removeDeletagesKind01();
+            removeSpecialButtonDelegates();
             specialButton.clickDelegate += specialButton_click_memory; 
             
             waitingObjects.active = false;
@@ -665,7 +665,7 @@ public class ClickBuilding : MonoBehaviour
         if (mBuilding.state == BuildingState.Ready)  
         {
             specialButton.gameObject.active = true;
-            removeDeletagesKind01();
+            removeSpecialButtonDelegates();
             specialButton.clickDelegate += specialButton_click_PoliceCotPotMot; 
             
             waitingObjects.active = false;
@@ -734,7 +734,7 @@ public class ClickBuilding : MonoBehaviour
         if (mBuilding.state == BuildingState.Ready)  
         {
             specialButton.gameObject.active = true;
-            removeDeletagesKind01();
+            removeSpecialButtonDelegates();
             specialButton.clickDelegate += specialButton_click_fly; 
             
             waitingObjects.active = false;
@@ -794,7 +794,7 @@ public class ClickBuilding : MonoBehaviour
             if (mBuilding.state == BuildingState.Ready)
             {
                 specialButton.gameObject.active = true;
-                removeDeletagesKind01();
+                removeSpecialButtonDelegates();
                 specialButton.clickDelegate += specialButton_click_mill;
 
                 waitingObjects.active = false;
@@ -828,7 +828,7 @@ public class ClickBuilding : MonoBehaviour
         if (mBuilding.state == BuildingState.Ready)  
         {
             specialButton.gameObject.active = true;
-            removeDeletagesKind01();
+            removeSpecialButtonDelegates();
             specialButton.clickDelegate += specialButton_click_mole; 
             
             waitingObjects.active = false;
