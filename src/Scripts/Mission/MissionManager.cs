@@ -282,8 +282,7 @@ public class MissionManager : MonoBehaviour
 
 	public virtual void ConstructedBuilding(string mName)
 	{
-		int num = default(int);
-		num = 0;
+		int num = 0;
 		while (num < mSuperMissions.Length)
 		{
 			StartCoroutine_Auto(mSuperMissions[num].ConstructedBuilding(mName));
@@ -463,8 +462,7 @@ public class MissionManager : MonoBehaviour
 	public virtual void NewObject(int mName)
 	{
 		UnityEngine.Debug.Log("NewObject conseguido " + mName);
-		int num = default(int);
-		num = 0;
+		int num = 0;
 		while (num < mSuperMissions.Length)
 		{
 			StartCoroutine_Auto(mSuperMissions[num].NewObject(mName));
@@ -642,8 +640,7 @@ public class MissionManager : MonoBehaviour
 
 	public virtual void SendSaveEvent()
 	{
-		int num = default(int);
-		num = 0;
+		int num = 0;
 		while (num < mMissions_Abrogio.Length)
 		{
 			mMissions_Abrogio[num].SaveMission();
@@ -815,8 +812,7 @@ public class MissionManager : MonoBehaviour
 
 	public virtual void NewEvento(string mName)
 	{
-		int num = default(int);
-		num = 0;
+		int num = 0;
 		while (num < mMissions_Abrogio.Length)
 		{
 			StartCoroutine_Auto(mMissions_Abrogio[num].NewEvento(mName));
@@ -989,8 +985,7 @@ public class MissionManager : MonoBehaviour
 	public virtual void NewVegetable(string mName)
 	{
 		UnityEngine.Debug.Log("Vegetable construido " + mName);
-		int num = default(int);
-		num = 0;
+		int num = 0;
 		while (num < mMissions_Abrogio.Length)
 		{
 			StartCoroutine_Auto(mMissions_Abrogio[num].NewVegetable(mName));
@@ -1163,8 +1158,7 @@ public class MissionManager : MonoBehaviour
 	public virtual void CollectedVegetable(string mName)
 	{
 		UnityEngine.Debug.Log("Vegetable construido " + mName);
-		int num = default(int);
-		num = 0;
+		int num = 0;
 		while (num < mMissions_Abrogio.Length)
 		{
 			StartCoroutine_Auto(mMissions_Abrogio[num].CollectedVegetable(mName));
@@ -1375,45 +1369,14 @@ public class MissionManager : MonoBehaviour
 		simpleMissions_Valeriano = transform.FindChild("SimpleMissions_Valeriano");
 		simpleMissions_Vielo = transform.FindChild("SimpleMissions_Vielo");
 		simpleMissions_Pepe = transform.FindChild("SimpleMissions_zPepe");
-		int num = default(int);
-		IEnumerator enumerator = default(IEnumerator);
-		Transform child = default(Transform);
-		IEnumerator enumerator3 = default(IEnumerator);
-		IEnumerator enumerator4 = default(IEnumerator);
-		IEnumerator enumerator5 = default(IEnumerator);
-		IEnumerator enumerator6 = default(IEnumerator);
-		IEnumerator enumerator7 = default(IEnumerator);
-		IEnumerator enumerator8 = default(IEnumerator);
-		IEnumerator enumerator9 = default(IEnumerator);
-		IEnumerator enumerator10 = default(IEnumerator);
-		IEnumerator enumerator11 = default(IEnumerator);
-		IEnumerator enumerator12 = default(IEnumerator);
-		IEnumerator enumerator13 = default(IEnumerator);
-		IEnumerator enumerator14 = default(IEnumerator);
-		IEnumerator enumerator15 = default(IEnumerator);
-		IEnumerator enumerator16 = default(IEnumerator);
-		IEnumerator enumerator17 = default(IEnumerator);
-		IEnumerator enumerator18 = default(IEnumerator);
-		IEnumerator enumerator19 = default(IEnumerator);
-		IEnumerator enumerator20 = default(IEnumerator);
-		IEnumerator enumerator21 = default(IEnumerator);
-		IEnumerator enumerator22 = default(IEnumerator);
-		IEnumerator enumerator23 = default(IEnumerator);
-		IEnumerator enumerator24 = default(IEnumerator);
-		IEnumerator enumerator25 = default(IEnumerator);
-		IEnumerator enumerator26 = default(IEnumerator);
-		IEnumerator enumerator27 = default(IEnumerator);
-		IEnumerator enumerator28 = default(IEnumerator);
-		IEnumerator enumerator29 = default(IEnumerator);
 		mActiveMissions = new UnityScript.Lang.Array();
 		mSuperMissions = new SuperMission[superMission.childCount];
-		num = 0;
-		enumerator = UnityRuntimeServices.GetEnumerator(superMission);
+		int num = 0;
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(superMission);
 		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mSuperMissions[num] = (SuperMission)child.GetComponent(typeof(SuperMission));
-			UnityRuntimeServices.Update(enumerator, child);
 			if (mSuperMissions[num].state == 2 || mSuperMissions[num].state == 10)
 			{
 				mActiveSuperMission = mSuperMissions[num];
@@ -1422,19 +1385,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Abrogio = new SimpleMission[simpleMissions_Abrogio.childCount];
 		num = 0;
-		enumerator3 = UnityRuntimeServices.GetEnumerator(simpleMissions_Abrogio);
-		while (enumerator3.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Abrogio);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator3.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Abrogio[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator3, child);
 			mMissions_Abrogio[num].pj_owned = 1;
 			mMissions_Abrogio[num].pj_name = "InhabitantAbrogio";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator3, child);
-				UnityRuntimeServices.Update(enumerator3, child);
 			}
 			if (mMissions_Abrogio[num].state == 2)
 			{
@@ -1444,19 +1404,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Alfredo = new SimpleMission[simpleMissions_Alfredo.childCount];
 		num = 0;
-		enumerator4 = UnityRuntimeServices.GetEnumerator(simpleMissions_Alfredo);
-		while (enumerator4.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Alfredo);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator4.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Alfredo[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator4, child);
 			mMissions_Alfredo[num].pj_owned = 2;
 			mMissions_Alfredo[num].pj_name = "InhabitantAlfredo";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator4, child);
-				UnityRuntimeServices.Update(enumerator4, child);
 			}
 			if (mMissions_Alfredo[num].state == 2)
 			{
@@ -1466,12 +1423,11 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Calimero = new SimpleMission[simpleMissions_Calimero.childCount];
 		num = 0;
-		enumerator5 = UnityRuntimeServices.GetEnumerator(simpleMissions_Calimero);
-		while (enumerator5.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Calimero);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator5.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Calimero[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator5, child);
 			mMissions_Calimero[num].pj_owned = 3;
 			mMissions_Calimero[num].pj_name = "InhabitantCalimero";
 			if (mMissions_Calimero[num].state == 2)
@@ -1481,26 +1437,21 @@ public class MissionManager : MonoBehaviour
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator5, child);
-				UnityRuntimeServices.Update(enumerator5, child);
 			}
 			num++;
 		}
 		mMissions_Camila = new SimpleMission[simpleMissions_Camila.childCount];
 		num = 0;
-		enumerator6 = UnityRuntimeServices.GetEnumerator(simpleMissions_Camila);
-		while (enumerator6.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Camila);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator6.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Camila[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator6, child);
 			mMissions_Camila[num].pj_owned = 4;
 			mMissions_Camila[num].pj_name = "InhabitantCamila";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator6, child);
-				UnityRuntimeServices.Update(enumerator6, child);
 			}
 			if (mMissions_Camila[num].state == 2)
 			{
@@ -1510,19 +1461,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Cesira = new SimpleMission[simpleMissions_Cesira.childCount];
 		num = 0;
-		enumerator7 = UnityRuntimeServices.GetEnumerator(simpleMissions_Cesira);
-		while (enumerator7.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Cesira);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator7.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Cesira[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator7, child);
 			mMissions_Cesira[num].pj_owned = 5;
 			mMissions_Cesira[num].pj_name = "InhabitantCesira";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator7, child);
-				UnityRuntimeServices.Update(enumerator7, child);
 			}
 			if (mMissions_Cesira[num].state == 2)
 			{
@@ -1532,19 +1480,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Children = new SimpleMission[simpleMissions_Children.childCount];
 		num = 0;
-		enumerator8 = UnityRuntimeServices.GetEnumerator(simpleMissions_Children);
-		while (enumerator8.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Children);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator8.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Children[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator8, child);
 			mMissions_Children[num].pj_owned = 6;
 			mMissions_Children[num].pj_name = "InhabitantChildren";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator8, child);
-				UnityRuntimeServices.Update(enumerator8, child);
 			}
 			if (mMissions_Children[num].state == 2)
 			{
@@ -1554,19 +1499,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Cot = new SimpleMission[simpleMissions_Cot.childCount];
 		num = 0;
-		enumerator9 = UnityRuntimeServices.GetEnumerator(simpleMissions_Cot);
-		while (enumerator9.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Cot);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator9.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Cot[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator9, child);
 			mMissions_Cot[num].pj_owned = 7;
 			mMissions_Cot[num].pj_name = "InhabitantCot";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator9, child);
-				UnityRuntimeServices.Update(enumerator9, child);
 			}
 			if (mMissions_Cot[num].state == 2)
 			{
@@ -1576,19 +1518,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Galletoni = new SimpleMission[simpleMissions_Galletoni.childCount];
 		num = 0;
-		enumerator10 = UnityRuntimeServices.GetEnumerator(simpleMissions_Galletoni);
-		while (enumerator10.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Galletoni);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator10.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Galletoni[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator10, child);
 			mMissions_Galletoni[num].pj_owned = 8;
 			mMissions_Galletoni[num].pj_name = "InhabitantGalletoni";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator10, child);
-				UnityRuntimeServices.Update(enumerator10, child);
 			}
 			if (mMissions_Galletoni[num].state == 2)
 			{
@@ -1598,19 +1537,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Gigi = new SimpleMission[simpleMissions_Gigi.childCount];
 		num = 0;
-		enumerator11 = UnityRuntimeServices.GetEnumerator(simpleMissions_Gigi);
-		while (enumerator11.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Gigi);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator11.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Gigi[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator11, child);
 			mMissions_Gigi[num].pj_owned = 9;
 			mMissions_Gigi[num].pj_name = "InhabitantGigi";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator11, child);
-				UnityRuntimeServices.Update(enumerator11, child);
 			}
 			if (mMissions_Gigi[num].state == 2)
 			{
@@ -1620,19 +1556,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Giobatta = new SimpleMission[simpleMissions_Giobatta.childCount];
 		num = 0;
-		enumerator12 = UnityRuntimeServices.GetEnumerator(simpleMissions_Giobatta);
-		while (enumerator12.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Giobatta);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator12.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Giobatta[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator12, child);
 			mMissions_Giobatta[num].pj_owned = 10;
 			mMissions_Giobatta[num].pj_name = "InhabitantGiobatta";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator12, child);
-				UnityRuntimeServices.Update(enumerator12, child);
 			}
 			if (mMissions_Giobatta[num].state == 2)
 			{
@@ -1642,19 +1575,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Giovanni = new SimpleMission[simpleMissions_Giovanni.childCount];
 		num = 0;
-		enumerator13 = UnityRuntimeServices.GetEnumerator(simpleMissions_Giovanni);
-		while (enumerator13.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Giovanni);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator13.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Giovanni[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator13, child);
 			mMissions_Giovanni[num].pj_owned = 11;
 			mMissions_Giovanni[num].pj_name = "InhabitantGiovanni";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator13, child);
-				UnityRuntimeServices.Update(enumerator13, child);
 			}
 			if (mMissions_Giovanni[num].state == 2)
 			{
@@ -1664,19 +1594,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Gustavo = new SimpleMission[simpleMissions_Gustavo.childCount];
 		num = 0;
-		enumerator14 = UnityRuntimeServices.GetEnumerator(simpleMissions_Gustavo);
-		while (enumerator14.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Gustavo);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator14.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Gustavo[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator14, child);
 			mMissions_Gustavo[num].pj_owned = 12;
 			mMissions_Gustavo[num].pj_name = "InhabitantGustavo";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator14, child);
-				UnityRuntimeServices.Update(enumerator14, child);
 			}
 			if (mMissions_Gustavo[num].state == 2)
 			{
@@ -1686,19 +1613,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Jojo = new SimpleMission[simpleMissions_Jojo.childCount];
 		num = 0;
-		enumerator15 = UnityRuntimeServices.GetEnumerator(simpleMissions_Jojo);
-		while (enumerator15.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Jojo);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator15.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Jojo[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator15, child);
 			mMissions_Jojo[num].pj_owned = 13;
 			mMissions_Jojo[num].pj_name = "InhabitantJojo";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator15, child);
-				UnityRuntimeServices.Update(enumerator15, child);
 			}
 			if (mMissions_Jojo[num].state == 2)
 			{
@@ -1708,19 +1632,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Kinos = new SimpleMission[simpleMissions_Kinos.childCount];
 		num = 0;
-		enumerator16 = UnityRuntimeServices.GetEnumerator(simpleMissions_Kinos);
-		while (enumerator16.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Kinos);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator16.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Kinos[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator16, child);
 			mMissions_Kinos[num].pj_owned = 14;
 			mMissions_Kinos[num].pj_name = "InhabitantKinos";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator16, child);
-				UnityRuntimeServices.Update(enumerator16, child);
 			}
 			if (mMissions_Kinos[num].state == 2)
 			{
@@ -1730,19 +1651,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Lila = new SimpleMission[simpleMissions_Lila.childCount];
 		num = 0;
-		enumerator17 = UnityRuntimeServices.GetEnumerator(simpleMissions_Lila);
-		while (enumerator17.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Lila);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator17.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Lila[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator17, child);
 			mMissions_Lila[num].pj_owned = 15;
 			mMissions_Lila[num].pj_name = "InhabitantLila";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator17, child);
-				UnityRuntimeServices.Update(enumerator17, child);
 			}
 			if (mMissions_Lila[num].state == 2)
 			{
@@ -1752,19 +1670,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Mayor = new SimpleMission[simpleMissions_Mayor.childCount];
 		num = 0;
-		enumerator18 = UnityRuntimeServices.GetEnumerator(simpleMissions_Mayor);
-		while (enumerator18.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Mayor);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator18.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Mayor[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator18, child);
 			mMissions_Mayor[num].pj_owned = 16;
 			mMissions_Mayor[num].pj_name = "InhabitantMayor";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator18, child);
-				UnityRuntimeServices.Update(enumerator18, child);
 			}
 			if (mMissions_Mayor[num].state == 2)
 			{
@@ -1774,19 +1689,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Mot = new SimpleMission[simpleMissions_Mot.childCount];
 		num = 0;
-		enumerator19 = UnityRuntimeServices.GetEnumerator(simpleMissions_Mot);
-		while (enumerator19.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Mot);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator19.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Mot[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator19, child);
 			mMissions_Mot[num].pj_owned = 17;
 			mMissions_Mot[num].pj_name = "InhabitantMot";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator19, child);
-				UnityRuntimeServices.Update(enumerator19, child);
 			}
 			if (mMissions_Mot[num].state == 2)
 			{
@@ -1796,19 +1708,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Papi = new SimpleMission[simpleMissions_Papi.childCount];
 		num = 0;
-		enumerator20 = UnityRuntimeServices.GetEnumerator(simpleMissions_Papi);
-		while (enumerator20.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Papi);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator20.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Papi[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator20, child);
 			mMissions_Papi[num].pj_owned = 18;
 			mMissions_Papi[num].pj_name = "InhabitantPapi";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator20, child);
-				UnityRuntimeServices.Update(enumerator20, child);
 			}
 			if (mMissions_Papi[num].state == 2)
 			{
@@ -1818,19 +1727,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Papo = new SimpleMission[simpleMissions_Papo.childCount];
 		num = 0;
-		enumerator21 = UnityRuntimeServices.GetEnumerator(simpleMissions_Papo);
-		while (enumerator21.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Papo);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator21.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Papo[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator21, child);
 			mMissions_Papo[num].pj_owned = 19;
 			mMissions_Papo[num].pj_name = "InhabitantPapo";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator21, child);
-				UnityRuntimeServices.Update(enumerator21, child);
 			}
 			if (mMissions_Papo[num].state == 2)
 			{
@@ -1840,19 +1746,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Paulo = new SimpleMission[simpleMissions_Paulo.childCount];
 		num = 0;
-		enumerator22 = UnityRuntimeServices.GetEnumerator(simpleMissions_Paulo);
-		while (enumerator22.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Paulo);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator22.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Paulo[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator22, child);
 			mMissions_Paulo[num].pj_owned = 20;
 			mMissions_Paulo[num].pj_name = "InhabitantPaulo";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator22, child);
-				UnityRuntimeServices.Update(enumerator22, child);
 			}
 			if (mMissions_Paulo[num].state == 2)
 			{
@@ -1862,19 +1765,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Pierrot = new SimpleMission[simpleMissions_Pierrot.childCount];
 		num = 0;
-		enumerator23 = UnityRuntimeServices.GetEnumerator(simpleMissions_Pierrot);
-		while (enumerator23.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Pierrot);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator23.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Pierrot[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator23, child);
 			mMissions_Pierrot[num].pj_owned = 21;
 			mMissions_Pierrot[num].pj_name = "InhabitantPierrot";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator23, child);
-				UnityRuntimeServices.Update(enumerator23, child);
 			}
 			if (mMissions_Pierrot[num].state == 2)
 			{
@@ -1884,19 +1784,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Pilou = new SimpleMission[simpleMissions_Pilou.childCount];
 		num = 0;
-		enumerator24 = UnityRuntimeServices.GetEnumerator(simpleMissions_Pilou);
-		while (enumerator24.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Pilou);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator24.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Pilou[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator24, child);
 			mMissions_Pilou[num].pj_owned = 22;
 			mMissions_Pilou[num].pj_name = "InhabitantPilou";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator24, child);
-				UnityRuntimeServices.Update(enumerator24, child);
 			}
 			if (mMissions_Pilou[num].state == 2)
 			{
@@ -1906,19 +1803,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Pot = new SimpleMission[simpleMissions_Pot.childCount];
 		num = 0;
-		enumerator25 = UnityRuntimeServices.GetEnumerator(simpleMissions_Pot);
-		while (enumerator25.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Pot);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator25.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Pot[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator25, child);
 			mMissions_Pot[num].pj_owned = 23;
 			mMissions_Pot[num].pj_name = "InhabitantPot";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator25, child);
-				UnityRuntimeServices.Update(enumerator25, child);
 			}
 			if (mMissions_Pot[num].state == 2)
 			{
@@ -1928,19 +1822,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Gallatec = new SimpleMission[simpleMissions_Gallatec.childCount];
 		num = 0;
-		enumerator26 = UnityRuntimeServices.GetEnumerator(simpleMissions_Gallatec);
-		while (enumerator26.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Gallatec);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator26.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Gallatec[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator26, child);
 			mMissions_Gallatec[num].pj_owned = 24;
 			mMissions_Gallatec[num].pj_name = "InhabitantGallatec";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator26, child);
-				UnityRuntimeServices.Update(enumerator26, child);
 			}
 			if (mMissions_Gallatec[num].state == 2)
 			{
@@ -1950,19 +1841,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Sarah = new SimpleMission[simpleMissions_Sarah.childCount];
 		num = 0;
-		enumerator27 = UnityRuntimeServices.GetEnumerator(simpleMissions_Sarah);
-		while (enumerator27.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Sarah);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator27.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Sarah[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator27, child);
 			mMissions_Sarah[num].pj_owned = 25;
 			mMissions_Sarah[num].pj_name = "InhabitantSarah";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator27, child);
-				UnityRuntimeServices.Update(enumerator27, child);
 			}
 			if (mMissions_Sarah[num].state == 2)
 			{
@@ -1972,19 +1860,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Valeriano = new SimpleMission[simpleMissions_Valeriano.childCount];
 		num = 0;
-		enumerator28 = UnityRuntimeServices.GetEnumerator(simpleMissions_Valeriano);
-		while (enumerator28.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Valeriano);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator28.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Valeriano[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator28, child);
 			mMissions_Valeriano[num].pj_owned = 26;
 			mMissions_Valeriano[num].pj_name = "InhabitantValeriano";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator28, child);
-				UnityRuntimeServices.Update(enumerator28, child);
 			}
 			if (mMissions_Valeriano[num].state == 2)
 			{
@@ -1994,19 +1879,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Vielo = new SimpleMission[simpleMissions_Vielo.childCount];
 		num = 0;
-		enumerator29 = UnityRuntimeServices.GetEnumerator(simpleMissions_Vielo);
-		while (enumerator29.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Vielo);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator29.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Vielo[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator29, child);
 			mMissions_Vielo[num].pj_owned = 27;
 			mMissions_Vielo[num].pj_name = "InhabitantVielo";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator29, child);
-				UnityRuntimeServices.Update(enumerator29, child);
 			}
 			if (mMissions_Vielo[num].state == 2)
 			{
@@ -2016,19 +1898,16 @@ public class MissionManager : MonoBehaviour
 		}
 		mMissions_Pepe = new SimpleMission[simpleMissions_Pepe.childCount];
 		num = 0;
-		enumerator3 = UnityRuntimeServices.GetEnumerator(simpleMissions_Pepe);
-		while (enumerator3.MoveNext())
+		enumerator = UnityRuntimeServices.GetEnumerator(simpleMissions_Pepe);
+		while (enumerator.MoveNext())
 		{
-			child = (Transform)RuntimeServices.Coerce(enumerator3.Current, typeof(Transform));
+			Transform child = (Transform)enumerator.Current;
 			mMissions_Pepe[num] = (SimpleMission)child.GetComponent(typeof(SimpleMission));
-			UnityRuntimeServices.Update(enumerator3, child);
 			mMissions_Pepe[num].pj_owned = 28;
 			mMissions_Pepe[num].pj_name = "InhabitantPepe";
 			if (iSnormalStart && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).numMission == 0 && ((SimpleMission)child.GetComponent(typeof(SimpleMission))).state == -1)
 			{
 				((SimpleMission)child.GetComponent(typeof(SimpleMission))).state = 0;
-				UnityRuntimeServices.Update(enumerator3, child);
-				UnityRuntimeServices.Update(enumerator3, child);
 			}
 			if (mMissions_Pepe[num].state == 2)
 			{
@@ -2060,18 +1939,17 @@ public class MissionManager : MonoBehaviour
 
 	public virtual void activeNewSuperMission()
 	{
-		SuperMission[] array = null;
-		array = mSuperMissions;
-		for (int i = 0; i < array.Length; i = checked(i + 1))
+		SuperMission[] missions = mSuperMissions;
+		for (int i = 0; i < missions.Length; i++)
 		{
-			if (array[i].state == -1)
+			if (missions[i].state == -1)
 			{
-				array[i].state = 0;
-				StartCoroutine_Auto(array[i].checkInitConditions_());
-				GameObject gameObject = GameObject.FindGameObjectWithTag("Mill");
-				if ((bool)gameObject)
+				missions[i].state = 0;
+				StartCoroutine_Auto(missions[i].checkInitConditions_());
+				GameObject mill = GameObject.FindGameObjectWithTag("Mill");
+				if (mill)
 				{
-					((BuildingMill)gameObject.GetComponent(typeof(BuildingMill))).SwitchState(BuildingMill.MillState.newChest);
+					((BuildingMill)mill.GetComponent(typeof(BuildingMill))).SwitchState(BuildingMill.MillState.newChest);
 				}
 				break;
 			}
@@ -2080,30 +1958,30 @@ public class MissionManager : MonoBehaviour
 
 	public virtual void activeNewMissions(int _pj, int nextNumMission)
 	{
-		SimpleMission[] array = null;
+		SimpleMission[] missions = null;
 		if (_pj == 1)
 		{
-			array = mMissions_Abrogio;
+			missions = mMissions_Abrogio;
 		}
 		if (_pj == 2)
 		{
-			array = mMissions_Alfredo;
+			missions = mMissions_Alfredo;
 		}
 		if (_pj == 3)
 		{
-			array = mMissions_Calimero;
+			missions = mMissions_Calimero;
 		}
 		if (_pj == 4)
 		{
-			array = mMissions_Camila;
+			missions = mMissions_Camila;
 		}
 		if (_pj == 5)
 		{
-			array = mMissions_Cesira;
+			missions = mMissions_Cesira;
 		}
 		if (_pj == 6)
 		{
-			array = mMissions_Children;
+			missions = mMissions_Children;
 		}
 		if (_pj == 7)
 		{
@@ -2111,39 +1989,39 @@ public class MissionManager : MonoBehaviour
 		}
 		if (_pj == 8)
 		{
-			array = mMissions_Galletoni;
+			missions = mMissions_Galletoni;
 		}
 		if (_pj == 9)
 		{
-			array = mMissions_Gigi;
+			missions = mMissions_Gigi;
 		}
 		if (_pj == 10)
 		{
-			array = mMissions_Giobatta;
+			missions = mMissions_Giobatta;
 		}
 		if (_pj == 11)
 		{
-			array = mMissions_Giovanni;
+			missions = mMissions_Giovanni;
 		}
 		if (_pj == 12)
 		{
-			array = mMissions_Gustavo;
+			missions = mMissions_Gustavo;
 		}
 		if (_pj == 13)
 		{
-			array = mMissions_Jojo;
+			missions = mMissions_Jojo;
 		}
 		if (_pj == 14)
 		{
-			array = mMissions_Kinos;
+			missions = mMissions_Kinos;
 		}
 		if (_pj == 15)
 		{
-			array = mMissions_Lila;
+			missions = mMissions_Lila;
 		}
 		if (_pj == 16)
 		{
-			array = mMissions_Mayor;
+			missions = mMissions_Mayor;
 		}
 		if (_pj == 17)
 		{
@@ -2159,15 +2037,15 @@ public class MissionManager : MonoBehaviour
 		}
 		if (_pj == 20)
 		{
-			array = mMissions_Paulo;
+			missions = mMissions_Paulo;
 		}
 		if (_pj == 21)
 		{
-			array = mMissions_Pierrot;
+			missions = mMissions_Pierrot;
 		}
 		if (_pj == 22)
 		{
-			array = mMissions_Pilou;
+			missions = mMissions_Pilou;
 		}
 		if (_pj == 23)
 		{
@@ -2175,64 +2053,64 @@ public class MissionManager : MonoBehaviour
 		}
 		if (_pj == 24)
 		{
-			array = mMissions_Gallatec;
+			missions = mMissions_Gallatec;
 		}
 		if (_pj == 25)
 		{
-			array = mMissions_Sarah;
+			missions = mMissions_Sarah;
 		}
 		if (_pj == 26)
 		{
-			array = mMissions_Valeriano;
+			missions = mMissions_Valeriano;
 		}
 		if (_pj == 27)
 		{
-			array = mMissions_Vielo;
+			missions = mMissions_Vielo;
 		}
 		if (_pj == 28)
 		{
 			return;
 		}
-		for (int i = 0; i < array.Length; i = checked(i + 1))
+		for (int i = 0; i < missions.Length; i++)
 		{
-			if (array[i].numMission != nextNumMission || array[i].state != -1)
+			if (missions[i].numMission != nextNumMission || missions[i].state != -1)
 			{
 				continue;
 			}
-			array[i].state = 0;
-			GameObject gameObject = GameObject.FindGameObjectWithTag(array[i].pj_name);
-			if ((bool)gameObject)
+			missions[i].state = 0;
+			GameObject mPJ = GameObject.FindGameObjectWithTag(missions[i].pj_name);
+			if (mPJ)
 			{
-				((Inhabitant)gameObject.GetComponent(typeof(Inhabitant))).ShowMesh(array[i].numMission);
+				((Inhabitant)mPJ.GetComponent(typeof(Inhabitant))).ShowMesh(missions[i].numMission);
 			}
-			StartCoroutine_Auto(array[i].Localize2());
-			if (array[i].mKind == SimpleMissionKind.putBuilding)
+			StartCoroutine_Auto(missions[i].Localize2());
+			if (missions[i].mKind == SimpleMissionKind.putBuilding)
 			{
-				StartCoroutine_Auto(array[i].checkInitConditions_PutBuilding());
+				StartCoroutine_Auto(missions[i].checkInitConditions_PutBuilding());
 			}
-			if (array[i].mKind == SimpleMissionKind.sendCharacter)
+			if (missions[i].mKind == SimpleMissionKind.sendCharacter)
 			{
-				StartCoroutine_Auto(array[i].checkInitConditions_sendCharacter());
+				StartCoroutine_Auto(missions[i].checkInitConditions_sendCharacter());
 			}
-			if (array[i].mKind == SimpleMissionKind.plantVegetable)
+			if (missions[i].mKind == SimpleMissionKind.plantVegetable)
 			{
-				StartCoroutine_Auto(array[i].checkInitConditions_plantVegetable());
+				StartCoroutine_Auto(missions[i].checkInitConditions_plantVegetable());
 			}
-			if (array[i].mKind == SimpleMissionKind.collectVegetable)
+			if (missions[i].mKind == SimpleMissionKind.collectVegetable)
 			{
-				StartCoroutine_Auto(array[i].checkInitConditions_collectVegetable());
+				StartCoroutine_Auto(missions[i].checkInitConditions_collectVegetable());
 			}
-			if (array[i].mKind == SimpleMissionKind.evento)
+			if (missions[i].mKind == SimpleMissionKind.evento)
 			{
-				StartCoroutine_Auto(array[i].checkInitConditions_evento());
+				StartCoroutine_Auto(missions[i].checkInitConditions_evento());
 			}
-			if (array[i].mKind == SimpleMissionKind.getObjects)
+			if (missions[i].mKind == SimpleMissionKind.getObjects)
 			{
-				StartCoroutine_Auto(array[i].checkInitConditions_getObject());
+				StartCoroutine_Auto(missions[i].checkInitConditions_getObject());
 			}
-			if (array[i].mKind == SimpleMissionKind.findObject)
+			if (missions[i].mKind == SimpleMissionKind.findObject)
 			{
-				StartCoroutine_Auto(array[i].checkInitConditions_findObject());
+				StartCoroutine_Auto(missions[i].checkInitConditions_findObject());
 			}
 			break;
 		}
@@ -2245,13 +2123,11 @@ public class MissionManager : MonoBehaviour
 
 	public virtual void AddMissionActiveArray(SimpleMission mMission)
 	{
-		SimpleMission simpleMission = default(SimpleMission);
-		IEnumerator enumerator = default(IEnumerator);
-		enumerator = UnityRuntimeServices.GetEnumerator(mActiveMissions);
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(mActiveMissions);
 		while (enumerator.MoveNext())
 		{
-			simpleMission = (SimpleMission)RuntimeServices.Coerce(enumerator.Current, typeof(SimpleMission));
-			if ((UnityEngine.Object)simpleMission == (UnityEngine.Object)mMission)
+			SimpleMission simpleMission = (SimpleMission)enumerator.Current;
+			if (simpleMission == mMission)
 			{
 				return;
 			}
@@ -2277,10 +2153,10 @@ public class MissionManager : MonoBehaviour
 	public virtual void SuperMissionComplete(SuperMission mMission)
 	{
 		UnityEngine.Debug.Log("Super Mission complete");
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Mill");
-		if ((bool)gameObject)
+		GameObject mill = GameObject.FindGameObjectWithTag("Mill");
+		if (mill)
 		{
-			((BuildingMill)gameObject.GetComponent(typeof(BuildingMill))).SwitchState(BuildingMill.MillState.getReward);
+			((BuildingMill)mill.GetComponent(typeof(BuildingMill))).SwitchState(BuildingMill.MillState.getReward);
 		}
 		StartCoroutine_Auto(showGUISuperMissionFinal(mMission));
 	}
@@ -2345,7 +2221,7 @@ public class MissionManager : MonoBehaviour
 		GameObject info = infoMill;
 		info.active = true;
 		Animator animator = (Animator)info.transform.parent.GetComponent(typeof(Animator));
-		if ((bool)animator)
+		if (animator)
 		{
 			animator.Play("appearText");
 		}
@@ -2392,9 +2268,9 @@ public class MissionManager : MonoBehaviour
 		if (mMission.mKind == SimpleMissionKind.putBuilding && mMission.state < 10)
 		{
 			house = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(mMission.buildings[0], typeof(GameObject)));
-			if ((bool)((Building)house.GetComponent(typeof(Building))).mGuiTexture)
+			if (((Building)house.GetComponent(typeof(Building))).mGuiTexture)
 			{
-				ojbMat01.material.SetTexture("_MainTex", (Texture)((Building)house.GetComponent(typeof(Building))).mGuiTexture);
+				ojbMat01.material.SetTexture("_MainTex", ((Building)house.GetComponent(typeof(Building))).mGuiTexture);
 			}
 			UnityEngine.Object.Destroy(house);
 		}
@@ -2402,13 +2278,13 @@ public class MissionManager : MonoBehaviour
 		if (mMission.mKind == SimpleMissionKind.collectVegetable && mMission.state < 10)
 		{
 			mPlant = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Plantation", typeof(GameObject)));
-			ojbMat01.material.SetTexture("_MainTex", (Texture)((BuildingPlantation)mPlant.GetComponent(typeof(BuildingPlantation))).getPlantImage(mMission.vegetableName));
+			ojbMat01.material.SetTexture("_MainTex", ((BuildingPlantation)mPlant.GetComponent(typeof(BuildingPlantation))).getPlantImage(mMission.vegetableName));
 			UnityEngine.Object.Destroy(mPlant);
 		}
 		else if (mMission.mKind == SimpleMissionKind.plantVegetable && mMission.state < 10)
 		{
 			mPlant = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Plantation", typeof(GameObject)));
-			ojbMat01.material.SetTexture("_MainTex", (Texture)((BuildingPlantation)mPlant.GetComponent(typeof(BuildingPlantation))).getPlantImage(mMission.vegetableName));
+			ojbMat01.material.SetTexture("_MainTex", ((BuildingPlantation)mPlant.GetComponent(typeof(BuildingPlantation))).getPlantImage(mMission.vegetableName));
 			UnityEngine.Object.Destroy(mPlant);
 		}
 		else if (mMission.mKind == SimpleMissionKind.getObjects || mMission.mKind == SimpleMissionKind.findObject)
@@ -2418,18 +2294,18 @@ public class MissionManager : MonoBehaviour
 		else if (mMission.mKind == SimpleMissionKind.evento && mMission.eventoName.Equals("plantGallatecHouse"))
 		{
 			house = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("GallatecHouse", typeof(GameObject)));
-			if ((bool)((Building)house.GetComponent(typeof(Building))).mGuiTexture)
+			if (((Building)house.GetComponent(typeof(Building))).mGuiTexture)
 			{
-				ojbMat01.material.SetTexture("_MainTex", (Texture)((Building)house.GetComponent(typeof(Building))).mGuiTexture);
+				ojbMat01.material.SetTexture("_MainTex", ((Building)house.GetComponent(typeof(Building))).mGuiTexture);
 			}
 			UnityEngine.Object.Destroy(house);
 		}
 		else if (mMission.mKind == SimpleMissionKind.evento && mMission.eventoName.Equals("calimeroGame01"))
 		{
 			house = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("CalimeroHouse", typeof(GameObject)));
-			if ((bool)((Building)house.GetComponent(typeof(Building))).mGuiTexture)
+			if (((Building)house.GetComponent(typeof(Building))).mGuiTexture)
 			{
-				ojbMat01.material.SetTexture("_MainTex", (Texture)((Building)house.GetComponent(typeof(Building))).mGuiTexture);
+				ojbMat01.material.SetTexture("_MainTex", ((Building)house.GetComponent(typeof(Building))).mGuiTexture);
 			}
 			UnityEngine.Object.Destroy(house);
 		}
@@ -2592,7 +2468,7 @@ public class MissionManager : MonoBehaviour
 		if (ojbMat01.material.mainTexture != null)
 		{
 			Animator animator = (Animator)ojbMat01.transform.parent.GetComponent(typeof(Animator));
-			if ((bool)animator)
+			if (animator)
 			{
 				animator.Play("appearText");
 			}
@@ -2609,7 +2485,7 @@ public class MissionManager : MonoBehaviour
 	{
 		acceptedClick = true;
 		Animator animator = (Animator)popUp.GetComponent(typeof(Animator));
-		if ((bool)animator)
+		if (animator)
 		{
 			animator.Play("UnShow");
 		}
