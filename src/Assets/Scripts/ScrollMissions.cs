@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -18,20 +17,14 @@ public class ScrollMissions : MonoBehaviour
     {
         while (!mScroll.isInitalized)
         {
-            yield return (object)null;
+            yield return null;
         }
         mScroll.removeAllChilds();
         mMissionManager = (MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager));
-        Debug.Log((object)mMissionManager.mActiveMissions.length);
+        Debug.Log(mMissionManager.mActiveMissions.length);
         for (var i = 0; i < mMissionManager.mActiveMissions.length; i++)
         {
-            object item = mMissionManager.mActiveMissions[i];
-            if (!(item is SimpleMission))
-            {
-                item = RuntimeServices.Coerce(item, typeof(SimpleMission));
-            }
-            var mMission = (SimpleMission)item;
-            AddMission(mMission);
+            AddMission((SimpleMission)mMissionManager.mActiveMissions[i]);
         }
     }
 

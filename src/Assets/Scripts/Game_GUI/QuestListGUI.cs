@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 
 [Serializable]
@@ -39,22 +38,16 @@ public class QuestListGUI : MonoBehaviour
 	{
 		while (true)
 		{
-			if ((bool)questCam.enabled)
+			if (questCam.enabled)
 			{
-				inhabitantsText.text = new StringBuilder().Append(new StringBuilder().Append(new StringBuilder().Append(string.Empty).Append(gProgress.freeInhabitants).ToString())
-					.Append("/").ToString())
-					.Append(gProgress.totalInhabitants)
-					.ToString();
-				((TextMesh)((Component)inhabitantsText.transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = inhabitantsText.text;
-				softMoneyText.text = new StringBuilder().Append(string.Empty).Append(gProgress.soft_money).ToString();
-				((TextMesh)((Component)softMoneyText.transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = softMoneyText.text;
-				hardMoneyText.text = new StringBuilder().Append(string.Empty).Append(gProgress.hard_money).ToString();
-				((TextMesh)((Component)hardMoneyText.transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = hardMoneyText.text;
-				string _levelText = "Level";
-				_levelText = GameGlobal.GetInstance().mTranslate.translate(_levelText);
-				levelText.text = new StringBuilder().Append(_levelText).Append(" ").Append(gProgress.getLevel())
-					.ToString();
-				((TextMesh)((Component)levelText.transform.GetChild(0)).GetComponent(typeof(TextMesh))).text = levelText.text;
+				inhabitantsText.text = gProgress.freeInhabitants + "/" + gProgress.totalInhabitants;
+				((TextMesh)inhabitantsText.transform.GetChild(0).GetComponent(typeof(TextMesh))).text = inhabitantsText.text;
+				softMoneyText.text = gProgress.soft_money.ToString();
+				((TextMesh)softMoneyText.transform.GetChild(0).GetComponent(typeof(TextMesh))).text = softMoneyText.text;
+				hardMoneyText.text = gProgress.hard_money.ToString();
+				((TextMesh)hardMoneyText.transform.GetChild(0).GetComponent(typeof(TextMesh))).text = hardMoneyText.text;
+				levelText.text = GameGlobal.GetInstance().mTranslate.translate("Level") + " " + gProgress.getLevel();
+				((TextMesh)levelText.transform.GetChild(0).GetComponent(typeof(TextMesh))).text = levelText.text;
 			}
 			yield return new WaitForSeconds(1f);
 		}
@@ -85,7 +78,7 @@ public class QuestListGUI : MonoBehaviour
 
 	public virtual void initButtons()
 	{
-		backButton.clickDelegate = (System.Action)Delegate.Combine(backButton.clickDelegate, new System.Action(backButton_click));
+		backButton.clickDelegate += backButton_click;
 	}
 
 	public virtual void disableButtons()
@@ -95,7 +88,6 @@ public class QuestListGUI : MonoBehaviour
 
 	public virtual IEnumerator _backButton_click()
 	{
-		bool flag = true;
 		Debug.Log("Click back");
 		disableButtons();
 		StartCoroutine(mTrans.NormalToBlackToNormal());
@@ -103,16 +95,16 @@ public class QuestListGUI : MonoBehaviour
 		{
 			yield return null;
 		}
-		((Behaviour)questCam).enabled = false;
-		((Behaviour)inGameCam).enabled = true;
-		((Behaviour)imGameGUICam).enabled = true;
+		questCam.enabled = false;
+		inGameCam.enabled = true;
+		imGameGUICam.enabled = true;
 		gProgress.currentPopUpLevel = 2;
 		gProgress.currentPopUpLevel = 1;
-		while (mTrans.isBlack == flag)
+		while (mTrans.isBlack)
 		{
 			yield return null;
 		}
-		((InGameGUI)((Component)imGameGUICam.transform).GetComponent(typeof(InGameGUI))).initButtons();
+		((InGameGUI)imGameGUICam.transform.GetComponent(typeof(InGameGUI))).initButtons();
 		MissionManager mMissionManager = (MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager));
 		mMissionManager.questList.active = false;
 	}
