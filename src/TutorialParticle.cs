@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -106,20 +104,20 @@ public class TutorialParticle : MonoBehaviour
 		}
 		yield return new WaitForSeconds(0.5f);
 		this.readyButton = false;
-		GameObject chestButton = (GameObject)RuntimeServices.Coerce(this.scrollTouchMill.childArray[0], typeof(GameObject));
+		GameObject chestButton = (GameObject)this.scrollTouchMill.childArray[0];
 		this.StartCoroutine_Auto(this.ShowPointerOnButton_Scroll((GenericButton)chestButton.GetComponent(typeof(GenericButton)), this.scrollTouchMill));
 	}
 
-	public virtual IEnumerator ShowPointerOnHouse(Building myButton)
+	public virtual IEnumerator ShowPointerOnHouse(Building house)
 	{
 		GameObject pointer = (GameObject)UnityEngine.Object.Instantiate(this.particle01.gameObject, this.constructButton.position, this.constructButton.rotation);
-		pointer.transform.parent = myButton.transform.Find("center").transform;
+		pointer.transform.parent = house.transform.Find("center").transform;
 		pointer.transform.localPosition = Vector3.zero;
-		pointer.gameObject.layer = myButton.gameObject.layer;
+		pointer.gameObject.layer = house.gameObject.layer;
 		pointer.active = true;
 		((ParticleSystem)pointer.GetComponent(typeof(ParticleSystem))).startSize = 10f;
 		this.readyButton = false;
-		myButton.clickDelegate += this.click_Button;
+		house.clickDelegate += this.click_Button;
 		while (!this.readyButton)
 		{
 			yield return null;
@@ -128,7 +126,7 @@ public class TutorialParticle : MonoBehaviour
 				break;
 			}
 		}
-		myButton.clickDelegate -= this.click_Button;
+		house.clickDelegate -= this.click_Button;
 		UnityEngine.Object.Destroy(pointer);
 	}
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class LevelUpGUI : MonoBehaviour
@@ -24,9 +23,9 @@ public class LevelUpGUI : MonoBehaviour
     public virtual void OnEnable()
     {
         gProgress = GameGlobal.GetInstance().gameProgress;
-        levelUpText.text = RuntimeServices.op_Addition(string.Empty, gProgress.currentLevel);
-        hardMText.text = RuntimeServices.op_Addition("+", gProgress.hardMoneReward[gProgress.currentLevel]);
-        softMText.text = RuntimeServices.op_Addition("+", gProgress.softMoneReward[gProgress.currentLevel]);
+        levelUpText.text = gProgress.currentLevel.ToString();
+        hardMText.text = "+" + gProgress.hardMoneReward[gProgress.currentLevel];
+        softMText.text = "+" + gProgress.softMoneReward[gProgress.currentLevel];
         item01.enabled = false;
         item02.enabled = false;
         item03.enabled = false;

@@ -47,7 +47,6 @@ public class MillGUI : MonoBehaviour
 
     public virtual IEnumerator _backButton_click()
     {
-        var waitValue = true;
         Debug.Log("Click back");
         infoMode_p.active = false;
         disableButtons();
@@ -58,7 +57,7 @@ public class MillGUI : MonoBehaviour
         imGameGUICam.enabled = true;
         gProgress.currentPopUpLevel = 2;
         gProgress.currentPopUpLevel = 1;
-        while (mTrans.isBlack == waitValue) { yield return null; }
+        while (mTrans.isBlack) { yield return null; }
         ((InGameGUI)imGameGUICam.transform.GetComponent(typeof(InGameGUI))).initButtons();
         yield break;
     }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class infoModeMill : MonoBehaviour
@@ -47,11 +46,8 @@ public class infoModeMill : MonoBehaviour
         ((TextMesh)subSubTitleText.transform.GetChild(0).GetComponent(typeof(TextMesh))).text = mMission.subTitle;
         ((TextMesh)subTitleText.transform.GetChild(1).GetComponent(typeof(TextMesh))).text = mMission.title;
         ((TextMesh)subSubTitleText.transform.GetChild(1).GetComponent(typeof(TextMesh))).text = mMission.subTitle;
-        string xxx = null;
-        xxx = GameGlobal.GetInstance().mTranslate.translate(mMission.description);
-        descriptionText.text = xxx;
-        TextSize textSize = null;
-        textSize = new TextSize(descriptionText);
+        descriptionText.text = GameGlobal.GetInstance().mTranslate.translate(mMission.description);
+        TextSize textSize = new TextSize(descriptionText);
         Debug.Log(textSize.width);
         textSize.FitToWidth(25f);
         infoRewardComplete.active = false;
@@ -68,9 +64,9 @@ public class infoModeMill : MonoBehaviour
         }
         infoRewardToComplete.active = true;
         itemRender.material = mMission.objectMatBroken;
-        softRewardText.text = RuntimeServices.op_Addition(string.Empty, mMission.softReward);
-        hardRewardText.text = RuntimeServices.op_Addition(string.Empty, mMission.hardReward);
-        expRewardText.text = RuntimeServices.op_Addition(string.Empty, mMission.expReward);
+        softRewardText.text = mMission.softReward.ToString();
+        hardRewardText.text = mMission.hardReward.ToString();
+        expRewardText.text = mMission.expReward.ToString();
         buildingObject.active = false;
         ObjectObject.active = false;
         ObjectObject02.active = false;
@@ -78,11 +74,10 @@ public class infoModeMill : MonoBehaviour
         if (mMission.numBuildings > 0)
         {
             buildingObject.active = true;
-            buildText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, mMission.numBuildingsConstructed), "/"), mMission.numBuildings);
+            buildText.text = mMission.numBuildingsConstructed + "/" + mMission.numBuildings;
             buildText_name.text = GameGlobal.GetInstance().mTranslate.translate(mMission.buildings[0]);
-            Building mBuilding = null;
             var mItem = (GameObject)Instantiate((GameObject)Resources.Load(mMission.buildings[0], typeof(GameObject)));
-            mBuilding = (Building)mItem.GetComponent(typeof(Building));
+            Building mBuilding = (Building)mItem.GetComponent(typeof(Building));
             if (mBuilding.mGuiTexture)
             {
                 object_mat04.material.SetTexture("_MainTex", mBuilding.mGuiTexture);
@@ -93,24 +88,24 @@ public class infoModeMill : MonoBehaviour
         if (mMission.numObjects > 0)
         {
             ObjectObject.active = true;
-            objectText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, mMission.numCollectedObject), "/"), mMission.numObjects);
-            objectText_name.text = RuntimeServices.op_Addition(string.Empty, mManager.objectArray[mMission.codeName].name);
+            objectText.text = mMission.numCollectedObject + "/" + mMission.numObjects;
+            objectText_name.text = string.Empty + mManager.objectArray[mMission.codeName].name;
             object_mat.material = mManager.objectArray[mMission.codeName].mMaterial;
             objectText_name.text = GameGlobal.GetInstance().mTranslate.translate(objectText_name.text);
         }
         if (mMission.numObjects02 > 0)
         {
             ObjectObject02.active = true;
-            objectText02.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, mMission.numCollectedObject02), "/"), mMission.numObjects02);
-            objectText02_name.text = RuntimeServices.op_Addition(string.Empty, mManager.objectArray[mMission.codeName02].name);
+            objectText02.text = mMission.numCollectedObject02 + "/" + mMission.numObjects02;
+            objectText02_name.text = string.Empty + mManager.objectArray[mMission.codeName02].name;
             object_mat02.material = mManager.objectArray[mMission.codeName02].mMaterial;
             objectText02_name.text = GameGlobal.GetInstance().mTranslate.translate(objectText02_name.text);
         }
         if (mMission.numObjects03 > 0)
         {
             ObjectObject03.active = true;
-            objectText03.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, mMission.numCollectedObject03), "/"), mMission.numObjects03);
-            objectText03_name.text = RuntimeServices.op_Addition(string.Empty, mManager.objectArray[mMission.codeName03].name);
+            objectText03.text = mMission.numCollectedObject03 + "/" + mMission.numObjects03;
+            objectText03_name.text = string.Empty + mManager.objectArray[mMission.codeName03].name;
             object_mat03.material = mManager.objectArray[mMission.codeName03].mMaterial;
             objectText03_name.text = GameGlobal.GetInstance().mTranslate.translate(objectText03_name.text);
         }
