@@ -382,10 +382,9 @@ using System.Collections.Generic;
 		
 		public virtual void  OnApplicationPause( bool pauseStatus )
 		{
-			bool b = true;
 			if(FindObjectOfType(typeof(SceneManager)) as SceneManager == null) return;
 			if(state == -1 || state == -11) return;
-			if(pauseStatus == b) return;
+			if(pauseStatus) return;
 			gProgress = GameGlobal.GetInstance().gameProgress;
 			if( gProgress.isReady == false) return;
 			StartCoroutine(onPauseRecoverTime());
@@ -409,8 +408,7 @@ using System.Collections.Generic;
 				if(state == 0 || state == 1){
 					Debug.Log("Checking mission");
 					yield return new WaitForSeconds(1);
-					GameObject mPJ = null;
-					mPJ  = GameObject.FindGameObjectWithTag(pj_name);
+					GameObject mPJ = GameObject.FindGameObjectWithTag(pj_name);
 					while ( mPJ == null) {
 						yield return new WaitForSeconds(5);
 						mPJ = GameObject.FindGameObjectWithTag(pj_name);
@@ -441,8 +439,7 @@ using System.Collections.Generic;
 				if(state == 0 || state == 1){
 					Debug.Log("Checking mission");
 					yield return new WaitForSeconds(1);
-					GameObject mPJ = null;
-					mPJ  = GameObject.FindGameObjectWithTag(pj_name);
+					GameObject mPJ = GameObject.FindGameObjectWithTag(pj_name);
 					while ( mPJ == null) {
 						yield return new WaitForSeconds(5);
 						mPJ = GameObject.FindGameObjectWithTag(pj_name);
@@ -473,8 +470,7 @@ using System.Collections.Generic;
 				if(state == 0 || state == 1){
 					Debug.Log("Checking mission");
 					yield return new WaitForSeconds(1);
-					GameObject mPJ = null;
-					mPJ  = GameObject.FindGameObjectWithTag(pj_name);
+					GameObject mPJ = GameObject.FindGameObjectWithTag(pj_name);
 					while ( mPJ == null) {
 						yield return new WaitForSeconds(5);
 						mPJ = GameObject.FindGameObjectWithTag(pj_name);
@@ -511,8 +507,7 @@ using System.Collections.Generic;
 				//control de nivel mínimo y en caso de que no se tenga, se compruena cada X seg
 				if(state == 0 || state == 1){
 					yield return new WaitForSeconds(1);
-					GameObject mPJ = null;
-					mPJ  = GameObject.FindGameObjectWithTag(pj_name);
+					GameObject mPJ = GameObject.FindGameObjectWithTag(pj_name);
 					while ( mPJ == null) {
 						yield return new WaitForSeconds(5);
 						mPJ = GameObject.FindGameObjectWithTag(pj_name);
@@ -543,8 +538,7 @@ using System.Collections.Generic;
 				if(state == 0 || state == 1){
 					
 					yield return new WaitForSeconds(1);
-					GameObject mPJ = null;
-					mPJ  = GameObject.FindGameObjectWithTag(pj_name);
+					GameObject mPJ = GameObject.FindGameObjectWithTag(pj_name);
 					while ( mPJ == null) {
 						yield return new WaitForSeconds(5);
 						mPJ = GameObject.FindGameObjectWithTag(pj_name);
@@ -575,12 +569,10 @@ using System.Collections.Generic;
 
 		public virtual IEnumerator  checkInitConditions_PutBuilding()
 		{
-			bool b= true;
 				//control de nivel mínimo y en caso de que no se tenga, se compruena cada X seg
 				if(state == 0 || state == 1){
 					yield return new WaitForSeconds(1);
-					GameObject mPJ = null;
-					mPJ  = GameObject.FindGameObjectWithTag(pj_name);
+					GameObject mPJ = GameObject.FindGameObjectWithTag(pj_name);
 					while ( mPJ == null) {
 						yield return new WaitForSeconds(5);
 						mPJ = GameObject.FindGameObjectWithTag(pj_name);
@@ -617,7 +609,7 @@ using System.Collections.Generic;
 					
 				}
 				if(state == 2){
-						if(mKind == SimpleMissionKind.putBuilding && resetBuildCount==b) numBuildingsConstructed = 0;//reseteamos el número de contruidas al coger la mision por el rpoblema 2 todisy/todysi2
+						if(mKind == SimpleMissionKind.putBuilding && resetBuildCount) numBuildingsConstructed = 0;//reseteamos el número de contruidas al coger la mision por el rpoblema 2 todisy/todysi2
 						StartCoroutine(CheckState_PutBuilding());
 					
 				}
@@ -631,8 +623,7 @@ using System.Collections.Generic;
 				//control de nivel mínimo y en caso de que no se tenga, se compruena cada X seg
 				if(state == 0 || state == 1){
 					yield return new WaitForSeconds(1);
-					GameObject mPJ = null;
-					mPJ  = GameObject.FindGameObjectWithTag(pj_name);
+					GameObject mPJ = GameObject.FindGameObjectWithTag(pj_name);
 					while ( mPJ == null) {
 						yield return new WaitForSeconds(5);
 						mPJ = GameObject.FindGameObjectWithTag(pj_name);
@@ -693,9 +684,7 @@ using System.Collections.Generic;
 
 		public virtual IEnumerator  CheckState_PutBuilding()
 		{
-			int[] numBuilds = null;
-			
-			numBuilds = new int[buildingsSize];
+			int[] numBuilds = new int[buildingsSize];
 
 			while (state < 10) {
 				Debug.Log("Loop CheckState");

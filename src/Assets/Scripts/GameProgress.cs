@@ -271,8 +271,7 @@ public class GameProgress : MonoBehaviour
 	
     public virtual void OnApplicationFocus(bool focusStatus)
     {
-        bool isFocus = true;
-        if (focusStatus == isFocus)
+        if (focusStatus)
             Debug.Log("true focus");
         else if(!focusStatus)
             Debug.Log("false focus");
@@ -291,10 +290,9 @@ public class GameProgress : MonoBehaviour
      
 	public virtual void OnApplicationPause(bool pauseStatus)
 	{
-		bool isPause = true;
 		if( FindObjectOfType(typeof(SceneManager)) == null)
 			return;
-		if (pauseStatus == isPause)
+		if (pauseStatus)
 		{
             StartCoroutine(GameObject.FindGameObjectWithTag("transNegro").GetComponent<TransNegro>().ForceBlack());
             loadingCam.enabled = true;
@@ -308,7 +306,7 @@ public class GameProgress : MonoBehaviour
             StartCoroutine(recoverTime());
             StartCoroutine(WaitAndDisableLoading ());
 		}	
-        if (pauseStatus == isPause)
+        if (pauseStatus)
         {
             Time.timeScale = 0.001f;
             saveData_urgent();
@@ -383,8 +381,7 @@ public class GameProgress : MonoBehaviour
 	public virtual float requieredExp(int levelToCheck) {
 		
 		
-		float porcent;
-		porcent = 0;
+		float porcent = 0;
 		
 		if (levelToCheck == 1) {
 			porcent = 50;
@@ -604,10 +601,7 @@ public class GameProgress : MonoBehaviour
 		int minutes = (counter%3600)/60;
 		int seconds = ((counter%3600)%60);
 		
-		String resultText = null;
-		resultText = String.Empty + hours + "H " + minutes + "M " + seconds + "S";
-		
-		return resultText;
+		return String.Empty + hours + "H " + minutes + "M " + seconds + "S";
 	}
     
     
@@ -616,8 +610,7 @@ public class GameProgress : MonoBehaviour
    		GameObject pReward = null;
 		if (amountExperience>0) {
 			int i = amountExperience;
-			int division = 10;
-			division = amountExperience / 10;
+			int division = amountExperience / 10;
 			if (division < 10)
 				division = 10;
 			
@@ -646,8 +639,7 @@ public class GameProgress : MonoBehaviour
    		GameObject pReward = null;
 		if (amountSMoney>0) {
 			int i = amountSMoney;
-			int division = 10;
-			division = amountSMoney / 10;
+			int division = amountSMoney / 10;
 			if (division < 10)
 				division = 10;
 			
@@ -673,9 +665,7 @@ public class GameProgress : MonoBehaviour
 	
 	public virtual void spawnObject(Transform mTransform, bool autoclick, int _codeName) {
    		Transform mPosition = mTransform;
-   		GameObject pReward = null;
-		 
-		pReward  = (GameObject)Instantiate(Resources.Load("OBJ_Reward", typeof(GameObject)));
+		GameObject pReward = (GameObject)Instantiate(Resources.Load("OBJ_Reward", typeof(GameObject)));
 		pReward.GetComponent<Obj_Reward>().codeName = _codeName;
 		StartCoroutine(pReward.GetComponent<Obj_Reward>().SetUpImage());
 		pReward.transform.position = mPosition.position;
