@@ -14,7 +14,7 @@ public class ClickReadyMission : MonoBehaviour
     private float clickState;
     private float mTime;
     private Vector2 touchPos;
-    private readyMission mXP;
+    private readyMission mReadyMission;
     private int lastPopUpLevel;
     
     // Constructor
@@ -51,19 +51,18 @@ public class ClickReadyMission : MonoBehaviour
     // showMenu method
     public virtual void showMenu()
     {
-        if (mCam.enabled && mObject.inEditMode != true && mObject.inInfoMode != true && Input.touchCount <= 1)
+        if (mCam.enabled && !mObject.inEditMode && !mObject.inInfoMode && Input.touchCount <= 1)
         {
             if (Input.GetMouseButtonUp(0))
             {
                 var ray = mCam.ScreenPointToRay(Input.mousePosition);
-                RaycastHit[] hit = null;
-                hit = Physics.RaycastAll(ray, 100f, 16);
+                RaycastHit[] hit = Physics.RaycastAll(ray, 100f, 16);
                 
                 for (int loopIdx = 0; loopIdx < hit.Length; loopIdx++)
                 {
                     if (hit[loopIdx].collider.transform.gameObject.GetComponent(typeof(readyMission)) &&
                         (this.clickState == 0) && (!(this.mTime >= 0.3f)) &&
-                        (this.mXP == hit[loopIdx].collider.transform.gameObject.GetComponent(typeof(readyMission))))
+                        (this.mReadyMission == hit[loopIdx].collider.transform.gameObject.GetComponent(typeof(readyMission))))
                     {
                         if ((!((this.touchPos - ((Vector2)Input.mousePosition)).sqrMagnitude >= 20000f)) &&
                             (this.lastPopUpLevel <= 1) && (gProgress.currentPopUpLevel == 500))
@@ -78,8 +77,7 @@ public class ClickReadyMission : MonoBehaviour
             else if (Input.GetMouseButtonDown(0))
             {
                 var ray2 = mCam.ScreenPointToRay(Input.mousePosition);
-                RaycastHit[] hit2 = null;
-                hit2 = Physics.RaycastAll(ray2, 100f, 16);
+                RaycastHit[] hit2 = Physics.RaycastAll(ray2, 100f, 16);
                 
                 for (int loopIdx = 0; loopIdx < hit2.Length; loopIdx++)
                 {
@@ -87,7 +85,7 @@ public class ClickReadyMission : MonoBehaviour
                     {
                         this.mTime = 0f;
                         this.clickState = 0f;
-                        this.mXP = (readyMission)hit2[loopIdx].collider.transform.gameObject.GetComponent(typeof(readyMission));
+                        this.mReadyMission = (readyMission)hit2[loopIdx].collider.transform.gameObject.GetComponent(typeof(readyMission));
                         this.touchPos = ((Vector2)Input.mousePosition);
                         
                         if ((gProgress.currentPopUpLevel != 500) && (gProgress.currentPopUpLevel < 500))
@@ -115,28 +113,28 @@ public class ClickReadyMission : MonoBehaviour
             this.clickState = -1f;
             gProgress.currentPopUpLevel = this.lastPopUpLevel;
             
-            if (!(this.mXP.finished))
+            if (!(this.mReadyMission.finished))
             {
-                Debug.Log("click on PJ with mission " + this.mXP.mMission.pj_name);
-                StartCoroutine(((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).showGUIMission(this.mXP.mMission));
+                Debug.Log("click on PJ with mission " + this.mReadyMission.mMission.pj_name);
+                StartCoroutine(((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).showGUIMission(this.mReadyMission.mMission));
             }
             else
             {
                 // Missions done
-                ((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).activeNewMissions(this.mXP.mMission.pj_owned, this.mXP.mMission.numMission + 1);
+                ((MissionManager)GameObject.FindGameObjectWithTag("MissionManager").GetComponent(typeof(MissionManager))).activeNewMissions(this.mReadyMission.mMission.pj_owned, this.mReadyMission.mMission.numMission + 1);
                 
-                if (this.mXP.mMission.softReward > 0)
-                    gProgress.spawnSoftMoney(this.mXP.mPJ.transform.GetChild(0), this.mXP.mMission.softReward, false);
-                if (this.mXP.mMission.hardReward > 0)
-                    gProgress.spawnHardMoney(this.mXP.mPJ.transform.GetChild(0), this.mXP.mMission.hardReward, false);
-                if (this.mXP.mMission.expReward > 0)
-                    gProgress.spawnExperience(this.mXP.mPJ.transform.GetChild(0), this.mXP.mMission.expReward, false);
+                if (this.mReadyMission.mMission.softReward > 0)
+                    gProgress.spawnSoftMoney(this.mReadyMission.mPJ.transform.GetChild(0), this.mReadyMission.mMission.softReward, false);
+                if (this.mReadyMission.mMission.hardReward > 0)
+                    gProgress.spawnHardMoney(this.mReadyMission.mPJ.transform.GetChild(0), this.mReadyMission.mMission.hardReward, false);
+                if (this.mReadyMission.mMission.expReward > 0)
+                    gProgress.spawnExperience(this.mReadyMission.mPJ.transform.GetChild(0), this.mReadyMission.mMission.expReward, false);
                 
-                this.mXP.mMission.missionRewarded();
-                UnityEngine.Object.Destroy(this.mXP.gameObject);
+                this.mReadyMission.mMission.missionRewarded();
+                UnityEngine.Object.Destroy(this.mReadyMission.gameObject);
             }
             
-            this.mXP = null;
+            this.mReadyMission = null;
         }
     }
 }
