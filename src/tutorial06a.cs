@@ -28,10 +28,10 @@ public class tutorial06a : tutorialbase {
 		mCam.enabled = false;
 		popUp.active = false;
 		
-		Building calimeroBuild = (Building)gProgress.lastBuilding.GetComponent(typeof(Building));
+		Building gallatecBuild = (Building)gProgress.lastBuilding.GetComponent(typeof(Building));
 		CheckPlacing checkCollider = (CheckPlacing)gProgress.lastBuilding.GetComponentInChildren(typeof(CheckPlacing));
 		
-		while(calimeroBuild.state != BuildingState.Ready){
+		while(gallatecBuild.state != BuildingState.Ready){
 			yield return null;
 		}
 		

@@ -45,7 +45,7 @@ public class tutorial04 : tutorialbase
 		
 		gProgress.currentPopUpLevel = 0;
 		
-		Building calimeroBuild = ((Building)gProgress.lastBuilding.GetComponent(typeof(Building)));
+		Building gallatecBuild = ((Building)gProgress.lastBuilding.GetComponent(typeof(Building)));
 		
 		CheckPlacing checkCollider = ((CheckPlacing)gProgress.lastBuilding.GetComponentInChildren(typeof(CheckPlacing)));
 		
@@ -57,7 +57,7 @@ public class tutorial04 : tutorialbase
 		sueloGallatec.active = false;
 		((Collider)cancelButton.gameObject.GetComponent(typeof(Collider))).enabled = true;
 		
-		while(calimeroBuild.state != BuildingState.Ready)
+		while(gallatecBuild.state != BuildingState.Ready)
 			yield return null;
 		
 		gProgress.currentPopUpLevel = 1;

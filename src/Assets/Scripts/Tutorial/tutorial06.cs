@@ -45,7 +45,7 @@ public class tutorial06 : tutorialbase
 		
 		gProgress.currentPopUpLevel = 0;
 		
-		Building calimeroBuild = ((Building)gProgress.lastBuilding.GetComponent(typeof(Building)));
+		Building gallatecBuild = ((Building)gProgress.lastBuilding.GetComponent(typeof(Building)));
 		
 		CheckPlacing checkCollider = ((CheckPlacing)gProgress.lastBuilding.GetComponentInChildren(typeof(CheckPlacing)));
 		
