@@ -32,7 +32,7 @@ public class pausemenu_mainGame : UnityEngine.MonoBehaviour {
 		GameGlobal.GetInstance().gameProgress.currentPopUpLevel = 0;
 		string[] _files = Directory.GetFiles(UnityEngine.Application.persistentDataPath);
 		
-		for (int _i = 0; _i < (_files).Length; _i++) {
+		for (int _i = 0; _i < _files.Length; _i++) {
 			File.Delete(_files[_i]);
 		}
 				

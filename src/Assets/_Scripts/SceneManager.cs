@@ -182,9 +182,9 @@ public class SceneManager : MonoBehaviour
 			busyInhabitants.Add(inHabitant);
 			freeInhabitants.Remove(inHabitant);
 			
-			Inhabitant networkI = (Inhabitant) inHabitant.GetComponent(typeof(Inhabitant));
+			Inhabitant mInhabitant = (Inhabitant) inHabitant.GetComponent(typeof(Inhabitant));
 			
-			StartCoroutine_Auto(networkI.setGoToConstruct(build));
+			StartCoroutine_Auto(mInhabitant.setGoToConstruct(build));
 			
 		}
 		
@@ -201,9 +201,9 @@ public class SceneManager : MonoBehaviour
 			busyInhabitants.Add(inHabitant);
 			freeInhabitants.Remove(inHabitant);
 			
-			Inhabitant networkI = (Inhabitant) inHabitant.GetComponent(typeof(Inhabitant));
+			Inhabitant mInhabitant = (Inhabitant) inHabitant.GetComponent(typeof(Inhabitant));
 			((BuildingPlantation)(plant.GetComponent(typeof(BuildingPlantation)))).preSeed(); // pra evitar quando tem dois inhabitants indo plantar na mesma planta
-			StartCoroutine_Auto(networkI.setGoToSeed(kind, plant));
+			StartCoroutine_Auto(mInhabitant.setGoToSeed(kind, plant));
 			
 			gProgress.totalInhabitants = freeInhabitants.Count + busyInhabitants.Count;
 			gProgress.freeInhabitants = freeInhabitants.Count;
@@ -225,7 +225,7 @@ public class SceneManager : MonoBehaviour
 		gProgress.freeInhabitants = freeInhabitants.Count;
 		gProgress.busyInhabitants = busyInhabitants.Count;
 		
-		Inhabitant b = (Inhabitant) _inHabitant.GetComponent(typeof(Inhabitant));
-		b.setFree();
+		Inhabitant mInhabitant = (Inhabitant) _inHabitant.GetComponent(typeof(Inhabitant));
+		mInhabitant.setFree();
 	}
 }

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityScript.Lang;
 using System.Collections;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class MissionManager : MonoBehaviour

@@ -109,7 +109,7 @@ public class InhabitantSpecial : Inhabitant{
 			agent.speed = 0.001f;
 			agent.Stop(true);
 			
-			var mTime = new Single(); 
+			float mTime = 0;
 			if(!quick)
 				mTime = UnityEngine.Random.Range(5, 10);
 			else
