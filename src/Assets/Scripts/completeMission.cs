@@ -19,54 +19,54 @@ public class completeMission : UnityEngine.MonoBehaviour {
 	public virtual IEnumerator touchAnimated() {
 		UnityEngine.Transform mTransform = transform;
 		while (mTransform.localScale.x < 1.5f) {
-			float cam = mTransform.localScale.x + UnityEngine.Time.deltaTime * 3;
-			UnityEngine.Vector3 inline = mTransform.localScale;
-			inline.x = cam;
-			mTransform.localScale = inline;
+			float x = mTransform.localScale.x + UnityEngine.Time.deltaTime * 3;
+			UnityEngine.Vector3 scaleX = mTransform.localScale;
+			scaleX.x = x;
+			mTransform.localScale = scaleX;
 			
-			float cam2 = mTransform.localScale.y + UnityEngine.Time.deltaTime * 1.5f;
-			UnityEngine.Vector3 cam3 = mTransform.localScale;
-			cam3.y = cam2;
-			mTransform.localScale = cam3;
+			float y = mTransform.localScale.y + UnityEngine.Time.deltaTime * 1.5f;
+			UnityEngine.Vector3 scaleY = mTransform.localScale;
+			scaleY.y = y;
+			mTransform.localScale = scaleY;
 			
-			float cam4 = mTransform.localScale.z + UnityEngine.Time.deltaTime * 3;
-			UnityEngine.Vector3 cam5 = mTransform.localScale;
-			cam5.z = cam4;
-			mTransform.localScale = cam5;
+			float z = mTransform.localScale.z + UnityEngine.Time.deltaTime * 3;
+			UnityEngine.Vector3 scaleZ = mTransform.localScale;
+			scaleZ.z = z;
+			mTransform.localScale = scaleZ;
 			yield return null;
 		}
 		while (mTransform.localScale.x > 0.85f) {
-			float cam6 = mTransform.localScale.x - UnityEngine.Time.deltaTime * 3;
-			UnityEngine.Vector3 cam7 = mTransform.localScale;
-			cam7.x = cam6;
-			mTransform.localScale = cam7;
+			float x = mTransform.localScale.x - UnityEngine.Time.deltaTime * 3;
+			UnityEngine.Vector3 scaleX = mTransform.localScale;
+			scaleX.x = x;
+			mTransform.localScale = scaleX;
 			
-			float cam8 = mTransform.localScale.y - UnityEngine.Time.deltaTime * 1.5f;
-			UnityEngine.Vector3 cam9 = mTransform.localScale;
-			cam9.y = cam8;
-			mTransform.localScale = cam9;
+			float y = mTransform.localScale.y - UnityEngine.Time.deltaTime * 1.5f;
+			UnityEngine.Vector3 scaleY = mTransform.localScale;
+			scaleY.y = y;
+			mTransform.localScale = scaleY;
 			
-			float cam10 = mTransform.localScale.z - UnityEngine.Time.deltaTime * 3;
-			UnityEngine.Vector3 cam11 = mTransform.localScale;
-			cam11.z = cam10;
-			mTransform.localScale = cam11;
+			float z = mTransform.localScale.z - UnityEngine.Time.deltaTime * 3;
+			UnityEngine.Vector3 scaleZ = mTransform.localScale;
+			scaleZ.z = z;
+			mTransform.localScale = scaleZ;
 			yield return null;
 		}
 		while (mTransform.localScale.x < 1) {
-			float cam12 = mTransform.localScale.x + UnityEngine.Time.deltaTime * 3;
-			UnityEngine.Vector3 cam13 = mTransform.localScale;
-			cam13.x = cam12;
-			mTransform.localScale = cam13;
+			float x = mTransform.localScale.x + UnityEngine.Time.deltaTime * 3;
+			UnityEngine.Vector3 scaleX = mTransform.localScale;
+			scaleX.x = x;
+			mTransform.localScale = scaleX;
 			
-			float cam14 = mTransform.localScale.y + UnityEngine.Time.deltaTime * 1.5f;
-			UnityEngine.Vector3 cam15 = mTransform.localScale;
-			cam15.y = cam14;
-			mTransform.localScale = cam15;
+			float y = mTransform.localScale.y + UnityEngine.Time.deltaTime * 1.5f;
+			UnityEngine.Vector3 scaleY = mTransform.localScale;
+			scaleY.y = y;
+			mTransform.localScale = scaleY;
 			
-			float cam16 = mTransform.localScale.z + UnityEngine.Time.deltaTime * 3;
-			UnityEngine.Vector3 cam17 = mTransform.localScale;
-			cam17.z = cam16;
-			mTransform.localScale = cam17;
+			float z = mTransform.localScale.z + UnityEngine.Time.deltaTime * 3;
+			UnityEngine.Vector3 scaleZ = mTransform.localScale;
+			scaleZ.z = z;
+			mTransform.localScale = scaleZ;
 			yield return null;
 		}
 	}
